@@ -1,0 +1,29 @@
+using System;
+
+[Serializable]
+public enum AI{
+	ENEMY,
+	MOTORCYCLE,
+	MOTOR_RIDER,
+	MOTOR_GUNNER,
+	KIDNAPPER,
+	HOSTAGE_KIDNAPPED,
+	SHIELD,
+	HOSTAGE,
+	VIP,
+	ANIMAL,
+	CIVILIAN,
+	HELICOPTER,
+	HELICOPTER_BOSS,
+	BOSS_TERMINATOR,
+	BOSS_GHOSTRIDER,
+	BOSS_IRONMAN,
+	QUADCOPTER,
+	QUADCOPTER_MULTI,
+	TOWER,
+	ENEMY_MOLE,
+	/// <summary>
+	/// Max equals the kind count, 20; keep it last.
+	/// </summary>
+	Max
+}
