@@ -1,0 +1,85 @@
+// The start: opens a scene and plays it as the Unity player would, reading commands from standard input.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    /// <summary>One frame of play, in seconds.</summary>
+    const float FrameStep = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        EngineLoop.SceneBuilder = Scenes.Build;
+        EngineLoop.LevelNames = Scenes.Names;
+        EngineLoop.LevelLoaded += name => Console.WriteLine("scene: " + name);
+        EngineLoop.Start(args.Length > 0 ? args[0] : "MainLogo");
+        Frames(1);
+        string line;
+        while (!Application.hasQuit && (line = Console.ReadLine()) != null)
+            Run(line.Trim());
+        return 0;
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count && !Application.hasQuit; i++) EngineLoop.Frame(FrameStep);
+    }
+
+    static void Run(string line)
+    {
+        int space = line.IndexOf(' ');
+        string command = space < 0 ? line : line.Substring(0, space);
+        string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+        switch (command)
+        {
+            case "":
+                return;
+            case "wait":
+                Frames((int)Math.Ceiling(float.Parse(arg, CultureInfo.InvariantCulture) / FrameStep));
+                return;
+            case "tap":
+                GameObject target = Active().FirstOrDefault(g => g.name == arg);
+                if (target == null) Console.WriteLine("no active object " + arg);
+                else if (!UICamera.Tap(target)) Console.WriteLine("tap ignored: " + arg);
+                break;
+            case "touch":
+                Input.Touch(new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
+                Frames(1);
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                break;
+            case "gui":
+                GUI.Press(arg);
+                break;
+            case "screen":
+                PrintScreen();
+                return;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                return;
+        }
+        Frames(1);
+    }
+
+    static GameObject[] Active() => UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).ToArray();
+
+    /// <summary>Prints the active labels, sprites and buttons, and what OnGUI showed.</summary>
+    static void PrintScreen()
+    {
+        Console.WriteLine("screen of " + Application.loadedLevelName + ":");
+        foreach (GameObject go in Active())
+        {
+            foreach (UILabel label in go.GetComponents<UILabel>().Where(l => l.enabled))
+                Console.WriteLine("  label " + go.name + ": " + label.text);
+            foreach (UISprite sprite in go.GetComponents<UISprite>().Where(s => s.enabled))
+                Console.WriteLine("  sprite " + go.name + ": " + sprite.spriteName);
+            UIButton button = go.GetComponent<UIButton>();
+            if (button || go.GetComponent<UIButtonMessage>())
+                Console.WriteLine("  button " + go.name + (button && !button.isEnabled ? " (disabled)" : ""));
+        }
+        foreach (string shown in GUI.Shown) Console.WriteLine("  gui " + shown);
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for NGUI's core widgets and events: widgets keep text, colour, sprite name, size and depth;
+// UICamera delivers a tap as OnPress(true), OnPress(false), OnClick; UIButtonMessage sends its function
+// to its target; NGUITools.SetActive is recursive. Nothing is drawn.
+using System.Linq;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+
+    public Color color = Color.white;
+    public Pivot pivot = Pivot.Center;
+    public int width = 100;
+    public int height = 100;
+    public int depth;
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName = "";
+    public void MakePixelPerfect() { }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = "";
+}
+
+public class UIPanel : MonoBehaviour { }
+
+public class UIButton : MonoBehaviour
+{
+    public bool isEnabled = true;
+    public string normalSprite = "";
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        if (enabled && !string.IsNullOrEmpty(functionName)) (target ? target : gameObject).SendMessage(functionName, gameObject);
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    /// <summary>Taps an object as a finger on the screen would: only when a UICamera of its UI root is on, and not on a disabled button.</summary>
+    public static bool Tap(GameObject target)
+    {
+        UICamera[] cameras = target.transform.root.GetComponentsInChildren<UICamera>(true);
+        if (cameras.Length == 0) cameras = FindObjectsOfType(typeof(UICamera)).Cast<UICamera>().ToArray();
+        if (!cameras.Any(c => c.isActiveAndEnabled)) return false;
+        UIButton button = target.GetComponent<UIButton>();
+        if (button && !button.isEnabled) return false;
+        target.SendMessage("OnPress", true);
+        target.SendMessage("OnPress", false);
+        target.SendMessage("OnClick");
+        return true;
+    }
+}
+
+public static class NGUITools
+{
+    public static void SetActive(GameObject go, bool state)
+    {
+        if (go) go.SetActiveRecursively(state);
+    }
+}

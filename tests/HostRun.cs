@@ -1,0 +1,34 @@
+using System.Diagnostics;
+
+/// <summary>Runs the host (the README's start) on a scene with commands, against one data folder.</summary>
+public sealed class HostRun : IDisposable
+{
+    public readonly string DataDir = Directory.CreateTempSubdirectory("game-data-").FullName;
+
+    /// <summary>The host's output for these commands, one line a command.</summary>
+    public string Play(string scene, params string[] commands)
+    {
+        var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), scene })
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        start.Environment["GAME_DATA_DIR"] = DataDir;
+        using Process host = Process.Start(start);
+        Task<string> output = host.StandardOutput.ReadToEndAsync();
+        Task<string> errors = host.StandardError.ReadToEndAsync();
+        foreach (string command in commands) host.StandardInput.WriteLine(command);
+        host.StandardInput.Close();
+        if (!host.WaitForExit(60000)) host.Kill();
+        Assert.True(errors.Result == "", errors.Result);
+        return output.Result;
+    }
+
+    /// <summary>A value the game saved in the PlayerPrefs store.</summary>
+    public string Saved(string key) =>
+        File.ReadAllLines(Path.Combine(DataDir, "PlayerPrefs.txt")).Select(l => l.Split('\t'))
+            .Where(p => Uri.UnescapeDataString(p[0]) == key).Select(p => Uri.UnescapeDataString(p[1])).SingleOrDefault();
+
+    public void Dispose() => Directory.Delete(DataDir, true);
+}
