@@ -1,5 +1,8 @@
 using System.Diagnostics;
 
+// Tests that call the game in this process share its static state, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Runs the host (the README's start) on a scene with commands, against one data folder.</summary>
 public sealed class HostRun : IDisposable
 {
