@@ -1,11 +1,12 @@
 // The host's scene table: for each scene name the game loads, the objects and scripts the editor's
 // scene holds, with the scripts' inspector fields filled and each button wired to its handler.
+// Each scene's builder beyond the logo lives in a file of its own (Scenes.NAME.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {

@@ -224,7 +224,7 @@ public class EnemyWayPoint : MonoBehaviour {
 								current_aiType = filterAIType(point.flags_AI_Type);
 								if(current_aiType.length!=0){
 									foreach(int aiType in current_aiType){
-										if(aiType==(int)EnemyAI_Type.RUN_ATTACK){
+										if(aiType==(int)EnemyAI_Type.RUNNING_ATTACK){
 											runAttackList.Add(getPointIdx(point));
 											if(current_aiType.length==1){
 												justRunAttackList.Add(getPointIdx(point));												

@@ -57,7 +57,7 @@ public class GameUnlockHandler : MonoBehaviour
     //從Pass the preiview page 離開
     public virtual void OnButtonQuit()
     {
-        ConstInstance.PlaySound(_bgmListIndex.SE_ClickButton);
+        ConstInstance.PlaySound((int)SoundIdx.Button);
 
         showPage(false);
 

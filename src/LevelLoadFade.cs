@@ -23,6 +23,7 @@ public class LevelLoadFade : MonoBehaviour
 	public virtual void FadeAndLoadLevel(string levelName, bool isMenu)
 	{
 		if (isLoading) return;
+		ConstInstance.beforeSceneName = Application.loadedLevelName;
 		StartCoroutine(doFadeAndLoad(levelName, isMenu ? menuFadeTime : levelFadeTime));
 	}
 

@@ -207,7 +207,7 @@ public class LevelTabHandler : MonoBehaviour {
 		// pending.
 		if(isPause) return;
 		
-		ConstInstance.PlaySound(SOUND_TYPE.BUTTON_CLICK);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		
 		isPause = true;
 		if(gameLevelSelectMain) gameLevelSelectMain.setPause(isPause);
@@ -295,7 +295,7 @@ public class LevelTabHandler : MonoBehaviour {
 	
 	public virtual void OnClickPlay(GameObject gameObject){
 		if(ConstInstance.isTeaching()) return;
-		ConstInstance.PlaySound(SOUND_TYPE.BUTTON_CLICK);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log("LevelTabHandler OnClickPlay");
 		
 		if(canPlay()){

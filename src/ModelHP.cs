@@ -584,7 +584,7 @@ public class ModelHP : MonoBehaviour
 		if (helmetPointTF.Length == 0 || helmetParticle == null) return;
 		
 		int index = Random.Range(0, helmetPointTF.Length);
-		EffectAmountManager.addObject((int)EFFECTKIND.HELMETBREAKER, helmetParticle, helmetPointTF[index].position, helmetPointTF[index].rotation);
+		EffectAmountManager.addObject((int)EFFECTKIND.Helmet, helmetParticle, helmetPointTF[index].position, helmetPointTF[index].rotation);
 		
 	}
 	

@@ -113,6 +113,7 @@ public class PlayerInfo {
 		// Slot 2 is topped up first, then slots 0 and 1 get a full magazine.
 		addSupplyBullet(2);
 		for(var i=0; i<2; i++) {
+			if(EquipmentIndex[i] == -1) continue;
 			int magazineCount = LevelData.getWeaponDataMagazineCount(i, ConstInstance.getLevelDataEquipmentID(i), ConstInstance.getStoreItemDataMagazineCount(i, EquipmentIndex[i]));
 			// Weapons with reload time -1 use no reserve, so only the magazine is refilled.
 			if(LevelData.getWeaponReloadTime(i, ConstInstance.getLevelDataEquipmentID(i), 0) == -1)// no need to reload

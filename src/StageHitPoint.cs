@@ -64,7 +64,7 @@ public class StageHitPoint:MonoBehaviour {
 		}
 	}
 	public virtual EFFECTKIND getHitPointEffectKind ( int _idx ) {
-		return _idx < hitPoint.Length ? hitPoint[_idx].effectKind:EFFECTKIND.Other;
+		return _idx < hitPoint.Length ? hitPoint[_idx].effectKind:EFFECTKIND.Max;
 	}
 	public virtual void setAllHitPointEffectKind ( GameObject _particle_obj ) {
 		if ( hitPoint.Length == 0 ) 	return;

@@ -690,7 +690,7 @@ public class WeaponsManager : MonoBehaviour {
             // [1].
             if (!tmp_isHostage) tmp_isHostage = ConstInstance.getIsTrainigMiniGameMode();
             bool isHostage = tmp_isHostage;
-            if (modelHp_cs.applyDamage(damage_calc, !isHostage, (!isHit)?HurtKind.FromOther : HurtKind.FromHead, hit_fly_pow, 0.5f, hit.point, ishardhit))
+            if (modelHp_cs.applyDamage(damage_calc, !isHostage, (!isHit)?HurtKind.Gun : HurtKind.HeadShot, hit_fly_pow, 0.5f, hit.point, ishardhit))
             {
                 if (!isHostage) retObj[2]++;
             }

@@ -69,3 +69,59 @@ public static class NGUITools
         if (go) go.SetActiveRecursively(state);
     }
 }
+
+/// <summary>Lays its active children out in rows of `columns` (0: one row), in name order, spaced by their widget size plus padding.</summary>
+public class UITable : MonoBehaviour
+{
+    public int columns;
+    public Vector2 padding = Vector2.zero;
+    public bool repositionNow;
+
+    public void Reposition()
+    {
+        repositionNow = false;
+        Transform[] children = transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).OrderBy(t => t.name).ToArray();
+        for (int i = 0; i < children.Length; i++)
+        {
+            UIWidget widget = children[i].GetComponentInChildren<UIWidget>();
+            float w = (widget ? widget.width : 0) + 2 * padding.x, h = (widget ? widget.height : 0) + 2 * padding.y;
+            int column = columns > 0 ? i % columns : i, row = columns > 0 ? i / columns : 0;
+            children[i].localPosition = new Vector3(column * w, -row * h, 0);
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (repositionNow) Reposition();
+    }
+}
+
+/// <summary>Turns the press, click and drag messages an object receives into delegate calls.</summary>
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+    public VectorDelegate onDrag;
+
+    public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
+
+    void OnClick() => onClick?.Invoke(gameObject);
+    void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
+    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
+}
+
+public class UIInput : MonoBehaviour
+{
+    public string value = "";
+}
+
+public class UIDraggableCamera : MonoBehaviour { }
+
+public class UIDragCamera : MonoBehaviour
+{
+    public UIDraggableCamera draggableCamera;
+}

@@ -13,6 +13,7 @@ namespace UnityEngine
     {
         static float levelStart;
         public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
@@ -55,6 +56,8 @@ namespace UnityEngine
         /// <summary>True once Quit was called; the host stops playing.</summary>
         public static bool hasQuit { get; private set; }
 
+        /// <summary>Opens an address: printed, nothing is reached.</summary>
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
         public static void LoadLevel(string name) => EngineLoop.RequestLevel(name);
         public static void LoadLevel(int index) => EngineLoop.RequestLevel(EngineLoop.LevelNames[index]);
         public static void Quit()

@@ -11,6 +11,9 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
+        /// <summary>An engine component that advances with the frame (animation, particles, rigidbodies).</summary>
+        public interface ITicking { void Tick(float dt); }
+
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<MonoBehaviour> loading = new List<MonoBehaviour>();
@@ -134,6 +137,10 @@ namespace UnityEngine
         public static void Frame(float seconds)
         {
             Time.BeginFrame(seconds);
+            Physics.Step();
+            foreach (GameObject go in SceneObjects().Where(g => g.activeInHierarchy).ToArray())
+                foreach (ITicking t in go.components.OfType<ITicking>().ToArray())
+                    t.Tick(Time.deltaTime);
             foreach (MonoBehaviour mb in Running())
                 if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
                 {
