@@ -11,8 +11,17 @@ public static partial class Scenes
     static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {
         { "MainLogo", MainLogo },
-        { "MainMenu", () => { } },
+        { "MainMenu", MainMenu },
+        { "GameLevelSelect", GameLevelSelect },
+        { "IAPStore", IAPStore },
+        { "GunShop", GunShop },
     };
+
+    static Scenes()
+    {
+        foreach (string level in LevelResourceLoader.levelNames.SelectMany(names => names))
+            if (!table.ContainsKey(level)) table[level] = Level;
+    }
 
     public static string[] Names => table.Keys.ToArray();
 
