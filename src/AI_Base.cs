@@ -851,4 +851,72 @@ public class AI_Base : UnityEngine.MonoBehaviour
     }
 
     public virtual void Main() { }
+
+    // The states and hooks the subclasses override. AI_Base keeps no state of its own, so the
+    // states do nothing here; each subclass dispatches its ai_status to them.
+    public virtual void resetActionData() { }
+    public virtual void resetALL() { resetActionData(); }
+    public virtual void do_INIT() { }
+    public virtual void do_ENTER() { }
+    public virtual void do_FORWARD() { }
+    public virtual void do_IDLE() { }
+    public virtual void do_AWAKE() { }
+    public virtual void do_SELECT_POSTURE() { }
+    public virtual void do_SELECT_TARGET() { }
+    public virtual void do_WAIT_ATTACK() { }
+    public virtual void do_ATTACK() { }
+    public virtual void do_DODGE() { }
+    public virtual void do_SHIFT_DEFENCE() { }
+    public virtual void do_LOAD() { }
+    public virtual void do_RELOAD() { }
+    public virtual void do_SUPPLY() { }
+    public virtual void do_ACTION() { }
+    public virtual void do_WITHDRAW() { }
+    public virtual void setWITHDRAW() { }
+    public virtual void do_RUNAWAY() { }
+    public virtual void do_FLASH() { }
+    public virtual void do_INTERRUPT() { }
+    public virtual void do_FIGHTOFF() { }
+    public virtual void do_SwitchAIMode() { }
+    public virtual void goNext() { }
+    public virtual void skipOneAttack() { }
+    public virtual void getNextPoint() { }
+    public virtual void OnDestroy() { }
+
+    // Boss hooks: ModelHP calls the hit, interrupt and start events through its fw delegates.
+    public virtual bool canChangeAIMode() { return false; }
+    public virtual void getHitEvent() { }
+    public virtual void getInterruptEvent() { }
+    public virtual void startAI() { }
+    public virtual void checkHP() { }
+    public virtual void changeAIMode() { }
+    public virtual void resetAIMode() { }
+    public virtual void resetInterruptDamage() { }
+
+    public virtual void setCharacterController(bool _enable)
+    {
+        checkCharacterController();
+        if (characterController) characterController.enabled = _enable;
+    }
+
+    /// <summary>Rises straight up to the waypoint's height; true once there.</summary>
+    public virtual bool GetUpMove(float speed)
+    {
+        var position = transform.position;
+        position.y = UnityEngine.Mathf.Min(position.y + speed * UnityEngine.Time.deltaTime, target_waypointPosition.y);
+        transform.position = position;
+        return position.y >= target_waypointPosition.y;
+    }
+
+    /// <summary>Sinks straight down to the waypoint's height; true once there.</summary>
+    public virtual bool GetDownMove(float speed)
+    {
+        var position = transform.position;
+        position.y = UnityEngine.Mathf.Max(position.y - speed * UnityEngine.Time.deltaTime, target_waypointPosition.y);
+        transform.position = position;
+        return position.y <= target_waypointPosition.y;
+    }
+
+    /// <summary>Flies to the waypoint; true once there.</summary>
+    public virtual bool doFlyMove(float speed) { return do3DMove(speed); }
 }

@@ -298,6 +298,12 @@ public class EnemyWayPoint : MonoBehaviour {
 	public static int DODGE_SETTING_DODGE = 2;
 	public static int DODGE_SETTING_SHIFT_DEFENCE = 3;
 	public static int DODGE_SETTING_TURN_POINT;
+
+	// ParseEnumNames' field for the AI flags, and the EnemyAI_Type flags as flags_AI_Type holds them.
+	public static int FLAGS_FIELD_AI = 0;
+	public static int LIFT = (int)EnemyAI_Type.LIFT;
+	public static int MOVING = (int)EnemyAI_Type.MOVING;
+	public static int RUNNING_ATTACK = (int)EnemyAI_Type.RUNNING_ATTACK;
 			
 	public float randomRange = 2; 
 	public float randomRangeY = 2;

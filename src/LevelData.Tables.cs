@@ -1004,4 +1004,25 @@ public partial class LevelData
 
 	/// <summary>[IAPData item index] the carrier-billing prices.</summary>
 	public static string[] IAP_Item_PRICE_VELNENO = new string[] { "-1", "6", "12", "20", "29", "-1", "12", "-1", "0.1", "29", "15", "29" };
+
+	/// <summary>
+	/// A new NPC model of MODELLIST row npcIdx, with the EQUIPLIST weapons equip1 (right hand) and
+	/// equip2 (left hand; -1 leaves a hand empty) and the animator set animatorIdx; null when the
+	/// prefab is missing.
+	/// </summary>
+	public static GameObject LoadModelPrefab(int npcIdx, int equip1, int equip2, int animatorIdx)
+	{
+		object[] row = MODELLIST[npcIdx];
+		GameObject prefab = Resources.Load("Prefab/npc/" + row[0]) as GameObject;
+		if (prefab == null)
+		{
+			if (Debug.isDebugBuild) Debug.LogError("LoadModelPrefab : Prefab/npc/" + row[0] + "  is Empty!");
+			return null;
+		}
+		GameObject obj = Instantiate(prefab) as GameObject;
+		ModelBodyAnimator bodyScript = obj.GetComponent<ModelBodyAnimator>();
+		bodyScript.SetModelIndex((int)row[1], (int)row[2], animatorIdx);
+		bodyScript.SetWeaponName("Prefab/weapons/", equip1 == -1 ? "" : EQUIPLIST[equip1], equip2 == -1 ? "" : EQUIPLIST[equip2]);
+		return obj;
+	}
 }

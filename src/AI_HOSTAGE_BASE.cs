@@ -1,0 +1,98 @@
+using System;
+
+/// <summary>
+/// A per-frame state machine for hostages, like AI_ENEMY_BASE for enemies: Update runs the do_
+/// handler matching ai_status, and subclasses override the handlers they use. targetedStatus
+/// says whether enemies may take the hostage as their target.
+/// </summary>
+[Serializable]
+public class AI_HOSTAGE_BASE : AI_Base
+{
+	[NonSerialized]
+	protected static int STATUS_INIT;
+	[NonSerialized]
+	protected static int STATUS_ENTER = 1;
+	[NonSerialized]
+	protected static int STATUS_HELP = 2;
+	[NonSerialized]
+	protected static int STATUS_FORWARD = 3;
+	[NonSerialized]
+	protected static int STATUS_AFRAID = 4;
+	[NonSerialized]
+	protected static int STATUS_THANKS = 5;
+	[NonSerialized]
+	protected static int STATUS_WITHDRAW = 6;
+	[NonSerialized]
+	protected static int STATUS_RUNAWAY = 7;
+
+	[NonSerialized]
+	public static int TARGET_NOT_AVAILABLE;
+	[NonSerialized]
+	public static int TARGET_AVAILABLE = 1;
+
+	protected int ai_status;
+	public int targetedStatus;
+
+	public AI_HOSTAGE_BASE()
+	{
+		this.ai_status = AI_HOSTAGE_BASE.STATUS_INIT;
+		this.targetedStatus = AI_HOSTAGE_BASE.TARGET_NOT_AVAILABLE;
+	}
+
+	public override void Start()
+	{
+		base.Start();
+		if (this.AI_Data != null) this.temp_data = AI_Base.ArrayConvertToFloat(this.AI_Data);
+	}
+
+	public override void Update()
+	{
+		base.Update();
+		int num = this.ai_status;
+		if (num == AI_HOSTAGE_BASE.STATUS_INIT) this.do_INIT();
+		else if (num == AI_HOSTAGE_BASE.STATUS_ENTER) this.do_ENTER();
+		else if (num == AI_HOSTAGE_BASE.STATUS_HELP) this.do_HELP();
+		else if (num == AI_HOSTAGE_BASE.STATUS_FORWARD) this.do_FORWARD();
+		else if (num == AI_HOSTAGE_BASE.STATUS_AFRAID) this.do_AFRAID();
+		else if (num == AI_HOSTAGE_BASE.STATUS_THANKS) this.do_THANKS();
+		else if (num == AI_HOSTAGE_BASE.STATUS_WITHDRAW) this.do_WITHDRAW();
+		else if (num == AI_HOSTAGE_BASE.STATUS_RUNAWAY) this.do_RUNAWAY();
+	}
+
+	public virtual void doStart()
+	{
+	}
+
+	public virtual void do_HELP()
+	{
+	}
+
+	/// <summary>Called by ModelHP when the hostage is hit.</summary>
+	public virtual void do_HIT()
+	{
+	}
+
+	public virtual void do_AFRAID()
+	{
+	}
+
+	public virtual void stopAFRAID()
+	{
+	}
+
+	public virtual void do_THANKS()
+	{
+	}
+
+	public virtual int getLeftDistance()
+	{
+		return 0;
+	}
+
+	/// <summary>A dead hostage is no longer a target.</summary>
+	public override void do_DEAD()
+	{
+		this.targetedStatus = AI_HOSTAGE_BASE.TARGET_NOT_AVAILABLE;
+		base.do_DEAD();
+	}
+}
