@@ -92,6 +92,7 @@ public class ConstInstance : MonoBehaviour
 	//  Saved state. readFile gives every member its stored value or its default.
 	public static int recordVersion = 1;
 	public static PlayerInfo playerInfo;
+	public static GameControlBase gameControl;
 	/// <summary>[GunShopTabType][store index][column], one entry per LevelData.ItemFullData row.</summary>
 	public static int[][][] StoreItemData;
 	/// <summary>[mode][main]: 1 = open.</summary>

@@ -60,6 +60,8 @@ public class GameControlBase : MonoBehaviour {
     protected GameObject myShowStageLevelObject;
     
     protected bool isShowStageWord;
+    public virtual void Update() {}
+    
     public virtual void Awake() {
         teachingStep=19;
     }

@@ -1,0 +1,652 @@
+using System.Collections;
+using UnityEngine;
+using Array = UnityScript.Lang.Array;
+
+/// <summary>
+/// GameControl's level flow: the level row and its waves (the NPC prototypes of each slot, the
+/// plan of who comes in which wave, spawning along the waypoints), the player's hits, shots and
+/// kills, death and revive, and the end of the level.
+/// </summary>
+public partial class GameControl : GameControlBase
+{
+	// NPC prototypes per slot (keys below 100; corpses under slot + 100) and the idle copies per slot
+	public Hashtable NpcModelBase = new Hashtable();
+	public Hashtable NpcModel = new Hashtable();
+	public GameObject[] NpcObject = new GameObject[0];
+	public GameObject[] saveUpWaveEnemyGameObject = new GameObject[0];
+	public int[] current_level_data;
+
+	bool loaddead;
+	bool isHostageMode;
+	bool isBossAlive;
+	bool showBossWarring;
+	bool isBigHeadMode;
+	bool isSlowMotionMode;
+	bool isSlowMotion;
+	bool isGodMode;
+	bool isPowerUpMode;
+	bool isAmmoUnlimitedMode;
+	bool isRevivePause;
+	[HideInInspector]
+	public bool isSelfWantToExit;
+
+	int currentWaveIndex;
+	int unlimitedWaveIdx;
+	int generateNpcCount;
+	int currentNpcCount;
+	int generateOverlap_count;
+	int currentNPCType = -1;
+	int nextNPCType = -1;
+	int currentHostageWaveIndex;
+	int generateHostageCount;
+	int currentHostageCount;
+	int hostageSaveCount;
+	int hostageKillCount;
+	int BossWarringCount;
+	int preyMissCnt;
+	int preyMissMax;
+	int huntingMeat;
+	int currentHuntingCombo;
+	int bestHuntingCombo;
+	int iapIdx;
+
+	float wavePassTime;
+	float waveLimitTime;
+	float waveIntervalPassTime;
+	float generatePassTime;
+	float timeLeft;
+	float BossWarringPass;
+	public float BossWarringTime = 3;
+	float bigHeadTime;
+	float bigHeadTimeCnt;
+	float slowMotionTimeMode;
+	float slowMotionTimeModeCnt;
+	float godModeTime;
+	float godModeTimeCnt;
+	float powerUpModeTime;
+	float powerUpModeTimeCnt;
+	float powerUpModeNumber = 2;
+	float ammoUnlimitedModeTime;
+	float ammoUnlimitedModeTimeCnt;
+	public float askReviveTime = 5;
+	float askReviveTimeCnt;
+	float gameOverTimePass;
+	public float gameOverTimePeriod = 2;
+	public float deadSlowMotionScale = 0.3f;
+
+	public AI_VIP ai_VIP;
+	public ModelHP HP_Boss;
+	public UISprite[] gui_gameModeTexture2 = new UISprite[5];
+	public UILabel[] gui_gameModeText2 = new UILabel[5];
+	public UILabel gui_hpText;
+	public UILabel gui_waveText;
+	public GameObject gui_failMask;
+	public OnOffEffect godModeScript;
+	public GameObject powerUpParticle;
+	public InputControl inputControlScript;
+	MusicObject musicScript;
+	public GameTeachHandler gameTeachHandler;
+	public GameReviveHandler gameReviveHandler;
+	GAME_RESULT gameResult = GAME_RESULT.LEVEL_FAIL;
+	REVIVE_STATE reviveState = REVIVE_STATE.REVIVE_READY;
+
+	// the wave plan: for each wave the slots of the NPCs it brings, in order
+	Array wavePlan = new Array();
+	Array waveQueue = new Array();
+	Array hostageWavePlan = new Array();
+	Array hostageQueue = new Array();
+	// the slot of each live NPC
+	Hashtable npcSlot = new Hashtable();
+	GameObject npcModelRoot;
+
+	public override void Awake()
+	{
+		base.Awake();
+		ConstInstance.gameControl = this;
+		playerInfo = ConstInstance.playerInfo;
+		playerInfo.resetGameInfo();
+		inputControl = inputControlScript;
+		animatedNGUIObject = FindObjectOfType(typeof(AnimatedNGUIObject)) as AnimatedNGUIObject;
+	}
+
+	//==================== Waves
+	/// <summary>
+	/// Reads the level row, finds the waypoints and loads one prototype of each NPC slot under the
+	/// "NpcModel" root.
+	/// </summary>
+	public virtual void InitWaves()
+	{
+		current_level_data = LevelData.getLevelData();
+		GameMode mode = ConstInstance.gameMode;
+		isHostageMode = mode == GameMode.Hostage;
+		generateOverlap_count = current_level_data[(int)LEVEL_DATA_COL.WAVE_OVERLAP_COUNT];
+		if (mode == GameMode.Survival || mode == GameMode.Boss || mode == GameMode.Assault)
+			timeLeft = current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
+		if (mode == GameMode.Hunting) preyMissMax = current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2];
+		currentWaveIndex = 0;
+		currentHostageWaveIndex = 0;
+		generateNpcCount = 0;
+		currentNpcCount = 0;
+		generateHostageCount = 0;
+		currentHostageCount = 0;
+
+		EnemyWayPoint.RebuildWaypointList();
+
+		npcModelRoot = new GameObject("NpcModel");
+		for (int i = 0; i < current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++)
+		{
+			Array list = new Array();
+			GameObject go = LevelData.LoadModelPrefab(npcData(i, LEVEL_DATA_COL.NPC_MODEL), npcData(i, LEVEL_DATA_COL.NPC_EQUIPMENT1), npcData(i, LEVEL_DATA_COL.NPC_EQUIPMENT2), npcData(i, LEVEL_DATA_COL.NPC_ANIMATOR_IDX));
+			if (go)
+			{
+				go.transform.parent = npcModelRoot.transform;
+				go.transform.localPosition = Vector3.zero;
+				go.SetActive(false);
+				list.Add(go);
+			}
+			NpcModelBase.Add(i, list);
+			NpcModel.Add(i, new Array());
+		}
+	}
+
+	/// <summary>A column of NPC slot's part of the level row.</summary>
+	public virtual int npcData(int slot, LEVEL_DATA_COL col)
+	{
+		return current_level_data[(int)col + slot * ((int)LEVEL_DATA_COL.NPC_MONEY - (int)LEVEL_DATA_COL.NPC_MODEL + 1)];
+	}
+
+	public virtual bool isHostageSlot(int slot)
+	{
+		return npcData(slot, LEVEL_DATA_COL.NPC_POINT_KIND) == (int)NPC_TYPE.HOSTAGE;
+	}
+
+	/// <summary>
+	/// The plan of every wave: from its first wave on, a slot brings NPC_COUNT NPCs a wave until
+	/// NPC_COUNT_LIMIT of it have come. Hostage slots make their own plan in hostage mode.
+	/// </summary>
+	public virtual void prepareGenerateAllNpc()
+	{
+		wavePlan = new Array();
+		hostageWavePlan = new Array();
+		int slots = current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT];
+		int[] left = new int[slots];
+		for (int i = 0; i < slots; i++) left[i] = npcData(i, LEVEL_DATA_COL.NPC_COUNT_LIMIT);
+		for (int w = 0; w < current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; w++)
+		{
+			Array wave = new Array();
+			Array hostageWave = new Array();
+			for (int i = 0; i < slots; i++)
+			{
+				if (npcData(i, LEVEL_DATA_COL.NPC_WAVE_START) > w) continue;
+				int count = Mathf.Min(npcData(i, LEVEL_DATA_COL.NPC_COUNT), left[i]);
+				left[i] -= count;
+				for (int n = 0; n < count; n++)
+				{
+					if (isHostageMode && isHostageSlot(i)) hostageWave.Add(i);
+					else wave.Add(i);
+				}
+			}
+			wavePlan.Add(wave);
+			hostageWavePlan.Add(hostageWave);
+		}
+	}
+
+	/// <summary>The endless waves after the scripted ones: SWAVE_COUNT NPCs of slot SWAVE_INDEX a wave.</summary>
+	public virtual void prepareGenerateHuntingUnlimitedNpc()
+	{
+		int slot = current_level_data[(int)LEVEL_DATA_COL.SWAVE_INDEX + npcSlotsOffset()];
+		int count = Mathf.Max(1, current_level_data[(int)LEVEL_DATA_COL.SWAVE_COUNT + npcSlotsOffset()]);
+		unlimitedWaveIdx = wavePlan.length;
+		Array wave = new Array();
+		for (int n = 0; n < count; n++) wave.Add(slot);
+		wavePlan.Add(wave);
+		hostageWavePlan.Add(new Array());
+	}
+
+	/// <summary>How far the SWAVE columns sit past their enum place: the slots beyond the first.</summary>
+	public virtual int npcSlotsOffset()
+	{
+		return (current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT] - 1) * ((int)LEVEL_DATA_COL.NPC_MONEY - (int)LEVEL_DATA_COL.NPC_MODEL + 1);
+	}
+
+	/// <summary>The next wave: its NPCs are queued and its clock starts.</summary>
+	public virtual void setNextWave(bool hostage)
+	{
+		if (hostage)
+		{
+			if (currentHostageWaveIndex < hostageWavePlan.length)
+				hostageQueue = new Array((IEnumerable)hostageWavePlan[currentHostageWaveIndex]);
+			currentHostageWaveIndex++;
+			generateHostageCount = hostageQueue.length;
+			return;
+		}
+		int idx = Mathf.Min(currentWaveIndex, wavePlan.length - 1);
+		waveQueue = idx >= 0 ? new Array((IEnumerable)wavePlan[idx]) : new Array();
+		currentWaveIndex++;
+		generateNpcCount = waveQueue.length;
+		waveLimitTime = current_level_data[(int)LEVEL_DATA_COL.WAVE_LIMIT_TIME];
+		wavePassTime = 0;
+		waveIntervalPassTime = 0;
+		generatePassTime = current_level_data[(int)LEVEL_DATA_COL.WAVE_GENERATE_TIME];
+		currentNPCType = waveQueue.length > 0 ? (int)waveQueue[0] : -1;
+		nextNPCType = currentNPCType;
+		updateGUI();
+		if (Debug.isDebugBuild) Debug.Log("wave " + currentWaveIndex + "/" + current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT] + ": " + generateNpcCount + " npc");
+	}
+
+	/// <summary>True once WAVE_INTERVAL_TIME has passed while the next wave waits.</summary>
+	public virtual bool checkWaveInterval(bool hostage)
+	{
+		waveIntervalPassTime += Time.deltaTime;
+		if (waveIntervalPassTime < current_level_data[(int)LEVEL_DATA_COL.WAVE_INTERVAL_TIME]) return false;
+		waveIntervalPassTime = 0;
+		return true;
+	}
+
+	/// <summary>
+	/// Every WAVE_GENERATE_TIME the next queued NPC comes in, while fewer than WAVE_MODLE_LIMIT
+	/// are alive and their weight stays within WAVE_WEIGHT_LIMIT.
+	/// </summary>
+	public virtual void generateNpcCheck(bool hostage)
+	{
+		Array queue = hostage ? hostageQueue : waveQueue;
+		if (queue.length == 0) return;
+		generatePassTime += hostage ? 0 : Time.deltaTime;
+		if (!hostage && generatePassTime < current_level_data[(int)LEVEL_DATA_COL.WAVE_GENERATE_TIME]) return;
+		int slot = (int)queue[0];
+		if (currentNpcCount >= current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT]) return;
+		if (liveWeight() + npcData(slot, LEVEL_DATA_COL.NPC_WEIGHT) > current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]) return;
+		GameObject npc = createNpc(slot);
+		queue.RemoveAt(0);
+		if (hostage) generateHostageCount = queue.length;
+		else
+		{
+			generateNpcCount = queue.length;
+			generatePassTime = 0;
+			currentNPCType = slot;
+			nextNPCType = queue.length > 0 ? (int)queue[0] : -1;
+		}
+		if (npc == null) return;
+		addNpcObject(npc);
+		npcSlot[npc] = slot;
+		if (hostage) currentHostageCount++;
+		else currentNpcCount++;
+	}
+
+	public virtual int liveWeight()
+	{
+		int weight = 0;
+		foreach (GameObject go in NpcObject)
+			if (go && npcSlot.Contains(go)) weight += npcData((int)npcSlot[go], LEVEL_DATA_COL.NPC_WEIGHT);
+		return weight;
+	}
+
+	/// <summary>
+	/// An NPC of the slot at one of its spawn points: an idle copy or a new one of the prototype,
+	/// with its profile, AI, waypoint, attack and HP.
+	/// </summary>
+	public virtual GameObject createNpc(int slot)
+	{
+		Array prototypes = NpcModelBase[slot] as Array;
+		if (prototypes == null || prototypes.length == 0) return null;
+		Array points = EnemyWayPoint.NpcIDHashtable[slot] as Array;
+		if (points == null || points.length == 0)
+		{
+			if (Debug.isDebugBuild) Debug.LogError("generateNpcCheck: no waypoint for npc slot " + slot);
+			return null;
+		}
+		GameObject prototype = prototypes[0] as GameObject;
+		GameObject npc = Instantiate(prototype) as GameObject;
+		npc.name = prototype.name;
+		npc.transform.parent = null;
+		int pointIdx = (int)points[Random.Range(0, points.length)];
+		EnemyWayPoint point = EnemyWayPoint.Find(pointIdx);
+		if (point) npc.transform.position = point.transform.position;
+		npc.SetActive(true);
+
+		int[] profile = LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
+		AI_Base ai = npc.GetComponent(typeof(AI_Base)) as AI_Base;
+		if (ai)
+		{
+			ai.NpcID = slot;
+			ai.setProfile(profile);
+			ai.setAIData(0);
+			ai.setWayPoint(pointIdx);
+			ai.setDynamic(ConstInstance.dynamicMode);
+			ai.setLook(true, true);
+			ai.setWaveAttackHostageWeight(current_level_data[(int)LEVEL_DATA_COL.WAVE_ATTACK_HOSTAGE_WEIGHT]);
+		}
+		ModelHP hp = npc.GetComponent<ModelHP>();
+		if (hp)
+		{
+			hp.setDamageHP(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK), npcData(slot, LEVEL_DATA_COL.NPC_HP));
+			hp.setEnemyDamage(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK));
+		}
+		if (ai) ai.setStart();
+		return npc;
+	}
+
+	public virtual void addNpcObject(GameObject npc)
+	{
+		GameObject[] list = new GameObject[NpcObject.Length + 1];
+		NpcObject.CopyTo(list, 0);
+		list[NpcObject.Length] = npc;
+		NpcObject = list;
+	}
+
+	/// <summary>Takes an NPC off the live list; false when it was not on it.</summary>
+	public virtual bool removeNpcObject(GameObject npc)
+	{
+		int idx = System.Array.IndexOf(NpcObject, npc);
+		if (idx < 0) return false;
+		GameObject[] list = new GameObject[NpcObject.Length - 1];
+		System.Array.Copy(NpcObject, 0, list, 0, idx);
+		System.Array.Copy(NpcObject, idx + 1, list, idx, NpcObject.Length - idx - 1);
+		NpcObject = list;
+		return true;
+	}
+
+	/// <summary>An NPC leaves the level alive.</summary>
+	public virtual void eraseNpc(GameObject npc)
+	{
+		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
+		if (!removeNpcObject(npc)) return;
+		npcSlot.Remove(npc);
+		if (isHostageMode && slot >= 0 && isHostageSlot(slot))
+		{
+			currentHostageCount--;
+			hostageSaveCount++;
+		}
+		else currentNpcCount--;
+		if (ConstInstance.gameMode == GameMode.Hunting)
+		{
+			preyMissCnt++;
+			bestHuntingCombo = Mathf.Max(bestHuntingCombo, currentHuntingCombo);
+			currentHuntingCombo = 0;
+		}
+	}
+
+	public virtual int getCurrentWaveIndex()
+	{
+		return currentWaveIndex;
+	}
+
+	public virtual int getCurrentNpcCount()
+	{
+		return currentNpcCount;
+	}
+
+	//==================== Start and end
+	public virtual void doGameStart()
+	{
+		gameStatus = GAME_STATUS_RUN;
+		if (ConstInstance.gameMode == GameMode.Boss) showBossWarring = true;
+		updateGUI();
+	}
+
+	public virtual void doGameOver()
+	{
+		isGameOver = true;
+		gameStatus = GAME_STATUS_GAMEOVER;
+		gameOverTimePass = Time.realtimeSinceStartup;
+		isSlowMotion = false;
+		Time.timeScale = currentTimeScale;
+		inputControl.Pause();
+		if (gameResult == GAME_RESULT.LEVEL_FAIL && gui_failMask) gui_failMask.SetActive(true);
+		int banner = gameResult == GAME_RESULT.LEVEL_CLEAR ? 1 : 2;
+		if (!isSelfWantToExit && banner < showStageLevelObject.Length) AddShowStageLevelObject(banner);
+		if (Debug.isDebugBuild) Debug.Log("doGameOver: " + gameResult);
+	}
+
+	public override void setGameOver(bool isDead)
+	{
+		setGameOver(isDead, false);
+	}
+
+	/// <summary>
+	/// The player died (isDead; with isSlowMotion the revive prompt comes first) or quit the
+	/// level from the pause menu.
+	/// </summary>
+	public override void setGameOver(bool isDead, bool isSlowMotion)
+	{
+		if (isGameOver || gameStatus == GAME_STATUS_SLOWMOTION) return;
+		gameResult = GAME_RESULT.LEVEL_FAIL;
+		if (!isDead) isSelfWantToExit = true;
+		if (isDead && isSlowMotion && gameReviveHandler)
+		{
+			this.isSlowMotion = true;
+			gameStatus = GAME_STATUS_SLOWMOTION;
+			inputControl.Pause();
+			Time.timeScale = deadSlowMotionScale;
+			reviveState = REVIVE_STATE.REVIVE_ASK;
+			askReviveTimeCnt = Time.realtimeSinceStartup + askReviveTime;
+			gameReviveHandler.showReviveConfirm(true, askReviveTime);
+			return;
+		}
+		doGameOver();
+	}
+
+	public virtual void doReviveCancel()
+	{
+		if (gameReviveHandler) gameReviveHandler.showReviveConfirm(false, 0);
+		reviveState = REVIVE_STATE.REVIVE_FAIL;
+		setPause(false);
+	}
+
+	/// <summary>The revive prompt's buy button: paid in coins, or coins bought first.</summary>
+	public virtual void OnButtonRevive(GameObject go)
+	{
+		if (reviveState != REVIVE_STATE.REVIVE_ASK || isRevivePause) return;
+		isRevivePause = true;
+		if (gameReviveHandler.checkReviveCost()) updatePurchase();
+		else
+		{
+			iapIdx = IAPData.instance.getNeedCoinIndex(gameReviveHandler.getReviveCost() - ConstInstance.getPlayerCoin());
+			StartCoroutine(Revive());
+		}
+	}
+
+	/// <summary>The revive prompt's skip button: off to the gun shop's upgrades.</summary>
+	public virtual void OnButtonReviveSkip(GameObject go)
+	{
+		if (reviveState != REVIVE_STATE.REVIVE_ASK) return;
+		if (gameReviveHandler) gameReviveHandler.showReviveConfirm(false, 0);
+		reviveState = REVIVE_STATE.REVIVE_SKIP;
+		setPause(false);
+	}
+
+	public virtual void updatePurchase()
+	{
+		ConstInstance.updatePlayerCoin(-gameReviveHandler.getReviveCost());
+		playerInfo.updateHP(PlayerInfo.MAX_HP);
+		playerInfo.doReviveUpdateBullet();
+		reviveState = REVIVE_STATE.REVIVE_SUCCESSFUL;
+		gameReviveHandler.showReviveConfirm(false, 0);
+		isSlowMotion = false;
+		Time.timeScale = currentTimeScale;
+		setPause(false);
+		gameStatus = GAME_STATUS_RUN;
+		inputControl.Resume();
+		inputControl.checkBullet(false);
+		isRevivePause = false;
+		updateGUI();
+	}
+
+	public override void setPause(bool pause)
+	{
+		isPause = pause;
+		base.setPause(pause);
+	}
+
+	//==================== The player
+	public override void applyDamage(float damage)
+	{
+		if (gameStatus != GAME_STATUS_RUN || isGodMode) return;
+		bool alive = playerInfo.applyDamage(damage);
+		if (playerScript) playerScript.playAction(Random.Range(0, 2) == 0 ? "Hurt1" : "Hurt2");
+		updateGUI();
+		if (!alive)
+		{
+			if (playerScript) playerScript.setDead();
+			setGameOver(true, true);
+		}
+	}
+
+	public override void updateShot()
+	{
+		playerInfo.updateShot();
+	}
+
+	public override void updateHit(bool isHit)
+	{
+		playerInfo.updateHit(isHit);
+	}
+
+	/// <summary>
+	/// An NPC is killed: an enemy (updateKill) gives its score and money, a head shot counts once;
+	/// a hostage or civilian is a casualty.
+	/// </summary>
+	public override void killNpc(GameObject npc, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL)
+	{
+		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
+		bool isLive = removeNpcObject(npc);
+		npcSlot.Remove(npc);
+		if (updateKill)
+		{
+			playerInfo.updateKill();
+			if (slot >= 0)
+			{
+				playerInfo.killScore += npcData(slot, LEVEL_DATA_COL.NPC_SCORE);
+				playerInfo.killMoney += npcData(slot, LEVEL_DATA_COL.NPC_MONEY);
+			}
+			if (isHeadShot)
+			{
+				playerInfo.updateheadShot();
+				playerInfo.headShotKill++;
+			}
+			if (isGunShot) playerInfo.weaponKills[inputControl.getWeaponMode()]++;
+		}
+		else
+		{
+			playerInfo.casualtyCount++;
+			if (slot >= 0)
+			{
+				playerInfo.casualtyScore += npcData(slot, LEVEL_DATA_COL.NPC_SCORE);
+				playerInfo.casualtyMoney += npcData(slot, LEVEL_DATA_COL.NPC_MONEY);
+			}
+		}
+		if (isLive)
+		{
+			if (isHostageMode && slot >= 0 && isHostageSlot(slot))
+			{
+				currentHostageCount--;
+				hostageKillCount++;
+			}
+			else currentNpcCount--;
+		}
+		updateGUI();
+	}
+
+	public override bool getPowerUpMode()
+	{
+		return isPowerUpMode;
+	}
+
+	public override float getPowerUpModeNumber()
+	{
+		return powerUpModeNumber;
+	}
+
+	public override bool getAmmoUnlimitedMode()
+	{
+		return isAmmoUnlimitedMode;
+	}
+
+	/// <summary>The player's HP, the wave, and the mode's own counter.</summary>
+	public virtual void updateGUI()
+	{
+		if (gui_hpText) gui_hpText.text = "HP " + Mathf.RoundToInt(playerInfo.hp);
+		if (gui_waveText && current_level_data != null) gui_waveText.text = "Wave " + currentWaveIndex + "/" + current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT];
+		UILabel modeText = gui_gameModeText2.Length > 0 ? gui_gameModeText2[0] : null;
+		if (modeText == null) return;
+		switch (ConstInstance.gameMode)
+		{
+		case GameMode.Survival:
+		case GameMode.Boss:
+		case GameMode.Assault:
+			modeText.text = "" + Mathf.Max(0, Mathf.CeilToInt(timeLeft));
+			break;
+		case GameMode.VIP:
+			if (ai_VIP) modeText.text = "" + ai_VIP.getHP();
+			break;
+		case GameMode.Hunting:
+			modeText.text = huntingMeat + "/" + current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
+			break;
+		case GameMode.Hostage:
+			modeText.text = hostageSaveCount + "/" + current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
+			break;
+		}
+	}
+
+	public virtual void clearAnimatedNGUI()
+	{
+		if (animatedNGUIObject) animatedNGUIObject.clearAll();
+	}
+
+	/// <summary>An enemy's miss strikes the scenery near the player.</summary>
+	public virtual void applyStageHitPoint()
+	{
+		foreach (StageHitPoint point in FindObjectsOfType(typeof(StageHitPoint)))
+			point.createHitPointParticle();
+	}
+
+	//==================== Hostages, VIP, prey
+	public virtual int hasAttackableHostage()
+	{
+		for (int i = 0; i < NpcObject.Length; i++)
+			if (NpcObject[i] && npcSlot.Contains(NpcObject[i]) && isHostageSlot((int)npcSlot[NpcObject[i]])) return i;
+		if (ai_VIP && ai_VIP.getHP() > 0) return NpcObject.Length;
+		return -1;
+	}
+
+	public virtual AI_HOSTAGE_BASE getHostage(int idx)
+	{
+		if (idx >= 0 && idx < NpcObject.Length && NpcObject[idx]) return NpcObject[idx].GetComponent(typeof(AI_HOSTAGE_BASE)) as AI_HOSTAGE_BASE;
+		return ai_VIP;
+	}
+
+	public virtual bool isHostageAttackable(GameObject go)
+	{
+		return go && go.activeInHierarchy && go.GetComponent(typeof(AI_HOSTAGE_BASE)) != null;
+	}
+
+	public virtual void updateHostage(bool add, AI_HOSTAGE_BASE hostage)
+	{
+		if (hostage is AI_VIP) ai_VIP = add ? hostage as AI_VIP : null;
+	}
+
+	public virtual void doVIP_GameStop()
+	{
+		waveQueue.Clear();
+		generateNpcCount = 0;
+	}
+
+	public virtual void doVIP_GameOver(bool isDead)
+	{
+		gameResult = isDead ? GAME_RESULT.LEVEL_FAIL : GAME_RESULT.LEVEL_CLEAR;
+		doGameOver();
+	}
+
+	public virtual void updateCivilianKill()
+	{
+		playerInfo.casualtyCount++;
+	}
+
+	public virtual void updateMeat(int npcID)
+	{
+		if (npcID >= 0) huntingMeat += npcData(npcID, LEVEL_DATA_COL.NPC_SCORE) / 10;
+		currentHuntingCombo++;
+		bestHuntingCombo = Mathf.Max(bestHuntingCombo, currentHuntingCombo);
+		updateGUI();
+	}
+}
