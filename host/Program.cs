@@ -44,6 +44,12 @@ public static class Program
                 if (target == null) Console.WriteLine("no active object " + arg);
                 else if (!UICamera.Tap(target)) Console.WriteLine("tap ignored: " + arg);
                 break;
+            case "type":
+                string[] typed = arg.Split(' ', 2);
+                UIInput input = Active().Select(g => g.GetComponent<UIInput>()).FirstOrDefault(i => i && i.name == typed[0]);
+                if (input == null) Console.WriteLine("no active input " + typed[0]);
+                else input.value = typed.Length > 1 ? typed[1] : "";
+                break;
             case "touch":
                 Input.Touch(new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
                 Frames(1);

@@ -40,7 +40,7 @@ public class ConstInstance : MonoBehaviour
 	public const bool useGPGS = true;
 	public const bool useCloudSave = true;
 	public const bool useFlurry = false;
-	public const bool useParse = false;
+	public const bool useParse = true;
 	public const bool useIAPStore = true;
 
 	public const bool useAdMob = true;

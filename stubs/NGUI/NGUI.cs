@@ -1,6 +1,6 @@
 // Stand-in for NGUI's core widgets and events: widgets keep text, colour, sprite name, size and depth;
 // UICamera delivers a tap as OnPress(true), OnPress(false), OnClick; UIButtonMessage sends its function
-// to its target; NGUITools.SetActive is recursive. Nothing is drawn.
+// to its target; NGUITools.SetActive shows a page's parts as NGUI does. Nothing is drawn.
 using System.Linq;
 using UnityEngine;
 
@@ -64,9 +64,22 @@ public class UICamera : MonoBehaviour
 
 public static class NGUITools
 {
+    /// <summary>
+    /// As NGUI does: hiding hides the object only; showing shows it and, when none of its children
+    /// is shown, all of them (the same rule going down), so a shown page keeps its own hidden parts.
+    /// </summary>
     public static void SetActive(GameObject go, bool state)
     {
-        if (go) go.SetActiveRecursively(state);
+        if (!go) return;
+        if (state) Activate(go.transform);
+        else go.SetActive(false);
+    }
+
+    static void Activate(Transform t)
+    {
+        t.gameObject.SetActive(true);
+        if (t.Cast<Transform>().Any(child => child.gameObject.activeSelf)) return;
+        foreach (Transform child in t) Activate(child);
     }
 }
 

@@ -1,6 +1,8 @@
 // Stand-in for the Google Play Games plug-in (Prime31's PlayGameServices and GPGManager): a local
-// sign-in on this machine that always succeeds and reports through the plug-in's events.
+// sign-in on this machine that always succeeds and reports through the plug-in's events; the
+// leaderboards and achievements screens are printed.
 using System;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -15,6 +17,18 @@ namespace Prime31
             signedIn = true;
             GPGManager.authenticationSucceededEvent?.Invoke("local-player");
         }
+
+        public static GPGPlayerInfo getLocalPlayerInfo() => signedIn ? new GPGPlayerInfo { playerId = "local-player", name = "Local Player" } : null;
+
+        public static void showLeaderboards() => Debug.Log("Play Games: leaderboards");
+
+        public static void showAchievements() => Debug.Log("Play Games: achievements");
+    }
+
+    public class GPGPlayerInfo
+    {
+        public string playerId;
+        public string name;
     }
 
     public static class GPGManager

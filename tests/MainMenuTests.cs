@@ -1,0 +1,139 @@
+/// <summary>The main menu: its pages, achievements, help (mail, gift codes), options and quitting.</summary>
+public class MainMenuTests
+{
+    static int SavedCoin(HostRun run) => int.Parse(run.Saved("StoreData_PlayerInfo").Split(',')[1]);
+
+    [Fact]
+    public void EachPageOpensAndComesBack()
+    {
+        using var run = new HostRun();
+        string[] screens = run.Play("MainMenu", "wait 1", "tap ButtonOption", "screen", "tap ButtonBack", "screen",
+            "tap ButtonAchievement", "tap ButtonLeaderboards", "tap ButtonAchievements", "screen", "key Escape", "screen",
+            "tap ButtonHelp", "screen", "tap ButtonBack", "screen",
+            "tap ButtonRating", "screen", "tap ButtonLater", "screen").Split("screen of MainMenu:");
+        Assert.Contains("label SoundVolume: 10", screens[1]);
+        Assert.Contains("Play Games: leaderboards", screens[2]);
+        Assert.Contains("Play Games: achievements", screens[2]);
+        Assert.Contains("label Name: Pistol Master 1", screens[3]);
+        Assert.Contains("button TabItems", screens[5]);
+        Assert.Contains("button ButtonRate", screens[7]);
+        // Back on a page comes back to the menu without also asking to quit.
+        foreach (int back in new[] { 2, 4, 6, 8 })
+        {
+            Assert.Contains("button ButtonPlay", screens[back]);
+            Assert.DoesNotContain("ExitInfo", screens[back]);
+        }
+    }
+
+    [Fact]
+    public void PlayGunShopAndStoreLoadTheirScenes()
+    {
+        using var run = new HostRun();
+        Assert.Contains("scene: GameLevelSelect", run.Play("MainMenu", "tap ButtonPlay", "wait 1"));
+        Assert.Contains("scene: GunShop", run.Play("MainMenu", "tap ButtonGunShop", "wait 1"));
+        Assert.Contains("scene: IAPStore", run.Play("MainMenu", "tap ButtonStore", "wait 1"));
+    }
+
+    [Fact]
+    public void AReachedAchievementPaysItsAwardOnce()
+    {
+        using var run = new HostRun();
+        // The pistol row: 100 kills, its first tier (target 100) reached.
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
+            "StoreData_Achievement\t" + Uri.EscapeDataString("1,100,0,0,100,0,0,100,0;0") + "\n");
+        string output = run.Play("MainMenu", "tap ButtonAchievement", "screen", "tap ButtonAward", "screen", "tap ButtonAward");
+        string[] screens = output.Split("screen of MainMenu:");
+        Assert.Contains("label Name: Pistol Master 1", screens[1]);
+        Assert.Contains("label AwardValue: 5\n  button ButtonAward\n", screens[1]);
+        Assert.Contains("label Coin: 5", screens[2]);
+        Assert.Contains("label Name: Pistol Master 2", screens[2]);
+        Assert.Contains("label Value: [00FF00]100[-]/500", screens[2]);
+        Assert.Contains("tap ignored: ButtonAward", screens[2]);
+        Assert.Equal(5, SavedCoin(run));
+
+        string later = run.Play("MainMenu", "tap ButtonAchievement", "screen", "tap ButtonAward");
+        Assert.Contains("label Name: Pistol Master 2", later);
+        Assert.Contains("tap ignored: ButtonAward", later);
+        Assert.Equal(5, SavedCoin(run));
+    }
+
+    [Fact]
+    public void TheHelpMailButtonOpensTheMailAddress()
+    {
+        using var run = new HostRun();
+        string output = run.Play("MainMenu", "tap ButtonHelp", "tap TabCredits", "tap ButtonMail");
+        Assert.Contains("OpenURL: mailto:support@example.com", output);
+    }
+
+    [Fact]
+    public void AGiftCodePaysItsRewardOnce()
+    {
+        using var run = new HostRun();
+        string output = run.Play("MainMenu", "tap ButtonHelp", "tap ButtonEvent", "type CodeInput WELCOME100",
+            "tap ButtonEventGet", "wait 1", "screen", "tap ButtonEventGet", "wait 1", "screen");
+        string[] screens = output.Split("screen of MainMenu:");
+        Assert.Contains("label ResultText: You received 100 Diamonds!", screens[1]);
+        Assert.Contains("label ResultText: This reward has already been received.", screens[2]);
+        Assert.Equal(100, SavedCoin(run));
+
+        string later = run.Play("MainMenu", "tap ButtonHelp", "tap ButtonEvent", "type CodeInput WELCOME100",
+            "tap ButtonEventGet", "wait 1", "screen");
+        Assert.Contains("label ResultText: This reward has already been received.", later);
+        Assert.Equal(100, SavedCoin(run));
+    }
+
+    [Fact]
+    public void AWrongCodeShowsTheFailureTextAndAnEmptyOnePaysNothing()
+    {
+        using var run = new HostRun();
+        string output = run.Play("MainMenu", "tap ButtonHelp", "tap ButtonEvent", "tap ButtonEventGet", "wait 1", "screen",
+            "type CodeInput NOSUCHCODE", "tap ButtonEventGet", "wait 1", "screen");
+        string[] screens = output.Split("screen of MainMenu:");
+        Assert.Contains("label ResultText: Enter your reward code", screens[1]);
+        Assert.Contains("label ResultText: This code does not exist.", screens[2]);
+        Assert.DoesNotContain("updatePlayerCoin", output);
+    }
+
+    [Fact]
+    public void AChangedOptionIsStillSetAfterARestart()
+    {
+        using var run = new HostRun();
+        run.Play("MainMenu", "tap ButtonOption", "tap SoundVolumeDown", "tap ControlModeUp", "tap ButtonBack");
+        string later = run.Play("MainMenu", "tap ButtonOption", "screen");
+        Assert.Contains("label SoundVolume: 9", later);
+        Assert.Contains("label ControlMode: Touch", later);
+    }
+
+    [Fact]
+    public void BackThenConfirmQuits()
+    {
+        using var run = new HostRun();
+        string output = run.Play("MainMenu", "key Escape", "screen", "tap ButtonExitCancel", "screen", "key Escape", "tap ButtonExitOK", "screen");
+        string[] screens = output.Split("screen of MainMenu:");
+        Assert.Contains("label ExitInfo: Do you want to quit?", screens[1]);
+        Assert.DoesNotContain("ExitInfo", screens[2]);
+        Assert.Contains("Application.Quit", screens[2]);
+        Assert.Equal(3, screens.Length);
+    }
+
+    [Fact]
+    public void AchievementTiersAreClaimedInTurnAndStayOnTheLast()
+    {
+        ConstInstance.Achievements = new int[LevelData.achievementString[0].Length * 9];
+        ConstInstance.Achievements[1] = 600;
+        ConstInstance.checkAllArchievements();
+        // Every tier holds the row's value; tiers 100 and 500 are reached, 2000 not.
+        Assert.Equal(new[] { 1, 600, 0, 1, 600, 0, 0, 600, 0 }, ConstInstance.Achievements.Take(9));
+        Assert.Equal(0, ConstInstance.getAchieveimentID(0));
+        ConstInstance.setAchieveimentReceived(0);
+        Assert.Equal(1, ConstInstance.getAchieveimentID(0));
+        Assert.Equal(10, LevelData.getAchieveimentAwardValue(ConstInstance.getAchieveimentID(0)));
+        ConstInstance.setAchieveimentReceived(1);
+        Assert.Equal(2, ConstInstance.getAchieveimentID(0));
+        Assert.Equal(600, ConstInstance.getAchieveimentPlayerValue(0));
+        ConstInstance.setAchieveimentReceived(2);
+        Assert.Equal(2, ConstInstance.getAchieveimentID(0));
+        Assert.True(ConstInstance.isAchieveimentReceived(ConstInstance.getAchieveimentID(0)));
+        Assert.Equal(3, ConstInstance.getAchieveimentID(1));
+    }
+}
