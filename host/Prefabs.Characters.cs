@@ -1,6 +1,7 @@
-// The host's prefab table: the NPC models under "Prefab/npc/" (every MODELLIST soldier). The level
-// scene's builder calls Prefabs.RegisterCharacters(). A model carries what the game fetches from
-// it: Animator, ModelAnimator, ModelBodyAnimator, ModelHP, AIAnimation_Enemy and its AI
+// The host's prefab table: the NPC models under "Prefab/npc/" (every MODELLIST soldier) and their
+// weapons under "Prefab/weapons/" (every EQUIPLIST weapon: a ModelWeaponBase with a fire sound).
+// The level scene's builder calls Prefabs.RegisterCharacters(). A model carries what the game
+// fetches from it: Animator, ModelAnimator, ModelBodyAnimator, ModelHP, AIAnimation_Enemy and its AI
 // (AI_ENEMY_AWAKE, the soldier that rises from cover), a body box, a head box named
 // "Bip001 Head_..." (a hit on it is a head shot), the "NPC" trigger the attack areas detect and the
 // hand dummies. The AI's Start needs its waypoint: keep a model inactive until setWayPoint, and
@@ -14,6 +15,8 @@ public static partial class Prefabs
     {
         foreach (string name in LevelData.MODELLIST.Select(row => (string)row[0]).Where(n => n.StartsWith("character_")).Distinct())
             Resources.Register("Prefab/npc/" + name, () => Character(name));
+        foreach (string name in LevelData.EQUIPLIST)
+            Resources.Register("Prefab/weapons/" + name, () => NpcWeapon(name));
     }
 
     static GameObject Character(string name)
@@ -37,6 +40,13 @@ public static partial class Prefabs
         body.npcCollider.gameObject.tag = "NPC";
         body.rightDummyTF = Child("Bip001 R Hand", go, new Vector3(0.3f, 1.1f, 0.2f));
         body.leftDummyTF = Child("Bip001 L Hand", go, new Vector3(-0.3f, 1.1f, 0.2f));
+        return go;
+    }
+
+    static GameObject NpcWeapon(string name)
+    {
+        var go = new GameObject(name) { layer = LayerMask.NameToLayer("Weapon") };
+        go.AddComponent<ModelWeaponBase>().fireSound = go.AddComponent<AudioSource>();
         return go;
     }
 
