@@ -51,7 +51,9 @@ public static class Program
                 else input.value = typed.Length > 1 ? typed[1] : "";
                 break;
             case "touch":
-                Input.Touch(new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
+                string[] at = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Input.Touch(at.Length == 2 ? new Vector2(float.Parse(at[0], CultureInfo.InvariantCulture), float.Parse(at[1], CultureInfo.InvariantCulture))
+                    : new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
                 Frames(1);
                 break;
             case "key":

@@ -1,9 +1,171 @@
-// The host's scene table: the "Level" scene (each level scene LevelResourceLoader names).
+// The host's scene table: the "Level" scene (each level scene LevelResourceLoader names). The camera
+// (MainCamera) holds GameControl (the enemies' target, tagged Player) with the weapons manager and
+// the input; the HUD (crosshair, weapon buttons, HP, ammo, wave), the mission tips, the help, the
+// pause menu, the revive prompt and the result panel with its pop-ups; the music; the waypoints
+// (tag "WayPoint") where the enemies come in and the attack areas they shoot from.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
 {
     static void Level()
     {
+        Prefabs.RegisterCharacters();
+        Prefabs.RegisterPlayer();
+        // A level started by name (not from level select) plays that level's row.
+        string[] parts = Application.loadedLevelName.Split('_');
+        ConstInstance.setLevelIndex(new Vector2(int.Parse(parts[1]), int.Parse(parts[2])));
+
+        GameObject camera = Obj("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        GameControl control = Add<GameControl>("GameControl", camera);
+        control.tag = "Player";
+        control.gameObject.layer = LayerMask.NameToLayer("Player");
+        control.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        control.showStageLevelDummy = control.transform;
+        control.showStageLevelObject = new GameObject[0];
+        WeaponsManager weapons = control.gameObject.AddComponent<WeaponsManager>();
+        InputControl input = control.inputControlScript = control.gameObject.AddComponent<InputControl>();
+        input.gameControl = control;
+        input.weaponMgrScript = weapons;
+        control.lookAtDummyScript = input.lookAtCtrScript = Add<LookAtControl>("LookAtControl", camera);
+        control.lookAtDummyScript.dummy = Obj("LookAtDummy", camera).transform;
+        Add<MusicObject>("Music").audioSource = Add<AudioSource>("MusicSource");
+
+        UICamera uiCamera = UIRoot("UI Root", out GameObject root);
+        control.gamePanel = Add<UIPanel>("GamePanel", root);
+        GameObject hud = control.gamePanel.gameObject;
+        control.gui_hpText = Label("HP", hud);
+        control.gui_waveText = Label("Wave", hud);
+        control.gui_gameModeText2 = Enumerable.Range(0, 5).Select(i => Label("ModeText" + i, hud)).ToArray();
+        control.gui_gameModeTexture2 = Enumerable.Range(0, 5).Select(i => Sprite("ModeIcon" + i, hud)).ToArray();
+        control.gui_failMask = Sprite("FailMask", root, "fail_mask").gameObject;
+        control.gui_failMask.SetActive(false);
+        input.bulletText = Label("Ammo", hud);
+        input.aimCtrScript = Add<AimControl>("Aim", hud);
+        input.aimCtrScript.aimNguiUp = Sprite("AimUp", hud, "aim");
+        input.aimCtrScript.aimNguiDown = Sprite("AimDown", hud, "aim");
+        input.aimCtrScript.aimNguiRight = Sprite("AimRight", hud, "aim");
+        input.aimCtrScript.aimNguiLeft = Sprite("AimLeft", hud, "aim");
+        input.accuracyCtrScript = input.aimCtrScript.gameObject.AddComponent<AccuracyControl>();
+        string[] buttons = { "ButtonFire", "ButtonReload", "ButtonWeapon", "", "ButtonGrenade", "", "ButtonSkill" };
+        input.weaponButton = buttons.Select(b => b == "" ? null : Sprite(b, hud, b.ToLower()).gameObject).ToArray();
+        foreach (GameObject b in input.weaponButton.Where(b => b)) b.AddComponent<UIButton>();
+
+        GamePauseHandler pause = control.gamePauseHandler = Add<GamePauseHandler>("PauseHandler", root);
+        pause.gameControl = control;
+        pause.gamePanel = hud;
+        pause.pausePanel = Obj("PausePanel", root, false);
+        Button("ButtonPause", hud, pause, "OnButtonPause");
+        Button("ButtonResume", pause.pausePanel, pause, "OnButtonResume");
+        Button("ButtonExit", pause.pausePanel, pause, "OnButtonExit");
+
+        MissionTipsHandler tips = control.missionTipsHandler = Add<MissionTipsHandler>("MissionTips", root);
+        tips.missionTipsPanel = Obj("MissionTipsPanel", root, false);
+        tips.stageText = Label("MissionStage", tips.missionTipsPanel);
+        tips.missionText = Label("MissionText", tips.missionTipsPanel);
+
+        GameHelpHandler help = control.helpHandler = Add<GameHelpHandler>("GameHelp", root);
+        help.gameControl = control;
+        help.gameHelpPanel = Obj("GameHelpPanel", root, false);
+        help.continueSprite = Sprite("HelpContinue", help.gameHelpPanel, "touch_to_continue");
+
+        GameReviveHandler revive = control.gameReviveHandler = Add<GameReviveHandler>("ReviveHandler", root);
+        revive.uiPanel = Obj("RevivePanel", root, false);
+        revive.timeBar_bg = Sprite("ReviveTimeBg", revive.uiPanel, "bar_bg");
+        revive.timeBar_value = Sprite("ReviveTime", revive.uiPanel, "bar");
+        revive.revive_Cost = Label("ReviveCost", revive.uiPanel);
+        revive.own_Coin = Label("ReviveCoin", revive.uiPanel);
+        revive.revive_Info = Label("ReviveInfo", revive.uiPanel);
+        Button("ButtonRevive", revive.uiPanel, control, "OnButtonRevive");
+        Button("ButtonReviveSkip", revive.uiPanel, control, "OnButtonReviveSkip");
+
+        ResultPanel(control, root, uiCamera);
+        Waypoints();
+    }
+
+    static void ResultPanel(GameControl control, GameObject root, UICamera camera)
+    {
+        GameResultHandler result = control.gameResultHandler = Add<GameResultHandler>("GameResult", root);
+        result.gameControl = control;
+        GameObject panel = (result.resultPanel = Add<UIPanel>("ResultPanel", root, false)).gameObject;
+        result.StageName = Sprite("StageName", panel, "result_font_stage");
+        result.StageNameText = Label("StageNameText", panel);
+        string[] rows = { "Cash", "Kills", "Accuracy", "Shots", "HP", "Casualties", "Best", "Total" };
+        result.ArgText = rows.Select(r => Sprite("Arg" + r, panel, "result_font_" + r.ToLower())).ToArray();
+        result.Value1Text = rows.Select(r => Label("Score" + r, panel)).ToArray();
+        result.Value2Text = rows.Take(6).Select(r => Label("Value" + r, panel)).ToArray();
+        result.Value3Text = rows.Take(3).Select(r => Label("Bonus" + r, panel)).ToArray();
+        result.Stars = Enumerable.Range(1, 3).Select(i => Sprite("Star" + i, panel, "star")).ToArray();
+        foreach (UISprite star in result.Stars)
+        {
+            star.gameObject.AddComponent<TweenScale>();
+            star.gameObject.AddComponent<TweenRotation>();
+            star.gameObject.SetActive(false);
+        }
+        result.starParticalObject = Enumerable.Range(1, 3).Select(i => Obj("StarParticle" + i, panel)).ToArray();
+        result.starAnimatingObject = Obj("StarAnimating", panel);
+        result.starParticleObject = Obj("StarParticles", panel);
+        result.cashAnimatingObject = Obj("CashAnimating", panel, false);
+        result.cashAnimatingObject.AddComponent<TweenScale>();
+        result.cashAnimatingObject.AddComponent<TweenRotation>();
+        result.cashAnimatingObject.AddComponent<AudioDynamicObjectOnStart>();
+        result.bootyItem1 = Sprite("Booty1", panel);
+        result.bootyText1 = Label("BootyText1", panel);
+        result.bootyItem2 = Sprite("Booty2", panel);
+        result.bootyText2 = Label("BootyText2", panel);
+        result.BuyAmmoButton = Button("ButtonBuyAmmo", panel, result, "OnClickBuy").GetComponent<UIButton>();
+        result.PlayNextButton = Button("ButtonNext", panel, result, "OnClickPlay").GetComponent<UIButton>();
+        Button("ButtonRetry", panel, result, "OnClickRetry");
+        Button("ButtonLevelSelect", panel, result, "openLevelSelect");
+        result.missionButton = Button("ButtonMission", panel, result, "openDailyGift");
+        result.shopButton = Button("ButtonShop", panel, result, "openStore");
+        result.missionEventAlert = Sprite("MissionAlert", result.missionButton, "alert").gameObject;
+        result.shopAlert = Sprite("ShopAlert", result.shopButton, "alert").gameObject;
+        result.bulletAlert = Sprite("BulletAlert", result.BuyAmmoButton.gameObject, "alert").gameObject;
+        result.gameStoreHandler = Add<GameStoreHandler>("GameStore", root);
+        result.missionEventHandler = Add<MissionEventHandler>("MissionEvents", root);
+
+        GameUnlockHandler unlock = result.gameUnlockHandler = Add<GameUnlockHandler>("UnlockPanel", root, false);
+        unlock.unlockPanel = unlock.gameObject;
+        unlock.resultCamera = camera;
+        unlock.unlockInfo = Label("UnlockInfo", unlock.unlockPanel);
+        GameRatingHandler rating = result.gameRatingHandler = Add<GameRatingHandler>("RatingPanel", root, false);
+        rating.ratingPanel = rating.gameObject;
+        rating.resultCamera = camera;
+        Button("ButtonRate", rating.ratingPanel, rating, "OnButtonRate");
+        Button("ButtonLater", rating.ratingPanel, rating, "OnButtonLater");
+        Button("ButtonNever", rating.ratingPanel, rating, "OnButtonNever");
+    }
+
+    /// <summary>
+    /// Four entry points in front of the player, each with the point the enemy moves to, for the
+    /// level's short and middle range soldiers rising from cover; the attack areas cover them.
+    /// </summary>
+    static void Waypoints()
+    {
+        GameObject points = Obj("WayPoints");
+        for (int id = 0; id < 4; id++)
+            for (int step = 0; step < 2; step++)
+            {
+                EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
+                point.gameObject.tag = "WayPoint";
+                point.gameObject.AddComponent<FollowCamera>();
+                point.pointID = id;
+                point.stepID = step;
+                point.flags_NpcType = (int)(NPC_TYPE.SHORT | NPC_TYPE.MIDDLE);
+                point.flags_AI_Type = (int)EnemyAI_Type.AWAKE;
+                point.transform.position = new Vector3(-6 + id * 4, 0, 20 + step);
+            }
+        foreach (bool left in new[] { true, false })
+        {
+            AttackColliderDetect area = Add<AttackColliderDetect>(left ? "AttackAreaL" : "AttackAreaR", points);
+            area.isLeft = left;
+            BoxCollider box = area.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(10, 6, 6);
+            area.transform.position = new Vector3(left ? -4 : 4, 1, 20);
+        }
     }
 }

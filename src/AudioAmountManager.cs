@@ -1,12 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps sounds within bounds: one enemy death sound every enemyDeadSoundTime seconds, and the
-/// background music stopped before a level loads.
+/// Keeps the scene's sounds in hand: one enemy death sound every enemyDeadSoundTime seconds, and
+/// StopMusic silences the background music before a level loads.
 /// </summary>
-public class AudioAmountManager {
+[System.Serializable]
+public class AudioAmountManager : MonoBehaviour {
 	public static float enemyDeadSoundTime=0.3f;
 	static float enemyDeadSoundPlayedAt=-1;
+
+	/// <summary>
+	/// The music is every looping AudioSource that plays; sound effects play once.
+	/// </summary>
+	public static void StopMusic(){
+		foreach(AudioSource source in FindObjectsOfType(typeof(AudioSource)))
+			if(source.loop) source.Stop();
+	}
 
 	public static bool canPlayEnemyDeadSound()
 	{
@@ -16,11 +25,5 @@ public class AudioAmountManager {
 	public static void setUsePlayEnemyDeadSound()
 	{
 		enemyDeadSoundPlayedAt=Time.time;
-	}
-
-	public static void StopMusic()
-	{
-		foreach(MusicObject music in Object.FindObjectsOfType(typeof(MusicObject)))
-			music.StopMusic();
 	}
 }

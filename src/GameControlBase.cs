@@ -25,25 +25,25 @@ public class GameControlBase : MonoBehaviour {
     /// These status codes are plain ints; gameStatus holds one of them at a time.
     /// </summary>
     [System.NonSerialized]
-    protected static int GAME_STATUS_LOAD=0;
+    protected const int GAME_STATUS_LOAD=0;
     [System.NonSerialized]
-    protected static int GAME_STATUS_SHOW_MISSION_TIPS=1;
+    protected const int GAME_STATUS_SHOW_MISSION_TIPS=1;
     [System.NonSerialized]
-    protected static int GAME_STATUS_SHOW_HELP=2;
+    protected const int GAME_STATUS_SHOW_HELP=2;
     [System.NonSerialized]
-    protected static int GAME_STATUS_INIT=3;
+    protected const int GAME_STATUS_INIT=3;
     [System.NonSerialized]
-    protected static int GAME_STATUS_RUN=4;
+    protected const int GAME_STATUS_RUN=4;
     [System.NonSerialized]
-    protected static int GAME_STATUS_GAMEOVER=5;
+    protected const int GAME_STATUS_GAMEOVER=5;
     [System.NonSerialized]
-    protected static int GAME_STATUS_RESULT=6;
+    protected const int GAME_STATUS_RESULT=6;
     [System.NonSerialized]
-    protected static int GAME_STATUS_PAUSE=7;
+    protected const int GAME_STATUS_PAUSE=7;
     [System.NonSerialized]
-    protected static int GAME_STATUS_LOAD_DEAD=8;
+    protected const int GAME_STATUS_LOAD_DEAD=8;
     [System.NonSerialized]
-    protected static int GAME_STATUS_SLOWMOTION=9;
+    protected const int GAME_STATUS_SLOWMOTION=9;
     /// <summary>
     /// Play starts in the load state.
     /// </summary>

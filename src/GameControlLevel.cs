@@ -310,7 +310,7 @@ public partial class GameControl : GameControlBase
 		{
 			ai.NpcID = slot;
 			ai.setProfile(profile);
-			ai.setAIData(0);
+			ai.setAIData(pointAIIndex(point));
 			ai.setWayPoint(pointIdx);
 			ai.setDynamic(ConstInstance.dynamicMode);
 			ai.setLook(true, true);
@@ -324,6 +324,21 @@ public partial class GameControl : GameControlBase
 		}
 		if (ai) ai.setStart();
 		return npc;
+	}
+
+	/// <summary>
+	/// One of the AI kinds the point allows, as the AI data index: the place of its EnemyAI_Type
+	/// bit (LIFT 0, MOVING 1, RUNNING_ATTACK 2, AWAKE 3).
+	/// </summary>
+	public virtual int pointAIIndex(EnemyWayPoint point)
+	{
+		if (point == null) return 0;
+		Array aiTypes = EnemyWayPoint.filterAIType(point.flags_AI_Type);
+		if (aiTypes.length == 0) return 0;
+		int bit = (int)aiTypes[Random.Range(0, aiTypes.length)];
+		int idx = 0;
+		while (bit > 1) { bit >>= 1; idx++; }
+		return idx;
 	}
 
 	public virtual void addNpcObject(GameObject npc)

@@ -121,7 +121,7 @@ public class InputControl : MonoBehaviour
 		if (accuracyCtrScript == null) return;
 		int eid = ConstInstance.getLevelDataEquipmentID(weaponMode);
 		int idx = ConstInstance.getEquipmentIndex(weaponMode);
-		int accuracy = UnityBuiltins.parseInt(LevelData.ItemFullData[weaponMode][eid][LevelData.ATTRIBUTE_ACCURACY]);
+		int accuracy = UnityScript.Lang.UnityBuiltins.parseInt(LevelData.ItemFullData[weaponMode][eid][LevelData.ATTRIBUTE_ACCURACY]);
 		int recoil = LevelData.getWeaponDataRecoil(weaponMode, eid, ConstInstance.getStoreItemDataRecoil(weaponMode, idx));
 		accuracyCtrScript.SetAimData(!LevelData.getWeaponIsFireLoad(weaponMode, eid), 10 - Mathf.Clamp(accuracy / 10, 0, 10), 2, 100, recoil, 1, 120, 0.1f);
 	}

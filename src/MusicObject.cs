@@ -24,11 +24,6 @@ public class MusicObject : MonoBehaviour {
 		playClip(bossMusicClip,isLoop);
 	}
 
-	public virtual void StopMusic()
-	{
-		if(audioSource) audioSource.Stop();
-	}
-
 	public virtual void playClip(AudioClip clip,bool isLoop)
 	{
 		if(audioSource==null) return;

@@ -533,7 +533,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         else if (drect_tag_name == "Tag_Dust")
         {
-            if (dustParticle && openDustEffect) cloneObj = EffectAmountManager.addObject(14, dustParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (dustParticle && openDustEffect) cloneObj = EffectAmountManager.addObject(15, dustParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Bamboo")
@@ -561,7 +561,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         else if (drect_tag_name == "Tag_GlassS")
         {
-            if (glassLParticle && openGlassSEffect) cloneObj = EffectAmountManager.addObject(20, glassSParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (glassSParticle && openGlassSEffect) cloneObj = EffectAmountManager.addObject(20, glassSParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Gift")
@@ -819,7 +819,7 @@ public class WeaponsManager : MonoBehaviour {
         paperParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_paper" + _low_word);
         glassParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_glass" + _low_word);
         glassLParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_window glass_L" + _low_word);
-        glassSParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_window glass_L" + _low_word);
+        glassSParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_window glass_S" + _low_word);
         giftParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_gift" + _low_word);
         desertParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_desert" + _low_word);
         criticalParticle = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/" + "particle_critical" + _low_word);

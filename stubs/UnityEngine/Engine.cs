@@ -97,7 +97,12 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             if (loaded.TryGetValue(path, out Object o) && o) return o;
-            if (!table.TryGetValue(path, out Func<Object> build)) return null;
+            if (!table.TryGetValue(path, out Func<Object> build))
+            {
+                // An art path (effects) with no prefab of its own gets a blank placeholder.
+                if (!IsArtPath(path)) return null;
+                build = () => new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+            }
             return loaded[path] = EngineLoop.OutsideScene(build);
         }
         public static Object Load(string path, Type type)
@@ -106,6 +111,8 @@ namespace UnityEngine
             return type.IsInstanceOfType(o) ? o : null;
         }
         public static T Load<T>(string path) where T : Object => Load(path) as T;
+        static bool IsArtPath(string path) =>
+            path.StartsWith("Prefab/particles/", StringComparison.OrdinalIgnoreCase);
     }
 
     public static class PlayerPrefs

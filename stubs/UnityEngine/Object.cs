@@ -71,7 +71,10 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)));
             }
-            return found.ToArray();
+            // As in Unity, the array is of the type asked for, so a caller may cast it.
+            var typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
