@@ -9,7 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name = "";
+        string objectName = "";
+        public virtual string name { get => objectName; set => objectName = value; }
         internal bool destroyed;
         internal bool dontDestroy;
 
@@ -82,6 +83,8 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        /// <summary>A component's name is its object's name.</summary>
+        public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public string tag { get => go.tag; set => go.tag = value; }
