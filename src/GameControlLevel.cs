@@ -299,7 +299,7 @@ public partial class GameControl : GameControlBase
 		GameObject npc = Instantiate(prototype) as GameObject;
 		npc.name = prototype.name;
 		npc.transform.parent = null;
-		int pointIdx = (int)points[Random.Range(0, points.length)];
+		int pointIdx = freePoint(points);
 		EnemyWayPoint point = EnemyWayPoint.Find(pointIdx);
 		if (point) npc.transform.position = point.transform.position;
 		npc.SetActive(true);
@@ -324,6 +324,23 @@ public partial class GameControl : GameControlBase
 		}
 		if (ai) ai.setStart();
 		return npc;
+	}
+
+	/// <summary>The first of the points with the fewest live NPCs on it.</summary>
+	public virtual int freePoint(Array points)
+	{
+		int best = (int)points[0], bestCount = int.MaxValue;
+		foreach (int idx in points)
+		{
+			int count = 0;
+			foreach (GameObject go in NpcObject)
+			{
+				AI_Base ai = go ? go.GetComponent(typeof(AI_Base)) as AI_Base : null;
+				if (ai && ai.getWayPointIdx() == idx) count++;
+			}
+			if (count < bestCount) { best = idx; bestCount = count; }
+		}
+		return best;
 	}
 
 	/// <summary>
@@ -550,6 +567,7 @@ public partial class GameControl : GameControlBase
 				playerInfo.casualtyMoney += npcData(slot, LEVEL_DATA_COL.NPC_MONEY);
 			}
 		}
+		if (Debug.isDebugBuild) Debug.Log("killNpc " + npc.name + (isHeadShot ? " head shot" : "") + ", kills " + playerInfo.kill + ", head shots " + playerInfo.headShotCount);
 		if (isLive)
 		{
 			if (isHostageMode && slot >= 0 && isHostageSlot(slot))

@@ -47,15 +47,25 @@ public class InputControl : MonoBehaviour
 			}
 	}
 
+	/// <summary>No control, and no crosshair, while paused.</summary>
 	public virtual void Pause()
 	{
 		isPause = true;
 		isFirePressed = false;
+		if (aimCtrScript) aimCtrScript.showAim(false);
 	}
 
 	public virtual void Resume()
 	{
 		isPause = false;
+		if (!isAimPause) showAim();
+	}
+
+	public virtual void showAim()
+	{
+		if (aimCtrScript == null) return;
+		aimCtrScript.showAim(true);
+		aimCtrScript.setPosition(new Vector2(Screen.width / 2, Screen.height / 2), false);
 	}
 
 	public virtual void PauseAim()
@@ -67,11 +77,7 @@ public class InputControl : MonoBehaviour
 	public virtual void ResumeAim()
 	{
 		isAimPause = false;
-		if (aimCtrScript)
-		{
-			aimCtrScript.showAim(true);
-			aimCtrScript.setPosition(new Vector2(Screen.width / 2, Screen.height / 2), false);
-		}
+		if (!isPause) showAim();
 	}
 
 	/// <summary>After the pause menu: the buttons start released.</summary>
@@ -245,6 +251,8 @@ public class InputControl : MonoBehaviour
 		bool isHit = false;
 		for (int i = 0; i < hits.Length && nowKinetic > 0; i++)
 		{
+			// A bullet passes through trigger areas.
+			if (hits[i].collider.isTrigger) continue;
 			int[] ret = weaponMgrScript.HitGameObject(hits[i], damage, nowKinetic, kinetic, kineticReduction, damageRate, headDamageRate, hitFlyPow, damage);
 			if (ret[1] == 1) isHit = true;
 			nowKinetic -= ret[0];
