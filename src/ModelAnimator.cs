@@ -40,11 +40,6 @@ public class ModelAnimator : MonoBehaviour
 		animatorDataIdx = _idx;
 	}
 
-	public virtual int getAnimatorDataIdx()
-	{
-		return animatorDataIdx;
-	}
-
 	/// <summary>
 	/// Lowers every parameter of the current action sets and forgets the action last played.
 	/// </summary>
@@ -119,11 +114,6 @@ public class ModelAnimator : MonoBehaviour
 		return currentTime < currentLength;
 	}
 
-	public virtual string getCurrentName()
-	{
-		return currentName;
-	}
-
 	public virtual void SetLookAtTarget(Transform _target)
 	{
 		lookAtTarget = _target;
@@ -132,11 +122,6 @@ public class ModelAnimator : MonoBehaviour
 	public virtual void SetLookAtTarget(bool _isLookAt)
 	{
 		isLookAt = _isLookAt;
-	}
-
-	public virtual Transform getLookAtTarget()
-	{
-		return isLookAt ? lookAtTarget : null;
 	}
 
 	public virtual void OnGUI()

@@ -173,11 +173,6 @@ public class ModelBodyAnimator : MonoBehaviour
 		weaponsDataLv = _lv;
 	}
 
-	public virtual int[] getWeaponsDataLv()
-	{
-		return weaponsDataLv;
-	}
-
 	public virtual Transform getRightDummyTF() { return rightDummyTF ? rightDummyTF : transform; }
 	public virtual Transform getLeftDummyTF() { return leftDummyTF ? leftDummyTF : transform; }
 	public virtual void setRightDummyTF(Transform _tf) { rightDummyTF = _tf; }
@@ -301,20 +296,10 @@ public class ModelBodyAnimator : MonoBehaviour
 		breakDamageCount = 0;
 	}
 
-	public virtual int getBreakMode()
-	{
-		return breakMode;
-	}
-
 	//----------------Head---------------//
 	public virtual void setHeadHurt(bool _isHurt)
 	{
 		isHeadHurt = _isHurt;
-	}
-
-	public virtual bool getHeadHurt()
-	{
-		return isHeadHurt;
 	}
 
 	/// <summary>The head's scale, or -1 for a model with no head.</summary>
@@ -366,11 +351,6 @@ public class ModelBodyAnimator : MonoBehaviour
 			animatorScript.resetData();
 			animatorScript.Play("Idle");
 		}
-	}
-
-	public virtual bool getIsDead()
-	{
-		return isDead;
 	}
 
 	public virtual void setCollidersEnabled(bool _enabled)
