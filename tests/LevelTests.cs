@@ -1,11 +1,16 @@
 using System.Text.RegularExpressions;
+using UnityEngine;
 
 /// <summary>
 /// A campaign level (1-1, the scene Level_1_0): mission tips, enemy waves that shoot the player,
-/// aiming and firing, ammo and reload.
+/// aiming and firing, ammo and reload, the result of a clear and of a death; and in-process, on the
+/// host's scene, the rules of waves, kills and the result.
 /// </summary>
 public class LevelTests
 {
+    // The store reads its folder once, so it is named before anything touches it.
+    static LevelTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("level-data-").FullName);
+
     // The two touches close the mission tips and the level 1-1 help.
     static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
 
@@ -52,5 +57,120 @@ public class LevelTests
             .Split("screen of Level_1_0:");
         Assert.Contains("label Ammo: 29/60", screens[1]);
         Assert.Contains("label Ammo: 30/59", screens[2]);
+    }
+
+    [Fact]
+    public void ClearingEveryWaveShowsTheResultSavesTheCashAndOpensTheNextSubLevel()
+    {
+        using var run = new HostRun();
+        var commands = new List<string>();
+        // Each wave's four enemies stand at x = -6, -2, 2, 6 (z 20): a head shot each.
+        for (int wave = 0; wave < 4; wave++)
+        {
+            commands.Add("wait 12");
+            foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
+            commands.Add("wait 8");
+        }
+        commands.AddRange(new[] { "wait 10", "screen" });
+        string output = Play(run, commands.ToArray());
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
+        Assert.Contains("label ValueKills: 16", output);
+        Assert.Contains("label ValueAccuracy: 100%", output);
+        Assert.Contains("sprite Star3: star", output);
+        string cash = Regex.Match(output, @"label ScoreCash: (\d+)").Groups[1].Value;
+        Assert.Equal(cash, run.Saved("StoreData_PlayerInfo").Split(',')[0]);
+        string[] subLevels = run.Saved("StoreData_LevleStatus").Split('|')[1].Split(';');
+        Assert.StartsWith("1,3,", subLevels[0]);
+        Assert.StartsWith("1,", subLevels[1]);
+    }
+
+    //==================== In-process, on the host's scene
+    static GameControl StartLevel()
+    {
+        PlayerPrefs.DeleteAll();
+        ConstInstance.readFile();
+        EngineLoop.Reset();
+        EngineLoop.SceneBuilder = Scenes.Build;
+        EngineLoop.LevelNames = Scenes.Names;
+        EngineLoop.Start("Level_1_0");
+        Frames(1);
+        for (int i = 0; i < 2; i++)
+        {
+            Input.Touch(new Vector2(480, 320));
+            Frames(1);
+        }
+        return (GameControl)ConstInstance.gameControl;
+    }
+
+    static void Frames(float seconds)
+    {
+        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
+    }
+
+    [Fact]
+    public void TheNextWaveWaitsUntilNoMoreThanTheOverlapCountAreLeftAndItsIntervalHasPassed()
+    {
+        GameControl control = StartLevel();
+        Frames(10);
+        Assert.Equal(1, control.getCurrentWaveIndex());
+        Assert.Equal(4, control.getCurrentNpcCount());
+        control.testEnemyDead();
+        Frames(20);
+        // Three left, more than the overlap count (2): still the first wave.
+        Assert.Equal(1, control.getCurrentWaveIndex());
+        control.testEnemyDead();
+        Frames(2.5f);
+        Assert.Equal(1, control.getCurrentWaveIndex());
+        Frames(1);
+        // Two left: after the 3 s interval the second wave comes while they still stand.
+        Assert.Equal(2, control.getCurrentWaveIndex());
+        Assert.True(control.getCurrentNpcCount() >= 2);
+    }
+
+    [Fact]
+    public void AKillCountsOnceAndGivesTheEnemysScoreAndMoney()
+    {
+        GameControl control = StartLevel();
+        Frames(10);
+        Assert.Equal(4, control.getCurrentNpcCount());
+        // The debug kill: a body-kind hit, so no head shot.
+        control.testEnemyDead();
+        PlayerInfo info = ConstInstance.playerInfo;
+        Assert.Equal(1, info.kill);
+        Assert.Equal(0, info.headShotCount);
+        // The first enemy is the level's pistol soldier: score 60, money 12.
+        Assert.Equal(60, info.killScore);
+        Assert.Equal(12, info.killMoney);
+        Assert.Equal(3, control.getCurrentNpcCount());
+    }
+
+    [Fact]
+    public void TheResultScoresKillsAccuracyShotsAndHpGivesStarsAndPaysMoneyPlusStarBonus()
+    {
+        GameControl control = StartLevel();
+        int[] w = LevelData.EvaluateScore[1][0];
+        int cashBefore = ConstInstance.getPlayerCash();
+        // hp 50, 8 hits, 4 kills, 2 head shots, 10 shots, kill score 2000, kill money 64.
+        control.gameResultHandler.updateResults(new[] { 50, 8, 4, 2, 10, 2000, 64, 0, 0, 0, 0 }, false);
+        int total = 2000 + (80 - 30) * w[5] + 10 * w[6] + 50 * w[7];
+        int stars = w.Take(3).Count(need => total >= need);
+        Assert.Equal("" + total, control.gameResultHandler.Value1Text[7].text);
+        Assert.Equal(cashBefore + 64 + stars * w[3], ConstInstance.getPlayerCash());
+        Assert.Equal(stars, ConstInstance.CampaignLevelData[1][0][1]);
+    }
+
+    [Fact]
+    public void LosingAllHpAsksForAReviveAndWithoutOneEndsInALossWithNoStars()
+    {
+        GameControl control = StartLevel();
+        Frames(10);
+        control.applyDamage(1000);
+        Frames(1);
+        Assert.True(control.gameReviveHandler.uiPanel.activeSelf);
+        Frames(8);
+        Assert.False(control.gameReviveHandler.uiPanel.activeSelf);
+        Assert.True(control.gameResultHandler.resultPanel.gameObject.activeSelf);
+        Assert.All(control.gameResultHandler.Stars, star => Assert.False(star.gameObject.activeSelf));
+        Assert.Equal(0, ConstInstance.CampaignLevelData[1][1][0]);
     }
 }
