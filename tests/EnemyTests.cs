@@ -23,6 +23,8 @@ public class EnemyTests
 
     static Recorder Player()
     {
+        // The enemies keep their target (the player) in a static: the last test's player goes.
+        if (ConstInstance.gameControl) UnityEngine.Object.DestroyImmediate(ConstInstance.gameControl.gameObject);
         EngineLoop.Reset();
         var player = new GameObject("Player") { tag = "Player" };
         Recorder recorder = player.AddComponent<Recorder>();
