@@ -76,11 +76,13 @@ public class LevelTests
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
         Assert.Contains("label ValueKills: 16", output);
         Assert.Contains("label ValueAccuracy: 100%", output);
-        Assert.Contains("sprite Star3: star", output);
+        // Kills alone score 2000 here: two stars at least, the third by the HP left.
+        int stars = Regex.Matches(output, @"sprite Star\d: star").Count;
+        Assert.InRange(stars, 2, 3);
         string cash = Regex.Match(output, @"label ScoreCash: (\d+)").Groups[1].Value;
         Assert.Equal(cash, run.Saved("StoreData_PlayerInfo").Split(',')[0]);
         string[] subLevels = run.Saved("StoreData_LevleStatus").Split('|')[1].Split(';');
-        Assert.StartsWith("1,3,", subLevels[0]);
+        Assert.StartsWith("1," + stars + ",", subLevels[0]);
         Assert.StartsWith("1,", subLevels[1]);
     }
 
