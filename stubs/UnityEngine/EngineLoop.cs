@@ -291,6 +291,12 @@ namespace UnityEngine
         /// <summary>Forgets every object and pending action (a fresh player).</summary>
         public static void Reset()
         {
+            // The old player's objects are gone: a reference kept to one compares equal to null.
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             destroyQueue.Clear();
             loading.Clear();
