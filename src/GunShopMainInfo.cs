@@ -507,16 +507,14 @@ public class GunShopMainInfo : MonoBehaviour {
 	public virtual void doEquip () {
 		int preItemIndex = ConstInstance.playerInfo.EquipmentIndex[tabIndex];
 		if (Debug.isDebugBuild) Debug.Log("doEquip() preEquip Index ="+preItemIndex);
-		// With no previous equipment (-1) the equipped index is not moved to this item, so the
-		// sweep below compares against -1 and demotes every item in the tab that is at status 2.
 		if (preItemIndex != -1){
 			ConstInstance.StoreItemData[tabIndex][preItemIndex][1] = 1;
 			gunShopItemHandler.setItemProperty(tabIndex, preItemIndex, true);
+		}
 			ConstInstance.playerInfo.EquipmentIndex[tabIndex] = itemIndex;
 			
 			if (tabIndex < 2) 
 				ConstInstance.useSecondaryWeapon = tabIndex == 1;
-		}
 		
 		// Enforces one equipped item per tab: any other slot still at 2 is reset to 1 and its list
 		// entry redrawn.
@@ -557,6 +555,7 @@ public class GunShopMainInfo : MonoBehaviour {
 			ConstInstance.GunShopTryItemIndex[0] = currentIndex[0]; ConstInstance.GunShopTryItemIndex[1] = currentIndex[1];
 
 			ConstInstance.openTrainingfromStore = true;
+			ConstInstance.setLevelIndex(Vector2.zero);
 			ConstInstance.instance.levelLoadFade.FadeAndLoadLevel(LevelResourceLoader.getLevelName(0, 0));
 		}else{
 			if (Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickButton UPGRADE - itemStatus :"+itemStatus);
