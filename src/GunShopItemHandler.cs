@@ -26,8 +26,10 @@ public class GunShopItemHandler : MonoBehaviour
 		items = new GunShopItem[itemLists.Length][];
 		for (int tab = 0; tab < items.Length; tab++) {
 			items[tab] = new GunShopItem[ConstInstance.StoreItemData[tab].Length];
-			foreach (GunShopItem item in itemLists[tab].GetComponentsInChildren<GunShopItem>(true))
+			foreach (GunShopItem item in itemLists[tab].GetComponentsInChildren<GunShopItem>(true)) {
 				items[tab][item.getItemIndex()] = item;
+				item.updateItem();
+			}
 			itemLists[tab].repositionNow = true;
 		}
 	}
