@@ -24,7 +24,6 @@ public class GunShopMain : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		upgradePage.SetActive(false);
 		if (ConstInstance.openUpgradingPage) {
 			ConstInstance.openUpgradingPage = false;
 			int tab = ConstInstance.GunShopUpgradeTabIndex;
