@@ -79,7 +79,7 @@ public static partial class Scenes
         return camera;
     }
 
-    /// <summary>The object every scene holds: ConstInstance with its loader, sign-in listener and sounds.</summary>
+    /// <summary>The object every scene holds: ConstInstance with its loader, sign-in and billing listeners, IAPData and sounds.</summary>
     static void Common()
     {
         if (ConstInstance.instance) return;
@@ -87,6 +87,9 @@ public static partial class Scenes
         ConstInstance constInstance = go.AddComponent<ConstInstance>();
         constInstance.levelLoadFade = go.AddComponent<LevelLoadFade>();
         go.AddComponent<MyGPGSEventListener>();
+        go.AddComponent<MyGoogleIABEventListener>();
+        go.AddComponent<MyAmazonIAPEventListener>();
+        Add<IAPData>("IAPData", go);
         constInstance.soundList = Enum.GetNames(typeof(SoundIdx)).Where(n => n != "Max")
             .Select(n => Add<AudioSource>("Sound " + n, go)).ToArray();
     }

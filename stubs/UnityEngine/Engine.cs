@@ -49,6 +49,7 @@ namespace UnityEngine
         public static int levelCount => EngineLoop.LevelNames.Length;
         public static bool isPlaying => true;
         public static bool isEditor => false;
+        public static bool isDebugBuild => Debug.isDebugBuild;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate = 30;
