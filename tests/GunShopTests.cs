@@ -1,9 +1,9 @@
 using UnityEngine;
 
-/// <summary>The gun shop: tabs, buying, equipping, ammo, upgrades, Try and Back, from its start.</summary>
+/// <summary>The gun shop: tabs, buy, equip, ammo, upgrades, Try and Back.</summary>
 public class GunShopTests
 {
-    // In-process runs save in a folder of their own unless another class named one first.
+    // In-process runs: a data folder of their own unless another class named one.
     static GunShopTests()
     {
         if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
@@ -179,5 +179,6 @@ public class GunShopTests
         Frames(60);
         Assert.Equal("Level_1_2", Application.loadedLevelName);
         ConstInstance.openStorefromGame = false;
+        ConstInstance.setLevelIndex(Vector2.zero);
     }
 }
