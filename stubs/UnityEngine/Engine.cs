@@ -93,7 +93,11 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         /// <summary>Registers what Resources.Load gives for a path (the host's prefab table).</summary>
-        public static void Register(string path, Func<Object> build) => table[path] = build;
+        public static void Register(string path, Func<Object> build)
+        {
+            table[path] = build;
+            loaded.Remove(path);
+        }
 
         public static Object Load(string path)
         {
