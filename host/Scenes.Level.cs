@@ -124,7 +124,12 @@ public static partial class Scenes
         result.missionEventAlert = Sprite("MissionAlert", result.missionButton, "alert").gameObject;
         result.shopAlert = Sprite("ShopAlert", result.shopButton, "alert").gameObject;
         result.bulletAlert = Sprite("BulletAlert", result.BuyAmmoButton.gameObject, "alert").gameObject;
-        result.gameStoreHandler = Add<GameStoreHandler>("GameStore", root);
+        GameStoreHandler store = result.gameStoreHandler = Add<GameStoreHandler>("GameStorePanel", root, false);
+        store.storePanel = store.gameObject.AddComponent<UIPanel>();
+        store.board_Cash = Label("StoreCash", store.gameObject);
+        store.freeAmmoButton = Button("ButtonFreeAmmo", store.gameObject, store, "OnClickFreeAmmo").GetComponent<UIButton>();
+        store.gameControl = control;
+        store.gameResultHandler = result;
         result.missionEventHandler = Add<MissionEventHandler>("MissionEvents", root);
 
         GameUnlockHandler unlock = result.gameUnlockHandler = Add<GameUnlockHandler>("UnlockPanel", root, false);
