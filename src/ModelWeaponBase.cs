@@ -114,7 +114,7 @@ public class ModelWeaponBase : MonoBehaviour
 	/// <summary>A weapon shown in the shop is only a model: its colliders go.</summary>
 	public virtual void delAllCollider()
 	{
-		foreach (Collider c in GetComponentsInChildren<Collider>()) Destroy(c);
+		foreach (Collider c in GetComponentsInChildren<Collider>(true)) Destroy(c);
 		allCollider = new Collider[0];
 	}
 
