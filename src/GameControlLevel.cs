@@ -130,6 +130,8 @@ public partial class GameControl : GameControlBase
 		generateHostageCount = 0;
 		currentHostageCount = 0;
 
+		// The waypoints of this scene, not those a scene before left in the static list.
+		EnemyWayPoint.getAllPoints(true);
 		EnemyWayPoint.RebuildWaypointList();
 
 		npcModelRoot = new GameObject("NpcModel");
