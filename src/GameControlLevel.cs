@@ -494,6 +494,7 @@ public partial class GameControl : GameControlBase
 		ConstInstance.updatePlayerCoin(-gameReviveHandler.getReviveCost());
 		playerInfo.updateHP(PlayerInfo.MAX_HP);
 		playerInfo.doReviveUpdateBullet();
+		if (playerScript) playerScript.setRevival();
 		reviveState = REVIVE_STATE.REVIVE_SUCCESSFUL;
 		gameReviveHandler.showReviveConfirm(false, 0);
 		isSlowMotion = false;

@@ -173,6 +173,14 @@ public class ModelPlayer : MonoBehaviour
 		if (bodyScript) bodyScript.setDeadAnimator();
 	}
 
+	/// <summary>A revive: the model is back in place of its dead body.</summary>
+	public virtual void setRevival()
+	{
+		if (deadRagdoll) deadRagdoll.SetActive(false);
+		if (bodyScript) bodyScript.setRrevivalAnimator();
+		playAction("Aim");
+	}
+
 	/// <summary>The player's entry into the level: to its place, then aiming.</summary>
 	public virtual void inShow(bool _isDynamic, Vector3 _pos)
 	{
