@@ -1,7 +1,7 @@
 // The host's scene table: the "Level" scene (each level scene LevelResourceLoader names). The camera
 // (MainCamera) holds GameControl (the enemies' target, tagged Player) with the weapons manager and
 // the input; the HUD (crosshair, weapon buttons, HP, ammo, wave), the mission tips, the help, the
-// pause menu, the revive prompt and the result panel with its pop-ups; the music; the waypoints
+// pause menu, the revive prompt, the tutorial and the result panel with its store and pop-ups; the music; the waypoints
 // (tag "WayPoint") where the enemies come in and the attack areas they shoot from.
 using System.Linq;
 using UnityEngine;
@@ -81,8 +81,31 @@ public static partial class Scenes
         Button("ButtonRevive", revive.uiPanel, control, "OnButtonRevive");
         Button("ButtonReviveSkip", revive.uiPanel, control, "OnButtonReviveSkip");
 
+        Teach(control, root, uiCamera);
         ResultPanel(control, root, uiCamera);
         Waypoints();
+    }
+
+    /// <summary>
+    /// The tutorial's overlay on its own camera: the hint, the drag area and a focus ring (one a
+    /// screen size) that presses the weapon button under it.
+    /// </summary>
+    static void Teach(GameControl control, GameObject root, UICamera camera)
+    {
+        GameTeachHandler teach = control.gameTeachHandler = Add<GameTeachHandler>("GameTeach", root);
+        teach.gameControl = control;
+        teach.uiCamera_Game = camera;
+        teach.uiCamera_Teach = UIRoot("TeachRoot", out GameObject teachRoot, false);
+        teach.teachPanel = Obj("TeachPanel", teachRoot, false);
+        teach.teachInfoFrame = Obj("TeachInfoFrame", teach.teachPanel);
+        teach.teachInfo = Label("TeachInfo", teach.teachInfoFrame);
+        teach.FocusType[0] = Obj("TeachDragFocus", teach.teachPanel);
+        teach.teachFocus[0] = Sprite("TeachDragArea", teach.FocusType[0], "teach_drag").gameObject;
+        for (int size = 0; size < 3; size++)
+        {
+            teach.ButtonFocusSizeObj[size] = Obj("TeachButtonFocus" + size, teach.teachPanel);
+            teach.FocusSizeObj[size] = Button("TeachButton" + size, teach.ButtonFocusSizeObj[size], teach, "OnTeachClick");
+        }
     }
 
     static void ResultPanel(GameControl control, GameObject root, UICamera camera)
@@ -130,12 +153,31 @@ public static partial class Scenes
         store.freeAmmoButton = Button("ButtonFreeAmmo", store.gameObject, store, "OnClickFreeAmmo").GetComponent<UIButton>();
         store.gameControl = control;
         store.gameResultHandler = result;
+        for (int slot = 0; slot < 3; slot++)
+        {
+            GunShopSubInfo ammo = store.GameStoreScripts[slot] = Add<GunShopSubInfo>("StoreAmmo" + slot, store.gameObject);
+            ammo.ammoText = Label("StoreAmmoText" + slot, ammo.gameObject);
+            ammo.costText = Label("StoreAmmoCost" + slot, ammo.gameObject);
+            ammo.buyButton = Button("ButtonStoreBuyAmmo" + slot, ammo.gameObject, store, "OnClickBuyAmmo").GetComponent<UIButton>();
+        }
+        Button("ButtonStoreBack", store.gameObject, store, "OnClikBack");
+        store.nextButton = Button("ButtonStorePlay", store.gameObject, store, "OnClickPlay").GetComponent<UIButton>();
         result.missionEventHandler = Add<MissionEventHandler>("MissionEvents", root);
 
         GameUnlockHandler unlock = result.gameUnlockHandler = Add<GameUnlockHandler>("UnlockPanel", root, false);
         unlock.unlockPanel = unlock.gameObject;
         unlock.resultCamera = camera;
         unlock.unlockInfo = Label("UnlockInfo", unlock.unlockPanel);
+        UICamera trialCamera = UIRoot("TrialRoot", out GameObject trialRoot, false);
+        GameTrialHandler trial = result.gameTrialHandler = Add<GameTrialHandler>("TrialPanel", trialRoot, false);
+        trial.resultCamera = camera;
+        trial.trialCamera = trialCamera;
+        trial.trialPanel = trial.gameObject;
+        trial.trialCost = Label("TrialCost", trial.trialPanel);
+        trial.own_Coin = Label("TrialCoin", trial.trialPanel);
+        trial.trialInfo = Label("TrialInfo", trial.trialPanel);
+        Button("ButtonTrialBuy", trial.trialPanel, trial, "onTrialKitButtonOK");
+        Button("ButtonTrialCancel", trial.trialPanel, trial, "onTrialKitButtonCancel");
         GameRatingHandler rating = result.gameRatingHandler = Add<GameRatingHandler>("RatingPanel", root, false);
         rating.ratingPanel = rating.gameObject;
         rating.resultCamera = camera;
