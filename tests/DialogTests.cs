@@ -67,7 +67,7 @@ public class DialogTests
         Frames(0.1f);
     }
 
-    static bool Shown(string name) => GameObject.Find(name) != null;
+    static bool Shown(string name) => GameObject.Find(name);
 
     [Fact]
     public void AtZeroHpAReviveWithEnoughCoinsTakesThemAndGivesHpAndAmmoBack()
@@ -135,5 +135,93 @@ public class DialogTests
         Assert.Equal(150, ConstInstance.StoreItemData[0][15][2]);
         Tap("ButtonStoreBack");
         Assert.True(Shown("ResultPanel"));
+    }
+
+    [Fact]
+    public void TheTutorialShowsItsStepsInOrderAsThePlayerDoesEach()
+    {
+        GameControl control = StartLevel(0);
+        GameTeachHandler teach = control.gameTeachHandler;
+        // GameControl opens each step of the first teaching level by its wave (teaching is off in this build).
+        teach.showGameTeach(true, 0, teach.getTeachStep());
+        Assert.True(Shown("TeachDragArea") && control.isPaused());
+        GameObject area = GameObject.Find("TeachDragArea");
+        area.SendMessage("OnPress", true);
+        area.SendMessage("OnDrag", new Vector2(5, 0));
+        area.SendMessage("OnPress", false);
+        Assert.Equal(1, teach.getTeachStep());
+        Assert.False(Shown("TeachPanel") || control.isPaused());
+        // Fire (one bullet gone), reload (the clip full again), grenade: each a new hint.
+        var seen = new List<string>();
+        foreach (int clip in new[] { 29, 30, 30 })
+        {
+            teach.showGameTeach(true, 0, teach.getTeachStep());
+            seen.Add(teach.teachInfo.text);
+            Tap("TeachButton1");
+            Frames(3);
+            Assert.Equal(seen.Count + 1, teach.getTeachStep());
+            Assert.Equal(clip, ConstInstance.playerInfo.bulletCurrentCount[0]);
+        }
+        Assert.Equal(3, seen.Distinct().Count());
+    }
+
+    static GameTrialHandler OfferTrial(int coins)
+    {
+        GameControl control = StartLevel(coins);
+        // After teaching level 1 its pack (rifle 7, shotgun 7, mercenary 20) is lent.
+        ConstInstance.teachingSubLevel = 1;
+        ConstInstance.hasTrialPacks = 0;
+        ConstInstance.setDefaultEquipment(GameTrialHandler.TrialPacks[0], GameTrialHandler.TrialPacks[1]);
+        GameResultHandler result = control.gameResultHandler;
+        result.setPopPause(true);
+        result.gameTrialHandler.setDisplayData(result.gameObject, OptionMode.GamePage);
+        result.gameTrialHandler.showPage(true);
+        return result.gameTrialHandler;
+    }
+
+    [Fact]
+    public void TheTrialPackBoughtWithEnoughCoinsKeepsItsGear()
+    {
+        OfferTrial(300);
+        Assert.Equal("290", GameObject.Find("TrialCost").GetComponent<UILabel>().text);
+        Tap("ButtonTrialBuy");
+        Assert.Equal(10, ConstInstance.getPlayerCoin());
+        Assert.Equal(30000, ConstInstance.getPlayerCash());
+        Assert.Equal(1, ConstInstance.hasTrialPacks);
+        Assert.Equal(GameTrialHandler.TrialPacks[1], ConstInstance.playerInfo.EquipmentIndex.Take(4));
+        Assert.False(Shown("TrialPanel"));
+    }
+
+    [Fact]
+    public void TheTrialPackUnpaidStaysOfferedAndCancelGivesTheEarlierGearBack()
+    {
+        OfferTrial(100);
+        Tap("ButtonTrialBuy");
+        Assert.True(Shown("TrialPanel"));
+        Assert.Equal(100, ConstInstance.getPlayerCoin());
+        Tap("ButtonTrialCancel");
+        Assert.Equal(0, ConstInstance.hasTrialPacks);
+        Assert.Equal(GameTrialHandler.TrialPacks[0], ConstInstance.playerInfo.EquipmentIndex.Take(4));
+        Assert.Equal((int)ItemStatus.Buy, ConstInstance.StoreItemData[3][20][1]);
+    }
+
+    [Fact]
+    public void AWinThatReachesTheNextStagesStarsShowsTheUnlockPopUp()
+    {
+        GameControl control = StartLevel(0);
+        // The other four sub-levels of stage 1 hold 9 stars; stage 2 opens at 10.
+        for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
+        for (int i = 0; i < 2000 && !Shown("ResultPanel"); i++)
+        {
+            if (control.getCurrentNpcCount() > 0) control.testEnemyDead();
+            Frames(0.5f);
+        }
+        Frames(10);
+        Assert.True(Shown("UnlockPanel"));
+        Assert.Contains("2", GameObject.Find("UnlockInfo").GetComponent<UILabel>().text);
+        Input.Touch(new Vector2(480, 320));
+        Frames(1);
+        Assert.False(Shown("UnlockPanel"));
+        Assert.Equal(1, ConstInstance.MainLevelData[0][2]);
     }
 }
