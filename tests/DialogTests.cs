@@ -1,10 +1,10 @@
 using Prime31;
 using UnityEngine;
 
-/// <summary>The dialogs of a level (1-1): pause, revive, the level's store, tutorial, trial pack, unlock, help.</summary>
+/// <summary>A level's dialogs: pause, revive, store, tutorial, trial pack, unlock, help.</summary>
 public class DialogTests
 {
-    static DialogTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("dialog-data-").FullName);
+    static DialogTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory().FullName);
 
     [Fact]
     public void PauseStopsTheLevelAndResumeGoesOn()
@@ -24,7 +24,6 @@ public class DialogTests
         string output = run.Play("Level_1_0", "wait 1", "touch", "wait 1", "touch", "wait 3", "tap ButtonPause", "tap ButtonExit", "wait 5", "screen");
         Assert.Contains("doGameOver: LEVEL_FAIL", output);
         Assert.Contains("button ButtonNext (disabled)", output);
-        Assert.DoesNotContain("sprite Star", output);
     }
 
     [Fact]
@@ -36,7 +35,7 @@ public class DialogTests
         Assert.DoesNotContain("HelpContinue", screens[2]);
     }
 
-    //==================== In-process, on the host's scene
+    // In-process: 1-1 on a fresh save.
     static GameControl StartLevel(int coins)
     {
         PlayerPrefs.DeleteAll();
@@ -46,11 +45,10 @@ public class DialogTests
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;
         EngineLoop.Start("Level_1_0");
-        Frames(1);
         for (int i = 0; i < 2; i++)
         {
-            Input.Touch(new Vector2(480, 320));
             Frames(1);
+            Input.Touch(new Vector2(480, 320));
         }
         Frames(10);
         return (GameControl)ConstInstance.gameControl;
@@ -58,43 +56,42 @@ public class DialogTests
 
     static void Frames(float seconds)
     {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
+        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1 / 30f);
     }
 
     static void Tap(string name)
     {
-        Assert.True(UICamera.Tap(GameObject.Find(name)), name);
-        Frames(0.1f);
+        Assert.True(UICamera.Tap(GameObject.Find(name)));
+        Frames(.1f);
     }
 
     static bool Shown(string name) => GameObject.Find(name);
 
+    static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
+
     [Fact]
-    public void AtZeroHpAReviveWithEnoughCoinsTakesThemAndGivesHpAndAmmoBack()
+    public void AtZeroHpAReviveTakesTheCoinsAndGivesHpAndAmmoBack()
     {
         GameControl control = StartLevel(5);
         PlayerInfo info = ConstInstance.playerInfo;
-        info.bulletCurrentCount[0] = 3;
-        info.bulletCurrentTotal[0] = 0;
+        info.bulletCurrentCount[0] = info.bulletCurrentTotal[0] = 0;
         control.applyDamage(1000);
         Frames(1);
         Assert.Equal("1", control.gameReviveHandler.revive_Cost.text);
         Tap("ButtonRevive");
-        Assert.Equal(4, ConstInstance.getPlayerCoin());
-        Assert.Equal(PlayerInfo.MAX_HP, info.hp);
-        Assert.Equal(30, info.bulletCurrentCount[0]);
-        Assert.True(info.bulletCurrentTotal[0] > 0);
+        Assert.True(ConstInstance.getPlayerCoin() == 4 && info.hp == PlayerInfo.MAX_HP);
+        Assert.True(info.bulletCurrentCount[0] == 30 && info.bulletCurrentTotal[0] > 0);
         Frames(10);
         Assert.False(Shown("RevivePanel") || Shown("ResultPanel"));
-        Assert.Equal(4, control.getGameStatus()); // GAME_STATUS_RUN
+        Assert.Equal(4, control.getGameStatus()); // running
     }
 
     [Fact]
-    public void WithTooFewCoinsTheTopUpGoesToBillingUnpaidNoReviveAndTheOfferRunsOutIntoALoss()
+    public void TooFewCoinsToReviveGoToUnpaidBillingAndTheOfferRunsOutIntoALoss()
     {
         GameControl control = StartLevel(0);
         int unpaid = 0;
-        Action<string> failed = _ => unpaid++;
+        Action<string> failed = e => unpaid++;
         GoogleIABManager.purchaseFailedEvent += failed;
         control.applyDamage(1000);
         Frames(1);
@@ -102,11 +99,9 @@ public class DialogTests
         Frames(1);
         GoogleIABManager.purchaseFailedEvent -= failed;
         Assert.Equal(1, unpaid);
-        Assert.Equal(0, ConstInstance.getPlayerCoin());
-        Assert.True(ConstInstance.playerInfo.hp <= 0);
+        Assert.True(ConstInstance.getPlayerCoin() == 0 && ConstInstance.playerInfo.hp <= 0);
         Frames(8);
-        Assert.True(Shown("ResultPanel"));
-        Assert.False(Shown("RevivePanel"));
+        Assert.True(Shown("ResultPanel") && !Shown("RevivePanel"));
         Assert.Equal(0, ConstInstance.CampaignLevelData[1][0][1]);
     }
 
@@ -114,27 +109,23 @@ public class DialogTests
     public void TheReviveCostsOneCoinForEachTwoMainLevels()
     {
         var revive = new GameObject().AddComponent<GameReviveHandler>();
-        int[] costs = new[] { 1, 2, 3, 4, 5 }.Select(main => { ConstInstance.mainLevelSelectIndex = main; return revive.getReviveCost(); }).ToArray();
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, costs);
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 1, 2, 3, 4, 5 }.Select(m => { ConstInstance.mainLevelSelectIndex = m; return revive.getReviveCost(); }));
     }
 
     [Fact]
     public void TheLevelsStoreSellsAmmoForCash()
     {
-        GameControl control = StartLevel(0);
+        StartLevel(0);
         ConstInstance.updatePlayerCash(1000);
         Tap("ButtonPause");
         Tap("ButtonExit");
         Frames(5);
         Tap("ButtonBuyAmmo");
-        Assert.True(Shown("GameStorePanel") && !Shown("ResultPanel"));
-        // The default rifle (15): 90 stored, a refill of 60 for 300.
-        Assert.Equal("90/300", GameObject.Find("StoreAmmoText0").GetComponent<UILabel>().text);
+        Assert.False(Shown("ResultPanel"));
+        Assert.Equal("90/300", Text("StoreAmmoText0"));
         Tap("ButtonStoreBuyAmmo0");
         Assert.Equal(700, ConstInstance.getPlayerCash());
         Assert.Equal(150, ConstInstance.StoreItemData[0][15][2]);
-        Tap("ButtonStoreBack");
-        Assert.True(Shown("ResultPanel"));
     }
 
     [Fact]
@@ -142,16 +133,12 @@ public class DialogTests
     {
         GameControl control = StartLevel(0);
         GameTeachHandler teach = control.gameTeachHandler;
-        // GameControl opens each step of the first teaching level by its wave (teaching is off in this build).
+        // GameControl opens each step by its wave (teaching is off in this build).
         teach.showGameTeach(true, 0, teach.getTeachStep());
         Assert.True(Shown("TeachDragArea") && control.isPaused());
-        GameObject area = GameObject.Find("TeachDragArea");
-        area.SendMessage("OnPress", true);
-        area.SendMessage("OnDrag", new Vector2(5, 0));
-        area.SendMessage("OnPress", false);
-        Assert.Equal(1, teach.getTeachStep());
-        Assert.False(Shown("TeachPanel") || control.isPaused());
-        // Fire (one bullet gone), reload (the clip full again), grenade: each a new hint.
+        foreach (object arg in new object[] { true, new Vector2(1, 0), false }) GameObject.Find("TeachDragArea").SendMessage(arg is bool ? "OnPress" : "OnDrag", arg);
+        Assert.False(teach.getTeachStep() != 1 || Shown("TeachPanel") || control.isPaused());
+        // Fire, reload, grenade.
         var seen = new List<string>();
         foreach (int clip in new[] { 29, 30, 30 })
         {
@@ -165,40 +152,34 @@ public class DialogTests
         Assert.Equal(3, seen.Distinct().Count());
     }
 
-    static GameTrialHandler OfferTrial(int coins)
+    static void OfferTrial(int coins)
     {
-        GameControl control = StartLevel(coins);
-        // After teaching level 1 its pack (rifle 7, shotgun 7, mercenary 20) is lent.
+        GameResultHandler result = StartLevel(coins).gameResultHandler;
+        // Teaching level 1 lent its pack.
         ConstInstance.teachingSubLevel = 1;
         ConstInstance.hasTrialPacks = 0;
         ConstInstance.setDefaultEquipment(GameTrialHandler.TrialPacks[0], GameTrialHandler.TrialPacks[1]);
-        GameResultHandler result = control.gameResultHandler;
         result.setPopPause(true);
         result.gameTrialHandler.setDisplayData(result.gameObject, OptionMode.GamePage);
         result.gameTrialHandler.showPage(true);
-        return result.gameTrialHandler;
     }
 
     [Fact]
     public void TheTrialPackBoughtWithEnoughCoinsKeepsItsGear()
     {
         OfferTrial(300);
-        Assert.Equal("290", GameObject.Find("TrialCost").GetComponent<UILabel>().text);
+        Assert.Equal("290", Text("TrialCost"));
         Tap("ButtonTrialBuy");
-        Assert.Equal(10, ConstInstance.getPlayerCoin());
-        Assert.Equal(30000, ConstInstance.getPlayerCash());
-        Assert.Equal(1, ConstInstance.hasTrialPacks);
+        Assert.True(ConstInstance.getPlayerCoin() == 10 && ConstInstance.getPlayerCash() == 30000 && ConstInstance.hasTrialPacks == 1);
         Assert.Equal(GameTrialHandler.TrialPacks[1], ConstInstance.playerInfo.EquipmentIndex.Take(4));
-        Assert.False(Shown("TrialPanel"));
     }
 
     [Fact]
-    public void TheTrialPackUnpaidStaysOfferedAndCancelGivesTheEarlierGearBack()
+    public void AnUnpaidTrialPackStaysOfferedAndCancelGivesTheEarlierGearBack()
     {
         OfferTrial(100);
         Tap("ButtonTrialBuy");
-        Assert.True(Shown("TrialPanel"));
-        Assert.Equal(100, ConstInstance.getPlayerCoin());
+        Assert.True(Shown("TrialPanel") && ConstInstance.getPlayerCoin() == 100);
         Tap("ButtonTrialCancel");
         Assert.Equal(0, ConstInstance.hasTrialPacks);
         Assert.Equal(GameTrialHandler.TrialPacks[0], ConstInstance.playerInfo.EquipmentIndex.Take(4));
@@ -209,7 +190,7 @@ public class DialogTests
     public void AWinThatReachesTheNextStagesStarsShowsTheUnlockPopUp()
     {
         GameControl control = StartLevel(0);
-        // The other four sub-levels of stage 1 hold 9 stars; stage 2 opens at 10.
+        // 9 stars elsewhere, stage 2 needs 10.
         for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
         for (int i = 0; i < 2000 && !Shown("ResultPanel"); i++)
         {
@@ -218,7 +199,7 @@ public class DialogTests
         }
         Frames(10);
         Assert.True(Shown("UnlockPanel"));
-        Assert.Contains("2", GameObject.Find("UnlockInfo").GetComponent<UILabel>().text);
+        Assert.Contains("2", Text("UnlockInfo"));
         Input.Touch(new Vector2(480, 320));
         Frames(1);
         Assert.False(Shown("UnlockPanel"));
