@@ -70,7 +70,7 @@ public class DialogTests
     static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
     [Fact]
-    public void AtZeroHpAReviveTakesTheCoinsAndGivesHpAndAmmoBack()
+    public void AtZeroHpAReviveTakesCoinsAndGivesHpAndAmmoBack()
     {
         GameControl control = StartLevel(5);
         PlayerInfo info = ConstInstance.playerInfo;
@@ -83,7 +83,7 @@ public class DialogTests
         Assert.True(info.bulletCurrentCount[0] == 30 && info.bulletCurrentTotal[0] > 0);
         Frames(10);
         Assert.False(Shown("RevivePanel") || Shown("ResultPanel"));
-        Assert.Equal(4, control.getGameStatus()); // running
+        Assert.Equal(4, control.getGameStatus());
     }
 
     [Fact]
@@ -129,7 +129,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void TheTutorialShowsItsStepsInOrderAsThePlayerDoesEach()
+    public void TheTutorialShowsItsStepsInOrderAsEachIsDone()
     {
         GameControl control = StartLevel(0);
         GameTeachHandler teach = control.gameTeachHandler;
@@ -187,13 +187,14 @@ public class DialogTests
     }
 
     [Fact]
-    public void AWinThatReachesTheNextStagesStarsShowsTheUnlockPopUp()
+    public void AWinReachingStage2sStarsShowsTheUnlockPopUp()
     {
         GameControl control = StartLevel(0);
-        // 9 stars elsewhere, stage 2 needs 10.
+        // Stage 2 needs 10.
         for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
         for (int i = 0; i < 2000 && !Shown("ResultPanel"); i++)
         {
+            ConstInstance.playerInfo.hp = 100;
             if (control.getCurrentNpcCount() > 0) control.testEnemyDead();
             Frames(0.5f);
         }
