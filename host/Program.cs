@@ -82,6 +82,8 @@ public static class Program
                 Console.WriteLine("  label " + go.name + ": " + label.text);
             foreach (UISprite sprite in go.GetComponents<UISprite>().Where(s => s.enabled))
                 Console.WriteLine("  sprite " + go.name + ": " + sprite.spriteName);
+            foreach (GUIText text in go.GetComponents<GUIText>().Where(t => t.enabled))
+                Console.WriteLine("  text " + go.name + ": " + text.text);
             UIButton button = go.GetComponent<UIButton>();
             if (button || go.GetComponent<UIButtonMessage>())
                 Console.WriteLine("  button " + go.name + (button && !button.isEnabled ? " (disabled)" : ""));

@@ -15,6 +15,9 @@ public static partial class Scenes
         { "GameLevelSelect", GameLevelSelect },
         { "IAPStore", IAPStore },
         { "GunShop", GunShop },
+        { "ShowFps", ShowFps },
+        { "TestScriptGUI", TestScriptGUI },
+        { "objectInstantiate", objectInstantiate },
     };
 
     static Scenes()

@@ -70,6 +70,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)));
+                found.AddRange(go.components.OfType<MeshFilter>().Select(f => f.mesh).Where(m => m != null && type.IsInstanceOfType(m)));
             }
             return found.ToArray();
         }

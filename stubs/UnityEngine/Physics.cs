@@ -97,6 +97,7 @@ namespace UnityEngine
         public void AddRelativeForce(Vector3 force) => AddForce(transform.TransformDirection(force));
         public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
         public void AddTorque(float x, float y, float z) => angularVelocity += new Vector3(x, y, z) * (Time.fixedDeltaTime / mass);
+        public void AddRelativeTorque(float x, float y, float z) => AddRelativeTorque(new Vector3(x, y, z));
         public void AddRelativeTorque(Vector3 torque) => angularVelocity += transform.TransformDirection(torque) * (Time.fixedDeltaTime / mass);
         public void AddExplosionForce(float force, Vector3 position, float radius) => AddExplosionForce(force, position, radius, 0f);
         public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier)

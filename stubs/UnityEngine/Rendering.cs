@@ -51,6 +51,12 @@ namespace UnityEngine
         public int vertexCount;
     }
 
+    /// <summary>Holds a mesh; a scene's meshes are found by FindObjectOfType(typeof(Mesh)) through it.</summary>
+    public class MeshFilter : Component
+    {
+        public Mesh mesh;
+    }
+
     public class ParticleSystem : Component, EngineLoop.ITicking
     {
         float playedFor = -1;
