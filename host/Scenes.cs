@@ -18,6 +18,13 @@ public static partial class Scenes
         { "ShowFps", ShowFps },
         { "TestScriptGUI", TestScriptGUI },
         { "objectInstantiate", objectInstantiate },
+        { "KYTest", KYTest },
+        { "GUITest", GUITest },
+        { "TestLoadCharacterAnimator", TestLoadCharacterAnimator },
+        { "TestHouse", TestHouse },
+        { "TestAimCtl", TestAimCtl },
+        { "TestScript", TestScript },
+        { "TestWayPoint", TestWayPoint },
     };
 
     static Scenes()

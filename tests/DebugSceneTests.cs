@@ -84,4 +84,92 @@ public class DebugSceneTests
         Assert.All(thrown, r => Assert.NotEqual(0f, r.angularVelocity.y));
         EngineLoop.Reset();
     }
+
+    [Fact]
+    public void KYTestKeysSetTheAnimatorsParameters()
+    {
+        Open("KYTest");
+        Animator animator = Find<Animator>("KYTest");
+        Assert.Equal(1f, animator.GetLayerWeight(1));
+        Input.PressKey(KeyCode.Space);
+        Frames(1);
+        Assert.True(animator.GetBool("Shot"));
+        Assert.False(animator.GetBool("Run"));
+        Frames(1);
+        Assert.False(animator.GetBool("Shot"));
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void GUITestFiresTheModelsWeaponsAndAddsBullets()
+    {
+        Open("GUITest");
+        ModelBodyAnimator body = Find<ModelBodyAnimator>("Model");
+        ModelWeaponBase right = body.getRightWeapon(), left = body.getLeftWeapon();
+        Gui("Weapon Fire L");
+        Assert.True(left.fireSound.isPlaying);
+        Assert.False(right.fireSound.isPlaying);
+        Gui("Weapon Add Bullet");
+        Assert.True(right.reloadSound.isPlaying && left.reloadSound.isPlaying);
+        Gui("Weapon Set Target");
+        Assert.Equal(GameObject.Find("Target").transform, right.target);
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void TestLoadCharacterAnimatorLoadsItsCharacter()
+    {
+        using var run = new HostRun();
+        string output = run.Play("TestLoadCharacterAnimator", "wait 1", "screen");
+        // The Assault set's actions, and the weapon test added to the character.
+        Assert.Contains("gui button: Reload", output);
+        Assert.Contains("gui button: Weapon Fire All", output);
+    }
+
+    [Fact]
+    public void TestHouseSwapsAndPlaysModels()
+    {
+        Open("TestHouse");
+        ModelBodyAnimator[] models = UnityEngine.Object.FindObjectsOfType(typeof(ModelBodyAnimator)).Cast<ModelBodyAnimator>().ToArray();
+        Assert.Equal(2, models.Length);
+        ModelBodyAnimator first = models.Single(m => m.transform.parent == null), second = models.Single(m => m.transform.parent != null);
+        Assert.True(first.GetComponent<Animator>().GetBool("Drunk") && second.GetComponent<Animator>().GetBool("Gavin"));
+        Assert.Equal("weapon_whiskey(Clone)", first.getLeftWeaponGO().name);
+        Assert.Equal(LayerMask.NameToLayer("Enemy"), second.gameObject.layer);
+        Gui("Change1 and play");
+        Frames(1);
+        ModelBodyAnimator swapped = UnityEngine.Object.FindObjectsOfType(typeof(ModelBodyAnimator)).Cast<ModelBodyAnimator>().Single(m => m.transform.parent == null);
+        Assert.NotSame(first, swapped);
+        Assert.True(swapped.GetComponent<Animator>().GetBool("Drunk"));
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void TestAimCtlFiresAtATargetAndHurtsIt()
+    {
+        using var run = new HostRun();
+        // Fire1 with the mouse in the corner hurts the spawned bloody parts; elsewhere it shoots along the aim.
+        string output = run.Play("TestAimCtl", "wait 1", "key LeftControl", "wait 0.2", "touch", "key LeftControl", "wait 0.2");
+        Assert.Contains("applyDamage = 1000 , now HP: 4000", output);
+        Assert.Contains("now HP: 3862.5", output);
+    }
+
+    [Fact]
+    public void TestScriptClearsAITypesAndDisablesListedPoints()
+    {
+        EnemyWayPoint.waypoints = new UnityScript.Lang.Array();
+        Open("TestScript");
+        EnemyWayPoint[] points = EnemyWayPoint.waypoints.ToBuiltin(typeof(EnemyWayPoint)).Cast<EnemyWayPoint>().ToArray();
+        Assert.Equal(8, points.Length);
+        Assert.All(points, p => Assert.Equal(0, p.flags_AI_Type & (int)EnemyAI_Type.AWAKE));
+        Assert.All(points, p => Assert.Equal(p.pointID != 1, p.gameObject.activeSelf));
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void TestWayPointCountsTheWaypoints()
+    {
+        using var run = new HostRun();
+        Assert.Contains("label WayPointCount: 4 WayPoints", run.Play("TestWayPoint", "wait 1", "screen"));
+    }
 }

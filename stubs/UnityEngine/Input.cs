@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, R, T, X }
+    public enum KeyCode { None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, R, T, X, LeftControl, LeftAlt }
 
     public struct Touch
     {
@@ -33,7 +33,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetButton(string name) => buttons.Contains(name);
+        /// <summary>The input manager's default keys of the virtual buttons.</summary>
+        static readonly Dictionary<string, KeyCode> buttonKeys = new Dictionary<string, KeyCode> { { "Fire1", KeyCode.LeftControl }, { "Fire2", KeyCode.LeftAlt } };
+        public static bool GetButton(string name) => buttons.Contains(name) || (buttonKeys.TryGetValue(name, out KeyCode key) && held.Contains(key));
 
         /// <summary>Host: a touch at a screen point, down this frame and up the next.</summary>
         public static void Touch(Vector2 at)
