@@ -26,7 +26,7 @@ public class GameLevelSelectMain : MonoBehaviour {
     if (shopButtonVELNENO != null) shopButtonVELNENO.SetActive(ConstInstance.useVELNENO_IAP);
   }
   
-  void OnEnable() {
+  public void OnEnable() {
     // Rechecked on every enable so the alert reflects missions finished since the screen was last
     // shown.
     ConstInstance.missionEventData = MissionData.checkMissionEventCompleted(ConstInstance.missionEventData, ConstInstance.missionEventAct);
