@@ -26,6 +26,11 @@ public class SubLevelHandler : MonoBehaviour {
 		setTabItemView(true);
 	}
 	
+	public virtual void OnDestroy(){
+		// Kept with the tab LevelTabHandler keeps, so the pair restored next time is one level.
+		ConstInstance.subLevelSelectIndex = itemIndex;
+	}
+	
 	public virtual int getSubLevelIndex(){
 		return itemIndex;
 	}
