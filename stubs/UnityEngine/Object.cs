@@ -9,7 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name = "";
+        string objectName = "";
+        public virtual string name { get => objectName; set => objectName = value; }
         internal bool destroyed;
         internal bool dontDestroy;
 
@@ -71,7 +72,10 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)));
             }
-            return found.ToArray();
+            // As in Unity, the array is of the type asked for, so a caller may cast it.
+            var typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
@@ -79,6 +83,8 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        /// <summary>A component's name is its object's name.</summary>
+        public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public string tag { get => go.tag; set => go.tag = value; }
