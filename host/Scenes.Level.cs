@@ -130,7 +130,8 @@ public static partial class Scenes
         store.freeAmmoButton = Button("ButtonFreeAmmo", store.gameObject, store, "OnClickFreeAmmo").GetComponent<UIButton>();
         store.gameControl = control;
         store.gameResultHandler = result;
-        result.missionEventHandler = Add<MissionEventHandler>("MissionEvents", root);
+        result.missionEventHandler = MissionPage(root, false);
+        result.missionEventHandler.gameResultHandler = result;
 
         GameUnlockHandler unlock = result.gameUnlockHandler = Add<GameUnlockHandler>("UnlockPanel", root, false);
         unlock.unlockPanel = unlock.gameObject;

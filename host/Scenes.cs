@@ -79,6 +79,32 @@ public static partial class Scenes
         return camera;
     }
 
+    /// <summary>The mission page (level select and the level's result): cards, money, Back; active: shown at load.</summary>
+    static MissionEventHandler MissionPage(GameObject parent, bool active)
+    {
+        GameObject page = Obj("MissionPage", parent, active);
+        MissionEventHandler missions = Add<MissionEventHandler>("MissionEventHandler", page);
+        missions.missionEventGameObj = page;
+        missions.cashText = Label("MissionCash", page);
+        missions.coinText = Label("MissionCoin", page);
+        missions.missionEventItemObject = Enumerable.Range(1, 3).Select(n => MissionCard(page, missions, n)).ToArray();
+        Button("ButtonMissionBack", page, missions, "OnButtonBack");
+        return missions;
+    }
+
+    static GameObject MissionCard(GameObject page, MissionEventHandler handler, int row)
+    {
+        MissionEventItem card = Add<MissionEventItem>("Mission" + row, page);
+        card.transform.localPosition = new Vector3(0, -120 * row, 0);
+        card.gameObject.AddComponent<TweenPosition>().enabled = false;
+        (card.description, card.icon, card.value) = (Label("Description", card.gameObject), Sprite("Icon", card.gameObject), Label("Progress", card.gameObject));
+        (card.progressbar_bg, card.progressbar_base) = (Sprite("ProgressBg", card.gameObject, "bar_bg"), Sprite("ProgressBar", card.gameObject, "bar"));
+        (card.awardIcon, card.awardValue) = (Sprite("AwardIcon", card.gameObject), Label("Award", card.gameObject));
+        card.button = Button("ButtonClaim" + row, card.gameObject, handler, "OnButtonAwardReceived").GetComponent<UIButton>();
+        (card.targetColor, card.targetValueColor, card.currentValueColor) = (Color.yellow, Color.green, Color.white);
+        return card.gameObject;
+    }
+
     /// <summary>The object every scene holds: ConstInstance with its loader, sign-in and billing listeners, IAPData and sounds.</summary>
     static void Common()
     {
