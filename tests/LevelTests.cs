@@ -2,9 +2,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// A campaign level (1-1, the scene Level_1_0): mission tips, enemy waves that shoot the player,
-/// aiming and firing, ammo and reload, the result of a clear and of a death; and in-process, on the
-/// host's scene, the rules of waves, kills and the result.
+/// Campaign level 1-1 (scene Level_1_0) through the host; in-process on the host's scene, the rules
+/// of waves, kills and the result.
 /// </summary>
 public class LevelTests
 {
@@ -15,6 +14,16 @@ public class LevelTests
     static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
 
     static string Play(HostRun run, params string[] commands) => run.Play("Level_1_0", Start.Concat(commands).ToArray());
+
+    [Fact]
+    public void PlayOnAnOpenCampaignSubLevelLoadsItsLevel()
+    {
+        using var run = new HostRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_LevleStatus\t%7C1%2C0%2C0\n");
+        string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_1", "tap ButtonPlay", "wait 2", "screen");
+        Assert.Contains("scene: Level_1_0", output);
+        Assert.Contains("label MissionText: Campaign", output);
+    }
 
     [Fact]
     public void MissionTipsShowAtLoadAndATouchClosesThem()
@@ -76,7 +85,7 @@ public class LevelTests
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
         Assert.Contains("label ValueKills: 16", output);
         Assert.Contains("label ValueAccuracy: 100%", output);
-        // Kills alone score 2000 here: two stars at least, the third by the HP left.
+        // Kills alone score 2000: two stars at least.
         int stars = Regex.Matches(output, @"sprite Star\d: star").Count;
         Assert.InRange(stars, 2, 3);
         string cash = Regex.Match(output, @"label ScoreCash: (\d+)").Groups[1].Value;
