@@ -302,6 +302,7 @@ namespace UnityEngine
             loading.Clear();
             pendingLevel = null;
             Time.Reset();
+            Random.InitState(0);
         }
     }
 }
