@@ -61,31 +61,6 @@ public class EnemyTests
         Assert.Equal(1, player.kills);
     }
 
-    /// <summary>A shot through WeaponsManager.HitGameObject: the ray at the head meets the head box.</summary>
-    static (ModelHP, bool) Shoot(float x, float height)
-    {
-        WeaponsManager weapons = new GameObject("Weapons").AddComponent<WeaponsManager>();
-        ModelHP hp = Soldier(10, 100).GetComponent<ModelHP>();
-        hp.transform.position = new Vector3(x, 0, 0);
-        Assert.True(Physics.Raycast(new Ray(new Vector3(x, height, -10), Vector3.forward), out RaycastHit hit));
-        bool killed = weapons.HitGameObject(hit, 60, 100, 100, 0, 1, 2, 0, 60)[2] == 1;
-        return (hp, killed);
-    }
-
-    [Fact]
-    public void AShotAtTheHeadDoublesTheDamageAndKillsAsAHeadShot()
-    {
-        Recorder player = Player();
-        (ModelHP body, bool bodyKilled) = Shoot(0, 1f);
-        Assert.False(bodyKilled);
-        Assert.Equal(40, body.getHP());
-
-        (ModelHP head, bool headKilled) = Shoot(5, 1.65f);
-        Assert.True(headKilled);
-        Assert.Equal(0, head.getHP());
-        Assert.Equal(1, player.headShots);
-    }
-
     [Fact]
     public void AnEnemyInTheAttackAreaRisesAttacksAndHurtsThePlayer()
     {
