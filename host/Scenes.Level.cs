@@ -162,7 +162,8 @@ public static partial class Scenes
         }
         Button("ButtonStoreBack", store.gameObject, store, "OnClikBack");
         store.nextButton = Button("ButtonStorePlay", store.gameObject, store, "OnClickPlay").GetComponent<UIButton>();
-        result.missionEventHandler = Add<MissionEventHandler>("MissionEvents", root);
+        result.missionEventHandler = MissionPage(root, false);
+        result.missionEventHandler.gameResultHandler = result;
 
         GameUnlockHandler unlock = result.gameUnlockHandler = Add<GameUnlockHandler>("UnlockPanel", root, false);
         unlock.unlockPanel = unlock.gameObject;
