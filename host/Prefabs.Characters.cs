@@ -21,6 +21,15 @@ public static partial class Prefabs
 
     static GameObject Character(string name)
     {
+        GameObject go = Body(name);
+        go.AddComponent<AIAnimation_Enemy>();
+        go.AddComponent<AI_ENEMY_AWAKE>();
+        return go;
+    }
+
+    /// <summary>A model without its AI: the AIAnimation_* and AI_* components come after it.</summary>
+    static GameObject Body(string name)
+    {
         int enemy = LayerMask.NameToLayer("Enemy");
         var go = new GameObject(name) { tag = "NPC", layer = enemy };
         go.AddComponent<Animator>();
@@ -31,8 +40,6 @@ public static partial class Prefabs
         hp.ragdollAssignObj = new GameObject[0];
         hp.hitPointTF = new Transform[0];
         hp.helmetPointTF = new Transform[0];
-        go.AddComponent<AIAnimation_Enemy>();
-        go.AddComponent<AI_ENEMY_AWAKE>();
         body.hitCollider = Box("Bip001", go, new Vector3(0, 0.75f, 0), new Vector3(0.6f, 1.5f, 0.4f));
         body.headObj = Box("Bip001 Head_collider", go, new Vector3(0, 1.65f, 0), new Vector3(0.3f, 0.3f, 0.3f)).gameObject;
         body.npcCollider = Box("NpcCollider", go, new Vector3(0, 0.9f, 0), new Vector3(0.6f, 1.8f, 0.4f));
