@@ -685,4 +685,79 @@ public partial class GameControl : GameControlBase
 		bestHuntingCombo = Mathf.Max(bestHuntingCombo, currentHuntingCombo);
 		updateGUI();
 	}
+
+	//==================== Drop items and their power-ups
+	public float slowMotionScale = 0.5f;
+
+	public override void hitItem(DropItem _itemType, GameObject gameObject, int money)
+	{
+		hitItem(_itemType, gameObject, money, true, 0, 0);
+	}
+
+	/// <summary>
+	/// A drop item shot: medic heals, walkie-talkie (supplies) and grenade refill, cash pays, a safe-house item is
+	/// kept as booty; scope (big heads), slow motion, helmet (god mode), beverages (power-up) and
+	/// ammo (unlimited ammo) start their mode for _value1 seconds.
+	/// </summary>
+	public override void hitItem(DropItem _itemType, GameObject gameObject, int money, bool is_use, int _value1, int _value2)
+	{
+		playerInfo.hitItemCount++;
+		playerInfo.killMoney += money;
+		if (gameObject) Destroy(gameObject);
+		if (!is_use) return;
+		switch (_itemType)
+		{
+		case DropItem.Medic:
+			playerInfo.updateHP(_value1);
+			break;
+		case DropItem.WalkieTalkie:
+			playerInfo.addSupplyBullet(0);
+			playerInfo.addSupplyBullet(1);
+			break;
+		case DropItem.Grenade:
+			playerInfo.addSupplyBullet(2);
+			break;
+		case DropItem.Scope:
+			isBigHeadMode = true;
+			bigHeadTime = _value1;
+			bigHeadTimeCnt = 0;
+			foreach (GameObject npc in NpcObject)
+			{
+				ModelHP hp = npc ? npc.GetComponent<ModelHP>() : null;
+				if (hp) hp.setBigHeadMode(_value1);
+			}
+			break;
+		case DropItem.SlowMotion:
+			isSlowMotionMode = true;
+			slowMotionTimeMode = _value1;
+			slowMotionTimeModeCnt = 0;
+			Time.timeScale = slowMotionScale;
+			break;
+		case DropItem.Helmet:
+			isGodMode = true;
+			godModeTime = _value1;
+			godModeTimeCnt = 0;
+			if (godModeScript) godModeScript.setOnOffEffect(true);
+			break;
+		case DropItem.Beverages:
+			isPowerUpMode = true;
+			powerUpModeTime = _value1;
+			powerUpModeTimeCnt = 0;
+			if (powerUpParticle) powerUpParticle.SetActive(true);
+			break;
+		case DropItem.Ammo:
+			isAmmoUnlimitedMode = true;
+			ammoUnlimitedModeTime = _value1;
+			ammoUnlimitedModeTimeCnt = 0;
+			break;
+		case DropItem.Cash:
+			break;
+		default:
+			if (_itemType >= DropItem.SafeHouse1 && _itemType < DropItem.Max) playerInfo.safeHouseItem[_itemType - DropItem.SafeHouse1]++;
+			break;
+		}
+		if (Debug.isDebugBuild) Debug.Log("hitItem " + _itemType + " for " + _value1 + " s");
+		inputControl.checkBullet(false);
+		updateGUI();
+	}
 }

@@ -1,21 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// A thrown grenade or fired rocket (WeaponsManager.ThrowWeapson, ModelWeaponGrenade). So far only
-/// the settings its throwers give it, so that WeaponsManager builds; its blast is still to come
-/// with the removers.
+/// A thrown grenade or fired rocket (WeaponsManager.ThrowWeapson, ModelWeaponGrenade). It blows up
+/// when it strikes something (not the side that threw it) or when its time runs out: the player
+/// within bombRadius takes bombDamage (the only one it hurts with isOnlyHitPlayer), every NPC
+/// within it bombEnemyDamage (a boss bombBossDamage). A rocket or grenade shot in the air
+/// (HitDead) blows up at once.
 /// </summary>
 [System.Serializable]
 public class Grenade_Remover : RemoverBase
 {
+	public GameObject boomObject;
 	protected float bombDamage;
 	protected float bombEnemyDamage;
 	protected float bombBossDamage;
-	protected float bombRadius;
+	protected float bombRadius = 3f;
 	protected bool isRocket;
 	protected bool isOnlyHitPlayer;
 	protected GameObject hitColliderObj;
-	protected float removeTime;
+	protected float removeTime = 2f;
+	private bool isBoom;
 
 	public virtual void SetbombDamage(float _damage) { bombDamage = _damage; }
 	public virtual void SetbombEnemyDamage(float _damage) { bombEnemyDamage = _damage; }
@@ -26,4 +30,41 @@ public class Grenade_Remover : RemoverBase
 	public virtual void SetOnlyHitPlayer(bool _isOnly) { isOnlyHitPlayer = _isOnly; }
 	public virtual void SetHitColliderObj(GameObject _go) { hitColliderObj = _go; }
 	public virtual void setRemoveTime(float _time) { removeTime = _time; }
+
+	public virtual void Update()
+	{
+		removeTime -= Time.deltaTime;
+		if (removeTime <= 0) Boom();
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		int layer = other.gameObject.layer;
+		if (isOnlyHitPlayer ? layer != LayerMask.NameToLayer("Player") : (layer == LayerMask.NameToLayer("Player") || layer == LayerMask.NameToLayer("PlayerWeapon"))) return;
+		Boom();
+	}
+
+	public override void HitDead()
+	{
+		Boom();
+	}
+
+	/// <summary>The blast: its damage within bombRadius, its effect, and the grenade is gone.</summary>
+	public virtual void Boom()
+	{
+		if (isBoom) return;
+		isBoom = true;
+		Vector3 pos = transform.position;
+		GameControlBase gameControl = ConstInstance.gameControl;
+		if (gameControl && Vector3.Distance(gameControl.transform.position, pos) <= bombRadius)
+			gameControl.applyDamage(bombDamage);
+		if (!isOnlyHitPlayer)
+			foreach (ModelHP hp in (ModelHP[])FindObjectsOfType(typeof(ModelHP)))
+				if (hp && hp.getHP() > 0 && Vector3.Distance(hp.transform.position, pos) <= bombRadius)
+					hp.applyDamage(hp.isBoss ? bombBossDamage : bombEnemyDamage, hp.gameObject.layer != LayerMask.NameToLayer("Hostage"), HurtKind.GrenadeBomb, bombEnemyDamage, bombRadius, pos, true);
+		if (hitColliderObj) hitColliderObj.active = false;
+		if (boomObject) BombEffectAmountManager.Add((GameObject)Instantiate(boomObject, pos, Quaternion.identity));
+		if (Debug.isDebugBuild) Debug.Log("grenade boom at " + pos + ", radius " + bombRadius);
+		Destroy(transform.root.gameObject);
+	}
 }

@@ -14,6 +14,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 	/// upward bias of 0.36 per unit of direction.
 	/// </summary>
 	public Vector3 CorrectPos = new Vector3(0f, 0.36f, 0f);
+	public float ThrowSpeed = 20f;
 	
 	// dummy Px setting
 	public int pX = 26;
