@@ -1,0 +1,36 @@
+// The host's prefab table: the three bosses under "Prefab/npc/" (a soldier's body with its boss AI,
+// its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
+// and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
+// a short clip after which it is removed and the rider's AI starts).
+using UnityEngine;
+
+public static partial class Prefabs
+{
+    public static void RegisterBosses()
+    {
+        Resources.Register("Prefab/npc/boss_terminator_01", () => Boss<AI_BOSS_TERMINATOR, AIAnimation_Boss_Terminator>("boss_terminator_01", 1));
+        Resources.Register("Prefab/npc/boss_ghostrider_02", () => Boss<AI_BOSS_GHOSTRIDER, AIAnimation_Boss_GhostRider>("boss_ghostrider_02", 2));
+        Resources.Register("Prefab/npc/boss_ironman_01", () => Boss<AI_BOSS_IRONMAN, AIAnimation_Boss_IronMan>("boss_ironman_01", 3));
+    }
+
+    static GameObject Boss<TAI, TAnimation>(string name, int bossIdx) where TAI : AI_Base where TAnimation : AIAnimation_Base
+    {
+        GameObject go = Body(name);
+        go.AddComponent<TAnimation>();
+        go.AddComponent<TAI>();
+        ModelBoss boss = go.AddComponent<ModelBoss>();
+        boss.bossIdx = bossIdx;
+        boss.otherWeaponDummyR = Child("Bip001 R Other", go, new Vector3(0.4f, 1.3f, 0.2f));
+        boss.otherWeaponDummyL = Child("Bip001 L Other", go, new Vector3(-0.4f, 1.3f, 0.2f));
+        if (bossIdx == 2)
+        {
+            var moto = new GameObject(name + "_outshow");
+            moto.AddComponent<Rigidbody>();
+            moto.AddComponent<Animation>();
+            moto.AddComponent<OutShow>();
+            moto.AddComponent<AnimationCloseDelMySelf>().waitTimeToDestroy = 2;
+            boss.outShowObj = moto;
+        }
+        return go;
+    }
+}

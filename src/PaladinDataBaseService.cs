@@ -1,0 +1,7 @@
+/// <summary>
+/// The company library's database service. Only named by a using alias (AI_BOSS_IRONMAN); no
+/// member of it is called.
+/// </summary>
+public static class PaladinDataBaseService
+{
+}
