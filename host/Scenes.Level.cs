@@ -12,6 +12,7 @@ public static partial class Scenes
     {
         Prefabs.RegisterCharacters();
         Prefabs.RegisterPlayer();
+        Prefabs.RegisterAnimals();
         // A level started by name (not from level select) plays that level's row.
         string[] parts = Application.loadedLevelName.Split('_');
         ConstInstance.setLevelIndex(new Vector2(int.Parse(parts[1]), int.Parse(parts[2])));
@@ -84,6 +85,7 @@ public static partial class Scenes
 
         ResultPanel(control, root, uiCamera);
         Waypoints();
+        AnimalWaypoints();
     }
 
     static void ResultPanel(GameControl control, GameObject root, UICamera camera)
