@@ -13,6 +13,7 @@ public static partial class Scenes
         Prefabs.RegisterCharacters();
         Prefabs.RegisterPlayer();
         Prefabs.RegisterAnimals();
+        Prefabs.RegisterItems();
         // A level started by name (not from level select) plays that level's row.
         string[] parts = Application.loadedLevelName.Split('_');
         ConstInstance.setLevelIndex(new Vector2(int.Parse(parts[1]), int.Parse(parts[2])));
@@ -27,6 +28,7 @@ public static partial class Scenes
         control.showStageLevelDummy = control.transform;
         control.showStageLevelObject = new GameObject[0];
         WeaponsManager weapons = control.gameObject.AddComponent<WeaponsManager>();
+        weapons.GenerateStuffObject = new[] { Prefabs.Grenade() };
         InputControl input = control.inputControlScript = control.gameObject.AddComponent<InputControl>();
         input.gameControl = control;
         input.weaponMgrScript = weapons;

@@ -4,7 +4,8 @@ using UnityEngine;
 /// A thrown grenade or fired rocket (WeaponsManager.ThrowWeapson, ModelWeaponGrenade). It blows up
 /// when it strikes something (not the side that threw it) or when its time runs out: the player
 /// within bombRadius takes bombDamage (the only one it hurts with isOnlyHitPlayer), every NPC
-/// within it bombEnemyDamage (a boss bombBossDamage). A rocket or grenade shot in the air
+/// within it bombEnemyDamage (a boss bombBossDamage; the player's own grenade has only
+/// bombDamage, for all). A rocket or grenade shot in the air
 /// (HitDead) blows up at once.
 /// </summary>
 [System.Serializable]
@@ -58,10 +59,13 @@ public class Grenade_Remover : RemoverBase
 		GameControlBase gameControl = ConstInstance.gameControl;
 		if (gameControl && Vector3.Distance(gameControl.transform.position, pos) <= bombRadius)
 			gameControl.applyDamage(bombDamage);
+		// The player's own grenade (WeaponsManager.ThrowWeapson) has only bombDamage.
+		float npcDamage = bombEnemyDamage > 0 ? bombEnemyDamage : bombDamage;
+		float bossDamage = bombBossDamage > 0 ? bombBossDamage : npcDamage;
 		if (!isOnlyHitPlayer)
 			foreach (ModelHP hp in (ModelHP[])FindObjectsOfType(typeof(ModelHP)))
 				if (hp && hp.getHP() > 0 && Vector3.Distance(hp.transform.position, pos) <= bombRadius)
-					hp.applyDamage(hp.isBoss ? bombBossDamage : bombEnemyDamage, hp.gameObject.layer != LayerMask.NameToLayer("Hostage"), HurtKind.GrenadeBomb, bombEnemyDamage, bombRadius, pos, true);
+					hp.applyDamage(hp.isBoss ? bossDamage : npcDamage, hp.gameObject.layer != LayerMask.NameToLayer("Hostage"), HurtKind.GrenadeBomb, npcDamage, bombRadius, pos, true);
 		if (hitColliderObj) hitColliderObj.active = false;
 		if (boomObject) BombEffectAmountManager.Add((GameObject)Instantiate(boomObject, pos, Quaternion.identity));
 		if (Debug.isDebugBuild) Debug.Log("grenade boom at " + pos + ", radius " + bombRadius);

@@ -13,6 +13,7 @@ public class InputControl : MonoBehaviour
 	public const int BUTTON_FIRE = 0;
 	public const int BUTTON_RELOAD = 1;
 	public const int BUTTON_CHANGE_WEAPON = 2;
+	public const int BUTTON_GRENADE = 4;
 
 	public AimControl aimCtrScript;
 	public AccuracyControl accuracyCtrScript;
@@ -160,6 +161,7 @@ public class InputControl : MonoBehaviour
 		}
 		else if (idx == BUTTON_RELOAD) doReload();
 		else if (idx == BUTTON_CHANGE_WEAPON) doChangeWeapon();
+		else if (idx == BUTTON_GRENADE) doThrowGrenade();
 	}
 
 	public virtual void onButtonRelease(GameObject go)
@@ -256,7 +258,30 @@ public class InputControl : MonoBehaviour
 			int[] ret = weaponMgrScript.HitGameObject(hits[i], damage, nowKinetic, kinetic, kineticReduction, damageRate, headDamageRate, hitFlyPow, damage);
 			if (ret[1] == 1) isHit = true;
 			nowKinetic -= ret[0];
+			// A drop item shot gives what it holds.
+			DropItemObject item = hits[i].collider.GetComponent<DropItemObject>();
+			if (item) item.hitItem();
 		}
 		return isHit;
+	}
+
+	/// <summary>
+	/// The grenade button: a grenade of slot 2, when one is left, thrown from the camera at what
+	/// the crosshair covers (WeaponsManager.ThrowWeapson).
+	/// </summary>
+	public virtual bool doThrowGrenade()
+	{
+		PlayerInfo info = ConstInstance.playerInfo;
+		if (info.EquipmentIndex[2] == -1 || info.bulletCurrentCount[2] <= 0) return false;
+		info.bulletCurrentCount[2]--;
+		Vector2 aimPos = aimCtrScript ? aimCtrScript.aimPos : new Vector2(Screen.width / 2, Screen.height / 2);
+		Ray ray = Camera.main.ScreenPointToRay(new Vector3(aimPos.x, aimPos.y, 0));
+		RaycastHit hit;
+		Vector3 target = Physics.Raycast(ray, out hit, shotDistance, layerMask) ? hit.point : ray.GetPoint(60);
+		int eid = ConstInstance.getLevelDataEquipmentID(2);
+		int damage = LevelData.getWeaponDataDamage(2, eid, ConstInstance.getStoreItemDataDamage(2, ConstInstance.getEquipmentIndex(2)));
+		weaponMgrScript.ThrowWeapson(target, damage, ray.GetPoint(0.5f), false);
+		if (Debug.isDebugBuild) Debug.Log("grenade thrown at " + target + ", " + info.bulletCurrentCount[2] + " left");
+		return true;
 	}
 }

@@ -1,0 +1,39 @@
+// The host's prefab table, continued: the drop items under "Prefab/items/" (each a box on the Item
+// layer with a DropItemObject of its kind: a mode it starts lasts 10 s, a medic heals 30) and the
+// player's thrown grenade (WeaponsManager.GenerateStuffObject[0]: a trigger box that falls, with a
+// Grenade_Remover). The level scene's builder calls Prefabs.RegisterItems().
+using UnityEngine;
+
+public static partial class Prefabs
+{
+    public static void RegisterItems()
+    {
+        for (int i = 0; i < LevelData.Drop_Item_Prefab.Length; i++)
+        {
+            DropItem kind = (DropItem)i;
+            Resources.Register(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[i], () => Item(kind));
+        }
+    }
+
+    static GameObject Item(DropItem kind)
+    {
+        var go = new GameObject(LevelData.Drop_Item_Prefab[(int)kind]) { layer = LayerMask.NameToLayer("Item") };
+        go.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        DropItemObject item = go.AddComponent<DropItemObject>();
+        item.itemType = kind;
+        item.value1 = kind == DropItem.Medic ? 30 : 10;
+        return go;
+    }
+
+    /// <summary>The grenade the player throws, kept out of the scene as a prefab.</summary>
+    public static GameObject Grenade() => EngineLoop.OutsideScene(() =>
+    {
+        var go = new GameObject("grenade") { layer = LayerMask.NameToLayer("PlayerWeapon") };
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = new Vector3(0.2f, 0.2f, 0.2f);
+        box.isTrigger = true;
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<Grenade_Remover>();
+        return go;
+    });
+}
