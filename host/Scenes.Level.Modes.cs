@@ -1,5 +1,5 @@
 // The host's scene table, the level scene's parts for the modes with their own characters: the
-// points the bosses walk, lift and run between (both sides of the player, each kind of boss way).
+// scrolling scenery of a moving level; the far cover of snipers and grenadiers; the points the bosses walk, lift and run between (both sides of the player, each kind of boss way).
 using UnityEngine;
 
 public static partial class Scenes
@@ -7,8 +7,29 @@ public static partial class Scenes
     static void ModePoints(int[] row)
     {
         Prefabs.RegisterBosses();
+        // A moving level (VIP, Assault) scrolls its scenery under the camera.
+        if (row[(int)LEVEL_DATA_COL.LEVEL_IS_DYNAMIC] == 1)
+            GameObject.FindWithTag("MainCamera").AddComponent<GameObjectMove>().moveTarget = Obj("Stage");
         int kinds = 0;
         for (int slot = 0; slot < row[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; slot++) kinds |= LevelData.getNpcPointKind(row, slot);
+        int far = (int)(NPC_TYPE.LONG | NPC_TYPE.GRENADE);
+        if ((kinds & far) != 0)
+        {
+            // The snipers' and grenadiers' cover, further back.
+            GameObject points = Obj("FarWayPoints");
+            for (int id = 20; id < 22; id++)
+                for (int step = 0; step < 2; step++)
+                {
+                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
+                    point.gameObject.tag = "WayPoint";
+                    point.gameObject.AddComponent<FollowCamera>();
+                    point.pointID = id;
+                    point.stepID = step;
+                    point.flags_NpcType = far;
+                    point.flags_AI_Type = (int)EnemyAI_Type.AWAKE;
+                    point.transform.position = new Vector3(id == 20 ? -3 : 3, 0, 28 + step);
+                }
+        }
         int bosses = (int)(NPC_TYPE.BOSS_TERMINATOR | NPC_TYPE.BOSS_GHOSTRIDER | NPC_TYPE.BOSS_IRONMAN);
         if ((kinds & bosses) != 0)
         {
