@@ -25,6 +25,7 @@ public static partial class Scenes
             point.stepID = step;
             point.flags_NpcType = (int)kind;
             point.flag_Dodge_Setting = EnemyWayPoint.DODGE_SETTING_NONE;
+            point.dontCheckHeight = true;
             point.transform.position = steps[step];
         }
     }
