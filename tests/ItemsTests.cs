@@ -1,0 +1,133 @@
+using UnityEngine;
+
+/// <summary>
+/// Hunting (its win and its loss), a civilian shot, the player's grenade and a drop item's
+/// power-up: through the host's level scenes, and in-process the rules they rest on.
+/// </summary>
+public class ItemsTests
+{
+    static ItemsTests()
+    {
+        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("items-data-").FullName);
+    }
+
+    // Closes the mission tips (and level 1-1's help).
+    static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
+
+    /// <summary>Shots at the centre of the screen, one a second.</summary>
+    static IEnumerable<string> Shots(int count) =>
+        Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, count).SelectMany(c => c);
+
+    [Fact]
+    public void HuntingIsWonWhenEnoughMeatIsShotBeforeThePreyEscapes()
+    {
+        using var run = new HostRun();
+        // Level 2-2: 30 meat; a deer gives 10, a duck 15; the fifth prey to escape ends it.
+        string output = run.Play("Level_2_1", Start.Concat(Shots(25)).Concat(new[] { "wait 60", "screen" }).ToArray());
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
+        Assert.Contains("killNpc animal_02_deer(Clone), kills 3", output);
+        Assert.Contains("button ButtonNext\n", output);
+    }
+
+    [Fact]
+    public void HuntingIsLostWhenThePreyEscapesWithTooLittleMeat()
+    {
+        using var run = new HostRun();
+        string output = run.Play("Level_2_1", Start.Concat(new[] { "wait 40", "screen" }).ToArray());
+        Assert.Contains("doGameOver: LEVEL_FAIL", output);
+        Assert.DoesNotContain("killNpc", output);
+        Assert.Contains("button ButtonNext (disabled)", output);
+    }
+
+    [Fact]
+    public void ACivilianShotCountsAgainstThePlayer()
+    {
+        using var run = new HostRun();
+        // Level 2-3: the reporter walks to the centre; his kill costs 200 score and 50 cash.
+        string output = run.Play("Level_2_2", Start.Concat(new[] { "wait 10" }).Concat(Shots(5))
+            .Concat(new[] { "tap ButtonPause", "tap ButtonExit", "wait 5", "screen" }).ToArray());
+        Assert.Contains("killNpc reporter_01(Clone)", output);
+        Assert.Contains("label ScoreKills: -200", output);
+        Assert.Contains("label ValueCash: -50", output);
+    }
+
+    [Fact]
+    public void TheGrenadeButtonThrowsAGrenadeThatKillsTheEnemyItLandsBy()
+    {
+        using var run = new HostRun();
+        // A save with five frag grenades in slot 2.
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Equipments\t" + Uri.EscapeDataString("||0,2,5") + "\n");
+        string output = run.Play("Level_1_0", Start.Concat(new[] { "wait 12", "touch 535 341", "tap ButtonGrenade", "wait 3" }).ToArray());
+        Assert.Contains("4 left", output);
+        Assert.Contains("hurt_kind:GrenadeBomb", output);
+        Assert.Contains("killNpc character_01(Clone), kills 1", output);
+    }
+
+    //==================== In-process
+    static GameControl StartLevel()
+    {
+        PlayerPrefs.DeleteAll();
+        ConstInstance.readFile();
+        EngineLoop.Reset();
+        EngineLoop.SceneBuilder = Scenes.Build;
+        EngineLoop.LevelNames = Scenes.Names;
+        EngineLoop.Start("Level_1_0");
+        Frames(1);
+        for (int i = 0; i < 2; i++)
+        {
+            Input.Touch(new Vector2(480, 320));
+            Frames(1);
+        }
+        Frames(2);
+        return (GameControl)ConstInstance.gameControl;
+    }
+
+    static void Frames(float seconds)
+    {
+        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
+    }
+
+    [Fact]
+    public void ABlastKillsTheEnemiesWithinItsRadiusOnly()
+    {
+        GameControl control = StartLevel();
+        ModelHP[] soldiers = new[] { 0f, 2.5f, 4f }.Select(x =>
+        {
+            GameObject go = LevelData.LoadModelPrefab((int)MODEL.character_01_01_01, 0, -1, 0);
+            // A soldier that stands: its AI off (it would look for its waypoint).
+            ((AI_Base)go.GetComponent(typeof(AI_Base))).enabled = false;
+            go.transform.position = new Vector3(x, 0, 30);
+            go.GetComponent<ModelHP>().setDamageHP(5, 100);
+            return go.GetComponent<ModelHP>();
+        }).ToArray();
+        Grenade_Remover grenade = new GameObject("grenade").AddComponent<Grenade_Remover>();
+        grenade.transform.position = new Vector3(0, 0, 30);
+        grenade.SetbombDamage(150);
+        grenade.SetbombRadius(3);
+        int kills = ConstInstance.playerInfo.kill;
+        grenade.Boom();
+        Assert.Equal(new[] { 0, 0, 100 }, soldiers.Select(s => (int)s.getHP()).ToArray());
+        Assert.Equal(kills + 2, ConstInstance.playerInfo.kill);
+        Frames(0.1f);
+        Assert.False(grenade);
+    }
+
+    [Fact]
+    public void ADropItemShotStartsItsPowerUpForItsTime()
+    {
+        GameControl control = StartLevel();
+        UnityEngine.Object prefab = Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[(int)DropItem.Beverages]);
+        GameObject item = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, 5), Quaternion.identity);
+        Assert.False(control.getPowerUpMode());
+        UICamera.Tap(GameObject.Find("ButtonFire"));
+        Frames(0.1f);
+        Assert.False(item);
+        Assert.True(control.getPowerUpMode());
+        Assert.Equal(1, ConstInstance.playerInfo.hitItemCount);
+        Frames(9.5f);
+        Assert.True(control.getPowerUpMode());
+        Frames(1);
+        Assert.False(control.getPowerUpMode());
+    }
+}
