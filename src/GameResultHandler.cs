@@ -737,7 +737,9 @@ public class GameResultHandler : MonoBehaviour
         }
         resetHandler();
 
-        ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("GameLevelSelect", true);
+        // The training opened by the gun shop's Try goes back to the gun shop (it reopens on the
+        // item tried).
+        ConstInstance.instance.levelLoadFade.FadeAndLoadLevel(ConstInstance.openTrainingfromStore ? "GunShop" : "GameLevelSelect", true);
     }
 
     public virtual void OnClickBuy(GameObject gameObject)
