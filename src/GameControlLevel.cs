@@ -766,4 +766,14 @@ public partial class GameControl : GameControlBase
 		inputControl.checkBullet(false);
 		updateGUI();
 	}
+
+	//==================== The shooting range
+	int targetFailCount;
+
+	/// <summary>A moving range target got away (CollisionRange): a fail of the training.</summary>
+	public override void appleObjectFail()
+	{
+		targetFailCount++;
+		if (Debug.isDebugBuild) Debug.Log("appleObjectFail: " + targetFailCount + " targets got away");
+	}
 }

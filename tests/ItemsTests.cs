@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Hunting (its win and its loss), a civilian shot, the player's grenade and a drop item's
-/// power-up: through the host's level scenes, and in-process the rules they rest on.
+/// Hunting (its win and its loss), a civilian shot, the player's grenade, a drop item's
+/// power-up and the training (its moving targets, its way back to the gun shop): through the
+/// host's scenes, and in-process the rules they rest on.
 /// </summary>
 public class ItemsTests
 {
@@ -129,5 +130,40 @@ public class ItemsTests
         Assert.True(control.getPowerUpMode());
         Frames(1);
         Assert.False(control.getPowerUpMode());
+    }
+
+    [Fact]
+    public void AMovingRangeTargetThatReachesTheLanesEndIsGoneAndCountsAFail()
+    {
+        StartLevel();
+        var log = new List<string>();
+        Debug.Output = log.Add;
+        var target = new GameObject("range_ttarget1") { layer = LayerMask.NameToLayer("RangeTarget") };
+        target.AddComponent<BoxCollider>().size = Vector3.one;
+        target.AddComponent<Rigidbody>().useGravity = false;
+        target.AddComponent<MoveTargetAI>().speed = 2;
+        target.transform.position = new Vector3(0, 0, 10);
+        GameObject end = new GameObject("LaneEnd");
+        end.transform.position = new Vector3(4, 0, 10);
+        BoxCollider zone = end.AddComponent<BoxCollider>();
+        zone.isTrigger = true;
+        end.AddComponent<CollisionRange>().targetKind = RANGE_TARGET_KIND.MOVE_TARGET;
+        Frames(1);
+        Assert.True(target);
+        Frames(1.5f);
+        Debug.Output = Console.WriteLine;
+        Assert.False(target);
+        Assert.Contains("appleObjectFail: 1 targets got away", log);
+    }
+
+    [Fact]
+    public void TheTrainingTriedFromTheGunShopLeadsBackToTheGunShop()
+    {
+        using var run = new HostRun();
+        string output = run.Play("GunShop", new[] { "wait 1", "tap TabSecondary", "tap Revolver", "tap TryButton", "wait 3" }
+            .Concat(Start).Concat(new[] { "wait 2", "tap ButtonPause", "tap ButtonExit", "wait 5", "tap ButtonLevelSelect", "wait 3", "screen" }).ToArray());
+        string[] scenes = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("scene: ")).ToArray();
+        Assert.Equal(new[] { "scene: GunShop", "scene: Level_0_0", "scene: GunShop" }, scenes);
+        Assert.Contains("label ItemName: Revolver", output);
     }
 }
