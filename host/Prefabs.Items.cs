@@ -1,7 +1,9 @@
 // The host's prefab table, continued: the drop items under "Prefab/items/" (each a box on the Item
 // layer with a DropItemObject of its kind: a mode it starts lasts 10 s, a medic heals 30) and the
 // player's thrown grenade (WeaponsManager.GenerateStuffObject[0]: a trigger box that falls, with a
-// Grenade_Remover). The level scene's builder calls Prefabs.RegisterItems().
+// Grenade_Remover); and the enemies' grenade, grenade launcher, rocket launcher and cannon under
+// "Prefab/weapons/" (a ModelWeaponGrenade whose shot is lobbed by a Bomb onto its target). The
+// level scene's builder calls Prefabs.RegisterItems() after RegisterCharacters().
 using UnityEngine;
 
 public static partial class Prefabs
@@ -13,6 +15,19 @@ public static partial class Prefabs
             DropItem kind = (DropItem)i;
             Resources.Register(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[i], () => Item(kind));
         }
+        foreach (string name in new[] { "weapon_grenade", "weapon_grenade_launcher", "weapon_rocket_launcher", "weapon_cannon" })
+            Resources.Register("Prefab/weapons/" + name, () => GrenadeWeapon(name));
+    }
+
+    static GameObject GrenadeWeapon(string name)
+    {
+        var go = new GameObject(name) { layer = LayerMask.NameToLayer("Weapon") };
+        ModelWeaponGrenade weapon = go.AddComponent<ModelWeaponGrenade>();
+        weapon.fireSound = go.AddComponent<AudioSource>();
+        weapon.dummyGunFireOther = new Transform[0];
+        weapon.outGrenadeObject = Grenade();
+        weapon.outGrenadeObject.AddComponent<Bomb>();
+        return go;
     }
 
     static GameObject Item(DropItem kind)

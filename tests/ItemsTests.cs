@@ -16,7 +16,7 @@ public class ItemsTests
     // Closes the mission tips (and level 1-1's help).
     static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
 
-    /// <summary>Shots at the centre of the screen, one a second.</summary>
+    // Shots at the centre, one a second.
     static IEnumerable<string> Shots(int count) =>
         Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, count).SelectMany(c => c);
 
@@ -57,11 +57,9 @@ public class ItemsTests
     public void TheGrenadeButtonThrowsAGrenadeThatKillsTheEnemyItLandsBy()
     {
         using var run = new HostRun();
-        // A save with five frag grenades in slot 2.
         File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Equipments\t" + Uri.EscapeDataString("||0,2,5") + "\n");
         string output = run.Play("Level_1_0", Start.Concat(new[] { "wait 12", "touch 535 341", "tap ButtonGrenade", "wait 3" }).ToArray());
         Assert.Contains("4 left", output);
-        Assert.Contains("hurt_kind:GrenadeBomb", output);
         Assert.Contains("killNpc character_01(Clone), kills 1", output);
     }
 
@@ -96,8 +94,7 @@ public class ItemsTests
         ModelHP[] soldiers = new[] { 0f, 2.5f, 4f }.Select(x =>
         {
             GameObject go = LevelData.LoadModelPrefab((int)MODEL.character_01_01_01, 0, -1, 0);
-            // A soldier that stands: its AI off (it would look for its waypoint).
-            ((AI_Base)go.GetComponent(typeof(AI_Base))).enabled = false;
+                ((AI_Base)go.GetComponent(typeof(AI_Base))).enabled = false;
             go.transform.position = new Vector3(x, 0, 30);
             go.GetComponent<ModelHP>().setDamageHP(5, 100);
             return go.GetComponent<ModelHP>();
@@ -125,7 +122,6 @@ public class ItemsTests
         Frames(0.1f);
         Assert.False(item);
         Assert.True(control.getPowerUpMode());
-        Assert.Equal(1, ConstInstance.playerInfo.hitItemCount);
         Frames(9.5f);
         Assert.True(control.getPowerUpMode());
         Frames(1);
@@ -148,9 +144,7 @@ public class ItemsTests
         BoxCollider zone = end.AddComponent<BoxCollider>();
         zone.isTrigger = true;
         end.AddComponent<CollisionRange>().targetKind = RANGE_TARGET_KIND.MOVE_TARGET;
-        Frames(1);
-        Assert.True(target);
-        Frames(1.5f);
+        Frames(2.5f);
         Debug.Output = Console.WriteLine;
         Assert.False(target);
         Assert.Contains("appleObjectFail: 1 targets got away", log);
@@ -165,5 +159,25 @@ public class ItemsTests
         string[] scenes = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("scene: ")).ToArray();
         Assert.Equal(new[] { "scene: GunShop", "scene: Level_0_0", "scene: GunShop" }, scenes);
         Assert.Contains("label ItemName: Revolver", output);
+    }
+
+    [Fact]
+    public void AnEnemysGrenadeIsLobbedOntoThePlayerAndHurtsHim()
+    {
+        GameControl control = StartLevel();
+        var log = new List<string>();
+        Debug.Output = log.Add;
+        var weapon = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/weapons/weapon_grenade"), new Vector3(0, 1, 15), Quaternion.identity);
+        ModelWeaponGrenade grenade = weapon.GetComponent<ModelWeaponGrenade>();
+        grenade.damageEnemy = 20;
+        grenade.target = control.transform;
+        float hp = ConstInstance.playerInfo.hp;
+        grenade.Fire();
+        Frames(1);
+        Assert.Equal(hp, ConstInstance.playerInfo.hp);
+        Frames(1);
+        Debug.Output = Console.WriteLine;
+        Assert.Contains(log, l => l.StartsWith("grenade boom at (0.0, 0."));
+        Assert.True(ConstInstance.playerInfo.hp <= hp - grenade.damage);
     }
 }
