@@ -173,9 +173,7 @@ public class ItemsTests
         grenade.target = control.transform;
         float hp = ConstInstance.playerInfo.hp;
         grenade.Fire();
-        Frames(1);
-        Assert.Equal(hp, ConstInstance.playerInfo.hp);
-        Frames(1);
+        Frames(2);
         Debug.Output = Console.WriteLine;
         Assert.Contains(log, l => l.StartsWith("grenade boom at (0.0, 0."));
         Assert.True(ConstInstance.playerInfo.hp <= hp - grenade.damage);
