@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The blast of an exploding object (a barrel): it hurts the player and the NPCs within bombRadius
-/// once, then is removed after removeTime.
+/// once (a hostage it kills is a casualty, as a grenade's), then is removed after removeTime.
 /// </summary>
 [System.Serializable]
 public class Boom_Remover : RemoverBase
@@ -38,7 +38,7 @@ public class Boom_Remover : RemoverBase
 		foreach (ModelHP hp in (ModelHP[])FindObjectsOfType(typeof(ModelHP)))
 		{
 			if (hp && hp.getHP() > 0 && Vector3.Distance(hp.transform.position, transform.position) <= bombRadius)
-				hp.applyDamage(bombEnemyDamage, true, HurtKind.GrenadeBomb, bombEnemyDamage, bombRadius, transform.position, true);
+				hp.applyDamage(bombEnemyDamage, hp.gameObject.layer != LayerMask.NameToLayer("Hostage"), HurtKind.GrenadeBomb, bombEnemyDamage, bombRadius, transform.position, true);
 		}
 	}
 }
