@@ -43,9 +43,10 @@ public static partial class Scenes
                     point.pointID = id;
                     point.stepID = step;
                     point.flags_NpcType = bosses;
-                    point.flag_Dodge_Setting = EnemyWayPoint.DODGE_SETTING_NONE;
+                    point.flag_Dodge_Setting = EnemyWayPoint.DODGE_SETTING_SHIFT_DEFENCE;
                     point.flags_AI_Type = (int)(EnemyAI_Type.LIFT | EnemyAI_Type.MOVING | EnemyAI_Type.RUNNING_ATTACK);
-                    point.transform.position = new Vector3((id < 12 ? -1 : 1) * (2 + (id % 2) * 3), 0, 24 - step * 2);
+                    point.transform.position = new Vector3((id < 12 ? -1 : 1) * (2 + (id % 2) * 3), 0, 21 - step * 2);
+                    point.randomRange = 1;
                 }
         }
     }

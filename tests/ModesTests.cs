@@ -4,7 +4,7 @@ using UnityEngine;
 /// The modes with their own rule, each on its level scene from the host's scene table: Survival
 /// (1-2) and Assault (3-1) are won by living out their time and lost by dying; a Boss level (1-5
 /// Terminator, 2-5 Ghost Rider, 3-5 Iron Man) is won by the boss's death and lost when its time
-/// runs out.
+/// runs out, after the boss warning.
 /// </summary>
 public class ModesTests
 {
@@ -15,6 +15,8 @@ public class ModesTests
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
         EngineLoop.Reset();
+        // The bosses' ways are shuffled: the same each run.
+        UnityEngine.Random.InitState(1);
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;
         EngineLoop.Start(scene);
@@ -65,6 +67,54 @@ public class ModesTests
         Frames(10);
         control.applyDamage(1000);
         // The revive prompt runs out, then the result.
+        Frames(10);
+        Assert.True(ResultShown(control));
+        Assert.False(Won());
+    }
+
+    [Theory]
+    [InlineData("Level_1_4")]
+    [InlineData("Level_2_4")]
+    [InlineData("Level_3_4")]
+    public void ABossChangesItsWeaponsAsItsHpFallsAndItsDeathWinsTheLevel(string scene)
+    {
+        GameControl control = StartLevel(scene);
+        Frames(5);
+        ModelHP boss = control.HP_Boss;
+        ModelBodyAnimator body = boss.GetComponent<ModelBodyAnimator>();
+        var weapons = new HashSet<string>();
+        // A steady stream of hits, as the player's gun gives them, while the player is kept up.
+        for (int frame = 0; frame < 30 * 150 && boss && boss.getHP() > 0; frame++)
+        {
+            if (body.getRightWeaponGO()) weapons.Add(body.getRightWeaponGO().name.Replace("(Clone)", ""));
+            boss.applyDamage(5, true, HurtKind.Gun, 100, 0.5f, boss.transform.position, true);
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1f / 30);
+        }
+        Assert.True(weapons.Count >= 2, string.Join(",", weapons));
+        Frames(5);
+        Assert.True(ResultShown(control));
+        Assert.True(Won());
+    }
+
+    [Fact]
+    public void ABossLevelWarnsOfTheBossAndIsLostWhenItsTimeRunsOut()
+    {
+        GameControl control = StartLevel("Level_1_4");
+        var colours = new HashSet<Color>();
+        // The warning flashes for its first seconds, then stays white.
+        for (int frame = 0; frame < 30 * 5; frame++)
+        {
+            colours.Add(control.gui_gameModeText2[4].color);
+            Frames(1f / 30);
+        }
+        for (int t = 0; t < 180; t++)
+        {
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1);
+        }
+        Assert.Contains(Color.red, colours);
+        Assert.Equal(Color.white, control.gui_gameModeText2[4].color);
         Frames(10);
         Assert.True(ResultShown(control));
         Assert.False(Won());
