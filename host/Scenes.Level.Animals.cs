@@ -1,6 +1,6 @@
 // The level scene, continued: the paths of the animals and the civilians. An animal comes from the
-// far end of its path (point 10 on the ground, 11 in the air) straight at the player and escapes
-// at its near end; a civilian (point 12) walks in from the side to its spot, does its action
+// far end of its path (point 30 on the ground, 31 in the air) straight at the player and escapes
+// at its near end; a civilian (point 32) walks in from the side to its spot, does its action
 // there and walks back out.
 using UnityEngine;
 
@@ -9,9 +9,9 @@ public static partial class Scenes
     static void AnimalWaypoints()
     {
         GameObject points = Obj("AnimalWayPoints");
-        Path(points, 10, NPC_TYPE.ANIMAL_LAND, new Vector3(0, -0.75f, 25), new Vector3(0, -0.75f, 12));
-        Path(points, 11, NPC_TYPE.ANIMAL_FLY, new Vector3(0, -0.75f, 26), new Vector3(0, -0.75f, 13));
-        Path(points, 12, NPC_TYPE.CIVILIAN, new Vector3(10, -0.75f, 18), new Vector3(0, -0.75f, 18), new Vector3(-10, -0.75f, 18));
+        Path(points, 30, NPC_TYPE.ANIMAL_LAND, new Vector3(0, -0.75f, 25), new Vector3(0, -0.75f, 12));
+        Path(points, 31, NPC_TYPE.ANIMAL_FLY, new Vector3(0, -0.75f, 26), new Vector3(0, -0.75f, 13));
+        Path(points, 32, NPC_TYPE.CIVILIAN, new Vector3(10, -0.75f, 18), new Vector3(0, -0.75f, 18), new Vector3(-10, -0.75f, 18));
     }
 
     static void Path(GameObject parent, int id, NPC_TYPE kind, params Vector3[] steps)
