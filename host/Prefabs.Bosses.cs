@@ -1,7 +1,8 @@
 // The host's prefab table: the three bosses under "Prefab/npc/" (a soldier's body on a CharacterController, with its boss AI,
 // its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
 // and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
-// a short clip after which it is removed and the rider's AI starts).
+// a short clip after which it is removed and the rider's AI starts); the hostage (a body on the
+// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE).
 using UnityEngine;
 
 public static partial class Prefabs
@@ -10,6 +11,7 @@ public static partial class Prefabs
     {
         Resources.Register("Prefab/npc/boss_terminator_01", () => Boss<AI_BOSS_TERMINATOR, AIAnimation_Boss_Terminator>("boss_terminator_01", 1));
         Resources.Register("Prefab/npc/boss_ghostrider_02", () => Boss<AI_BOSS_GHOSTRIDER, AIAnimation_Boss_GhostRider>("boss_ghostrider_02", 2));
+        Resources.Register("Prefab/npc/hostage_01", Hostage);
         Resources.Register("Prefab/npc/boss_ironman_01", () => Boss<AI_BOSS_IRONMAN, AIAnimation_Boss_IronMan>("boss_ironman_01", 3));
     }
 
@@ -34,6 +36,18 @@ public static partial class Prefabs
             moto.AddComponent<AnimationCloseDelMySelf>().waitTimeToDestroy = 2;
             boss.outShowObj = moto;
         }
+        return go;
+    }
+
+    static GameObject Hostage()
+    {
+        GameObject go = Body("hostage_01");
+        int layer = LayerMask.NameToLayer("Hostage");
+        foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = layer;
+        go.tag = "Hostage";
+        go.GetComponent<ModelBodyAnimator>().npcCollider.gameObject.tag = "Hostage";
+        go.AddComponent<AIAnimation_Hostage>();
+        go.AddComponent<AI_HOSTAGE_BASE>();
         return go;
     }
 }

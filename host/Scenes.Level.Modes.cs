@@ -1,5 +1,5 @@
 // The host's scene table, the level scene's parts for the modes with their own characters: the
-// scrolling scenery of a moving level; the far cover of snipers and grenadiers; the points the bosses walk, lift and run between (both sides of the player, each kind of boss way).
+// scrolling scenery of a moving level; the far cover of snipers and grenadiers; the way the hostages run; the points the bosses walk, lift and run between (both sides of the player, each kind of boss way).
 using UnityEngine;
 
 public static partial class Scenes
@@ -28,6 +28,23 @@ public static partial class Scenes
                     point.flags_NpcType = far;
                     point.flags_AI_Type = (int)EnemyAI_Type.AWAKE;
                     point.transform.position = new Vector3(id == 20 ? -3 : 3, 0, 28 + step);
+                }
+        }
+        if ((kinds & (int)NPC_TYPE.HOSTAGE) != 0)
+        {
+            // The hostages run across in front of the player, from one side to the other.
+            GameObject points = Obj("HostageWayPoints");
+            for (int id = 40; id < 42; id++)
+                for (int step = 0; step < 2; step++)
+                {
+                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
+                    point.gameObject.tag = "WayPoint";
+                    point.gameObject.AddComponent<FollowCamera>();
+                    point.pointID = id;
+                    point.stepID = step;
+                    point.flags_NpcType = (int)NPC_TYPE.HOSTAGE;
+                    point.flags_AI_Type = 0;
+                    point.transform.position = new Vector3((id == 40) == (step == 0) ? -9 : 9, 0, 16);
                 }
         }
         int bosses = (int)(NPC_TYPE.BOSS_TERMINATOR | NPC_TYPE.BOSS_GHOSTRIDER | NPC_TYPE.BOSS_IRONMAN);

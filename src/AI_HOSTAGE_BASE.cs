@@ -59,6 +59,37 @@ public class AI_HOSTAGE_BASE : AI_Base
 		else if (num == AI_HOSTAGE_BASE.STATUS_RUNAWAY) this.do_RUNAWAY();
 	}
 
+	[NonSerialized]
+	public static int ITEM_ID_FORWARD_SPEED_RUN = 1;
+
+	/// <summary>Takes the first point of its way and starts running; enemies may aim at it now.</summary>
+	public override void do_INIT()
+	{
+		PickNextWaypoint(false);
+		targetedStatus = AI_HOSTAGE_BASE.TARGET_AVAILABLE;
+		ai_status = AI_HOSTAGE_BASE.STATUS_FORWARD;
+	}
+
+	/// <summary>Runs from point to point; past the last one it is saved.</summary>
+	public override void do_FORWARD()
+	{
+		if (!doMove(temp_data[ITEM_ID_FORWARD_SPEED_RUN])) return;
+		if (isEndPoint(enemyWayPointID, enemyWayPointStepID, isReverse)) ai_status = AI_HOSTAGE_BASE.STATUS_RUNAWAY;
+		else PickNextWaypoint(false);
+	}
+
+	/// <summary>
+	/// A hostage of the waves leaves the level (saved); one placed in the scene (the VIP) stays for
+	/// the result.
+	/// </summary>
+	public override void do_RUNAWAY()
+	{
+		targetedStatus = AI_HOSTAGE_BASE.TARGET_NOT_AVAILABLE;
+		bool isWaveNpc = System.Array.IndexOf(gameControl.NpcObject, gameObject) >= 0;
+		gameControl.eraseNpc(gameObject);
+		if (isWaveNpc) UnityEngine.Object.Destroy(gameObject);
+	}
+
 	public virtual void doStart()
 	{
 	}
