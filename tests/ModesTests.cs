@@ -119,4 +119,42 @@ public class ModesTests
         Assert.True(ResultShown(control));
         Assert.False(Won());
     }
+
+    [Fact]
+    public void HostagesWhoRunTheirWayAreSavedAndFiveSavedWinTheLevel()
+    {
+        GameControl control = StartLevel("Level_1_2");
+        for (int t = 0; t < 120 && !ResultShown(control); t++)
+        {
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1);
+        }
+        Assert.True(ResultShown(control));
+        Assert.True(Won());
+        Assert.Equal(0, ConstInstance.playerInfo.casualtyCount);
+    }
+
+    [Fact]
+    public void EachHostageShotIsACasualtyAndThreeLoseTheLevel()
+    {
+        GameControl control = StartLevel("Level_1_2");
+        int shot = 0;
+        for (int frame = 0; frame < 30 * 60 && shot < 3; frame++)
+        {
+            foreach (GameObject npc in control.NpcObject)
+                if (npc && npc.layer == LayerMask.NameToLayer("Hostage") && npc.GetComponent<ModelHP>().getHP() > 0)
+                {
+                    // A shot at a hostage, as the weapons give it: no kill of the player's.
+                    npc.GetComponent<ModelHP>().applyDamage(1000, false, HurtKind.Gun, 100, 0.5f, npc.transform.position, true);
+                    Assert.Equal(++shot, ConstInstance.playerInfo.casualtyCount);
+                    break;
+                }
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1f / 30);
+        }
+        Assert.Equal(0, ConstInstance.playerInfo.kill);
+        Frames(10);
+        Assert.True(ResultShown(control));
+        Assert.False(Won());
+    }
 }
