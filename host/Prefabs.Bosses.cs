@@ -2,7 +2,7 @@
 // its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
 // and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
 // a short clip after which it is removed and the rider's AI starts); the hostage (a body on the
-// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE).
+// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE) and the VIP.
 using UnityEngine;
 
 public static partial class Prefabs
@@ -39,15 +39,20 @@ public static partial class Prefabs
         return go;
     }
 
-    static GameObject Hostage()
+    static GameObject Hostage() => Hostage<AI_HOSTAGE_BASE>("hostage_01");
+
+    /// <summary>The VIP of an escort level: a hostage's body with AI_VIP, in the scene from its start.</summary>
+    public static AI_VIP Vip() => Hostage<AI_VIP>("hostage_01_vip").GetComponent<AI_VIP>();
+
+    static GameObject Hostage<TAI>(string name) where TAI : AI_HOSTAGE_BASE
     {
-        GameObject go = Body("hostage_01");
+        GameObject go = Body(name);
         int layer = LayerMask.NameToLayer("Hostage");
         foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = layer;
         go.tag = "Hostage";
         go.GetComponent<ModelBodyAnimator>().npcCollider.gameObject.tag = "Hostage";
         go.AddComponent<AIAnimation_Hostage>();
-        go.AddComponent<AI_HOSTAGE_BASE>();
+        go.AddComponent<TAI>();
         return go;
     }
 }

@@ -1,11 +1,28 @@
 // The host's scene table, the level scene's parts for the modes with their own characters: the
-// scrolling scenery of a moving level; the far cover of snipers and grenadiers; the way the hostages run; the points the bosses walk, lift and run between (both sides of the player, each kind of boss way).
+// VIP and its tagged start, bound, escape and exit points; the scrolling scenery of a moving
+// level; the far cover of snipers and grenadiers; the way the hostages run; the points the bosses
+// walk, lift and run between (both sides of the player, each kind of boss way).
 using UnityEngine;
 
 public static partial class Scenes
 {
-    static void ModePoints(int[] row)
+    static void ModePoints(int[] row, GameControl control)
     {
+        if (row[(int)LEVEL_DATA_COL.LEVEL_GAME_MODE] == (int)GameMode.VIP)
+        {
+            // The VIP comes in from the right to the left bound, then makes for the escape point
+            // (the escort distance further left) and the exit past it.
+            control.ai_VIP = Prefabs.Vip();
+            control.ai_VIP.transform.position = new Vector3(8, 0, 15);
+            string[] tags = { "Vip_Start_Point", "Vip_Left_Bound", "Vip_Right_Bound", "Vip_Escapt_Point", "Vip_Exit_Point" };
+            float[] xs = { 8, 2, -2, 0, 0 };
+            for (int i = 0; i < tags.Length; i++)
+            {
+                GameObject point = Obj(tags[i]);
+                point.tag = tags[i];
+                point.transform.position = new Vector3(xs[i], 0, 15);
+            }
+        }
         Prefabs.RegisterBosses();
         // A moving level (VIP, Assault) scrolls its scenery under the camera.
         if (row[(int)LEVEL_DATA_COL.LEVEL_IS_DYNAMIC] == 1)

@@ -35,7 +35,7 @@ public static partial class Scenes
         control.lookAtDummyScript = input.lookAtCtrScript = Add<LookAtControl>("LookAtControl", camera);
         control.lookAtDummyScript.dummy = Obj("LookAtDummy", camera).transform;
         Add<MusicObject>("Music").audioSource = Add<AudioSource>("MusicSource");
-        ModePoints(LevelData.getLevelData());
+        ModePoints(LevelData.getLevelData(), control);
 
         UICamera uiCamera = UIRoot("UI Root", out GameObject root);
         control.gamePanel = Add<UIPanel>("GamePanel", root);

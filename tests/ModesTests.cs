@@ -4,7 +4,8 @@ using UnityEngine;
 /// The modes with their own rule, each on its level scene from the host's scene table: Survival
 /// (1-2) and Assault (3-1) are won by living out their time and lost by dying; a Boss level (1-5
 /// Terminator, 2-5 Ghost Rider, 3-5 Iron Man) is won by the boss's death and lost when its time
-/// runs out, after the boss warning.
+/// runs out, after the boss warning; Hostage (1-3) by the hostages saved, lost by those shot; VIP
+/// (2-1) by the VIP reaching its exit, lost by its death.
 /// </summary>
 public class ModesTests
 {
@@ -153,6 +154,33 @@ public class ModesTests
             Frames(1f / 30);
         }
         Assert.Equal(0, ConstInstance.playerInfo.kill);
+        Frames(10);
+        Assert.True(ResultShown(control));
+        Assert.False(Won());
+    }
+
+    [Fact]
+    public void TheVipEscortedToItsExitWinsTheLevel()
+    {
+        GameControl control = StartLevel("Level_2_0");
+        for (int t = 0; t < 600 && !ResultShown(control); t += 2)
+        {
+            control.testEnemyDead();
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(2);
+        }
+        Assert.True(ResultShown(control));
+        Assert.True(Won());
+    }
+
+    [Fact]
+    public void TheVipShotDownByTheEnemiesLosesTheLevel()
+    {
+        GameControl control = StartLevel("Level_2_0");
+        Frames(10);
+        ModelHP vip = control.ai_VIP.GetComponent<ModelHP>();
+        // The enemies' shots at the hostage they aim at.
+        while (vip.getHP() > 0) vip.applyDamage(50f);
         Frames(10);
         Assert.True(ResultShown(control));
         Assert.False(Won());
