@@ -5,7 +5,8 @@ using UnityEngine;
 /// (1-2) and Assault (3-1) are won by living out their time and lost by dying; a Boss level (1-5
 /// Terminator, 2-5 Ghost Rider, 3-5 Iron Man) is won by the boss's death and lost when its time
 /// runs out, after the boss warning; Hostage (1-3) by the hostages saved, lost by those shot; VIP
-/// (2-1) by the VIP reaching its exit, lost by its death.
+/// (2-1) by the VIP reaching its exit, lost by its death; Snipe (2-3) by clearing its waves, lost by
+/// dying.
 /// </summary>
 public class ModesTests
 {
@@ -62,7 +63,8 @@ public class ModesTests
     [Theory]
     [InlineData("Level_1_1")]
     [InlineData("Level_3_0")]
-    public void ATimedModeIsLostByDyingBeforeTheTimeIsUp(string scene)
+    [InlineData("Level_2_2")]
+    public void ATimedOrSnipeLevelIsLostByDying(string scene)
     {
         GameControl control = StartLevel(scene);
         Frames(10);
@@ -184,5 +186,19 @@ public class ModesTests
         Frames(10);
         Assert.True(ResultShown(control));
         Assert.False(Won());
+    }
+
+    [Fact]
+    public void ASnipeLevelIsWonByClearingEveryWave()
+    {
+        GameControl control = StartLevel("Level_2_2");
+        for (int t = 0; t < 600 && !ResultShown(control); t++)
+        {
+            control.testEnemyDead();
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1);
+        }
+        Assert.True(ResultShown(control));
+        Assert.True(Won());
     }
 }
