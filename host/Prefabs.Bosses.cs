@@ -2,7 +2,7 @@
 // its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
 // and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
 // a short clip after which it is removed and the rider's AI starts); the hostage (a body on the
-// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE) and the VIP.
+// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE) and the VIP; the mole soldier (AI_ENEMY_MOLE).
 using UnityEngine;
 
 public static partial class Prefabs
@@ -12,6 +12,7 @@ public static partial class Prefabs
         Resources.Register("Prefab/npc/boss_terminator_01", () => Boss<AI_BOSS_TERMINATOR, AIAnimation_Boss_Terminator>("boss_terminator_01", 1));
         Resources.Register("Prefab/npc/boss_ghostrider_02", () => Boss<AI_BOSS_GHOSTRIDER, AIAnimation_Boss_GhostRider>("boss_ghostrider_02", 2));
         Resources.Register("Prefab/npc/hostage_01", Hostage);
+        Resources.Register("Prefab/npc/character_09", Mole);
         Resources.Register("Prefab/npc/boss_ironman_01", () => Boss<AI_BOSS_IRONMAN, AIAnimation_Boss_IronMan>("boss_ironman_01", 3));
     }
 
@@ -53,6 +54,15 @@ public static partial class Prefabs
         go.GetComponent<ModelBodyAnimator>().npcCollider.gameObject.tag = "Hostage";
         go.AddComponent<AIAnimation_Hostage>();
         go.AddComponent<TAI>();
+        return go;
+    }
+
+    /// <summary>The mole: a soldier that rises out of a hole, shoots, sinks and comes up at another.</summary>
+    static GameObject Mole()
+    {
+        GameObject go = Body("character_09");
+        go.AddComponent<AIAnimation_Enemy>();
+        go.AddComponent<AI_ENEMY_MOLE>();
         return go;
     }
 }

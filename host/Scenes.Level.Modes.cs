@@ -1,6 +1,6 @@
 // The host's scene table, the level scene's parts for the modes with their own characters: the
 // VIP and its tagged start, bound, escape and exit points; the scrolling scenery of a moving
-// level; the far cover of snipers and grenadiers; the way the hostages run; the points the bosses
+// level; the far cover of snipers and grenadiers; the way the hostages run; the moles' holes; the points the bosses
 // walk, lift and run between (both sides of the player, each kind of boss way).
 using UnityEngine;
 
@@ -62,6 +62,24 @@ public static partial class Scenes
                     point.flags_NpcType = (int)NPC_TYPE.HOSTAGE;
                     point.flags_AI_Type = 0;
                     point.transform.position = new Vector3((id == 40) == (step == 0) ? -9 : 9, 0, 16);
+                }
+        }
+        if ((kinds & (int)NPC_TYPE.MOLE) != 0)
+        {
+            // The moles' holes: each a point under the ground and the one it rises to.
+            GameObject points = Obj("MoleWayPoints");
+            for (int id = 50; id < 54; id++)
+                for (int step = 0; step < 2; step++)
+                {
+                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
+                    point.gameObject.tag = "WayPoint";
+                    point.gameObject.AddComponent<FollowCamera>();
+                    point.pointID = id;
+                    point.stepID = step;
+                    point.dontCheckHeight = true;
+                    point.flags_NpcType = (int)NPC_TYPE.MOLE;
+                    point.flags_AI_Type = 0;
+                    point.transform.position = new Vector3(-7 + (id - 50) * 4.5f, step == 0 ? -2 : 0, 19);
                 }
         }
         int bosses = (int)(NPC_TYPE.BOSS_TERMINATOR | NPC_TYPE.BOSS_GHOSTRIDER | NPC_TYPE.BOSS_IRONMAN);
