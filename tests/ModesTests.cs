@@ -6,7 +6,7 @@ using UnityEngine;
 /// Terminator, 2-5 Ghost Rider, 3-5 Iron Man) is won by the boss's death and lost when its time
 /// runs out, after the boss warning; Hostage (1-3) by the hostages saved, lost by those shot; VIP
 /// (2-1) by the VIP reaching its exit, lost by its death; Snipe (2-3) by clearing its waves, lost by
-/// dying.
+/// dying. And a mole (3-2) comes up again at another hole.
 /// </summary>
 public class ModesTests
 {
@@ -200,5 +200,21 @@ public class ModesTests
         }
         Assert.True(ResultShown(control));
         Assert.True(Won());
+    }
+
+    [Fact]
+    public void AMoleSinksAndComesUpAtAnotherHole()
+    {
+        GameControl control = StartLevel("Level_3_1");
+        GameObject mole = null;
+        var holes = new HashSet<float>();
+        for (int frame = 0; frame < 30 * 40; frame++)
+        {
+            mole = mole ?? control.NpcObject.FirstOrDefault(n => n && n.GetComponent<AI_ENEMY_MOLE>());
+            if (mole && mole.transform.position.y > -0.1f) holes.Add(Mathf.Round(mole.transform.position.x));
+            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+            Frames(1f / 30);
+        }
+        Assert.True(holes.Count >= 2);
     }
 }

@@ -220,7 +220,8 @@ namespace UnityEngine
                         && !ignored.Contains((all[i], all[j])) && all[i].bounds.Intersects(all[j].bounds))
                         now.Add((all[i], all[j]));
             foreach (var pair in now.Except(touching).ToArray()) Send(pair, "OnTriggerEnter");
-            foreach (var pair in touching.Except(now).ToArray()) Send(pair, "OnTriggerExit");
+            // As in Unity, a collider destroyed while touching reports no exit.
+            foreach (var pair in touching.Except(now).ToArray()) if (pair.Item1 && pair.Item2) Send(pair, "OnTriggerExit");
             touching.Clear();
             touching.UnionWith(now);
         }
