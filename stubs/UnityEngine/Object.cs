@@ -71,6 +71,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)));
+                found.AddRange(go.components.OfType<MeshFilter>().Select(f => f.mesh).Where(m => m != null && type.IsInstanceOfType(m)));
             }
             // As in Unity, the array is of the type asked for, so a caller may cast it.
             var typed = (Object[])Array.CreateInstance(type, found.Count);
