@@ -12,6 +12,8 @@ public static partial class Scenes
     {
         Prefabs.RegisterCharacters();
         Prefabs.RegisterPlayer();
+        Prefabs.RegisterAnimals();
+        Prefabs.RegisterItems();
         // A level started by name (not from level select) plays that level's row.
         string[] parts = Application.loadedLevelName.Split('_');
         ConstInstance.setLevelIndex(new Vector2(int.Parse(parts[1]), int.Parse(parts[2])));
@@ -26,12 +28,14 @@ public static partial class Scenes
         control.showStageLevelDummy = control.transform;
         control.showStageLevelObject = new GameObject[0];
         WeaponsManager weapons = control.gameObject.AddComponent<WeaponsManager>();
+        weapons.GenerateStuffObject = new[] { Prefabs.Grenade() };
         InputControl input = control.inputControlScript = control.gameObject.AddComponent<InputControl>();
         input.gameControl = control;
         input.weaponMgrScript = weapons;
         control.lookAtDummyScript = input.lookAtCtrScript = Add<LookAtControl>("LookAtControl", camera);
         control.lookAtDummyScript.dummy = Obj("LookAtDummy", camera).transform;
         Add<MusicObject>("Music").audioSource = Add<AudioSource>("MusicSource");
+        ModePoints(LevelData.getLevelData(), control);
 
         UICamera uiCamera = UIRoot("UI Root", out GameObject root);
         control.gamePanel = Add<UIPanel>("GamePanel", root);
@@ -84,6 +88,7 @@ public static partial class Scenes
         Teach(control, root, uiCamera);
         ResultPanel(control, root, uiCamera);
         Waypoints();
+        AnimalWaypoints();
     }
 
     /// <summary>
