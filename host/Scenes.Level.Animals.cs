@@ -18,15 +18,9 @@ public static partial class Scenes
     {
         for (int step = 0; step < steps.Length; step++)
         {
-            EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), parent);
-            point.gameObject.tag = "WayPoint";
-            point.gameObject.AddComponent<FollowCamera>();
-            point.pointID = id;
-            point.stepID = step;
-            point.flags_NpcType = (int)kind;
+            EnemyWayPoint point = WayPoint(parent, id, step, (int)kind, 0, steps[step]);
             point.flag_Dodge_Setting = EnemyWayPoint.DODGE_SETTING_NONE;
             point.dontCheckHeight = true;
-            point.transform.position = steps[step];
         }
     }
 }

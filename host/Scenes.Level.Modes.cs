@@ -37,14 +37,7 @@ public static partial class Scenes
             for (int id = 20; id < 22; id++)
                 for (int step = 0; step < 2; step++)
                 {
-                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
-                    point.gameObject.tag = "WayPoint";
-                    point.gameObject.AddComponent<FollowCamera>();
-                    point.pointID = id;
-                    point.stepID = step;
-                    point.flags_NpcType = far;
-                    point.flags_AI_Type = (int)EnemyAI_Type.AWAKE;
-                    point.transform.position = new Vector3(id == 20 ? -3 : 3, 0, 28 + step);
+                    WayPoint(points, id, step, far, (int)EnemyAI_Type.AWAKE, new Vector3(id == 20 ? -3 : 3, 0, 28 + step));
                 }
         }
         if ((kinds & (int)NPC_TYPE.HOSTAGE) != 0)
@@ -54,14 +47,7 @@ public static partial class Scenes
             for (int id = 40; id < 42; id++)
                 for (int step = 0; step < 2; step++)
                 {
-                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
-                    point.gameObject.tag = "WayPoint";
-                    point.gameObject.AddComponent<FollowCamera>();
-                    point.pointID = id;
-                    point.stepID = step;
-                    point.flags_NpcType = (int)NPC_TYPE.HOSTAGE;
-                    point.flags_AI_Type = 0;
-                    point.transform.position = new Vector3((id == 40) == (step == 0) ? -9 : 9, 0, 16);
+                    WayPoint(points, id, step, (int)NPC_TYPE.HOSTAGE, 0, new Vector3((id == 40) == (step == 0) ? -9 : 9, 0, 16));
                 }
         }
         if ((kinds & (int)NPC_TYPE.MOLE) != 0)
@@ -71,15 +57,8 @@ public static partial class Scenes
             for (int id = 50; id < 54; id++)
                 for (int step = 0; step < 2; step++)
                 {
-                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
-                    point.gameObject.tag = "WayPoint";
-                    point.gameObject.AddComponent<FollowCamera>();
-                    point.pointID = id;
-                    point.stepID = step;
-                    point.dontCheckHeight = true;
-                    point.flags_NpcType = (int)NPC_TYPE.MOLE;
-                    point.flags_AI_Type = 0;
-                    point.transform.position = new Vector3(-7 + (id - 50) * 4.5f, step == 0 ? -2 : 0, 19);
+                    WayPoint(points, id, step, (int)NPC_TYPE.MOLE, 0, new Vector3(-7 + (id - 50) * 4.5f, step == 0 ? -2 : 0, 19))
+                        .dontCheckHeight = true;
                 }
         }
         int bosses = (int)(NPC_TYPE.BOSS_TERMINATOR | NPC_TYPE.BOSS_GHOSTRIDER | NPC_TYPE.BOSS_IRONMAN);
@@ -89,15 +68,9 @@ public static partial class Scenes
             for (int id = 10; id < 14; id++)
                 for (int step = 0; step < 2; step++)
                 {
-                    EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
-                    point.gameObject.tag = "WayPoint";
-                    point.gameObject.AddComponent<FollowCamera>();
-                    point.pointID = id;
-                    point.stepID = step;
-                    point.flags_NpcType = bosses;
+                    EnemyWayPoint point = WayPoint(points, id, step, bosses, (int)(EnemyAI_Type.LIFT | EnemyAI_Type.MOVING | EnemyAI_Type.RUNNING_ATTACK),
+                        new Vector3((id < 12 ? -1 : 1) * (2 + (id % 2) * 3), 0, 21 - step * 2));
                     point.flag_Dodge_Setting = EnemyWayPoint.DODGE_SETTING_SHIFT_DEFENCE;
-                    point.flags_AI_Type = (int)(EnemyAI_Type.LIFT | EnemyAI_Type.MOVING | EnemyAI_Type.RUNNING_ATTACK);
-                    point.transform.position = new Vector3((id < 12 ? -1 : 1) * (2 + (id % 2) * 3), 0, 21 - step * 2);
                     point.randomRange = 1;
                 }
         }

@@ -192,6 +192,20 @@ public static partial class Scenes
         Button("ButtonNever", rating.ratingPanel, rating, "OnButtonNever");
     }
 
+    /// <summary>A waypoint as the editor's scene names it ("0000-0_": point id, step), tagged and followed by the camera.</summary>
+    static EnemyWayPoint WayPoint(GameObject parent, int id, int step, int npcTypes, int aiTypes, Vector3 position)
+    {
+        EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), parent);
+        point.gameObject.tag = "WayPoint";
+        point.gameObject.AddComponent<FollowCamera>();
+        point.pointID = id;
+        point.stepID = step;
+        point.flags_NpcType = npcTypes;
+        point.flags_AI_Type = aiTypes;
+        point.transform.position = position;
+        return point;
+    }
+
     /// <summary>
     /// Four entry points in front of the player, each with the point the enemy moves to, for the
     /// level's short and middle range soldiers rising from cover; the attack areas cover them.
@@ -202,14 +216,7 @@ public static partial class Scenes
         for (int id = 0; id < 4; id++)
             for (int step = 0; step < 2; step++)
             {
-                EnemyWayPoint point = Add<EnemyWayPoint>(string.Format("{0:0000}-{1}_", id, step), points);
-                point.gameObject.tag = "WayPoint";
-                point.gameObject.AddComponent<FollowCamera>();
-                point.pointID = id;
-                point.stepID = step;
-                point.flags_NpcType = (int)(NPC_TYPE.SHORT | NPC_TYPE.MIDDLE);
-                point.flags_AI_Type = (int)EnemyAI_Type.AWAKE;
-                point.transform.position = new Vector3(-6 + id * 4, 0, 20 + step);
+                WayPoint(points, id, step, (int)(NPC_TYPE.SHORT | NPC_TYPE.MIDDLE), (int)EnemyAI_Type.AWAKE, new Vector3(-6 + id * 4, 0, 20 + step));
             }
         foreach (bool left in new[] { true, false })
         {
