@@ -40,9 +40,10 @@ public static class Program
                 Frames((int)Math.Ceiling(float.Parse(arg, CultureInfo.InvariantCulture) / FrameStep));
                 return;
             case "tap":
+            case "drag":
                 GameObject target = Active().FirstOrDefault(g => g.name == arg);
                 if (target == null) Console.WriteLine("no active object " + arg);
-                else if (!UICamera.Tap(target)) Console.WriteLine("tap ignored: " + arg);
+                else if (!(command == "tap" ? UICamera.Tap(target) : UICamera.Drag(target, new Vector2(40, 0)))) Console.WriteLine(command + " ignored: " + arg);
                 break;
             case "type":
                 string[] typed = arg.Split(' ', 2);

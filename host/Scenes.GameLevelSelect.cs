@@ -24,7 +24,7 @@ public static partial class Scenes
         subLevels.SubLevelPrefab = EngineLoop.OutsideScene(() => SubLevelTile(subLevels));
 
         LevelTabHandler tabs = Add<LevelTabHandler>("LevelTabHandler", root);
-        tabs.subLevelHandler = subLevels;
+        (tabs.subLevelHandler, subLevels.levelTabHandler) = (subLevels, tabs);
         tabs.gameLevelSelectMain = main;
         (tabs.uiCamera_Main, tabs.uiCamera_Tab, tabs.uiCamera_PopUp) = (mainCamera, tabCamera, popUpCamera);
         tabs.viewCamera = tabCamera.gameObject.AddComponent<UIDraggableCamera>();

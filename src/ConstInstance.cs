@@ -545,10 +545,10 @@ public class ConstInstance : MonoBehaviour
 	}
 
 	//====================
-	//  Teaching (the guided first levels of the carrier-billing builds).
+	//  Teaching: the guided first levels 1-1 to 1-3 of a new player, until hasTeaching is set.
 	public static bool isTeaching()
 	{
-		return useVELNENO_IAP && hasTeaching == 0;
+		return hasTeaching == 0;
 	}
 
 	/// <summary>One teaching level is done: the next one, or the end of the teaching after the third.</summary>
@@ -559,6 +559,27 @@ public class ConstInstance : MonoBehaviour
 		else
 			hasTeaching = 1;
 		storeData(StoreDataType.Teaching, true);
+	}
+
+	/// <summary>
+	/// Lends the pack of teaching levels 1 and 2 (GameTrialHandler.TrialPacks[teachingSubLevel]): its items
+	/// are equipped, the owned pack's items kept, until the trial offer after the level.
+	/// </summary>
+	public static void lendTrialPack()
+	{
+		if (teachingSubLevel == 0 || hasEquipTrial == 1) return;
+		int[] owned = GameTrialHandler.TrialPacks[hasTrialPacks], trial = GameTrialHandler.TrialPacks[teachingSubLevel];
+		for (int slot = 0; slot < trial.Length; slot++)
+		{
+			if (trial[slot] == owned[slot]) continue;
+			if (owned[slot] >= 0) StoreItemData[slot][owned[slot]][STORE_STATUS] = (int)ItemStatus.Own;
+			StoreItemData[slot][trial[slot]][STORE_STATUS] = (int)ItemStatus.Equip;
+			// A lent gun comes with the ammo a bought one has (GunShopMainInfo.setItemStatus).
+			if (slot < 2) StoreItemData[slot][trial[slot]][STORE_AMMO] = int.Parse(LevelData.ItemFullData[slot][StoreItemData[slot][trial[slot]][STORE_EID]][LevelData.ITEM_SUBITEM_BONUS]);
+			playerInfo.EquipmentIndex[slot] = trial[slot];
+		}
+		hasEquipTrial = 1;
+		writeFile(true);
 	}
 
 	/// <summary>

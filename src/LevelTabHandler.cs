@@ -321,6 +321,7 @@ public class LevelTabHandler : MonoBehaviour {
 		ConstInstance.subLevelSelectIndex = subLevelHandler.getSubLevelIndex();
 		
 		if(ConstInstance.isTeaching()) ConstInstance.useSecondaryWeapon = false;
+		if(ConstInstance.isTeaching()) ConstInstance.lendTrialPack();
 		
 		// Level 0 starts with the player's equipped items set as the trial weapons.
 		if(tabIndex==0){

@@ -9,6 +9,7 @@ using System;
 public class SubLevelHandler : MonoBehaviour {
 	public GameObject SubLevelPrefab;
 	public GameObject SubLevelRoot;
+	public LevelTabHandler levelTabHandler;
 	
 	public float item_width=180;
 	
@@ -72,6 +73,13 @@ public class SubLevelHandler : MonoBehaviour {
 	
 	public virtual void OnClickItem(GameObject gameObject){
 		SubLevel subLevel = gameObject.GetComponent(typeof(SubLevel)) as SubLevel;
+		// While teaching, Play is off and the tile of the teaching level (1-1 to 1-3) starts it.
+		if(ConstInstance.isTeaching()){
+			if(tabIndex != 1 || subLevel.getItemIndex() != ConstInstance.teachingSubLevel) return;
+			itemIndex = subLevel.getItemIndex();
+			levelTabHandler.LoadLevel();
+			return;
+		}
 		// A locked tile takes no focus.
 		if(subLevel.getLocked()) return;
 		itemIndex = subLevel.getItemIndex();

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Prime31;
 using UnityEngine;
 
@@ -40,6 +41,7 @@ public class DialogTests
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
         ConstInstance.updatePlayerCoin(coins);
         EngineLoop.Reset();
         EngineLoop.SceneBuilder = Scenes.Build;
@@ -129,61 +131,78 @@ public class DialogTests
     }
 
     [Fact]
-    public void TheTutorialShowsItsStepsInOrderAsEachIsDone()
+    public void ANewPlayersFirstLevelIsTheTutorialShowingItsStepsInOrderAsEachIsDone()
     {
-        GameControl control = StartLevel(0);
-        GameTeachHandler teach = control.gameTeachHandler;
-        // GameControl opens each step by its wave (teaching is off in this build).
-        teach.showGameTeach(true, 0, teach.getTeachStep());
-        Assert.True(Shown("TeachDragArea") && control.isPaused());
-        foreach (object arg in new object[] { true, new Vector2(1, 0), false }) GameObject.Find("TeachDragArea").SendMessage(arg is bool ? "OnPress" : "OnDrag", arg);
-        Assert.False(teach.getTeachStep() != 1 || Shown("TeachPanel") || control.isPaused());
-        // Fire, reload, grenade.
-        var seen = new List<string>();
-        foreach (int clip in new[] { 29, 30, 30 })
-        {
-            teach.showGameTeach(true, 0, teach.getTeachStep());
-            seen.Add(teach.teachInfo.text);
-            Tap("TeachButton1");
-            Frames(3);
-            Assert.Equal(seen.Count + 1, teach.getTeachStep());
-            Assert.Equal(clip, ConstInstance.playerInfo.bulletCurrentCount[0]);
-        }
-        Assert.Equal(3, seen.Distinct().Count());
+        using var run = new HostRun(tutorialDone: false);
+        // Play is off; the tile of 1-1 starts it. Drag, fire, then the wave's four head shots.
+        var commands = new List<string> { "wait 1", "tap ButtonPlay", "tap Level_2", "tap SubLevel_1", "wait 4", "touch", "wait 2", "touch", "wait 3",
+            "screen", "drag TeachDragArea", "wait 1", "screen", "tap TeachButton1", "wait 10" };
+        foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
+        commands.AddRange(new[] { "wait 14", "screen", "tap TeachButton1", "wait 10", "screen", "tap TeachButton1", "wait 2", "screen" });
+        string output = run.Play("GameLevelSelect", commands.ToArray());
+        Assert.Contains("LoadLevel() main = 1,sub = 0", output);
+        string[] screens = output.Split("screen of Level_1_0:");
+        string[] hints = screens.Skip(1).Select(screen => Regex.Match(screen, "label TeachInfo: (.*)").Groups[1].Value).ToArray();
+        Assert.Equal(4, hints.Take(4).Where(h => h != "").Distinct().Count());
+        Assert.Equal("", hints[4]);
+        Assert.Contains("sprite TeachDragArea", screens[1]);
+        Assert.Contains("label Ammo: 25/60", screens[3]);
+        Assert.Contains("label Ammo: 30/55", screens[4]);
+        Assert.Matches("OnTeachDrag teachState: 0, teachStep: 0(.|\n)*OnTeachClick teachState: 0, teachStep: 1(.|\n)*teachStep: 2(.|\n)*teachStep: 3", output);
+    }
+
+    // Teaching level 1-2 (its tile) lends pack 1 to a player who has coins; the level runs out its 90 s.
+    static HostRun PlayTrialLevel(int coins, out string output)
+    {
+        var run = new HostRun(tutorialDone: false);
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t1%2C0%2C0%2C0\nStoreData_PlayerInfo\t" + Uri.EscapeDataString("0," + coins + ",15,0,0,0,3,0,0,0,0") + "\n");
+        output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_2", "wait 3", "touch", "wait 2", "tap TeachButton1", "wait 120", "screen", "tap ButtonTrialBuy", "wait 1", "screen",
+            "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap SubLevel_3", "wait 2");
+        return run;
+    }
+
+    [Fact]
+    public void AfterTheTutorialsLevelTheTrialPackBoughtWithEnoughCoinsKeepsItsGear()
+    {
+        using HostRun run = PlayTrialLevel(300, out string output);
+        Assert.Contains("equip_idx[0]: 7 ,[1]:7", output);
+        string[] screens = output.Split("screen of Level_1_1:");
+        Assert.Contains("label TrialCost: 290", screens[1]);
+        Assert.DoesNotContain("TrialCost", screens[2]);
+        Assert.Contains("updatePlayerCoin() coin = 300+-290", output);
+        Assert.Matches(@"updatePlayerCash\(\) cash = \d+\+30000", output);
+        // Teaching goes on with 1-3 and lends pack 2; pack 1's gear stays owned.
+        Assert.Contains("LoadLevel() main = 1,sub = 2", output);
+        Assert.Equal("2,0,1,1", run.Saved("StoreData_Teaching"));
+        string[] equipments = run.Saved("StoreData_Equipments").Split('|');
+        Assert.Equal("1", equipments[0].Split(';')[7].Split(',')[1]);
+        Assert.Equal("1", equipments[3].Split(';')[20].Split(',')[1]);
     }
 
     static void OfferTrial(int coins)
     {
         GameResultHandler result = StartLevel(coins).gameResultHandler;
-        // Teaching level 1 lent its pack.
         ConstInstance.teachingSubLevel = 1;
         ConstInstance.hasTrialPacks = 0;
-        ConstInstance.setDefaultEquipment(GameTrialHandler.TrialPacks[0], GameTrialHandler.TrialPacks[1]);
+        ConstInstance.hasEquipTrial = 0;
+        ConstInstance.lendTrialPack();
         result.setPopPause(true);
         result.gameTrialHandler.setDisplayData(result.gameObject, OptionMode.GamePage);
         result.gameTrialHandler.showPage(true);
     }
 
     [Fact]
-    public void TheTrialPackBoughtWithEnoughCoinsKeepsItsGear()
-    {
-        OfferTrial(300);
-        Assert.Equal("290", Text("TrialCost"));
-        Tap("ButtonTrialBuy");
-        Assert.True(ConstInstance.getPlayerCoin() == 10 && ConstInstance.getPlayerCash() == 30000 && ConstInstance.hasTrialPacks == 1);
-        Assert.Equal(GameTrialHandler.TrialPacks[1], ConstInstance.playerInfo.EquipmentIndex.Take(4));
-    }
-
-    [Fact]
     public void AnUnpaidTrialPackStaysOfferedAndCancelGivesTheEarlierGearBack()
     {
         OfferTrial(100);
+        Assert.Equal((int)ItemStatus.Own, ConstInstance.StoreItemData[0][15][1]);
         Tap("ButtonTrialBuy");
         Assert.True(Shown("TrialPanel") && ConstInstance.getPlayerCoin() == 100);
         Tap("ButtonTrialCancel");
         Assert.Equal(0, ConstInstance.hasTrialPacks);
         Assert.Equal(GameTrialHandler.TrialPacks[0], ConstInstance.playerInfo.EquipmentIndex.Take(4));
         Assert.Equal((int)ItemStatus.Buy, ConstInstance.StoreItemData[3][20][1]);
+        Assert.Equal((int)ItemStatus.Equip, ConstInstance.StoreItemData[0][15][1]);
     }
 
     [Fact]

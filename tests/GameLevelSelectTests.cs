@@ -5,7 +5,7 @@ public class GameLevelSelectTests
 {
     /// <summary>Save data as an earlier session left it: section name, stored text.</summary>
     static void Seed(HostRun run, params (string section, string text)[] sections) =>
-        File.WriteAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
+        File.AppendAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
             sections.Select(s => Uri.EscapeDataString("StoreData_" + s.section) + "\t" + Uri.EscapeDataString(s.text)));
 
     /// <summary>The lines the screen prints for one object and its children, up to the next tab or tile.</summary>

@@ -25,7 +25,7 @@ public class GunShopTests
     static HostRun Saved(int cash, string equipment = "15,0,0,0", string equipments = "")
     {
         var run = new HostRun();
-        File.WriteAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"), new[] {
+        File.AppendAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"), new[] {
             "StoreData_PlayerInfo\t" + Uri.EscapeDataString(cash + ",100," + equipment + ",3,0,0,0,0"),
             "StoreData_Equipments\t" + Uri.EscapeDataString(equipments) });
         return run;

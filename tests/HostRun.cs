@@ -8,6 +8,12 @@ public sealed class HostRun : IDisposable
 {
     public readonly string DataDir = Directory.CreateTempSubdirectory("game-data-").FullName;
 
+    /// <summary>A new player plays the tutorial first; the other jobs start with it done.</summary>
+    public HostRun(bool tutorialDone = true)
+    {
+        if (tutorialDone) File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t0%2C1%2C0%2C0\n");
+    }
+
     /// <summary>The host's output for these commands, one line a command.</summary>
     public string Play(string scene, params string[] commands)
     {

@@ -57,7 +57,7 @@ public class ItemsTests
     public void TheGrenadeButtonThrowsAGrenadeThatKillsTheEnemyItLandsBy()
     {
         using var run = new HostRun();
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Equipments\t" + Uri.EscapeDataString("||0,2,5") + "\n");
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Equipments\t" + Uri.EscapeDataString("||0,2,5") + "\n");
         string output = run.Play("Level_1_0", Start.Concat(new[] { "wait 12", "touch 535 341", "tap ButtonGrenade", "wait 3" }).ToArray());
         Assert.Contains("4 left", output);
         Assert.Contains("killNpc character_01(Clone), kills 1", output);
@@ -68,6 +68,7 @@ public class ItemsTests
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
         EngineLoop.Reset();
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;

@@ -19,7 +19,7 @@ public class LevelTests
     public void PlayOnAnOpenCampaignSubLevelLoadsItsLevel()
     {
         using var run = new HostRun();
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_LevleStatus\t%7C1%2C0%2C0\n");
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_LevleStatus\t%7C1%2C0%2C0\n");
         string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_1", "tap ButtonPlay", "wait 2", "screen");
         Assert.Contains("scene: Level_1_0", output);
         Assert.Contains("label MissionText: Campaign", output);
@@ -100,6 +100,7 @@ public class LevelTests
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
         EngineLoop.Reset();
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;

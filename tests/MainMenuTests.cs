@@ -39,7 +39,7 @@ public class MainMenuTests
     {
         using var run = new HostRun();
         // The pistol row: 100 kills, its first tier (target 100) reached.
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
             "StoreData_Achievement\t" + Uri.EscapeDataString("1,100,0,0,100,0,0,100,0;0") + "\n");
         string output = run.Play("MainMenu", "tap ButtonAchievement", "screen", "tap ButtonAward", "screen", "tap ButtonAward");
         string[] screens = output.Split("screen of MainMenu:");

@@ -16,6 +16,7 @@ public class ModesTests
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
         EngineLoop.Reset();
         // The bosses' ways are shuffled: the same each run.
         UnityEngine.Random.InitState(1);

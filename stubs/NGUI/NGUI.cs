@@ -50,15 +50,29 @@ public class UICamera : MonoBehaviour
     /// <summary>Taps an object as a finger on the screen would: only when a UICamera of its UI root is on, and not on a disabled button.</summary>
     public static bool Tap(GameObject target)
     {
-        UICamera[] cameras = target.transform.root.GetComponentsInChildren<UICamera>(true);
-        if (cameras.Length == 0) cameras = FindObjectsOfType(typeof(UICamera)).Cast<UICamera>().ToArray();
-        if (!cameras.Any(c => c.isActiveAndEnabled)) return false;
-        UIButton button = target.GetComponent<UIButton>();
-        if (button && !button.isEnabled) return false;
+        if (!Touchable(target)) return false;
         target.SendMessage("OnPress", true);
         target.SendMessage("OnPress", false);
         target.SendMessage("OnClick");
         return true;
+    }
+
+    /// <summary>A finger pressed on the object, moved by delta and lifted, as Tap allows it.</summary>
+    public static bool Drag(GameObject target, Vector2 delta)
+    {
+        if (!Touchable(target)) return false;
+        target.SendMessage("OnPress", true);
+        target.SendMessage("OnDrag", delta);
+        target.SendMessage("OnPress", false);
+        return true;
+    }
+
+    static bool Touchable(GameObject target)
+    {
+        UICamera[] cameras = target.transform.root.GetComponentsInChildren<UICamera>(true);
+        if (cameras.Length == 0) cameras = FindObjectsOfType(typeof(UICamera)).Cast<UICamera>().ToArray();
+        UIButton button = target.GetComponent<UIButton>();
+        return cameras.Any(c => c.isActiveAndEnabled) && !(button && !button.isEnabled);
     }
 }
 
