@@ -111,7 +111,9 @@ public class DialogTests
     public void TheReviveCostsOneCoinForEachTwoMainLevels()
     {
         var revive = new GameObject().AddComponent<GameReviveHandler>();
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 1, 2, 3, 4, 5 }.Select(m => { ConstInstance.mainLevelSelectIndex = m; return revive.getReviveCost(); }));
+        int[] costs = new[] { 1, 2, 3, 4, 5 }.Select(m => { ConstInstance.mainLevelSelectIndex = m; return revive.getReviveCost(); }).ToArray();
+        ConstInstance.mainLevelSelectIndex = 1;
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, costs);
     }
 
     [Fact]
