@@ -44,6 +44,7 @@ public static partial class Scenes
         control.gui_waveText = Label("Wave", hud);
         control.gui_gameModeText2 = Enumerable.Range(0, 5).Select(i => Label("ModeText" + i, hud)).ToArray();
         control.gui_gameModeTexture2 = Enumerable.Range(0, 5).Select(i => Sprite("ModeIcon" + i, hud)).ToArray();
+        Range(LevelData.getLevelData(), control, hud);
         control.gui_failMask = Sprite("FailMask", root, "fail_mask").gameObject;
         control.gui_failMask.SetActive(false);
         input.bulletText = Label("Ammo", hud);

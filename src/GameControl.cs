@@ -433,6 +433,11 @@ public partial class GameControl : GameControlBase
 						doGameOver ();
 						break;
 					case GameMode.Snipe:
+					// A range is cleared once its last wave of targets is down.
+					case GameMode.FixTarget:
+					case GameMode.BodyTarget:
+					case GameMode.Barrel:
+					case GameMode.Bottle:
 						gameResult = GAME_RESULT.LEVEL_CLEAR;
 						doGameOver ();
 						break;

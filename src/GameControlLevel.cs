@@ -306,7 +306,8 @@ public partial class GameControl : GameControlBase
 		if (point) npc.transform.position = point.transform.position;
 		npc.SetActive(true);
 
-		int[] profile = LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
+		// A range target's slot has no profile (-1): it has no AI.
+		int[] profile = npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) < 0 ? null : LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
 		AI_Base ai = npc.GetComponent(typeof(AI_Base)) as AI_Base;
 		if (ai)
 		{
@@ -324,7 +325,7 @@ public partial class GameControl : GameControlBase
 			hp.setDamageHP(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK), npcData(slot, LEVEL_DATA_COL.NPC_HP));
 			hp.setEnemyDamage(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK));
 			// The boss of a boss level: its HP is the mode's goal.
-			if (ConstInstance.gameMode == GameMode.Boss && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS)
+			if (ConstInstance.gameMode == GameMode.Boss && profile != null && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS)
 			{
 				HP_Boss = hp;
 				isBossAlive = true;
@@ -345,6 +346,8 @@ public partial class GameControl : GameControlBase
 			{
 				AI_Base ai = go ? go.GetComponent(typeof(AI_Base)) as AI_Base : null;
 				if (ai && ai.getWayPointIdx() == idx) count++;
+				// A range target has no AI: it stays on the point it came in at.
+				else if (go && !ai && go.transform.position == EnemyWayPoint.Find(idx).transform.position) count++;
 			}
 			if (count < bestCount) { best = idx; bestCount = count; }
 		}
@@ -769,6 +772,25 @@ public partial class GameControl : GameControlBase
 
 	//==================== The shooting range
 	int targetFailCount;
+	// The hurt number a range target shows where it is hit: a copy of this label, for hurtNumTime seconds.
+	public UILabel gui_hurtNum;
+	public float hurtNumTime = 1;
+
+	/// <summary>A range target is hit (WeaponsManager): its damage shows as a number where the shot struck.</summary>
+	public override void updateHurtNum(GameObject gameObject, int _num, Vector3 _point)
+	{
+		if (Debug.isDebugBuild) Debug.Log("updateHurtNum " + gameObject.name + ": " + _num);
+		if (gui_hurtNum == null) return;
+		GameObject go = Instantiate(gui_hurtNum.gameObject) as GameObject;
+		go.name = gui_hurtNum.name;
+		go.transform.parent = gui_hurtNum.transform.parent;
+		Vector3 screen = Camera.main.WorldToScreenPoint(_point);
+		go.transform.localPosition = new Vector3(screen.x - Screen.width * 0.5f, screen.y - Screen.height * 0.5f, 0);
+		go.GetComponent<UILabel>().text = "" + _num;
+		go.SetActive(true);
+		Destroy(go, hurtNumTime);
+		if (animatedNGUIObject) animatedNGUIObject.Add(go);
+	}
 
 	/// <summary>A moving range target got away (CollisionRange): a fail of the training.</summary>
 	public override void appleObjectFail()

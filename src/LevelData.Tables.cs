@@ -1051,6 +1051,8 @@ public partial class LevelData
 		}
 		GameObject obj = Instantiate(prefab) as GameObject;
 		ModelBodyAnimator bodyScript = obj.GetComponent<ModelBodyAnimator>();
+		// A range target (range_ttarget*, jar) is a model with no body to animate or arm.
+		if (bodyScript == null) return obj;
 		bodyScript.SetModelIndex((int)row[1], (int)row[2], animatorIdx);
 		bodyScript.SetWeaponName("Prefab/weapons/", equip1 == -1 ? "" : EQUIPLIST[equip1], equip2 == -1 ? "" : EQUIPLIST[equip2]);
 		return obj;
