@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// The shooting range: the training level's targets through the host; in-process, a range
+/// mini-game (1-4, fixed targets) whose targets hold its waves, count as no kills and clear it once
+/// its last wave is down.
+/// </summary>
+public class RangeTests
+{
+    static RangeTests()
+    {
+        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("range-data-").FullName);
+    }
+
+    [Fact]
+    public void TheTrainingLevelRunsItsTargets()
+    {
+        using var run = new HostRun();
+        // A fixed target stands at (-3, 1, 12); the first of the lane's three movers crosses
+        // (-2.8, 2.5, 14) as the second shot goes; the other two reach the lane's end.
+        string output = run.Play("Level_0_0", "wait 1", "touch", "wait 1", "touch", "touch 341 366", "tap ButtonFire", "wait 0.1", "screen",
+            "wait 0.4", "touch 369 419", "tap ButtonFire", "wait 15");
+        Assert.Contains("updateHurtNum range_ttarget1: ", output);
+        Assert.Matches(@"label HurtNum: \d+", output);
+        Assert.Contains("killNpc range_ttarget1, kills 1", output);
+        Assert.Contains("killNpc range_ttarget2 head shot, kills 2", output);
+        Assert.Contains("appleObjectFail: 2 targets got away", output);
+        Assert.DoesNotContain("appleObjectFail: 3", output);
+    }
+
+    static void Frames(float seconds)
+    {
+        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
+    }
+
+    [Fact]
+    public void ARangesTargetsHoldItsWavesAreNoKillsAndItClearsOnceItsLastWaveIsDown()
+    {
+        PlayerPrefs.DeleteAll();
+        ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
+        EngineLoop.Reset();
+        EngineLoop.SceneBuilder = Scenes.Build;
+        EngineLoop.LevelNames = Scenes.Names;
+        var log = new List<string>();
+        Debug.Output = log.Add;
+        EngineLoop.Start("Level_1_3");
+        Frames(1);
+        Input.Touch(new Vector2(480, 320));
+        Frames(30);
+        Assert.Contains("wave 1/3: 3 npc", log);
+        Assert.DoesNotContain("wave 2/3: 3 npc", log);
+        var control = (GameControl)ConstInstance.gameControl;
+        // Each on a point of its own.
+        Assert.Equal(3, control.NpcObject.Select(t => t.transform.position.x).Distinct().Count());
+        for (int i = 0; i < 120 && !log.Contains("doGameOver: LEVEL_CLEAR"); i++)
+        {
+            GameObject target = control.NpcObject.FirstOrDefault(t => t && t.GetComponent<ModelHP>().getHP() > 0);
+            if (target)
+            {
+                Input.Touch(Camera.main.WorldToScreenPoint(target.transform.position));
+                Frames(0.1f);
+                UICamera.Tap(GameObject.Find("ButtonFire"));
+            }
+            Frames(0.5f);
+        }
+        Debug.Output = Console.WriteLine;
+        Assert.Contains("doGameOver: LEVEL_CLEAR", log);
+        Assert.Equal(0, ConstInstance.playerInfo.kill);
+        Assert.Equal(9, ConstInstance.playerInfo.casualtyCount);
+    }
+}
