@@ -18,9 +18,9 @@ public class RangeTests
     {
         using var run = new HostRun();
         // A fixed target stands at (-3, 1, 12); the first of the lane's three movers crosses
-        // (-2.8, 2.5, 14) as the second shot goes; the other two reach the lane's end.
+        // (-2.4, 2.5, 14) as the second shot goes; the other two reach the lane's end.
         string output = run.Play("Level_0_0", "wait 1", "touch", "wait 1", "touch", "touch 341 366", "tap ButtonFire", "wait 0.1", "screen",
-            "wait 0.4", "touch 369 419", "tap ButtonFire", "wait 15");
+            "wait 0.4", "touch 384 419", "tap ButtonFire", "wait 15");
         Assert.Contains("updateHurtNum range_ttarget1: ", output);
         Assert.Matches(@"label HurtNum: \d+", output);
         Assert.Contains("killNpc range_ttarget1, kills 1", output);
