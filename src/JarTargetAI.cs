@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A bottle of the shooting range: CollisionRange tells it whether it still stands on its table
-/// (a thrown grenade knocks it off).
+/// A jar of the shooting range, on its glass (a part on the PlayerWeapon layer): a table's
+/// CollisionRange (JAR_TARGET) tells it whether it still stands on the table.
 /// </summary>
 [System.Serializable]
 public class JarTargetAI : MonoBehaviour
