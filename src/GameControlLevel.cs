@@ -325,7 +325,7 @@ public partial class GameControl : GameControlBase
 			hp.setDamageHP(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK), npcData(slot, LEVEL_DATA_COL.NPC_HP));
 			hp.setEnemyDamage(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK));
 			// The boss of a boss level: its HP is the mode's goal.
-			if (ConstInstance.gameMode == GameMode.Boss && profile != null && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS)
+			if (ConstInstance.gameMode == GameMode.Boss && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS)
 			{
 				HP_Boss = hp;
 				isBossAlive = true;
