@@ -1,5 +1,6 @@
-// The host's prefab table, continued: the drop items under "Prefab/items/" (each a box on the Item
-// layer with a DropItemObject of its kind: a mode it starts lasts 10 s, a medic heals 30) and the
+// The host's prefab table, continued: the drop items under "Prefab/items/" (the kinds, the grenade
+// items and the safe-house items, each a box standing on its point on the Item layer with a
+// DropItemObject of its kind: a mode it starts lasts 10 s, a medic heals 30) and the
 // player's thrown grenade (WeaponsManager.GenerateStuffObject[0]: a trigger box that falls, with a
 // Grenade_Remover); and the enemies' grenade, grenade launcher, rocket launcher and cannon under
 // "Prefab/weapons/" (a ModelWeaponGrenade whose shot is lobbed by a Bomb onto its target). The
@@ -11,10 +12,11 @@ public static partial class Prefabs
     public static void RegisterItems()
     {
         for (int i = 0; i < LevelData.Drop_Item_Prefab.Length; i++)
-        {
-            DropItem kind = (DropItem)i;
-            Resources.Register(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[i], () => Item(kind));
-        }
+            RegisterItem(LevelData.Drop_Item_Prefab[i], (DropItem)i);
+        foreach (string name in LevelData.Drop_Item_Grenade_Prefab)
+            RegisterItem(name, DropItem.Grenade);
+        for (int i = 0; i < LevelData.Drop_Item_SafeHouse_Prefab.Length; i++)
+            RegisterItem(LevelData.Drop_Item_SafeHouse_Prefab[i], DropItem.SafeHouse1 + i);
         foreach (string name in new[] { "weapon_grenade", "weapon_grenade_launcher", "weapon_rocket_launcher", "weapon_cannon" })
             Resources.Register("Prefab/weapons/" + name, () => GrenadeWeapon(name));
     }
@@ -30,10 +32,15 @@ public static partial class Prefabs
         return go;
     }
 
-    static GameObject Item(DropItem kind)
+    static void RegisterItem(string name, DropItem kind) =>
+        Resources.Register(LevelData.Drop_Item_Path + name, () => Item(name, kind));
+
+    static GameObject Item(string name, DropItem kind)
     {
-        var go = new GameObject(LevelData.Drop_Item_Prefab[(int)kind]) { layer = LayerMask.NameToLayer("Item") };
-        go.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        var go = new GameObject(name) { layer = LayerMask.NameToLayer("Item") };
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = Vector3.one;
+        box.center = new Vector3(0, 0.5f, 0);
         DropItemObject item = go.AddComponent<DropItemObject>();
         item.itemType = kind;
         item.value1 = kind == DropItem.Medic ? 30 : 10;

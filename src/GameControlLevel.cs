@@ -552,6 +552,8 @@ public partial class GameControl : GameControlBase
 		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
 		bool isLive = removeNpcObject(npc);
 		npcSlot.Remove(npc);
+		if (slot >= 0 && LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE))[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
+			dropItem(npc.transform.position);
 		if (updateKill)
 		{
 			playerInfo.updateKill();
@@ -694,6 +696,28 @@ public partial class GameControl : GameControlBase
 
 	//==================== Drop items and their power-ups
 	public float slowMotionScale = 0.5f;
+
+	/// <summary>
+	/// A unit of the ITEMDROP type shot (the animals that run off, which the tutorial says to shoot
+	/// for items) leaves one of the drop items the level preloads, at random, where it was: the
+	/// equipped grenade's item for Grenade, one of the level's two safe-house items for SafeHouse*.
+	/// </summary>
+	public virtual GameObject dropItem(Vector3 pos)
+	{
+		int kind = Random.Range(0, (int)DropItem.Max);
+		string prefab;
+		if (kind == (int)DropItem.Grenade) prefab = LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)];
+		else if (kind >= (int)DropItem.SafeHouse1)
+		{
+			int house = LevelData.SafeHouseLevelDrop[ConstInstance.mainLevelSelectIndex][Random.Range(0, 2)];
+			if (house == -1) return null;
+			prefab = LevelData.Drop_Item_SafeHouse_Prefab[house];
+		}
+		else prefab = LevelData.Drop_Item_Prefab[kind];
+		Object item = Resources.Load(LevelData.Drop_Item_Path + prefab);
+		if (Debug.isDebugBuild) Debug.Log("dropItem " + prefab + " at " + pos);
+		return item ? Instantiate(item, pos, Quaternion.identity) as GameObject : null;
+	}
 
 	public override void hitItem(DropItem _itemType, GameObject gameObject, int money)
 	{

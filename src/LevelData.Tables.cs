@@ -124,7 +124,8 @@ public partial class LevelData
 				new int[] { (int)MODEL.character_01_01_01, ANI_ASSAULT, EQ_RIFLE, -1, (int)PROFILE.ASSAULT_01, (int)NPC_TYPE.MIDDLE, 0, 4, 100, 2, 8, 1, 100, 20 }),
 			level(new int[] { (int)GameMode.Survival, 0, 90, 0, 5, 5, 10, 2, 15, 50, 2, 0, 2 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_01_01_01, ANI_ASSAULT, EQ_RIFLE, -1, (int)PROFILE.ASSAULT_01, (int)NPC_TYPE.MIDDLE, 0, 4, 110, 3, 15, 1, 100, 20 },
-				new int[] { (int)MODEL.character_04_01_01, ANI_SNIPE, EQ_SNIPER, -1, (int)PROFILE.SNIPER_01, (int)NPC_TYPE.LONG, 1, 6, 90, 1, 4, 2, 150, 30 }),
+				new int[] { (int)MODEL.character_04_01_01, ANI_SNIPE, EQ_SNIPER, -1, (int)PROFILE.SNIPER_01, (int)NPC_TYPE.LONG, 1, 6, 90, 1, 4, 2, 150, 30 },
+				new int[] { (int)MODEL.animal_01_01_01_dog, ANI_ANIMAL, -1, -1, (int)PROFILE.ANIMAL_06, (int)NPC_TYPE.ANIMAL_LAND, 0, 0, 30, 1, 5, 0, 0, 0 }),
 			level(new int[] { (int)GameMode.Hostage, 0, 5, 3, 4, 4, 8, 2, 15, 50, 2, 30, 3 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_01_01_01, ANI_ASSAULT, EQ_RIFLE, -1, (int)PROFILE.ASSAULT_01, (int)NPC_TYPE.MIDDLE, 0, 4, 120, 2, 10, 1, 100, 20 },
 				new int[] { (int)MODEL.hostage_01_01_01, ANI_HOSTAGE, -1, -1, (int)PROFILE.HOSTAGE_01, (int)NPC_TYPE.HOSTAGE, 0, 0, 50, 2, 8, 1, 0, 0 }),
@@ -348,9 +349,9 @@ public partial class LevelData
 		new int[] { (int)TPYE.FLY, 6, (int)AI_DATA.ANIMAL_03, 0, 0, 0, 0 },	// ANIMAL_03
 		new int[] { (int)TPYE.FLY, 6, (int)AI_DATA.ANIMAL_04, 0, 0, 0, 0 },	// ANIMAL_04
 		new int[] { (int)TPYE.FLY, 6, (int)AI_DATA.ANIMAL_05, 0, 0, 0, 0 },	// ANIMAL_05
-		new int[] { (int)TPYE.CIVILIAN, 6, (int)AI_DATA.ANIMAL_06, 0, 0, 0, 0 },	// ANIMAL_06
-		new int[] { (int)TPYE.CIVILIAN, 6, (int)AI_DATA.ANIMAL_07, 0, 0, 0, 0 },	// ANIMAL_07
-		new int[] { (int)TPYE.FLY, 6, (int)AI_DATA.ANIMAL_08, 0, 0, 0, 0 },	// ANIMAL_08
+		new int[] { (int)TPYE.ITEMDROP, 6, (int)AI_DATA.ANIMAL_06, 0, 0, 0, 0 },	// ANIMAL_06
+		new int[] { (int)TPYE.ITEMDROP, 6, (int)AI_DATA.ANIMAL_07, 0, 0, 0, 0 },	// ANIMAL_07
+		new int[] { (int)TPYE.ITEMDROP, 6, (int)AI_DATA.ANIMAL_08, 0, 0, 0, 0 },	// ANIMAL_08
 		new int[] { (int)TPYE.CIVILIAN, 9, (int)AI_DATA.CIVILIAN_01, 0, 0, 0, 0 },	// CIVILIAN_01
 		new int[] { (int)TPYE.CIVILIAN, 9, (int)AI_DATA.CIVILIAN_02, 0, 0, 0, 0 },	// CIVILIAN_02
 		new int[] { (int)TPYE.FLY, 10, (int)AI_DATA.HELICOPTER_01, 0, 0, 0, 20 },	// HELICOPTER_01
