@@ -1,4 +1,4 @@
-// The host's prefab table: the three bosses under "Prefab/npc/" (a soldier's body on a CharacterController, with its boss AI,
+// The host's prefab table: the three bosses under "Prefab/npc/" (a soldier's body on a CharacterController, flesh like an animal's, with its boss AI,
 // its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
 // and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
 // a short clip after which it is removed and the rider's AI starts); the hostage (a body on the
@@ -19,9 +19,9 @@ public static partial class Prefabs
     static GameObject Boss<TAI, TAnimation>(string name, int bossIdx) where TAI : AI_Base where TAnimation : AIAnimation_Base
     {
         GameObject go = Body(name);
-        // The controller is a collider of the root: only the child trigger is the "NPC" the areas see.
-        go.tag = "Untagged";
-        go.AddComponent<CharacterController>();
+        // The controller is a collider of the root: only the child trigger is the "NPC" the areas
+        // see, and a shot at any part of the body goes to the root's ModelHP.
+        Walker(go);
         go.AddComponent<TAnimation>();
         go.AddComponent<TAI>();
         ModelBoss boss = go.AddComponent<ModelBoss>();

@@ -312,7 +312,8 @@ public partial class GameControl : GameControlBase
 		{
 			ai.NpcID = slot;
 			ai.setProfile(profile);
-			ai.setAIData(pointAIIndex(point));
+			// A boss's AI data holds one mode a weapon step: it starts on its first (changeAIMode steps on).
+			ai.setAIData(profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS ? 0 : pointAIIndex(point));
 			ai.setWayPoint(pointIdx);
 			ai.setDynamic(ConstInstance.dynamicMode);
 			ai.setLook(true, true);

@@ -76,28 +76,21 @@ public class ModesTests
     }
 
     [Theory]
-    [InlineData("Level_1_4")]
-    [InlineData("Level_2_4")]
-    [InlineData("Level_3_4")]
-    public void ABossChangesItsWeaponsAsItsHpFallsAndItsDeathWinsTheLevel(string scene)
+    [InlineData("Level_1_4", "boss_terminator_01")]
+    [InlineData("Level_2_4", "boss_ghostrider_02")]
+    [InlineData("Level_3_4", "boss_ironman_01")]
+    public void EachBossShotThroughItsWeaponStepsToItsDeathWinsItsLevel(string scene, string boss)
     {
-        GameControl control = StartLevel(scene);
-        Frames(5);
-        ModelHP boss = control.HP_Boss;
-        ModelBodyAnimator body = boss.GetComponent<ModelBodyAnimator>();
-        var weapons = new HashSet<string>();
-        // A steady stream of hits, as the player's gun gives them, while the player is kept up.
-        for (int frame = 0; frame < 30 * 150 && boss && boss.getHP() > 0; frame++)
-        {
-            if (body.getRightWeaponGO()) weapons.Add(body.getRightWeaponGO().name.Replace("(Clone)", ""));
-            boss.applyDamage(5, true, HurtKind.Gun, 100, 0.5f, boss.transform.position, true);
-            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
-            Frames(1f / 30);
-        }
-        Assert.True(weapons.Count >= 2, string.Join(",", weapons));
-        Frames(5);
-        Assert.True(ResultShown(control));
-        Assert.True(Won());
+        using var run = new HostRun();
+        // A bought heavy machine gun (shop row 9): damage upgraded to the top, 500 bullets.
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
+            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
+        // The boss stands at x -5, -2, 2 or 5 (z 18 to 22): a shot at each.
+        var shots = Enumerable.Repeat(new[] { 342, 425, 535, 618 }, 50).SelectMany(xs => xs)
+            .SelectMany(x => new[] { "touch " + x + " 334", "tap ButtonFire", "wait 0.1" });
+        string output = run.Play(scene, new[] { "wait 1", "touch", "wait 1", "touch", "wait 4" }.Concat(shots).ToArray());
+        Assert.Contains(boss + "(Clone)do_SwitchAIMode() outWeapon", output);
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
 
     [Fact]
