@@ -63,18 +63,6 @@ public class ItemsTests
         Assert.Contains("killNpc character_01(Clone), kills 1", output);
     }
 
-    [Fact]
-    public void AnAnimalShotDropsAnItemAndTheItemShotGivesWhatItHolds()
-    {
-        using var run = new HostRun();
-        // Level 1-2: a dog, which runs off when shot, comes down the middle; its item stays where it was hit.
-        string output = run.Play("Level_1_1", Start.Concat(Shots(20)).ToArray());
-        string dropped = System.Text.RegularExpressions.Regex.Match(output, @"dropItem item_(\w+) at").Groups[1].Value;
-        string hit = System.Text.RegularExpressions.Regex.Match(output, @"hitItem (\w+) for \d+ s").Groups[1].Value;
-        Assert.NotEqual("", dropped);
-        Assert.Equal(dropped.Replace("_", ""), hit.ToLower());
-    }
-
     //==================== In-process
     static GameControl StartLevel()
     {

@@ -80,11 +80,11 @@ public class ModesTests
     [InlineData("Level_1_4", "boss_terminator_01")]
     [InlineData("Level_2_4", "boss_ghostrider_02")]
     [InlineData("Level_3_4", "boss_ironman_01")]
-    public void EachBossShotThroughItsWeaponStepsToItsDeathWinsItsLevel(string scene, string boss)
+    public void EachBossShotThroughItsWeaponStepsToItsDeathWins(string scene, string boss)
     {
         using var run = new HostRun();
-        // A bought heavy machine gun (shop row 9): damage upgraded to the top, 500 bullets.
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
+        // A bought heavy machine gun (row 9), its damage fully upgraded, 500 bullets.
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
             + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
         // The boss stands at x -5, -2, 2 or 5 (z 18 to 22): a shot at each.
         var shots = Enumerable.Repeat(new[] { 342, 425, 535, 618 }, 50).SelectMany(xs => xs)
