@@ -125,6 +125,7 @@ public partial class LevelData
 			level(new int[] { (int)GameMode.Survival, 0, 90, 0, 5, 5, 10, 2, 15, 50, 2, 0, 2 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_01_01_01, ANI_ASSAULT, EQ_RIFLE, -1, (int)PROFILE.ASSAULT_01, (int)NPC_TYPE.MIDDLE, 0, 4, 110, 3, 15, 1, 100, 20 },
 				new int[] { (int)MODEL.character_04_01_01, ANI_SNIPE, EQ_SNIPER, -1, (int)PROFILE.SNIPER_01, (int)NPC_TYPE.LONG, 1, 6, 90, 1, 4, 2, 150, 30 },
+				new int[] { (int)MODEL.animal_03_01_01_duck, ANI_ANIMAL, -1, -1, (int)PROFILE.ANIMAL_08, (int)NPC_TYPE.ANIMAL_FLY, 0, 0, 30, 1, 5, 0, 0, 0 },
 				new int[] { (int)MODEL.animal_01_01_01_dog, ANI_ANIMAL, -1, -1, (int)PROFILE.ANIMAL_06, (int)NPC_TYPE.ANIMAL_LAND, 0, 0, 30, 1, 5, 0, 0, 0 }),
 			level(new int[] { (int)GameMode.Hostage, 0, 5, 3, 4, 4, 8, 2, 15, 50, 2, 30, 3 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_01_01_01, ANI_ASSAULT, EQ_RIFLE, -1, (int)PROFILE.ASSAULT_01, (int)NPC_TYPE.MIDDLE, 0, 4, 120, 2, 10, 1, 100, 20 },

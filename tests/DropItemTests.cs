@@ -10,12 +10,12 @@ public class DropItemTests
     public void AnAnimalShotDropsAnItemAndTheItemShotGivesWhatItHolds()
     {
         using var run = new HostRun();
-        // Level 1-2: a dog, which runs off when shot, comes down the middle; its item stays where it was hit.
+        // Level 1-2: a duck and a dog, which run off when shot, come down the middle; an item stays where one was hit.
         var shots = Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, 20).SelectMany(c => c);
         string output = run.Play("Level_1_1", new[] { "wait 1", "touch" }.Concat(shots).ToArray());
-        string dropped = Regex.Match(output, @"dropItem item_(\w+) at").Groups[1].Value;
-        string hit = Regex.Match(output, @"hitItem (\w+) for \d+ s").Groups[1].Value;
-        Assert.NotEqual("", dropped);
-        Assert.Equal(dropped.Replace("_", ""), hit.ToLower());
+        var dropped = Regex.Matches(output, @"dropItem item_(\w+) at").Select(m => m.Groups[1].Value.Replace("_", "")).ToList();
+        var hit = Regex.Matches(output, @"hitItem (\w+) for \d+ s").Select(m => m.Groups[1].Value.ToLower()).ToList();
+        Assert.NotEmpty(hit);
+        Assert.All(hit, kind => Assert.Contains(kind, dropped));
     }
 }
