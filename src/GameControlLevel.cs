@@ -556,7 +556,8 @@ public partial class GameControl : GameControlBase
 		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
 		bool isLive = removeNpcObject(npc);
 		npcSlot.Remove(npc);
-		if (slot >= 0 && LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE))[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
+		// A range target (profile -1) has no profile.
+		if (slot >= 0 && npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) >= 0 && LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE))[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
 			dropItem(npc.transform.position);
 		if (updateKill)
 		{
