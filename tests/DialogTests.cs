@@ -181,6 +181,21 @@ public class DialogTests
         Assert.Equal("1", equipments[3].Split(';')[20].Split(',')[1]);
     }
 
+    [Fact]
+    public void TheLastTutorialLevelsTrialCancelledGivesTheEarlierGearBackAndEndsTheTutorial()
+    {
+        using var run = new HostRun(tutorialDone: false);
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t2%2C0%2C0%2C0\n");
+        string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_3", "wait 3", "touch", "wait 3", "tap TeachButton1", "wait 45",
+            "tap ButtonTrialCancel", "wait 1", "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap ButtonPlay", "wait 2");
+        // Pack 2 lent; the skill step, then the civilians' hint as they come.
+        Assert.Contains("equip_idx[0]: 6 ,[1]:13", output);
+        Assert.Matches("OnTeachClick teachState: 2, teachStep: 0(.|\n)*showGameTeach: False, teachState: 2, teachStep: 1", output);
+        Assert.Equal(new[] { "15", "0", "0", "0" }, run.Saved("StoreData_PlayerInfo").Split(',').Skip(2).Take(4));
+        // Play is on again.
+        Assert.Contains("LevelTabHandler OnClickPlay", output);
+    }
+
     static void OfferTrial(int coins)
     {
         GameResultHandler result = StartLevel(coins).gameResultHandler;
