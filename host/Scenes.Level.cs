@@ -89,6 +89,7 @@ public static partial class Scenes
         ResultPanel(control, root, uiCamera);
         Waypoints();
         AnimalWaypoints();
+        SpecialPoints(LevelData.getLevelData());
     }
 
     /// <summary>

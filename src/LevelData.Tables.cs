@@ -153,11 +153,17 @@ public partial class LevelData
 		new int[][] {
 			level(new int[] { (int)GameMode.Assault, 1, 120, 0, 5, 5, 10, 2, 15, 50, 3, 0, 2 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_01_02_01, ANI_ASSAULT, EQ_ASSAULT, -1, (int)PROFILE.ASSAULT_03, (int)NPC_TYPE.MIDDLE, 0, 8, 170, 3, 15, 1, 120, 25 },
-				new int[] { (int)MODEL.character_03_02_01, ANI_GRENADE, EQ_GRENADE, -1, (int)PROFILE.GRENADE_01, (int)NPC_TYPE.GRENADE, 1, 12, 160, 1, 5, 2, 150, 30 }),
+				new int[] { (int)MODEL.character_03_02_01, ANI_GRENADE, EQ_GRENADE, -1, (int)PROFILE.GRENADE_01, (int)NPC_TYPE.GRENADE, 1, 12, 160, 1, 5, 2, 150, 30 },
+				new int[] { (int)MODEL.machine_bmw_01_01_moto, ANI_PISTOL, EQ_SMG, -1, (int)PROFILE.MOTORCYCLE_01, (int)NPC_TYPE.MOTORCYCLE, 1, 6, 200, 1, 3, 2, 200, 40 },
+				new int[] { (int)MODEL.machine_guntower_01_01, ANI_MACHINE, EQ_MACHINE_GUN, -1, (int)PROFILE.TOWER_GUN_01, (int)NPC_TYPE.TOWER, 0, 4, 300, 1, 1, 2, 250, 50 },
+				new int[] { (int)MODEL.tower_cannon_01_01, ANI_MACHINE, EQ_CANNON, -1, (int)PROFILE.TOWER_CANNON_01, (int)NPC_TYPE.TOWER, 2, 10, 400, 1, 1, 3, 300, 60 }),
 			level(new int[] { (int)GameMode.Campaign, 0, 0, 0, 5, 5, 10, 2, 15, 50, 3, 0, 3 }, NO_SWAVE,
 				new int[] { (int)MODEL.character_09_01_01, ANI_SHOTGUN, EQ_SHOTGUN, -1, (int)PROFILE.MOLE_SHOTGUN_01, (int)NPC_TYPE.MOLE, 0, 10, 180, 2, 8, 1, 140, 28 },
 				new int[] { (int)MODEL.character_01_02_01, ANI_ASSAULT, EQ_ASSAULT, -1, (int)PROFILE.ASSAULT_03, (int)NPC_TYPE.MIDDLE, 0, 9, 180, 2, 10, 1, 130, 26 },
-				new int[] { (int)MODEL.explorer_01_01_01, ANI_HOSTAGE, -1, -1, (int)PROFILE.CIVILIAN_02, (int)NPC_TYPE.CIVILIAN, 1, 0, 50, 1, 4, 1, -200, -50 }),
+				new int[] { (int)MODEL.explorer_01_01_01, ANI_HOSTAGE, -1, -1, (int)PROFILE.CIVILIAN_02, (int)NPC_TYPE.CIVILIAN, 1, 0, 50, 1, 4, 1, -200, -50 },
+				new int[] { (int)MODEL.character_10_01_01, ANI_ASSAULT, EQ_ASSAULT, -1, (int)PROFILE.ASSAULT_04, (int)NPC_TYPE.SHORT, 0, 9, 180, 1, 3, 1, 130, 26 },
+				new int[] { (int)MODEL.character_11_01_01, ANI_KIDNAPPER, EQ_PISTOL, -1, (int)PROFILE.KIDNAPPER_01, (int)NPC_TYPE.KIDNAPPER, 1, 8, 150, 1, 2, 2, 200, 40 },
+				new int[] { (int)MODEL.character_06_01_01, ANI_SHIELD, EQ_PISTOL, EQ_SHIELD, (int)PROFILE.SHIELD_02, (int)NPC_TYPE.SHIELD, 1, 8, 200, 1, 3, 2, 180, 35 }),
 			level(new int[] { (int)GameMode.Barrel, 0, 0, 0, 3, 3, 3, 1, 10, 100, 0, 0, 2 }, NO_SWAVE,
 				new int[] { (int)MODEL.range_ttarget3_1, -1, -1, -1, -1, (int)NPC_TYPE.SHORT, 0, 0, 50, 3, 9, 1, 70, 7 }),
 			level(new int[] { (int)GameMode.Bottle, 0, 0, 0, 3, 4, 4, 1, 10, 100, 0, 0, 2 }, NO_SWAVE,
@@ -206,6 +212,8 @@ public partial class LevelData
 	const int ANI_SHOTGUN = 6;
 	const int ANI_GRENADE = 7;
 	const int ANI_MGL = 8;
+	const int ANI_KIDNAPPER = 9;
+	const int ANI_SHIELD = 11;
 	const int ANI_M134 = 12;
 
 	// EQUIPLIST rows.
@@ -436,11 +444,12 @@ public partial class LevelData
 	public static object[][][] NPC_AI_DATA = new object[][][] {
 		// 0: pistol, assault, sniper, shotgun and grenade soldiers, five tiers each
 		concat(soldiers(1f), soldiers(1.2f), soldiers(2.5f), soldiers(1.4f), soldiers(2f)),
-		// 1: motorcycle, 2: rider, 3: gunner, 4: kidnapper {wait, period, attacks, loops, hostage chance}
-		new object[][] { one(new float[] { 1f, 1.2f, 2f, 2f, 0f }, 0.3f), one(new float[] { 1f, 1.2f, 2f, 2f, 0f }, 0.4f) },
+		// 1: motorcycle and 4: kidnapper, who come in as lifts do (AI_ENEMY_LIFT) {lift speed, wait,
+		// period, attacks, loops, hostage chance}; 2: rider, 3: gunner {wait, period, attacks, loops, hostage chance}
+		new object[][] { one(new float[] { 1f, 1f, 1.2f, 2f, 2f, 0f }, 0.3f), one(new float[] { 1f, 1f, 1.2f, 2f, 2f, 0f }, 0.4f) },
 		new object[][] { one(new float[] { 1.5f, 1.2f, 2f, 2f, 0f }, 0.3f), one(new float[] { 1.5f, 1.2f, 2f, 2f, 0f }, 0.4f) },
 		new object[][] { one(new float[] { 1.5f, 1.2f, 2f, 2f, 0f }, 0.3f), one(new float[] { 1.5f, 1.2f, 2f, 2f, 0f }, 0.4f) },
-		new object[][] { one(new float[] { 1.5f, 1.2f, 2f, 2f, 0.5f }, 0.3f), one(new float[] { 1.5f, 1.2f, 2f, 2f, 0f }, 0.4f) },
+		new object[][] { one(new float[] { 1.5f, 1.5f, 1.2f, 2f, 2f, 0f }, 0.3f), one(new float[] { 1.5f, 1.5f, 1.2f, 2f, 2f, 0f }, 0.4f) },
 		// 5: shield, one mode per EnemyAI_Type_Shield flag {speed, wait, period, attacks, loops, hostage chance}
 		new object[][] {
 			new object[] { mode(new float[] { 1f, 2f, 1.5f, 2f, 2f, 0f }, attack(ACT_ATTACK, 0.3f)), mode(new float[] { 1f, 2f, 1.5f, 2f, 2f, 0f }, attack(ACT_ATTACK, 0.3f)), mode(new float[] { 1f, 2f, 1.5f, 2f, 2f, 0f }, attack(ACT_ATTACK, 0.3f)) },
