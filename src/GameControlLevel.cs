@@ -306,13 +306,15 @@ public partial class GameControl : GameControlBase
 		if (point) npc.transform.position = point.transform.position;
 		npc.SetActive(true);
 
-		int[] profile = LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
+		// A range target's slot has no profile (-1): it has no AI.
+		int[] profile = npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) < 0 ? null : LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
 		AI_Base ai = npc.GetComponent(typeof(AI_Base)) as AI_Base;
 		if (ai)
 		{
 			ai.NpcID = slot;
 			ai.setProfile(profile);
-			ai.setAIData(pointAIIndex(point));
+			// A boss's AI data holds one mode a weapon step: it starts on its first (changeAIMode steps on).
+			ai.setAIData(profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS ? 0 : pointAIIndex(point));
 			ai.setWayPoint(pointIdx);
 			ai.setDynamic(ConstInstance.dynamicMode);
 			ai.setLook(true, true);
@@ -345,6 +347,8 @@ public partial class GameControl : GameControlBase
 			{
 				AI_Base ai = go ? go.GetComponent(typeof(AI_Base)) as AI_Base : null;
 				if (ai && ai.getWayPointIdx() == idx) count++;
+				// A range target has no AI: it stays on the point it came in at.
+				else if (go && !ai && go.transform.position == EnemyWayPoint.Find(idx).transform.position) count++;
 			}
 			if (count < bestCount) { best = idx; bestCount = count; }
 		}
@@ -552,6 +556,9 @@ public partial class GameControl : GameControlBase
 		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
 		bool isLive = removeNpcObject(npc);
 		npcSlot.Remove(npc);
+		// A range target (profile -1) has no profile.
+		if (slot >= 0 && npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) >= 0 && LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE))[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
+			dropItem(npc.transform.position);
 		if (updateKill)
 		{
 			playerInfo.updateKill();
@@ -695,6 +702,28 @@ public partial class GameControl : GameControlBase
 	//==================== Drop items and their power-ups
 	public float slowMotionScale = 0.5f;
 
+	/// <summary>
+	/// A unit of the ITEMDROP type shot (the animals that run off, which the tutorial says to shoot
+	/// for items) leaves one of the drop items the level preloads, at random, where it was: the
+	/// equipped grenade's item for Grenade, one of the level's two safe-house items for SafeHouse*.
+	/// </summary>
+	public virtual GameObject dropItem(Vector3 pos)
+	{
+		int kind = Random.Range(0, (int)DropItem.Max);
+		string prefab;
+		if (kind == (int)DropItem.Grenade) prefab = LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)];
+		else if (kind >= (int)DropItem.SafeHouse1)
+		{
+			int house = LevelData.SafeHouseLevelDrop[ConstInstance.mainLevelSelectIndex][Random.Range(0, 2)];
+			if (house == -1) return null;
+			prefab = LevelData.Drop_Item_SafeHouse_Prefab[house];
+		}
+		else prefab = LevelData.Drop_Item_Prefab[kind];
+		Object item = Resources.Load(LevelData.Drop_Item_Path + prefab);
+		if (Debug.isDebugBuild) Debug.Log("dropItem " + prefab + " at " + pos);
+		return item ? Instantiate(item, pos, Quaternion.identity) as GameObject : null;
+	}
+
 	public override void hitItem(DropItem _itemType, GameObject gameObject, int money)
 	{
 		hitItem(_itemType, gameObject, money, true, 0, 0);
@@ -769,6 +798,25 @@ public partial class GameControl : GameControlBase
 
 	//==================== The shooting range
 	int targetFailCount;
+	// The hurt number a range target shows where it is hit: a copy of this label, for hurtNumTime seconds.
+	public UILabel gui_hurtNum;
+	public float hurtNumTime = 1;
+
+	/// <summary>A range target is hit (WeaponsManager): its damage shows as a number where the shot struck.</summary>
+	public override void updateHurtNum(GameObject gameObject, int _num, Vector3 _point)
+	{
+		if (Debug.isDebugBuild) Debug.Log("updateHurtNum " + gameObject.name + ": " + _num);
+		if (gui_hurtNum == null) return;
+		GameObject go = Instantiate(gui_hurtNum.gameObject) as GameObject;
+		go.name = gui_hurtNum.name;
+		go.transform.parent = gui_hurtNum.transform.parent;
+		Vector3 screen = Camera.main.WorldToScreenPoint(_point);
+		go.transform.localPosition = new Vector3(screen.x - Screen.width * 0.5f, screen.y - Screen.height * 0.5f, 0);
+		go.GetComponent<UILabel>().text = "" + _num;
+		go.SetActive(true);
+		Destroy(go, hurtNumTime);
+		if (animatedNGUIObject) animatedNGUIObject.Add(go);
+	}
 
 	/// <summary>A moving range target got away (CollisionRange): a fail of the training.</summary>
 	public override void appleObjectFail()
