@@ -58,16 +58,16 @@ public static partial class Prefabs
 {
     public static void RegisterSpecial()
     {
-        Resources.Register("Prefab/npc/character_10", () => Lift<AIAnimation_Enemy, AI_ENEMY_LIFT>("character_10"));
+        Resources.Register("Prefab/npc/character_10", () => Model<AIAnimation_Enemy, AI_ENEMY_LIFT>("character_10"));
         Resources.Register("Prefab/npc/character_11", Kidnapper);
-        Resources.Register("Prefab/npc/character_06", () => Lift<AIAnimation_Shield, AI_ENEMY_LIFT>("character_06"));
-        Resources.Register("Prefab/npc/machine_bmw_01_moto", () => Lift<AIAnimation_Motorcycle, AI_ENEMY_LIFT>("machine_bmw_01_moto"));
-        Resources.Register("Prefab/npc/machine_guntower_01", () => Lift<AIAnimation_Tower, AI_ENEMY_AWAKE>("machine_guntower_01"));
-        Resources.Register("Prefab/npc/tower_cannon_01", () => Lift<AIAnimation_Tower, AI_ENEMY_AWAKE>("tower_cannon_01"));
+        Resources.Register("Prefab/npc/character_06", () => Model<AIAnimation_Shield, AI_ENEMY_LIFT>("character_06"));
+        Resources.Register("Prefab/npc/machine_bmw_01_moto", () => Model<AIAnimation_Motorcycle, AI_ENEMY_LIFT>("machine_bmw_01_moto"));
+        Resources.Register("Prefab/npc/machine_guntower_01", () => Model<AIAnimation_Tower, AI_ENEMY_AWAKE>("machine_guntower_01"));
+        Resources.Register("Prefab/npc/tower_cannon_01", () => Model<AIAnimation_Tower, AI_ENEMY_AWAKE>("tower_cannon_01"));
         Resources.Register("Prefab/weapons/weapon_shield", Shield);
     }
 
-    static GameObject Lift<TAnimation, TAI>(string name) where TAnimation : AIAnimation_Base where TAI : AI_Base
+    static GameObject Model<TAnimation, TAI>(string name) where TAnimation : AIAnimation_Base where TAI : AI_Base
     {
         GameObject go = Body(name);
         go.AddComponent<TAnimation>();
@@ -77,7 +77,7 @@ public static partial class Prefabs
 
     static GameObject Kidnapper()
     {
-        GameObject go = Lift<AIAnimation_Kidnapper, AI_ENEMY_LIFT>("character_11");
+        GameObject go = Model<AIAnimation_Kidnapper, AI_ENEMY_LIFT>("character_11");
         var hostage = new GameObject("hostage_kidnapped") { tag = "Hostage", layer = LayerMask.NameToLayer("Hostage") };
         hostage.transform.parent = go.transform;
         hostage.transform.localPosition = new Vector3(0, 0, 0.45f);
