@@ -1,8 +1,8 @@
 // The host's prefab table: the three bosses under "Prefab/npc/" (a soldier's body on a CharacterController, flesh like an animal's, with its boss AI,
 // its AIAnimation_Boss_* and ModelBoss, whose bossIdx is the boss's row of LevelData.bossStepEquip),
 // and the ghost rider's entrance: the motorcycle ModelBoss.outShow throws in (OutShow, a body, and
-// a short clip after which it is removed and the rider's AI starts); the hostage (a body on the
-// "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE) and the VIP; the mole soldier (AI_ENEMY_MOLE).
+// a short clip after which it is removed and the rider's AI starts); the hostage (a body on a
+// CharacterController to run on, on the "Hostage" layer, so a shot at it counts against the player, with AI_HOSTAGE_BASE) and the VIP; the mole soldier (AI_ENEMY_MOLE).
 using UnityEngine;
 
 public static partial class Prefabs
@@ -48,6 +48,7 @@ public static partial class Prefabs
     static GameObject Hostage<TAI>(string name) where TAI : AI_HOSTAGE_BASE
     {
         GameObject go = Body(name);
+        go.AddComponent<CharacterController>();
         int layer = LayerMask.NameToLayer("Hostage");
         foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = layer;
         go.tag = "Hostage";

@@ -284,7 +284,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        // Seeded, so each run of the host repeats (EngineLoop.Reset seeds it again).
+        static System.Random rng = new System.Random(0);
         const int Steps = 1 << 24;
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
