@@ -1,12 +1,13 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// The modes with their own rule, each on its level scene from the host's scene table: Survival
-/// (1-2) and Assault (3-1) are won by living out their time and lost by dying; a Boss level (1-5
-/// Terminator, 2-5 Ghost Rider, 3-5 Iron Man) is won by the boss's death and lost when its time
-/// runs out, after the boss warning; Hostage (1-3) by the hostages saved, lost by those shot; VIP
-/// (2-1) by the VIP reaching its exit, lost by its death; Snipe (2-3) by clearing its waves, lost by
-/// dying. And a mole (3-2) comes up again at another hole.
+/// The modes with their own rule, each on its level scene: Survival (1-2) and Assault (3-1) won by
+/// living out their time, lost by dying; Boss (1-5, 2-5, 3-5) won by the boss's death, lost when its
+/// time runs out; Hostage (1-3) won by the hostages saved, lost by three shot; VIP (2-1) won at its
+/// exit, lost by its death; Snipe (2-3) won by clearing its waves, lost by dying. Wins and shots via
+/// the host; deaths in-process (soldiers stop after their attack rounds: no host player dies). And a
+/// mole (3-2) comes up again at another hole.
 /// </summary>
 public class ModesTests
 {
@@ -39,26 +40,31 @@ public class ModesTests
 
     static int passes;
 
-    /// <summary>The result of a win counts one more level passed (for the rating prompt); a loss does not.</summary>
+    /// <summary>A win counts one more level passed (for the rating prompt); a loss does not.</summary>
     static bool Won() => ConstInstance.currentPassingCount == passes - 1;
+
+    // Through the host: the two touches close the mission tips and the help.
+    static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
+
+    /// <summary>Aimed shots: a touch at each point in turn, fire, a pause; `rounds` times round.</summary>
+    static IEnumerable<string> Shots(int rounds, string pause, params (int X, int Y)[] points) =>
+        Enumerable.Repeat(points, rounds).SelectMany(p => p).SelectMany(p => new[] { "touch " + p.X + " " + p.Y, "tap ButtonFire", "wait " + pause });
+
+    /// <summary>The soldiers' heads at x -6, -2, 2, 6 (z 20).</summary>
+    static readonly (int, int)[] Heads = { (314, 366), (425, 366), (535, 366), (646, 366) };
 
     [Theory]
     [InlineData("Level_1_1", 90)]
     [InlineData("Level_3_0", 120)]
     public void ATimedModeIsWonByLivingOutItsTime(string scene, int seconds)
     {
-        GameControl control = StartLevel(scene);
-        // The player holds out: one enemy down every two seconds.
-        for (int t = 0; t < seconds - 10; t += 2)
-        {
-            Frames(2);
-            control.testEnemyDead();
-            Assert.False(ResultShown(control));
-        }
-        Frames(20);
-        Assert.True(ConstInstance.playerInfo.hp > 0);
-        Assert.True(ResultShown(control));
-        Assert.True(Won());
+        using var run = new HostRun();
+        // The player shoots at the soldiers (a round of four shots is 2 s) until 10 s are left.
+        string[] parts = run.Play(scene, Start.Concat(Shots((seconds - 10) / 2, "0.4", Heads)).Append("screen").Append("wait 20").ToArray())
+            .Split("screen of");
+        Assert.Contains("killNpc", parts[0]);
+        Assert.DoesNotContain("doGameOver", parts[0]);
+        Assert.Contains("doGameOver: LEVEL_CLEAR", parts[1]);
     }
 
     [Theory]
@@ -87,9 +93,7 @@ public class ModesTests
         File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
             + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
         // The boss stands at x -5, -2, 2 or 5 (z 18 to 22): a shot at each.
-        var shots = Enumerable.Repeat(new[] { 342, 425, 535, 618 }, 50).SelectMany(xs => xs)
-            .SelectMany(x => new[] { "touch " + x + " 334", "tap ButtonFire", "wait 0.1" });
-        string output = run.Play(scene, new[] { "wait 1", "touch", "wait 1", "touch", "wait 4" }.Concat(shots).ToArray());
+        string output = run.Play(scene, Start.Append("wait 4").Concat(Shots(50, "0.1", (342, 334), (425, 334), (535, 334), (618, 334))).ToArray());
         Assert.Contains(boss + "(Clone)do_SwitchAIMode() outWeapon", output);
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
@@ -118,55 +122,34 @@ public class ModesTests
     }
 
     [Fact]
-    public void HostagesWhoRunTheirWayAreSavedAndFiveSavedWinTheLevel()
+    public void HostagesWhoRunTheirWayAreSavedAndWinTheLevel()
     {
-        GameControl control = StartLevel("Level_1_2");
-        for (int t = 0; t < 120 && !ResultShown(control); t++)
-        {
-            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
-            Frames(1);
-        }
-        Assert.True(ResultShown(control));
-        Assert.True(Won());
-        Assert.Equal(0, ConstInstance.playerInfo.casualtyCount);
+        using var run = new HostRun();
+        // The player holds fire as they run across.
+        string output = run.Play("Level_1_2", Start.Append("wait 40").ToArray());
+        Assert.DoesNotContain("killNpc", output);
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
 
     [Fact]
-    public void EachHostageShotIsACasualtyAndThreeLoseTheLevel()
+    public void ThreeHostagesShotLoseTheLevel()
     {
-        GameControl control = StartLevel("Level_1_2");
-        int shot = 0;
-        for (int frame = 0; frame < 30 * 60 && shot < 3; frame++)
-        {
-            foreach (GameObject npc in control.NpcObject)
-                if (npc && npc.layer == LayerMask.NameToLayer("Hostage") && npc.GetComponent<ModelHP>().getHP() > 0)
-                {
-                    // A shot at a hostage, as the weapons give it: no kill of the player's.
-                    npc.GetComponent<ModelHP>().applyDamage(1000, false, HurtKind.Gun, 100, 0.5f, npc.transform.position, true);
-                    Assert.Equal(++shot, ConstInstance.playerInfo.casualtyCount);
-                    break;
-                }
-            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
-            Frames(1f / 30);
-        }
-        Assert.Equal(0, ConstInstance.playerInfo.kill);
-        Frames(10);
-        Assert.True(ResultShown(control));
-        Assert.False(Won());
+        using var run = new HostRun();
+        // Shots across the hostages' way (z 16, body height) at x -4, 0 and 4.
+        string output = run.Play("Level_1_2", Start.Concat(Shots(10, "0.1", (341, 348), (480, 348), (618, 348))).ToArray());
+        // Three hostages down, none a kill of the player's.
+        Assert.Equal(3, Regex.Matches(output, @"killNpc hostage_01\(Clone\), kills 0,").Count);
+        Assert.Contains("doGameOver: LEVEL_FAIL", output);
     }
 
     [Fact]
     public void TheVipEscortedToItsExitWinsTheLevel()
     {
-        GameControl control = StartLevel("Level_2_0");
-        for (int t = 0; t < 600 && !ResultShown(control); t += 2)
-        {
-            control.testEnemyDead();
-            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
-            Frames(2);
-        }
-        Assert.True(ResultShown(control));
-        Assert.True(Won());
+        using var run = new HostRun();
+        // A minute of shots at the waves; the VIP walks its 300 m at 1 m/s.
+        string output = run.Play("Level_2_0", Start.Concat(Shots(30, "0.4", Heads)).Append("wait 260").ToArray());
+        Assert.Contains("AI_VIP Play Thanks!", output);
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
 
     [Fact]
@@ -185,15 +168,11 @@ public class ModesTests
     [Fact]
     public void ASnipeLevelIsWonByClearingEveryWave()
     {
-        GameControl control = StartLevel("Level_2_2");
-        for (int t = 0; t < 600 && !ResultShown(control); t++)
-        {
-            control.testEnemyDead();
-            ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
-            Frames(1);
-        }
-        Assert.True(ResultShown(control));
-        Assert.True(Won());
+        using var run = new HostRun();
+        // The snipers' heads in their cover at x -3 and 3 (z 28), a shot each second.
+        string output = run.Play("Level_2_2", Start.Concat(Shots(40, "1", (421, 352), (539, 352))).ToArray());
+        Assert.Contains("wave 4/4", output);
+        Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
 
     [Fact]
