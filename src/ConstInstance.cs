@@ -575,7 +575,7 @@ public class ConstInstance : MonoBehaviour
 			if (owned[slot] >= 0) StoreItemData[slot][owned[slot]][STORE_STATUS] = (int)ItemStatus.Own;
 			StoreItemData[slot][trial[slot]][STORE_STATUS] = (int)ItemStatus.Equip;
 			// A lent gun comes with the ammo a bought one has (GunShopMainInfo.setItemStatus).
-			if (slot < 2) StoreItemData[slot][trial[slot]][STORE_AMMO] = int.Parse(LevelData.ItemFullData[slot][StoreItemData[slot][trial[slot]][STORE_EID]][LevelData.ITEM_SUBITEM_BONUS]);
+			if (slot < 2) StoreItemData[slot][trial[slot]][STORE_AMMO] = itemValue(slot, StoreItemData[slot][trial[slot]][STORE_EID], LevelData.ITEM_SUBITEM_BONUS);
 			playerInfo.EquipmentIndex[slot] = trial[slot];
 		}
 		hasEquipTrial = 1;

@@ -157,6 +157,13 @@ public partial class GameControl : GameControlBase
 		return current_level_data[(int)col + slot * ((int)LEVEL_DATA_COL.NPC_MONEY - (int)LEVEL_DATA_COL.NPC_MODEL + 1)];
 	}
 
+	/// <summary>The profile of an NPC slot; null for a range target's slot (profile -1).</summary>
+	public virtual int[] npcProfile(int slot)
+	{
+		int profile = npcData(slot, LEVEL_DATA_COL.NPC_PROFILE);
+		return profile < 0 ? null : LevelData.getNpcProfileData(profile);
+	}
+
 	public virtual bool isHostageSlot(int slot)
 	{
 		return npcData(slot, LEVEL_DATA_COL.NPC_POINT_KIND) == (int)NPC_TYPE.HOSTAGE;
@@ -306,8 +313,8 @@ public partial class GameControl : GameControlBase
 		if (point) npc.transform.position = point.transform.position;
 		npc.SetActive(true);
 
-		// A range target's slot has no profile (-1): it has no AI.
-		int[] profile = npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) < 0 ? null : LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE));
+		// A range target has no profile and no AI.
+		int[] profile = npcProfile(slot);
 		AI_Base ai = npc.GetComponent(typeof(AI_Base)) as AI_Base;
 		if (ai)
 		{
@@ -556,8 +563,8 @@ public partial class GameControl : GameControlBase
 		int slot = npcSlot.Contains(npc) ? (int)npcSlot[npc] : -1;
 		bool isLive = removeNpcObject(npc);
 		npcSlot.Remove(npc);
-		// A range target (profile -1) has no profile.
-		if (slot >= 0 && npcData(slot, LEVEL_DATA_COL.NPC_PROFILE) >= 0 && LevelData.getNpcProfileData(npcData(slot, LEVEL_DATA_COL.NPC_PROFILE))[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
+		int[] profile = slot >= 0 ? npcProfile(slot) : null;
+		if (profile != null && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.ITEMDROP)
 			dropItem(npc.transform.position);
 		if (updateKill)
 		{
