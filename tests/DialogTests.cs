@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Prime31;
 using UnityEngine;
+using static InProcess;
 
 /// <summary>A level's dialogs: pause, revive, store, tutorial, trial pack, unlock, help.</summary>
 public class DialogTests
@@ -39,14 +40,7 @@ public class DialogTests
     // In-process: 1-1 on a fresh save.
     static GameControl StartLevel(int coins)
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        ConstInstance.updatePlayerCoin(coins);
-        EngineLoop.Reset();
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
-        EngineLoop.Start("Level_1_0");
+        OpenLevel("Level_1_0", () => ConstInstance.updatePlayerCoin(coins));
         for (int i = 0; i < 2; i++)
         {
             Frames(1);
@@ -54,11 +48,6 @@ public class DialogTests
         }
         Frames(10);
         return (GameControl)ConstInstance.gameControl;
-    }
-
-    static void Frames(float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1 / 30f);
     }
 
     static void Tap(string name)

@@ -97,13 +97,7 @@ public class EnemyTests : IDisposable
     /// <summary>The level played until an NPC of the model is in (others shot down).</summary>
     static GameObject Await(string scene, string model)
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        EngineLoop.Reset();
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
-        EngineLoop.Start(scene);
+        InProcess.OpenLevel(scene);
         Play(1, () => { });
         Input.Touch(new Vector2(480, 320));
         GameObject found = null;

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using UnityEngine;
 
 // Tests that call the game in this process share its static state, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,4 +41,26 @@ public sealed class HostRun : IDisposable
             .Where(p => Uri.UnescapeDataString(p[0]) == key).Select(p => Uri.UnescapeDataString(p[1])).SingleOrDefault();
 
     public void Dispose() => Directory.Delete(DataDir, true);
+}
+
+/// <summary>In-process runs on the host's scene table, 30 frames a second as the host plays them.</summary>
+public static class InProcess
+{
+    /// <summary>Opens a level on a fresh save with the tutorial done; setup runs just before the scene starts.</summary>
+    public static void OpenLevel(string scene, Action setup = null)
+    {
+        PlayerPrefs.DeleteAll();
+        ConstInstance.readFile();
+        ConstInstance.hasTeaching = 1;
+        EngineLoop.Reset();
+        setup?.Invoke();
+        EngineLoop.SceneBuilder = Scenes.Build;
+        EngineLoop.LevelNames = Scenes.Names;
+        EngineLoop.Start(scene);
+    }
+
+    public static void Frames(float seconds)
+    {
+        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
+    }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static InProcess;
 
 /// <summary>
 /// Hunting (its win and its loss), a civilian shot, the player's grenade, a drop item's
@@ -66,13 +67,7 @@ public class ItemsTests
     //==================== In-process
     static GameControl StartLevel()
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        EngineLoop.Reset();
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
-        EngineLoop.Start("Level_1_0");
+        OpenLevel("Level_1_0");
         Frames(1);
         for (int i = 0; i < 2; i++)
         {
@@ -81,11 +76,6 @@ public class ItemsTests
         }
         Frames(2);
         return (GameControl)ConstInstance.gameControl;
-    }
-
-    static void Frames(float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
     }
 
     [Fact]

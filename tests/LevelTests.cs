@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using static InProcess;
 
 /// <summary>
 /// Campaign level 1-1 (scene Level_1_0) through the host; in-process on the host's scene, the rules
@@ -98,13 +99,7 @@ public class LevelTests
     //==================== In-process, on the host's scene
     static GameControl StartLevel()
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        EngineLoop.Reset();
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
-        EngineLoop.Start("Level_1_0");
+        OpenLevel("Level_1_0");
         Frames(1);
         for (int i = 0; i < 2; i++)
         {
@@ -112,11 +107,6 @@ public class LevelTests
             Frames(1);
         }
         return (GameControl)ConstInstance.gameControl;
-    }
-
-    static void Frames(float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using static InProcess;
 
 /// <summary>
 /// The modes with their own rule, each on its level scene: Survival (1-2) and Assault (3-1) won by
@@ -15,25 +16,13 @@ public class ModesTests
 
     static GameControl StartLevel(string scene)
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        EngineLoop.Reset();
         // The bosses' ways are shuffled: the same each run.
-        UnityEngine.Random.InitState(1);
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
-        EngineLoop.Start(scene);
+        OpenLevel(scene, () => UnityEngine.Random.InitState(1));
         Frames(1);
         Input.Touch(new Vector2(480, 320));
         Frames(3);
         passes = ConstInstance.currentPassingCount;
         return (GameControl)ConstInstance.gameControl;
-    }
-
-    static void Frames(float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
     }
 
     static bool ResultShown(GameControl control) => control.gameResultHandler.resultPanel.gameObject.activeSelf;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static InProcess;
 
 /// <summary>
 /// The shooting range: the training level's targets through the host; in-process, a range
@@ -29,23 +30,11 @@ public class RangeTests
         Assert.DoesNotContain("appleObjectFail: 3", output);
     }
 
-    static void Frames(float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++) EngineLoop.Frame(1f / 30);
-    }
-
     [Fact]
     public void ARangesTargetsHoldItsWavesAreNoKillsAndItClearsOnceItsLastWaveIsDown()
     {
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        ConstInstance.hasTeaching = 1;
-        EngineLoop.Reset();
-        EngineLoop.SceneBuilder = Scenes.Build;
-        EngineLoop.LevelNames = Scenes.Names;
         var log = new List<string>();
-        Debug.Output = log.Add;
-        EngineLoop.Start("Level_1_3");
+        OpenLevel("Level_1_3", () => Debug.Output = log.Add);
         Frames(1);
         Input.Touch(new Vector2(480, 320));
         Frames(30);
