@@ -40,7 +40,7 @@ public static class Program
                 Frames((int)Math.Ceiling(float.Parse(arg, CultureInfo.InvariantCulture) / FrameStep));
                 return;
             case "tap":
-            case "drag":
+            case "drag" when arg.Split(' ').Length != 4:
                 GameObject target = Active().FirstOrDefault(g => g.name == arg);
                 if (target == null) Console.WriteLine("no active object " + arg);
                 else if (!(command == "tap" ? UICamera.Tap(target) : UICamera.Drag(target, new Vector2(40, 0)))) Console.WriteLine(command + " ignored: " + arg);
@@ -52,10 +52,11 @@ public static class Program
                 else input.value = typed.Length > 1 ? typed[1] : "";
                 break;
             case "touch":
-                string[] at = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                Input.Touch(at.Length == 2 ? new Vector2(float.Parse(at[0], CultureInfo.InvariantCulture), float.Parse(at[1], CultureInfo.InvariantCulture))
-                    : new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
-                Frames(1);
+            case "drag":
+                float[] at = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+                Vector2 from = at.Length >= 2 ? new Vector2(at[0], at[1]) : new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+                Input.Drag(from, at.Length == 4 ? new Vector2(at[2], at[3]) : from);
+                Frames(at.Length == 4 ? 2 : 1);
                 break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));

@@ -34,6 +34,8 @@ public class InputControl : MonoBehaviour
 	private bool isPause = true;
 	private bool isAimPause;
 	private bool isFirePressed;
+	private bool isRelative;
+	private Vector2 crosshairPos;
 	private int weaponMode;
 	private ModelPlayer playerScript;
 	private PlayerInfo playerInfo;
@@ -41,6 +43,7 @@ public class InputControl : MonoBehaviour
 	public virtual void Start()
 	{
 		playerInfo = ConstInstance.playerInfo;
+		setControlMode();
 		for (int i = 0; i < weaponButton.Length; i++)
 			if (weaponButton[i])
 			{
@@ -66,7 +69,8 @@ public class InputControl : MonoBehaviour
 	{
 		if (aimCtrScript == null) return;
 		aimCtrScript.showAim(true);
-		aimCtrScript.setPosition(new Vector2(Screen.width / 2, Screen.height / 2), false);
+		crosshairPos = new Vector2(Screen.width / 2, Screen.height / 2);
+		aimCtrScript.setPosition(crosshairPos, false);
 	}
 
 	public virtual void PauseAim()
@@ -81,10 +85,11 @@ public class InputControl : MonoBehaviour
 		if (!isPause) showAim();
 	}
 
-	/// <summary>After the pause menu: the buttons start released.</summary>
+	/// <summary>After the pause menu: the buttons start released, and the control mode is the options' one.</summary>
 	public virtual void setControlMode()
 	{
 		isFirePressed = false;
+		isRelative = ConstInstance.GameSettings[(int)GameSetting.ControlMode] == (int)Game_Control.Relative;
 	}
 
 	/// <summary>0..2 by screen size: which size of focus ring the tutorial draws.</summary>
@@ -175,8 +180,12 @@ public class InputControl : MonoBehaviour
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch touch = Input.GetTouch(i);
-			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
+			// Touch: the crosshair is where the finger is. Relative: the finger's movement moves it,
+			// scaled by the sensitivity (5, the default, as far as the finger).
+			if (!isRelative && (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary))
 				aimAt(touch.position);
+			else if (isRelative && touch.phase == TouchPhase.Moved)
+				aimAt(crosshairPos + touch.deltaPosition * (ConstInstance.GameSettings[(int)GameSetting.TouchSensitivity] / 5f));
 		}
 		if (isFirePressed) doShot();
 	}
@@ -184,8 +193,9 @@ public class InputControl : MonoBehaviour
 	public virtual void aimAt(Vector2 pos)
 	{
 		if (isAimPause) return;
-		if (aimCtrScript) aimCtrScript.setPosition(pos);
-		if (lookAtCtrScript) lookAtCtrScript.updateDummyPosition(pos);
+		crosshairPos = new Vector2(Mathf.Clamp(pos.x, 0, Screen.width), Mathf.Clamp(pos.y, 0, Screen.height));
+		if (aimCtrScript) aimCtrScript.setPosition(crosshairPos);
+		if (lookAtCtrScript) lookAtCtrScript.updateDummyPosition(crosshairPos);
 	}
 
 	public virtual void doChangeWeapon()

@@ -14,6 +14,12 @@ public class MusicObject : MonoBehaviour {
 		if(audioSource==null) audioSource=GetComponent<AudioSource>();
 	}
 
+	/// <summary>The music plays at the options' music volume, as the sounds at theirs (ConstInstance.PlaySound).</summary>
+	public virtual void Update()
+	{
+		if(audioSource) audioSource.volume=ConstInstance.GameSettings[(int)GameSetting.MusicVolume]/10f;
+	}
+
 	public virtual void PlayMusic(int idx,bool isLoop)
 	{
 		if(musicClips!=null && idx<musicClips.Length) playClip(musicClips[idx],isLoop);

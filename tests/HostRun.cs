@@ -9,10 +9,13 @@ public sealed class HostRun : IDisposable
 {
     public readonly string DataDir = Directory.CreateTempSubdirectory("game-data-").FullName;
 
-    /// <summary>A new player plays the tutorial first; the other jobs start with it done.</summary>
+    /// <summary>
+    /// A new player plays the tutorial first; the other jobs start with it done. The tests aim where
+    /// they touch: the Touch control mode (Relative, the default, aims by drags).
+    /// </summary>
     public HostRun(bool tutorialDone = true)
     {
-        if (tutorialDone) File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t0%2C1%2C0%2C0\n");
+        File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.txt"), "StoreData_GameSettings\t" + (int)Game_Control.Touch + "\n" + (tutorialDone ? "StoreData_Teaching\t0%2C1%2C0%2C0\n" : ""));
     }
 
     /// <summary>The host's output for these commands, one line a command.</summary>
@@ -46,12 +49,13 @@ public sealed class HostRun : IDisposable
 /// <summary>In-process runs on the host's scene table, 30 frames a second as the host plays them.</summary>
 public static class InProcess
 {
-    /// <summary>Opens a level on a fresh save with the tutorial done; setup runs just before the scene starts.</summary>
+    /// <summary>Opens a level on a fresh save with the tutorial done, aiming by touch as HostRun's; setup runs just before the scene starts.</summary>
     public static void OpenLevel(string scene, Action setup = null)
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
         ConstInstance.hasTeaching = 1;
+        ConstInstance.GameSettings[(int)GameSetting.ControlMode] = (int)Game_Control.Touch;
         EngineLoop.Reset();
         setup?.Invoke();
         EngineLoop.SceneBuilder = Scenes.Build;

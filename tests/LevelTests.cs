@@ -60,6 +60,17 @@ public class LevelTests
     }
 
     [Fact]
+    public void InRelativeControlATouchLeavesTheCrosshairAndADragMovesItByTheDragScaledByTheSensitivity()
+    {
+        using var run = new HostRun();
+        // Relative at sensitivity 10: twice the drag, from the centre (480, 320) to the rifleman's body, then to its head.
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_GameSettings\t0%2C10\n");
+        string output = Play(run, "wait 12", "touch 535 366", "drag 100 100 127.5 110.5", "tap ButtonFire", "wait 1", "drag 0 0 0 12.5", "tap ButtonFire", "wait 1");
+        Assert.Matches(@"now HP: [\d.]+,damageCount = [\d.]+,hurt_kind:Gun", output);
+        Assert.Contains("killNpc character_01(Clone) head shot, kills 1, head shots 1", output);
+    }
+
+    [Fact]
     public void EachShotTakesABulletAndAReloadRefillsTheClipFromTheRest()
     {
         using var run = new HostRun();
@@ -97,9 +108,9 @@ public class LevelTests
     }
 
     //==================== In-process, on the host's scene
-    static GameControl StartLevel()
+    static GameControl StartLevel(Action setup = null)
     {
-        OpenLevel("Level_1_0");
+        OpenLevel("Level_1_0", setup);
         Frames(1);
         for (int i = 0; i < 2; i++)
         {
@@ -159,6 +170,13 @@ public class LevelTests
         Assert.Equal("" + total, control.gameResultHandler.Value1Text[7].text);
         Assert.Equal(cashBefore + 64 + stars * w[3], ConstInstance.getPlayerCash());
         Assert.Equal(stars, ConstInstance.CampaignLevelData[1][0][1]);
+    }
+
+    [Fact]
+    public void TheMusicPlaysAtTheMusicVolumeSet()
+    {
+        StartLevel(() => ConstInstance.GameSettings[(int)GameSetting.MusicVolume] = 3);
+        Assert.Equal(0.3f, UnityEngine.Object.FindObjectOfType<MusicObject>().audioSource.volume);
     }
 
     [Fact]

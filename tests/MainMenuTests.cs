@@ -98,10 +98,10 @@ public class MainMenuTests
     public void AChangedOptionIsStillSetAfterARestart()
     {
         using var run = new HostRun();
-        run.Play("MainMenu", "tap ButtonOption", "tap SoundVolumeDown", "tap ControlModeUp", "tap ButtonBack");
+        run.Play("MainMenu", "tap ButtonOption", "tap SoundVolumeDown", "tap ControlModeDown", "tap ButtonBack");
         string later = run.Play("MainMenu", "tap ButtonOption", "screen");
         Assert.Contains("label SoundVolume: 9", later);
-        Assert.Contains("label ControlMode: Touch", later);
+        Assert.Contains("label ControlMode: Relative", later);
     }
 
     [Fact]

@@ -23,8 +23,8 @@ namespace UnityEngine
         static readonly List<Touch> touches = new List<Touch>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
         static readonly HashSet<string> buttons = new HashSet<string>();
-        static bool touchHeld;
-        static Vector2 touchAt;
+        /// <summary>The finger's next frames, one a frame: moved, then lifted.</summary>
+        static readonly Queue<Touch> coming = new Queue<Touch>();
 
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount => touches.Count;
@@ -38,12 +38,14 @@ namespace UnityEngine
         public static bool GetButton(string name) => buttons.Contains(name) || (buttonKeys.TryGetValue(name, out KeyCode key) && held.Contains(key));
 
         /// <summary>Host: a touch at a screen point, down this frame and up the next.</summary>
-        public static void Touch(Vector2 at)
+        public static void Touch(Vector2 at) => Drag(at, at);
+        /// <summary>Host: a finger down at one point this frame, moved to the other the next (when they differ), lifted the frame after.</summary>
+        public static void Drag(Vector2 from, Vector2 to)
         {
-            touchAt = at;
-            mousePosition = at;
-            touches.Add(new Touch { position = at, phase = TouchPhase.Began });
-            touchHeld = true;
+            mousePosition = from;
+            touches.Add(new Touch { position = from, phase = TouchPhase.Began });
+            if (to != from) coming.Enqueue(new Touch { position = to, deltaPosition = to - from, phase = TouchPhase.Moved });
+            coming.Enqueue(new Touch { position = to, phase = TouchPhase.Ended });
         }
         /// <summary>Host: a key pressed this frame and released the next.</summary>
         public static void PressKey(KeyCode key)
@@ -59,10 +61,8 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            bool wasDown = touches.Any(t => t.phase == TouchPhase.Began);
             touches.Clear();
-            if (touchHeld && wasDown) touches.Add(new Touch { position = touchAt, phase = TouchPhase.Ended });
-            else touchHeld = false;
+            if (coming.Count > 0) touches.Add(coming.Dequeue());
             up.Clear();
             up.UnionWith(held);
             held.Clear();
