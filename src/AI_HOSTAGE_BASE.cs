@@ -87,7 +87,7 @@ public class AI_HOSTAGE_BASE : AI_Base
 		targetedStatus = AI_HOSTAGE_BASE.TARGET_NOT_AVAILABLE;
 		bool isWaveNpc = System.Array.IndexOf(gameControl.NpcObject, gameObject) >= 0;
 		gameControl.eraseNpc(gameObject);
-		if (isWaveNpc) UnityEngine.Object.Destroy(gameObject);
+		if (isWaveNpc) { ConstInstance.missionEventAct[MissionData.MISSION_EVENT_SAVE_CIVILIAN]++; UnityEngine.Object.Destroy(gameObject); }
 	}
 
 	public virtual void doStart()

@@ -701,6 +701,7 @@ public partial class GameControl : GameControlBase
 	public virtual void updateMeat(int npcID)
 	{
 		if (npcID >= 0) huntingMeat += npcData(npcID, LEVEL_DATA_COL.NPC_SCORE) / 10;
+		ConstInstance.missionEventAct[MissionData.MISSION_EVENT_TRAINING_PREY]++;
 		currentHuntingCombo++;
 		bestHuntingCombo = Mathf.Max(bestHuntingCombo, currentHuntingCombo);
 		updateGUI();
@@ -744,6 +745,7 @@ public partial class GameControl : GameControlBase
 	public override void hitItem(DropItem _itemType, GameObject gameObject, int money, bool is_use, int _value1, int _value2)
 	{
 		playerInfo.hitItemCount++;
+		ConstInstance.missionEventAct[MissionData.MISSION_EVENT_COLLECT_ITEM]++;
 		playerInfo.killMoney += money;
 		if (gameObject) Destroy(gameObject);
 		if (!is_use) return;

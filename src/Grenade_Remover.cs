@@ -65,7 +65,12 @@ public class Grenade_Remover : RemoverBase
 		if (!isOnlyHitPlayer)
 			foreach (ModelHP hp in (ModelHP[])FindObjectsOfType(typeof(ModelHP)))
 				if (hp && hp.getHP() > 0 && Vector3.Distance(hp.transform.position, pos) <= bombRadius)
-					hp.applyDamage(hp.isBoss ? bossDamage : npcDamage, hp.gameObject.layer != LayerMask.NameToLayer("Hostage"), HurtKind.GrenadeBomb, npcDamage, bombRadius, pos, true);
+				{
+					bool isEnemy = hp.gameObject.layer != LayerMask.NameToLayer("Hostage");
+					hp.applyDamage(hp.isBoss ? bossDamage : npcDamage, isEnemy, HurtKind.GrenadeBomb, npcDamage, bombRadius, pos, true);
+					// An enemy killed by the player's own grenade counts for the grenade-kill mission.
+					if (isEnemy && bombEnemyDamage == 0 && hp.getHP() <= 0) ConstInstance.missionEventAct[MissionData.MISSION_EVENT_BOMB_GRENADE]++;
+				}
 		if (hitColliderObj) hitColliderObj.active = false;
 		if (boomObject) BombEffectAmountManager.Add((GameObject)Instantiate(boomObject, pos, Quaternion.identity));
 		if (Debug.isDebugBuild) Debug.Log("grenade boom at " + pos + ", radius " + bombRadius);

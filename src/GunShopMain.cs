@@ -94,6 +94,7 @@ public class GunShopMain : MonoBehaviour
 		showAD(false);
 		ConstInstance.storeData(StoreDataType.Equipments, true);
 		ConstInstance.storeData(StoreDataType.PlayerInfo, true);
+		ConstInstance.storeData(StoreDataType.MissionEvent, true);
 		ConstInstance.writeFile();
 		if (ConstInstance.openStorefromGame)
 			ConstInstance.instance.levelLoadFade.FadeAndLoadLevel(LevelResourceLoader.getLevelName());

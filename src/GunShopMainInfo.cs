@@ -481,6 +481,8 @@ public class GunShopMainInfo : MonoBehaviour {
 
 		if (status == 1) {
 			hasBuy = true;
+			// A purchase counts for the mission of its tab: a primary or secondary weapon, or a mercenary.
+			if (tabIndex != (int)GunShopTabType.EQUIPMENT) ConstInstance.missionEventAct[tabIndex == 0 ? MissionData.MISSION_EVENT_BUY_WEAPON_B : tabIndex == 1 ? MissionData.MISSION_EVENT_BUY_WEAPON_S : MissionData.MISSION_EVENT_BUY_MERCENARY]++;
 			if (moneyType == 0){
 				ConstInstance.updatePlayerCash(-int.Parse(moneyText.text));
 				updateCash();

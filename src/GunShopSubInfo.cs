@@ -51,7 +51,9 @@ public class GunShopSubInfo : MonoBehaviour
 	public virtual void doBuyAmmo ()
 	{
 		int supply = int.Parse(LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ITEM_SUBITEM_SUPPLY]);
-		ConstInstance.StoreItemData[tabIndex][itemIndex][2] = Mathf.Min(getAmmoLimit(), ConstInstance.StoreItemData[tabIndex][itemIndex][2] + supply);
+		int ammo = ConstInstance.StoreItemData[tabIndex][itemIndex][2];
+		ConstInstance.StoreItemData[tabIndex][itemIndex][2] = Mathf.Min(getAmmoLimit(), ammo + supply);
+		if (tabIndex == (int)GunShopTabType.EQUIPMENT) MissionData.countItemAction(equitmentID, ConstInstance.StoreItemData[tabIndex][itemIndex][2] - ammo, MissionData.MISSION_EVENT_BUY_GRENADE, MissionData.MISSION_EVENT_BUY_FLASH_G);
 		updateLayout();
 	}
 }

@@ -234,6 +234,7 @@ public class InputControl : MonoBehaviour
 			aimPos += accuracyCtrScript.hitPos;
 		}
 		int eid = ConstInstance.getLevelDataEquipmentID(weaponMode);
+		MissionData.countItemAction(eid, 1, weaponMode == 0 ? MissionData.MISSION_EVENT_USE_WEAPON_B : MissionData.MISSION_EVENT_USE_WEAPON_S);
 		int damage = LevelData.getWeaponDataDamage(weaponMode, eid, ConstInstance.getStoreItemDataDamage(weaponMode, ConstInstance.getEquipmentIndex(weaponMode)));
 		if (gameControl.getPowerUpMode()) damage = (int)(damage * gameControl.getPowerUpModeNumber());
 		gameControl.updateHit(shootRay(Camera.main.ScreenPointToRay(new Vector3(aimPos.x, aimPos.y, 0)), damage));
@@ -279,6 +280,7 @@ public class InputControl : MonoBehaviour
 		RaycastHit hit;
 		Vector3 target = Physics.Raycast(ray, out hit, shotDistance, layerMask) ? hit.point : ray.GetPoint(60);
 		int eid = ConstInstance.getLevelDataEquipmentID(2);
+		MissionData.countItemAction(eid, 1, MissionData.MISSION_EVENT_USE_GRENADE, MissionData.MISSION_EVENT_USE_FLASH_G);
 		int damage = LevelData.getWeaponDataDamage(2, eid, ConstInstance.getStoreItemDataDamage(2, ConstInstance.getEquipmentIndex(2)));
 		weaponMgrScript.ThrowWeapson(target, damage, ray.GetPoint(0.5f), false);
 		if (Debug.isDebugBuild) Debug.Log("grenade thrown at " + target + ", " + info.bulletCurrentCount[2] + " left");

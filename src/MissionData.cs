@@ -36,7 +36,7 @@ public static class MissionData
 	/// <summary>
 	/// [mission] {kind, parameter 1, parameter 2 (-1 = none), cash, diamonds, text, stars needed,
 	/// reward kind}. Item parameters are equipment ids: grenades of tab 2, USE_WEAPON_B of tab 0,
-	/// USE_WEAPON_S of tab 1.
+	/// USE_WEAPON_S of tab 1. No mission of USE_SKILL: no action of the game uses a skill.
 	/// </summary>
 	static int[][] missions = new int[][] {
 		new int[] { MISSION_EVENT_CHANGE_WEAPON, 10, -1, 500, 0, MISSION_EVENT_CHANGE_WEAPON, 0, MISSION_REWARD_CASH },
@@ -54,7 +54,6 @@ public static class MissionData
 		new int[] { MISSION_EVENT_COLLECT_ITEM, 20, -1, 2000, 0, MISSION_EVENT_COLLECT_ITEM, 30, MISSION_REWARD_CASH },
 		new int[] { MISSION_EVENT_SAVE_CIVILIAN, 5, -1, 2500, 0, MISSION_EVENT_SAVE_CIVILIAN, 30, MISSION_REWARD_CASH },
 		new int[] { MISSION_EVENT_TRAINING_PREY, 20, -1, 3000, 0, MISSION_EVENT_TRAINING_PREY, 30, MISSION_REWARD_CASH },
-		new int[] { MISSION_EVENT_USE_SKILL, 5, -1, 0, 5, MISSION_EVENT_USE_SKILL, 30, MISSION_REWARD_DIAMOND },
 		new int[] { MISSION_EVENT_BUY_MERCENARY, 1, -1, 0, 10, MISSION_EVENT_BUY_MERCENARY, 30, MISSION_REWARD_DIAMOND },
 	};
 
@@ -153,6 +152,13 @@ public static class MissionData
 				events[i].setMissionEvent(next, missions[next][EVENT], missions[next][REWARD]);
 		}
 		return events;
+	}
+
+	/// <summary>Adds count actions with an item (an equipment id) to each of the item kinds given whose mission names it.</summary>
+	public static void countItemAction(int item, int count, params int[] kinds)
+	{
+		foreach (int[] mission in missions)
+			if (mission[PARAMETER1] == item && System.Array.IndexOf(kinds, mission[EVENT]) >= 0) ConstInstance.missionEventAct[mission[EVENT]] += count;
 	}
 
 	/// <summary>

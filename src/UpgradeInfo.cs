@@ -522,6 +522,7 @@ public class UpgradeInfo : MonoBehaviour
 		}
 		if (flag)
 		{
+			ConstInstance.missionEventAct[MissionData.MISSION_EVENT_UPDATE_WEAPON]++;
 			if (ConstInstance.useVELNENO_IAP)
 			{
 				ConstInstance.updatePlayerCoin(-UnityBuiltins.parseInt(moneyText.text));

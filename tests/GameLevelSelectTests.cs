@@ -107,6 +107,17 @@ public class GameLevelSelectTests
         Assert.Equal(MissionData.getMissionDataGameCash(0), Cash(run));
     }
 
+    [Fact]
+    public void BuyingASecondaryWeaponInTheShopCompletesItsMission()
+    {
+        using var run = new HostRun();
+        Seed(run, ("PlayerInfo", "5000,100,15,0,0,0,3,0,0,0,0"), ("MissionEvent", "0,0,0,0,0;1,1,0,0,0;2,5,0,0,0|0"));
+        string output = run.Play("GameLevelSelect", "wait 1", "tap ButtonShop", "wait 2", "tap TabSecondary", "tap Revolver", "tap BuyButton",
+            "wait 2", "tap Back", "wait 2", "tap ButtonMission", "wait 2", "screen", "tap ButtonClaim2", "wait 2");
+        Assert.Contains("label Progress: [00FF00]1[-]/1", output);
+        Assert.Equal(5000 - 2500 + MissionData.getMissionDataGameCash(1), Cash(run));
+    }
+
     static int Play(int main, int sub, int score)
     {
         ConstInstance.setLevelIndex(new Vector2(main, sub));
