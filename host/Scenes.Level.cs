@@ -58,10 +58,10 @@ public static partial class Scenes
         input.weaponButton = buttons.Select(b => b == "" ? null : Sprite(b, hud, b.ToLower()).gameObject).ToArray();
         foreach (GameObject b in input.weaponButton.Where(b => b)) b.AddComponent<UIButton>();
 
-        GamePauseHandler pause = control.gamePauseHandler = Add<GamePauseHandler>("PauseHandler", root);
+        GamePauseHandler pause = control.gamePauseHandler = Add<GamePauseHandler>("PausePanel", root, false);
         pause.gameControl = control;
         pause.gamePanel = hud;
-        pause.pausePanel = Obj("PausePanel", root, false);
+        pause.pausePanel = pause.gameObject;
         Button("ButtonPause", hud, pause, "OnButtonPause");
         Button("ButtonResume", pause.pausePanel, pause, "OnButtonResume");
         Button("ButtonExit", pause.pausePanel, pause, "OnButtonExit");
@@ -110,16 +110,17 @@ public static partial class Scenes
         teach.teachFocus[0] = Sprite("TeachDragArea", teach.FocusType[0], "teach_drag").gameObject;
         for (int size = 0; size < 3; size++)
         {
-            teach.ButtonFocusSizeObj[size] = Obj("TeachButtonFocus" + size, teach.teachPanel);
+            teach.ButtonFocusSizeObj[size] = Obj("TeachButtonFocus" + size, teach.teachPanel, false);
             teach.FocusSizeObj[size] = Button("TeachButton" + size, teach.ButtonFocusSizeObj[size], teach, "OnTeachClick");
         }
     }
 
     static void ResultPanel(GameControl control, GameObject root, UICamera camera)
     {
-        GameResultHandler result = control.gameResultHandler = Add<GameResultHandler>("GameResult", root);
+        UIPanel resultPanel = Add<UIPanel>("ResultPanel", root, false);
+        GameResultHandler result = control.gameResultHandler = resultPanel.gameObject.AddComponent<GameResultHandler>();
         result.gameControl = control;
-        GameObject panel = (result.resultPanel = Add<UIPanel>("ResultPanel", root, false)).gameObject;
+        GameObject panel = (result.resultPanel = resultPanel).gameObject;
         result.StageName = Sprite("StageName", panel, "result_font_stage");
         result.StageNameText = Label("StageNameText", panel);
         string[] rows = { "Cash", "Kills", "Accuracy", "Shots", "HP", "Casualties", "Best", "Total" };
@@ -147,10 +148,11 @@ public static partial class Scenes
         result.bootyText2 = Label("BootyText2", panel);
         result.BuyAmmoButton = Button("ButtonBuyAmmo", panel, result, "OnClickBuy").GetComponent<UIButton>();
         result.PlayNextButton = Button("ButtonNext", panel, result, "OnClickPlay").GetComponent<UIButton>();
-        Button("ButtonRetry", panel, result, "OnClickRetry");
+        GameObject retry = Button("ButtonRetry", panel, result, "OnClickRetry");
         Button("ButtonLevelSelect", panel, result, "openLevelSelect");
         result.missionButton = Button("ButtonMission", panel, result, "openDailyGift");
         result.shopButton = Button("ButtonShop", panel, result, "openStore");
+        result.teachLuckButton = new[] { result.PlayNextButton, retry.GetComponent<UIButton>(), result.shopButton.GetComponent<UIButton>() };
         result.missionEventAlert = Sprite("MissionAlert", result.missionButton, "alert").gameObject;
         result.shopAlert = Sprite("ShopAlert", result.shopButton, "alert").gameObject;
         result.bulletAlert = Sprite("BulletAlert", result.BuyAmmoButton.gameObject, "alert").gameObject;
@@ -186,7 +188,8 @@ public static partial class Scenes
         trial.trialInfo = Label("TrialInfo", trial.trialPanel);
         Button("ButtonTrialBuy", trial.trialPanel, trial, "onTrialKitButtonOK");
         Button("ButtonTrialCancel", trial.trialPanel, trial, "onTrialKitButtonCancel");
-        GameRatingHandler rating = result.gameRatingHandler = Add<GameRatingHandler>("RatingPanel", root, false);
+        UIRoot("RatingRoot", out GameObject ratingRoot);
+        GameRatingHandler rating = result.gameRatingHandler = Add<GameRatingHandler>("RatingPanel", ratingRoot, false);
         rating.ratingPanel = rating.gameObject;
         rating.resultCamera = camera;
         Button("ButtonRate", rating.ratingPanel, rating, "OnButtonRate");

@@ -20,12 +20,14 @@ public class DialogTests
     }
 
     [Fact]
-    public void ExitFromPauseEndsTheLevelAsALoss()
+    public void BackOpensThePauseItsExitEndsTheLevelAsALossAndBackOnTheResultOpensTheLevelSelect()
     {
         using var run = new HostRun();
-        string output = run.Play("Level_1_0", "wait 1", "touch", "wait 1", "touch", "wait 3", "tap ButtonPause", "tap ButtonExit", "wait 5", "screen");
+        string output = run.Play("Level_1_0", "wait 1", "touch", "wait 1", "touch", "wait 3", "key Escape", "tap ButtonExit", "wait 5", "screen", "key Escape", "wait 2");
+        Assert.Contains("GamePauseHandler OnButtonExit()", output);
         Assert.Contains("doGameOver: LEVEL_FAIL", output);
         Assert.Contains("button ButtonNext (disabled)", output);
+        Assert.Contains("scene: GameLevelSelect", output);
     }
 
     [Fact]
@@ -130,6 +132,14 @@ public class DialogTests
             "screen", "drag TeachDragArea", "wait 1", "screen", "tap TeachButton1", "wait 10" };
         foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
         commands.AddRange(new[] { "wait 14", "screen", "tap TeachButton1", "wait 10", "screen", "tap TeachButton1", "wait 2", "screen" });
+        // The other three waves; the result hides Next, Retry and Shop while teaching.
+        for (int wave = 0; wave < 3; wave++)
+        {
+            commands.Add("wait 12");
+            foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
+            commands.Add("wait 8");
+        }
+        commands.AddRange(new[] { "wait 10", "screen" });
         string output = run.Play("GameLevelSelect", commands.ToArray());
         Assert.Contains("LoadLevel() main = 1,sub = 0", output);
         string[] screens = output.Split("screen of Level_1_0:");
@@ -137,6 +147,11 @@ public class DialogTests
         Assert.Equal(4, hints.Take(4).Where(h => h != "").Distinct().Count());
         Assert.Equal("", hints[4]);
         Assert.Contains("sprite TeachDragArea", screens[1]);
+        Assert.DoesNotContain("TeachButton", screens[1]);
+        Assert.Contains("button ButtonLevelSelect", screens[6]);
+        Assert.DoesNotContain("ButtonNext", screens[6]);
+        Assert.DoesNotContain("ButtonRetry", screens[6]);
+        Assert.DoesNotContain("ButtonShop", screens[6]);
         Assert.Contains("label Ammo: 25/60", screens[3]);
         Assert.Contains("label Ammo: 30/55", screens[4]);
         Assert.Matches("OnTeachDrag teachState: 0, teachStep: 0(.|\n)*OnTeachClick teachState: 0, teachStep: 1(.|\n)*teachStep: 2(.|\n)*teachStep: 3", output);
@@ -211,12 +226,9 @@ public class DialogTests
         Assert.Equal((int)ItemStatus.Equip, ConstInstance.StoreItemData[0][15][1]);
     }
 
-    [Fact]
-    public void AWinReachingStage2sStarsShowsTheUnlockPopUp()
+    // Wins the level by the debug kill, then the result's stars and pop-up wait pass.
+    static void Win(GameControl control)
     {
-        GameControl control = StartLevel(0);
-        // Stage 2 needs 10.
-        for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
         for (int i = 0; i < 2000 && !Shown("ResultPanel"); i++)
         {
             ConstInstance.playerInfo.hp = 100;
@@ -224,11 +236,44 @@ public class DialogTests
             Frames(0.5f);
         }
         Frames(10);
+    }
+
+    [Fact]
+    public void AWinReachingStage2sStarsShowsTheUnlockPopUp()
+    {
+        GameControl control = StartLevel(0);
+        // Stage 2 needs 10.
+        for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
+        Win(control);
         Assert.True(Shown("UnlockPanel"));
         Assert.Contains("2", Text("UnlockInfo"));
         Input.Touch(new Vector2(480, 320));
         Frames(1);
         Assert.False(Shown("UnlockPanel"));
         Assert.Equal(1, ConstInstance.MainLevelData[0][2]);
+    }
+
+    [Fact]
+    public void TheRatingPopUpAfterEnoughWinsOpensTheLinkOnRateAndIsSavedAsRated()
+    {
+        GameControl control = StartLevel(0);
+        ConstInstance.currentPassingCount = 1;
+        Win(control);
+        Tap("ButtonRate");
+        Assert.False(Shown("RatingPanel"));
+        Assert.Equal("0,1,0", PlayerPrefs.GetString("StoreData_Rating"));
+    }
+
+    [Fact]
+    public void BackOnAPopUpOverTheResultClosesItAndLeavesTheHudHidden()
+    {
+        GameControl control = StartLevel(0);
+        ConstInstance.currentPassingCount = 1;
+        Win(control);
+        Input.PressKey(KeyCode.Escape);
+        Frames(1);
+        Assert.False(Shown("RatingPanel") || Shown("GamePanel"));
+        Assert.True(Shown("ResultPanel"));
+        Assert.Equal("5,0,0", PlayerPrefs.GetString("StoreData_Rating"));
     }
 }
