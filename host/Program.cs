@@ -19,6 +19,8 @@ public static class Program
         string line;
         while (!Application.hasQuit && (line = Console.ReadLine()) != null)
             Run(line.Trim());
+        // The game quit or the input ended: the player closes.
+        EngineLoop.Quit();
         return 0;
     }
 

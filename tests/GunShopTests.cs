@@ -114,6 +114,14 @@ public class GunShopTests
     }
 
     [Fact]
+    public void AnUpgradeIsKeptWhenThePlayerClosesInTheShop()
+    {
+        using var run = Saved(5000);
+        run.Play("GunShop", "wait 1", "tap TryButton", "tap UpgradeButton");
+        Assert.Equal("4600", Info(run)[0]);
+    }
+
+    [Fact]
     public void DamageCostsMoreEachLevelAndStopsAtItsTop()
     {
         using var run = Saved(5000);

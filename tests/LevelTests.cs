@@ -97,9 +97,9 @@ public class LevelTests
     }
 
     //==================== In-process, on the host's scene
-    static GameControl StartLevel()
+    static GameControl StartLevel(string scene = "Level_1_0")
     {
-        OpenLevel("Level_1_0");
+        OpenLevel(scene);
         Frames(1);
         for (int i = 0; i < 2; i++)
         {
@@ -174,5 +174,23 @@ public class LevelTests
         Assert.True(control.gameResultHandler.resultPanel.gameObject.activeSelf);
         Assert.All(control.gameResultHandler.Stars, star => Assert.False(star.gameObject.activeSelf));
         Assert.Equal(0, ConstInstance.CampaignLevelData[1][1][0]);
+    }
+
+    [Fact]
+    public void AScriptErrorWhileLeavingLevel3_2IsLoggedAndTheLevelSelectOpens()
+    {
+        StartLevel("Level_3_1");
+        Frames(5);
+        TextWriter stderr = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        foreach (string button in new[] { "ButtonPause", "ButtonExit", "ButtonLevelSelect" })
+        {
+            Assert.True(UICamera.Tap(GameObject.Find(button)));
+            Frames(6);
+        }
+        Console.SetError(stderr);
+        Assert.Contains("NullReferenceException", errors.ToString());
+        Assert.Equal("GameLevelSelect", Application.loadedLevelName);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player's loop: keeps the scene's objects, calls the script messages by name
 // (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), runs coroutines, destroys
-// objects at the end of the frame and loads scenes through the builder the host hands it.
+// objects at the end of the frame, loads scenes through the builder the host hands it and closes the player.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,9 +81,18 @@ namespace UnityEngine
         {
             MethodInfo m = Find(mb.GetType(), name, args.Length) ?? (args.Length > 0 ? Find(mb.GetType(), name, 0) : null);
             if (m == null) return null;
-            object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args);
-            if (result is IEnumerator routine) mb.StartCoroutine(routine);
-            return result;
+            try
+            {
+                object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args);
+                if (result is IEnumerator routine) mb.StartCoroutine(routine);
+                return result;
+            }
+            catch (TargetInvocationException e)
+            {
+                // As Unity does: the exception is logged (Debug.LogException, to standard error) and the player goes on.
+                Console.Error.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+                return null;
+            }
         }
 
         static MethodInfo Find(Type type, string name, int count)
@@ -206,14 +215,26 @@ namespace UnityEngine
         {
             string name = pendingLevel;
             pendingLevel = null;
-            foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.dontDestroy))
-                DestroyNow(go);
+            DestroyScene(true);
             Application.loadedLevelName = name;
             Time.LevelLoaded();
             LevelLoaded?.Invoke(name);
             BeginLoad();
             if (SceneBuilder == null || !SceneBuilder(name)) Debug.LogError("Level '" + name + "' could not be loaded");
             EndLoad();
+        }
+
+        static void DestroyScene(bool keepDontDestroy)
+        {
+            foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !(keepDontDestroy && g.dontDestroy)))
+                DestroyNow(go);
+        }
+
+        /// <summary>The player quits as Unity's does: every object is destroyed (OnDisable, OnDestroy), then PlayerPrefs are written.</summary>
+        public static void Quit()
+        {
+            DestroyScene(false);
+            PlayerPrefs.Save();
         }
 
         /// <summary>Between BeginLoad and EndLoad new scripts are not woken, so their fields can be filled first, as a scene file does.</summary>
