@@ -101,6 +101,7 @@ public static partial class Scenes
         MainCamera();
         TestAimCtl test = Add<TestAimCtl>("TestAimCtl");
         test.weaponMgrScript = test.gameObject.AddComponent<WeaponsManager>();
+        test.weaponMgrScript.GenerateStuffObject = new[] { Prefabs.Grenade() };
         test.layerMask = 1 << LayerMask.NameToLayer("Enemy");
         UIRoot("UI Root", out GameObject root);
         test.aimCtrScript = Add<AimControl>("Aim", root);
@@ -115,12 +116,12 @@ public static partial class Scenes
         ModelHP target = Add<ModelHP>("Target(Clone)");
         target.tag = "NPC";
         target.gameObject.layer = LayerMask.NameToLayer("Enemy");
-        target.hp = 5000;
+        target.hp = 200000;
         GameObject body = Obj("Body", target.gameObject);
         body.tag = "Tag_Blood";
         body.layer = target.gameObject.layer;
         body.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
-        body.AddComponent<ModelHP>().hp = 5000;
+        body.AddComponent<ModelHP>().hp = 200000;
         target.transform.position = new Vector3(0, 0, 10);
     }
 

@@ -148,10 +148,11 @@ public class DebugSceneTests
     public void TestAimCtlFiresAtATargetAndHurtsIt()
     {
         using var run = new HostRun();
-        // Fire1 with the mouse in the corner hurts the spawned bloody parts; elsewhere it shoots along the aim.
-        string output = run.Play("TestAimCtl", "wait 1", "key LeftControl", "wait 0.2", "touch", "key LeftControl", "wait 0.2");
-        Assert.Contains("applyDamage = 1000 , now HP: 4000", output);
-        Assert.Contains("now HP: 3862.5", output);
+        // Fire1 with the mouse in the corner hurts the spawned bloody parts; elsewhere it shoots along the aim; Fire2 throws a grenade.
+        string output = run.Play("TestAimCtl", "wait 1", "key LeftControl", "wait 0.2", "touch", "key LeftControl", "wait 0.2", "key LeftAlt", "wait 3");
+        Assert.Contains("applyDamage = 1000 , now HP: 199000", output);
+        Assert.Contains("now HP: 198862.5", output);
+        Assert.Contains("hurt_kind:GrenadeBomb", output);
     }
 
     [Fact]
