@@ -14,7 +14,13 @@ public static class Program
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;
         EngineLoop.LevelLoaded += name => Console.WriteLine("scene: " + name);
-        EngineLoop.Start(args.Length > 0 ? args[0] : "MainLogo");
+        string scene = args.Length > 0 ? args[0] : "MainLogo";
+        if (Scenes.Locked(scene))
+        {
+            Console.WriteLine(scene + " is locked");
+            return 1;
+        }
+        EngineLoop.Start(scene);
         Frames(1);
         string line;
         while (!Application.hasQuit && (line = Console.ReadLine()) != null)

@@ -8,6 +8,20 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    /// <summary>A level scene the start command may not open: the save has it locked (the level select's rule; the training level is always open).</summary>
+    public static bool Locked(string scene)
+    {
+        (int main, int sub) = LevelIndex(scene);
+        return main > 0 && !LevelTabHandler.canPlay(main, sub);
+    }
+
+    /// <summary>The level (main, sub) of a level scene's name; main is -1 for any other scene.</summary>
+    static (int, int) LevelIndex(string scene)
+    {
+        int main = System.Array.FindIndex(LevelResourceLoader.levelNames, names => names.Contains(scene));
+        return (main, main < 0 ? -1 : System.Array.IndexOf(LevelResourceLoader.levelNames[main], scene));
+    }
+
     static void Level()
     {
         Prefabs.RegisterCharacters();
@@ -15,8 +29,8 @@ public static partial class Scenes
         Prefabs.RegisterAnimals();
         Prefabs.RegisterItems();
         // A level started by name (not from level select) plays that level's row.
-        string[] parts = Application.loadedLevelName.Split('_');
-        ConstInstance.setLevelIndex(new Vector2(int.Parse(parts[1]), int.Parse(parts[2])));
+        (int main, int sub) = LevelIndex(Application.loadedLevelName);
+        ConstInstance.setLevelIndex(new Vector2(main, sub));
 
         GameObject camera = Obj("Main Camera");
         camera.tag = "MainCamera";

@@ -305,12 +305,17 @@ public class LevelTabHandler : MonoBehaviour {
 	}
 	
 	public virtual bool canPlay(){
+		return canPlay(tabIndex, subLevelHandler.getSubLevelIndex());
+	}
+	
+	/// <summary>Whether the save has the level open (the start command asks it for a level scene it is given).</summary>
+	public static bool canPlay(int tabIndex, int subLevelIndex){
 		var canPlay = ConstInstance.VersionLevelCheck(tabIndex);
 		// Playing requires the version check, an unlock value of exactly 1 for the main level, and
 		// an unlocked selected sub-level.
 		if(canPlay) canPlay = ConstInstance.MainLevelData[0][tabIndex]==1;
 		
-		if(canPlay) canPlay = ConstInstance.CampaignLevelData[tabIndex][subLevelHandler.getSubLevelIndex()][0]==1;
+		if(canPlay) canPlay = ConstInstance.CampaignLevelData[tabIndex][subLevelIndex][0]==1;
 		
 		return canPlay;
 	}

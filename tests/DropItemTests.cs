@@ -9,7 +9,7 @@ public class DropItemTests
     [Fact]
     public void AnAnimalShotDropsAnItemAndTheItemShotGivesWhatItHolds()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_1_1");
         // Level 1-2: a duck and a dog, which run off when shot, come down the middle; an item stays where one was hit.
         var shots = Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, 20).SelectMany(c => c);
         string output = run.Play("Level_1_1", new[] { "wait 1", "touch" }.Concat(shots).ToArray());

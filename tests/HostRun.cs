@@ -9,10 +9,16 @@ public sealed class HostRun : IDisposable
 {
     public readonly string DataDir = Directory.CreateTempSubdirectory("game-data-").FullName;
 
-    /// <summary>A new player plays the tutorial first; the other jobs start with it done.</summary>
-    public HostRun(bool tutorialDone = true)
+    /// <summary>A new player plays the tutorial first; the other jobs start with it done. The start plays only a level
+    /// the save has open: opens is a level scene (Level_MAIN_SUB) the save opens.</summary>
+    public HostRun(bool tutorialDone = true, string opens = null)
     {
-        if (tutorialDone) File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t0%2C1%2C0%2C0\n");
+        string prefs = Path.Combine(DataDir, "PlayerPrefs.txt");
+        if (tutorialDone) File.WriteAllText(prefs, "StoreData_Teaching\t0%2C1%2C0%2C0\n");
+        if (opens == null) return;
+        int[] level = opens.Split('_').Skip(1).Select(int.Parse).ToArray();
+        File.AppendAllText(prefs, "StoreData_StageStatus\t" + Uri.EscapeDataString(string.Join(",", Enumerable.Repeat(1, level[0] + 1)))
+            + "\nStoreData_LevleStatus\t" + Uri.EscapeDataString(new string('|', level[0]) + new string(';', level[1]) + "1") + "\n");
     }
 
     /// <summary>The host's output for these commands, one line a command.</summary>

@@ -24,7 +24,7 @@ public class ItemsTests
     [Fact]
     public void HuntingIsWonWhenEnoughMeatIsShotBeforeThePreyEscapes()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_2_1");
         // Level 2-2: 30 meat; a deer gives 10, a duck 15; the fifth prey to escape ends it.
         string output = run.Play("Level_2_1", Start.Concat(Shots(25)).Concat(new[] { "wait 60", "screen" }).ToArray());
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
@@ -35,7 +35,7 @@ public class ItemsTests
     [Fact]
     public void HuntingIsLostWhenThePreyEscapesWithTooLittleMeat()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_2_1");
         string output = run.Play("Level_2_1", Start.Concat(new[] { "wait 40", "screen" }).ToArray());
         Assert.Contains("doGameOver: LEVEL_FAIL", output);
         Assert.DoesNotContain("killNpc", output);
@@ -45,7 +45,7 @@ public class ItemsTests
     [Fact]
     public void ACivilianShotCountsAgainstThePlayer()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_2_2");
         // Level 2-3: the reporter walks to the centre; his kill costs 200 score and 50 cash.
         string output = run.Play("Level_2_2", Start.Concat(new[] { "wait 10" }).Concat(Shots(5))
             .Concat(new[] { "tap ButtonPause", "tap ButtonExit", "wait 5", "screen" }).ToArray());

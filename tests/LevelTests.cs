@@ -27,6 +27,13 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheStartDoesNotOpenALevelTheSaveHasLocked()
+    {
+        using var run = new HostRun();
+        Assert.Equal("Level_3_1 is locked", run.Play("Level_3_1", "wait 1").Trim());
+    }
+
+    [Fact]
     public void MissionTipsShowAtLoadAndATouchClosesThem()
     {
         using var run = new HostRun();

@@ -47,7 +47,7 @@ public class ModesTests
     [InlineData("Level_3_0", 120)]
     public void ATimedModeIsWonByLivingOutItsTime(string scene, int seconds)
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: scene);
         // The player shoots at the soldiers (a round of four shots is 2 s) until 10 s are left.
         string[] parts = run.Play(scene, Start.Concat(Shots((seconds - 10) / 2, "0.4", Heads)).Append("screen").Append("wait 20").ToArray())
             .Split("screen of");
@@ -77,7 +77,7 @@ public class ModesTests
     [InlineData("Level_3_4", "boss_ironman_01")]
     public void EachBossShotThroughItsWeaponStepsToItsDeathWins(string scene, string boss)
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: scene);
         // A bought heavy machine gun (row 9), its damage fully upgraded, 500 bullets.
         File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
             + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
@@ -113,7 +113,7 @@ public class ModesTests
     [Fact]
     public void HostagesWhoRunTheirWayAreSavedAndWinTheLevel()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_1_2");
         // The player holds fire as they run across.
         string output = run.Play("Level_1_2", Start.Append("wait 40").ToArray());
         Assert.DoesNotContain("killNpc", output);
@@ -123,7 +123,7 @@ public class ModesTests
     [Fact]
     public void ThreeHostagesShotLoseTheLevel()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_1_2");
         // Shots across the hostages' way (z 16, body height) at x -4, 0 and 4.
         string output = run.Play("Level_1_2", Start.Concat(Shots(10, "0.1", (341, 348), (480, 348), (618, 348))).ToArray());
         // Three hostages down, none a kill of the player's.
@@ -134,7 +134,7 @@ public class ModesTests
     [Fact]
     public void TheVipEscortedToItsExitWinsTheLevel()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_2_0");
         // A minute of shots at the waves; the VIP walks its 300 m at 1 m/s.
         string output = run.Play("Level_2_0", Start.Concat(Shots(30, "0.4", Heads)).Append("wait 260").ToArray());
         Assert.Contains("AI_VIP Play Thanks!", output);
@@ -157,7 +157,7 @@ public class ModesTests
     [Fact]
     public void ASnipeLevelIsWonByClearingEveryWave()
     {
-        using var run = new HostRun();
+        using var run = new HostRun(opens: "Level_2_2");
         // The snipers' heads in their cover at x -3 and 3 (z 28), a shot each second.
         string output = run.Play("Level_2_2", Start.Concat(Shots(40, "1", (421, 352), (539, 352))).ToArray());
         Assert.Contains("wave 4/4", output);
