@@ -69,6 +69,7 @@ public class MainMenuTests
     public void AGiftCodePaysItsRewardOnce()
     {
         using var run = new HostRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "ParseData.txt"), "GameReward\tcode=WELCOME100\ttype=0\tvalue=100\tinfo=Welcome\treceived=false\n");
         string output = run.Play("MainMenu", "tap ButtonHelp", "tap ButtonEvent", "type CodeInput WELCOME100",
             "tap ButtonEventGet", "wait 1", "screen", "tap ButtonEventGet", "wait 1", "screen");
         string[] screens = output.Split("screen of MainMenu:");
