@@ -1,3 +1,5 @@
+// Stand-in for the maker's own utility library (Paladin.Util and its Util), which this project cannot have: the
+// back key, a shuffle, the screen's scale to the 960x640 layout and the camera's field of view.
 using UnityEngine;
 
 namespace Paladin.Util
