@@ -41,7 +41,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     float direction = 1f;
 
-    public float tweenFactor => factor;
     protected abstract void OnUpdate(float factor);
 
     public void ResetToBeginning()
@@ -50,8 +49,6 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(factor);
     }
     public void Play() => Play(true);
-    public void PlayForward() => Play(true);
-    public void PlayReverse() => Play(false);
     public void Play(bool forward)
     {
         direction = forward ? 1f : -1f;

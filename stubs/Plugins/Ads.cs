@@ -16,35 +16,29 @@ public abstract class BannerViewer
     protected abstract bool IsAllowed { get; }
 }
 
-public class AdMobViewer : BannerViewer
+/// <summary>The banner viewers' shared body: each viewer type has its own isShowAds.</summary>
+public abstract class SwitchableViewer<TViewer> : BannerViewer
 {
     public static bool isShowAds = true;
-    public AdMobViewer(int operatorChannel, int buildLocal) { }
-    public AdMobViewer(int operatorChannel, int buildLocal, bool debug) { }
     protected override bool IsAllowed => isShowAds;
 }
 
-public class AdwoViewer : BannerViewer
+public class AdMobViewer : SwitchableViewer<AdMobViewer>
 {
-    public static bool isShowAds = true;
-    public AdwoViewer(int operatorChannel, int buildLocal) { }
-    public AdwoViewer(int operatorChannel, int buildLocal, bool debug) { }
-    protected override bool IsAllowed => isShowAds;
+    public AdMobViewer(int operatorChannel, int buildLocal, bool debug = false) { }
 }
 
-public class UmengViewer : BannerViewer
+public class AdwoViewer : SwitchableViewer<AdwoViewer>
 {
-    public static bool isShowAds = true;
-    public UmengViewer(int operatorChannel, int buildLocal) { }
-    public UmengViewer(int operatorChannel, int buildLocal, bool debug) { }
-    protected override bool IsAllowed => isShowAds;
+    public AdwoViewer(int operatorChannel, int buildLocal, bool debug = false) { }
 }
 
-public class FenriRelViewer : BannerViewer
+public class UmengViewer : SwitchableViewer<UmengViewer>
 {
-    public static bool isShowAds = true;
-    protected override bool IsAllowed => isShowAds;
+    public UmengViewer(int operatorChannel, int buildLocal, bool debug = false) { }
 }
+
+public class FenriRelViewer : SwitchableViewer<FenriRelViewer> { }
 
 public class PaladinJinViewer : BannerViewer
 {

@@ -32,8 +32,6 @@ namespace Parse
             set => fields[key] = value;
         }
 
-        public bool ContainsKey(string key) => fields.ContainsKey(key);
-
         public T Get<T>(string key) => (T)Convert.ChangeType(fields[key], typeof(T), CultureInfo.InvariantCulture);
 
         public static ParseQuery<ParseObject> GetQuery(string className) => new ParseQuery<ParseObject>(className);

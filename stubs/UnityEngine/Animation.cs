@@ -38,7 +38,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public WrapMode wrapMode;
         public AnimationClip clip;
-        public bool playAutomatically = true;
 
         public AnimationState this[string name]
         {
@@ -54,9 +53,7 @@ namespace UnityEngine
             if (clip == null) return;
             states[newName] = new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode == WrapMode.Default ? wrapMode : clip.wrapMode };
         }
-        public int GetClipCount() => states.Count;
         public bool isPlaying => states.Values.Any(s => s.enabled);
-        public bool IsPlaying(string name) => states.TryGetValue(name, out AnimationState s) && s.enabled;
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name)
         {
@@ -90,7 +87,6 @@ namespace UnityEngine
             s.enabled = false;
             s.time = 0;
         }
-        public void Sample() { }
         public IEnumerator GetEnumerator() => states.Values.ToArray().GetEnumerator();
 
         void EngineLoop.ITicking.Tick(float dt)
@@ -115,7 +111,6 @@ namespace UnityEngine
         internal string stateName;
         public float normalizedTime { get; internal set; }
         public float length => 1f;
-        public bool IsName(string name) => stateName == name || (stateName != null && stateName.EndsWith("." + name));
     }
 
     public class Animator : Behaviour, EngineLoop.ITicking
@@ -132,10 +127,6 @@ namespace UnityEngine
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetLayerWeight(int layer, float weight) => layerWeights[layer] = weight;
         public float GetLayerWeight(int layer) => layerWeights.TryGetValue(layer, out float w) ? w : layer == 0 ? 1f : 0f;
         public void Play(string stateName) => Play(stateName, -1, 0f);

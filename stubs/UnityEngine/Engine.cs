@@ -39,7 +39,6 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -48,12 +47,9 @@ namespace UnityEngine
         public static int loadedLevel => Array.IndexOf(EngineLoop.LevelNames, loadedLevelName);
         public static int levelCount => EngineLoop.LevelNames.Length;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static bool isDebugBuild => Debug.isDebugBuild;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate = 30;
-        public static string persistentDataPath => PlayerPrefs.Folder;
         /// <summary>True once Quit was called; the host stops playing.</summary>
         public static bool hasQuit { get; private set; }
 
@@ -144,12 +140,10 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
         public static void DeleteAll() => Values.Clear();
         public static void SetString(string key, string value) => Values[key] = value ?? "";
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out string v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) =>
             int.TryParse(GetString(key, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;

@@ -13,16 +13,13 @@ namespace UnityEngine
     {
         public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
-        public int tapCount => 1;
     }
 
     public static class Input
     {
         static readonly List<Touch> touches = new List<Touch>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
-        static readonly HashSet<string> buttons = new HashSet<string>();
         static bool touchHeld;
         static Vector2 touchAt;
 
@@ -32,10 +29,9 @@ namespace UnityEngine
         public static bool anyKeyDown => down.Count > 0 || touches.Any(t => t.phase == TouchPhase.Began);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         /// <summary>The input manager's default keys of the virtual buttons.</summary>
         static readonly Dictionary<string, KeyCode> buttonKeys = new Dictionary<string, KeyCode> { { "Fire1", KeyCode.LeftControl }, { "Fire2", KeyCode.LeftAlt } };
-        public static bool GetButton(string name) => buttons.Contains(name) || (buttonKeys.TryGetValue(name, out KeyCode key) && held.Contains(key));
+        public static bool GetButton(string name) => buttonKeys.TryGetValue(name, out KeyCode key) && held.Contains(key);
 
         /// <summary>Host: a touch at a screen point, down this frame and up the next.</summary>
         public static void Touch(Vector2 at)
@@ -50,11 +46,6 @@ namespace UnityEngine
         {
             down.Add(key);
             held.Add(key);
-        }
-        /// <summary>Host: a virtual button ("Fire1") held until released.</summary>
-        public static void SetButton(string name, bool isHeld)
-        {
-            if (isHeld) buttons.Add(name); else buttons.Remove(name);
         }
 
         internal static void EndFrame()

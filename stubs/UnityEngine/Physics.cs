@@ -48,23 +48,6 @@ namespace UnityEngine
         internal override Vector3 LocalCenter => center;
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Vector3 LocalSize => Vector3.one * (2 * radius);
-        internal override Vector3 LocalCenter => center;
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-        internal override Vector3 LocalSize => new Vector3(2 * radius, Mathf.Max(height, 2 * radius), 2 * radius);
-        internal override Vector3 LocalCenter => center;
-    }
-
     public class CharacterController : Collider
     {
         public Vector3 center;
@@ -72,7 +55,6 @@ namespace UnityEngine
         public float height = 2f;
         internal override Vector3 LocalSize => new Vector3(2 * radius, height, 2 * radius);
         internal override Vector3 LocalCenter => center;
-        public bool isGrounded => true;
         public void Move(Vector3 motion) => transform.position += motion;
         public bool SimpleMove(Vector3 speed)
         {

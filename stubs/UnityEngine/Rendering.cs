@@ -6,27 +6,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Texture : Object { }
-    public class Texture2D : Texture { }
-    public class Shader : Object { }
-
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public Texture mainTexture;
         public Material() { }
         public Material(Material source)
         {
             colors = new Dictionary<string, Color>(source.colors);
             offsets = new Dictionary<string, Vector2>(source.offsets);
-            mainTexture = source.mainTexture;
         }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetColor(string property, Color value) => colors[property] = value;
         public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
         public void SetTextureOffset(string property, Vector2 offset) => offsets[property] = offset;
-        public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out Vector2 o) ? o : Vector2.zero;
     }
 
     public class Renderer : Component
@@ -44,7 +37,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class Mesh : Object
     {
@@ -86,15 +78,11 @@ namespace UnityEngine
     public class GUITexture : GUIElement
     {
         public Rect pixelInset;
-        public Texture texture;
     }
 
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public int cullingMask = -1;
         public float depth;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
