@@ -13,28 +13,10 @@ public static partial class Prefabs
         foreach (string name in LevelData.MODELLIST.Select(row => (string)row[0]).Distinct())
         {
             if (name.StartsWith("animal_"))
-                Resources.Register("Prefab/npc/" + name, () => Animal(name));
+                Resources.Register("Prefab/npc/" + name, () => Model<AIAnimation_Animal, AI_ANIMAL>(name, true));
             else if (name.StartsWith("reporter_") || name.StartsWith("explorer_"))
-                Resources.Register("Prefab/npc/" + name, () => Civilian(name));
+                Resources.Register("Prefab/npc/" + name, () => Model<AIAnimation_Civilian, AI_CIVILIAN_MOVING>(name, true));
         }
-    }
-
-    static GameObject Animal(string name)
-    {
-        GameObject go = Body(name);
-        Walker(go);
-        go.AddComponent<AIAnimation_Animal>();
-        go.AddComponent<AI_ANIMAL>();
-        return go;
-    }
-
-    static GameObject Civilian(string name)
-    {
-        GameObject go = Body(name);
-        Walker(go);
-        go.AddComponent<AIAnimation_Civilian>();
-        go.AddComponent<AI_CIVILIAN_MOVING>();
-        return go;
     }
 
     /// <summary>The CharacterController it walks with, on a flesh root no attack area takes for an NPC.</summary>

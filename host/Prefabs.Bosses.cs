@@ -9,21 +9,18 @@ public static partial class Prefabs
 {
     public static void RegisterBosses()
     {
-        Resources.Register("Prefab/npc/boss_terminator_01", () => Boss<AI_BOSS_TERMINATOR, AIAnimation_Boss_Terminator>("boss_terminator_01", 1));
-        Resources.Register("Prefab/npc/boss_ghostrider_02", () => Boss<AI_BOSS_GHOSTRIDER, AIAnimation_Boss_GhostRider>("boss_ghostrider_02", 2));
+        Resources.Register("Prefab/npc/boss_terminator_01", () => Boss<AIAnimation_Boss_Terminator, AI_BOSS_TERMINATOR>("boss_terminator_01", 1));
+        Resources.Register("Prefab/npc/boss_ghostrider_02", () => Boss<AIAnimation_Boss_GhostRider, AI_BOSS_GHOSTRIDER>("boss_ghostrider_02", 2));
         Resources.Register("Prefab/npc/hostage_01", Hostage);
-        Resources.Register("Prefab/npc/character_09", Mole);
-        Resources.Register("Prefab/npc/boss_ironman_01", () => Boss<AI_BOSS_IRONMAN, AIAnimation_Boss_IronMan>("boss_ironman_01", 3));
+        Resources.Register("Prefab/npc/character_09", () => Model<AIAnimation_Enemy, AI_ENEMY_MOLE>("character_09"));
+        Resources.Register("Prefab/npc/boss_ironman_01", () => Boss<AIAnimation_Boss_IronMan, AI_BOSS_IRONMAN>("boss_ironman_01", 3));
     }
 
-    static GameObject Boss<TAI, TAnimation>(string name, int bossIdx) where TAI : AI_Base where TAnimation : AIAnimation_Base
+    static GameObject Boss<TAnimation, TAI>(string name, int bossIdx) where TAnimation : AIAnimation_Base where TAI : AI_Base
     {
-        GameObject go = Body(name);
         // The controller is a collider of the root: only the child trigger is the "NPC" the areas
         // see, and a shot at any part of the body goes to the root's ModelHP.
-        Walker(go);
-        go.AddComponent<TAnimation>();
-        go.AddComponent<TAI>();
+        GameObject go = Model<TAnimation, TAI>(name, true);
         ModelBoss boss = go.AddComponent<ModelBoss>();
         boss.bossIdx = bossIdx;
         boss.otherWeaponDummyR = Child("Bip001 R Other", go, new Vector3(0.4f, 1.3f, 0.2f));
@@ -55,15 +52,6 @@ public static partial class Prefabs
         go.GetComponent<ModelBodyAnimator>().npcCollider.gameObject.tag = "Hostage";
         go.AddComponent<AIAnimation_Hostage>();
         go.AddComponent<TAI>();
-        return go;
-    }
-
-    /// <summary>The mole: a soldier that rises out of a hole, shoots, sinks and comes up at another.</summary>
-    static GameObject Mole()
-    {
-        GameObject go = Body("character_09");
-        go.AddComponent<AIAnimation_Enemy>();
-        go.AddComponent<AI_ENEMY_MOLE>();
         return go;
     }
 }

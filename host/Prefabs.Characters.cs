@@ -14,16 +14,18 @@ public static partial class Prefabs
     public static void RegisterCharacters()
     {
         foreach (string name in LevelData.MODELLIST.Select(row => (string)row[0]).Where(n => n.StartsWith("character_")).Distinct())
-            Resources.Register("Prefab/npc/" + name, () => Character(name));
+            Resources.Register("Prefab/npc/" + name, () => Model<AIAnimation_Enemy, AI_ENEMY_AWAKE>(name));
         foreach (string name in LevelData.EQUIPLIST)
             Resources.Register("Prefab/weapons/" + name, () => NpcWeapon(name));
     }
 
-    static GameObject Character(string name)
+    /// <summary>A model with its AIAnimation_* and AI; a walker walks on a CharacterController.</summary>
+    static GameObject Model<TAnimation, TAI>(string name, bool walker = false) where TAnimation : AIAnimation_Base where TAI : AI_Base
     {
         GameObject go = Body(name);
-        go.AddComponent<AIAnimation_Enemy>();
-        go.AddComponent<AI_ENEMY_AWAKE>();
+        if (walker) Walker(go);
+        go.AddComponent<TAnimation>();
+        go.AddComponent<TAI>();
         return go;
     }
 

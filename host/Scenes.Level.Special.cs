@@ -67,14 +67,6 @@ public static partial class Prefabs
         Resources.Register("Prefab/weapons/weapon_shield", Shield);
     }
 
-    static GameObject Model<TAnimation, TAI>(string name) where TAnimation : AIAnimation_Base where TAI : AI_Base
-    {
-        GameObject go = Body(name);
-        go.AddComponent<TAnimation>();
-        go.AddComponent<TAI>();
-        return go;
-    }
-
     static GameObject Kidnapper()
     {
         GameObject go = Model<AIAnimation_Kidnapper, AI_ENEMY_LIFT>("character_11");
