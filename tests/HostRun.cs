@@ -11,11 +11,17 @@ public sealed class HostRun : IDisposable
 
     /// <summary>
     /// A new player plays the tutorial first; the other jobs start with it done. The tests aim where
-    /// they touch: the Touch control mode (Relative, the default, aims by drags).
+    /// they touch: the Touch control mode (Relative, the default, aims by drags). The start plays only
+    /// a level the save has open: opens is a level scene (Level_MAIN_SUB) the save opens.
     /// </summary>
-    public HostRun(bool tutorialDone = true)
+    public HostRun(bool tutorialDone = true, string opens = null)
     {
-        File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.txt"), "StoreData_GameSettings\t" + (int)Game_Control.Touch + "\n" + (tutorialDone ? "StoreData_Teaching\t0%2C1%2C0%2C0\n" : ""));
+        string prefs = Path.Combine(DataDir, "PlayerPrefs.txt");
+        File.WriteAllText(prefs, "StoreData_GameSettings\t" + (int)Game_Control.Touch + "\n" + (tutorialDone ? "StoreData_Teaching\t0%2C1%2C0%2C0\n" : ""));
+        if (opens == null) return;
+        int[] level = opens.Split('_').Skip(1).Select(int.Parse).ToArray();
+        File.AppendAllText(prefs, "StoreData_StageStatus\t" + Uri.EscapeDataString(string.Join(",", Enumerable.Repeat(1, level[0] + 1)))
+            + "\nStoreData_LevleStatus\t" + Uri.EscapeDataString(new string('|', level[0]) + new string(';', level[1]) + "1") + "\n");
     }
 
     /// <summary>The host's output for these commands, one line a command.</summary>
