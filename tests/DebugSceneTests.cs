@@ -1,20 +1,9 @@
 using UnityEngine;
+using static InProcess;
 
 /// <summary>The developer test scenes, each opened by its script's name and driven as the host drives it.</summary>
 public class DebugSceneTests
 {
-    // The store's folder is fixed once for the process; another test class may have named it first.
-    static DebugSceneTests()
-    {
-        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("debug-data-").FullName);
-    }
-
-    static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++) EngineLoop.Frame(1f / 30f);
-    }
-
     /// <summary>Opens a scene of the host's table in this process.</summary>
     static void Open(string scene)
     {
@@ -23,13 +12,13 @@ public class DebugSceneTests
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;
         EngineLoop.Start(scene);
-        Frames(2);
+        Frames(2f / 30);
     }
 
     static void Gui(string text)
     {
         GUI.Press(text);
-        Frames(1);
+        Frames(1f / 30);
     }
 
     static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
@@ -64,11 +53,11 @@ public class DebugSceneTests
         Gui("(1.1)Time set 1");
         Assert.Equal(1f, Time.timeScale);
         Gui("Restart Game");
-        Frames(1);
+        Frames(1f / 30);
         Assert.True(Find<Renderer>("Building").enabled);
         Gui("Enable/Disable");
         Gui("Next Stage");
-        Frames(1);
+        Frames(1f / 30);
         Assert.Equal(Scenes.Names[Array.IndexOf(Scenes.Names, "TestScriptGUI") + 1], Application.loadedLevelName);
         EngineLoop.Reset();
     }
@@ -77,7 +66,7 @@ public class DebugSceneTests
     public void ObjectInstantiateThrowsAClonePerHalfSecond()
     {
         Open("objectInstantiate");
-        Frames(35);
+        Frames(35f / 30);
         Rigidbody[] thrown = UnityEngine.Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>().ToArray();
         Assert.Equal(2, thrown.Length);
         Assert.All(thrown, r => Assert.Equal("Box(Clone)", r.name));
@@ -92,10 +81,10 @@ public class DebugSceneTests
         Animator animator = Find<Animator>("KYTest");
         Assert.Equal(1f, animator.GetLayerWeight(1));
         Input.PressKey(KeyCode.Space);
-        Frames(1);
+        Frames(1f / 30);
         Assert.True(animator.GetBool("Shot"));
         Assert.False(animator.GetBool("Run"));
-        Frames(1);
+        Frames(1f / 30);
         Assert.False(animator.GetBool("Shot"));
         EngineLoop.Reset();
     }
@@ -137,7 +126,7 @@ public class DebugSceneTests
         Assert.Equal("weapon_whiskey(Clone)", first.getLeftWeaponGO().name);
         Assert.Equal(LayerMask.NameToLayer("Enemy"), second.gameObject.layer);
         Gui("Change1 and play");
-        Frames(1);
+        Frames(1f / 30);
         ModelBodyAnimator swapped = UnityEngine.Object.FindObjectsOfType(typeof(ModelBodyAnimator)).Cast<ModelBodyAnimator>().Single(m => m.transform.parent == null);
         Assert.NotSame(first, swapped);
         Assert.True(swapped.GetComponent<Animator>().GetBool("Drunk"));

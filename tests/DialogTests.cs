@@ -6,8 +6,6 @@ using static InProcess;
 /// <summary>A level's dialogs: pause, revive, store, tutorial, trial pack, unlock, help.</summary>
 public class DialogTests
 {
-    static DialogTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory().FullName);
-
     [Fact]
     public void PauseStopsTheLevelAndResumeGoesOn()
     {
@@ -39,17 +37,12 @@ public class DialogTests
         Assert.DoesNotContain("HelpContinue", screens[2]);
     }
 
-    // In-process: 1-1 on a fresh save.
-    static GameControl StartLevel(int coins)
+    // In-process: 1-1 on a fresh save with these coins.
+    static GameControl Play(int coins = 0)
     {
-        OpenLevel("Level_1_0", () => ConstInstance.updatePlayerCoin(coins));
-        for (int i = 0; i < 2; i++)
-        {
-            Frames(1);
-            Input.Touch(new Vector2(480, 320));
-        }
-        Frames(10);
-        return (GameControl)ConstInstance.gameControl;
+        GameControl control = StartLevel(setup: () => ConstInstance.updatePlayerCoin(coins));
+        Frames(9);
+        return control;
     }
 
     static void Tap(string name)
@@ -65,7 +58,7 @@ public class DialogTests
     [Fact]
     public void AtZeroHpAReviveTakesCoinsAndGivesHpAndAmmoBack()
     {
-        GameControl control = StartLevel(5);
+        GameControl control = Play(5);
         PlayerInfo info = ConstInstance.playerInfo;
         info.bulletCurrentCount[0] = info.bulletCurrentTotal[0] = 0;
         control.applyDamage(1000);
@@ -82,7 +75,7 @@ public class DialogTests
     [Fact]
     public void TooFewCoinsToReviveGoToUnpaidBillingAndTheOfferRunsOutIntoALoss()
     {
-        GameControl control = StartLevel(0);
+        GameControl control = Play();
         int unpaid = 0;
         Action<string> failed = e => unpaid++;
         GoogleIABManager.purchaseFailedEvent += failed;
@@ -110,7 +103,7 @@ public class DialogTests
     [Fact]
     public void TheLevelsStoreSellsAmmoForCash()
     {
-        StartLevel(0);
+        Play();
         ConstInstance.updatePlayerCash(1000);
         Tap("ButtonPause");
         Tap("ButtonExit");
@@ -202,7 +195,7 @@ public class DialogTests
 
     static void OfferTrial(int coins)
     {
-        GameResultHandler result = StartLevel(coins).gameResultHandler;
+        GameResultHandler result = Play(coins).gameResultHandler;
         ConstInstance.teachingSubLevel = 1;
         ConstInstance.hasTrialPacks = 0;
         ConstInstance.hasEquipTrial = 0;
@@ -241,7 +234,7 @@ public class DialogTests
     [Fact]
     public void AWinReachingStage2sStarsShowsTheUnlockPopUp()
     {
-        GameControl control = StartLevel(0);
+        GameControl control = Play();
         // Stage 2 needs 10.
         for (int sub = 1; sub < 4; sub++) ConstInstance.CampaignLevelData[1][sub][1] = 3;
         Win(control);
@@ -256,7 +249,7 @@ public class DialogTests
     [Fact]
     public void TheRatingPopUpAfterEnoughWinsOpensTheLinkOnRateAndIsSavedAsRated()
     {
-        GameControl control = StartLevel(0);
+        GameControl control = Play();
         ConstInstance.currentPassingCount = 1;
         Win(control);
         Tap("ButtonRate");
@@ -267,7 +260,7 @@ public class DialogTests
     [Fact]
     public void BackOnAPopUpOverTheResultClosesItAndLeavesTheHudHidden()
     {
-        GameControl control = StartLevel(0);
+        GameControl control = Play();
         ConstInstance.currentPassingCount = 1;
         Win(control);
         Input.PressKey(KeyCode.Escape);

@@ -11,8 +11,7 @@ public class DropItemTests
     {
         using var run = new HostRun(opens: "Level_1_1");
         // Level 1-2: a duck and a dog, which run off when shot, come down the middle; an item stays where one was hit.
-        var shots = Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, 20).SelectMany(c => c);
-        string output = run.Play("Level_1_1", new[] { "wait 1", "touch" }.Concat(shots).ToArray());
+        string output = run.Play("Level_1_1", new[] { "wait 1", "touch" }.Concat(HostRun.Shots(20, "1", (480, 320))).ToArray());
         var dropped = Regex.Matches(output, @"dropItem item_(\w+) at").Select(m => m.Groups[1].Value.Replace("_", "")).ToList();
         var hit = Regex.Matches(output, @"hitItem (\w+) for \d+ s").Select(m => m.Groups[1].Value.ToLower()).ToList();
         Assert.NotEmpty(hit);

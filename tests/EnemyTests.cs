@@ -10,12 +10,6 @@ public class EnemyTests : IDisposable
 {
     public void Dispose() => EngineLoop.Reset();
 
-    static EnemyTests()
-    {
-        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("enemy-data-").FullName);
-    }
-
     /// <summary>Takes the game control's part: counts what reaches the player and the kills.</summary>
     class Recorder : GameControl
     {
@@ -97,9 +91,7 @@ public class EnemyTests : IDisposable
     /// <summary>The level played until an NPC of the model is in (others shot down).</summary>
     static GameObject Await(string scene, string model)
     {
-        InProcess.OpenLevel(scene);
-        Play(1, () => { });
-        Input.Touch(new Vector2(480, 320));
+        InProcess.StartLevel(scene);
         GameObject found = null;
         Play(120, () =>
         {

@@ -1,25 +1,17 @@
 using UnityEngine;
+using static InProcess;
 
 /// <summary>The gun shop: tabs, buy, equip, ammo, upgrades, Try and Back.</summary>
 public class GunShopTests
 {
-    // In-process runs: a data folder of their own unless another class named one.
-    static GunShopTests()
-    {
-        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("gun-shop-").FullName);
-    }
-
     static void Open(string scene)
     {
         (EngineLoop.SceneBuilder, EngineLoop.LevelNames) = (Scenes.Build, Scenes.Names);
         EngineLoop.Start(scene);
-        Frames(30);
+        Frames(1);
     }
 
-    static void Frames(int count) { for (int i = 0; i < count; i++) EngineLoop.Frame(1f / 30f); }
-
-    static void Tap(string name) { UICamera.Tap(GameObject.Find(name)); Frames(1); }
+    static void Tap(string name) { UICamera.Tap(GameObject.Find(name)); Frames(1f / 30); }
 
     // A save: cash, 100 coins, the equipped index of each tab, store rows ("|" a tab, ";" a row).
     static HostRun Saved(int cash, string equipment = "15,0,0,0", string equipments = "")
@@ -167,7 +159,7 @@ public class GunShopTests
         ConstInstance.setLevelIndex(new Vector2(2, 3));
         Open("GunShop");
         Tap("Carbine"); Tap("TryButton");
-        Frames(60);
+        Frames(2);
         Assert.Equal(LevelResourceLoader.getLevelName(0, 0), Application.loadedLevelName);
         Assert.Equal(0, ConstInstance.getEquipmentIndex(0));
         Assert.Equal(ConstInstance.playerInfo.EquipmentIndex[1], ConstInstance.getEquipmentIndex(1));
@@ -184,7 +176,7 @@ public class GunShopTests
         Open("GunShop");
         Assert.Equal("Service Pistol", GameObject.Find("WeaponName").GetComponent<UILabel>().text);
         Tap("Back"); Tap("Back");
-        Frames(60);
+        Frames(2);
         Assert.Equal("Level_1_2", Application.loadedLevelName);
         ConstInstance.openStorefromGame = false;
         ConstInstance.setLevelIndex(Vector2.zero);

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 // Tests that call the game in this process share its static state, so they run one at a time.
@@ -23,6 +24,16 @@ public sealed class HostRun : IDisposable
         File.AppendAllText(prefs, "StoreData_StageStatus\t" + Uri.EscapeDataString(string.Join(",", Enumerable.Repeat(1, level[0] + 1)))
             + "\nStoreData_LevleStatus\t" + Uri.EscapeDataString(new string('|', level[0]) + new string(';', level[1]) + "1") + "\n");
     }
+
+    /// <summary>Closes a level's mission tips and level 1-1's help.</summary>
+    public static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
+
+    /// <summary>The soldiers' heads at x -6, -2, 2, 6 (z 20).</summary>
+    public static readonly (int, int)[] Heads = { (314, 366), (425, 366), (535, 366), (646, 366) };
+
+    /// <summary>Aimed shots: a touch at each point in turn, fire, a pause; `rounds` times round.</summary>
+    public static IEnumerable<string> Shots(int rounds, string pause, params (int X, int Y)[] points) =>
+        Enumerable.Repeat(points, rounds).SelectMany(p => p).SelectMany(p => new[] { "touch " + p.X + " " + p.Y, "tap ButtonFire", "wait " + pause });
 
     /// <summary>The host's output for these commands, one line a command.</summary>
     public string Play(string scene, params string[] commands)
@@ -55,8 +66,15 @@ public sealed class HostRun : IDisposable
 /// <summary>In-process runs on the host's scene table, 30 frames a second as the host plays them.</summary>
 public static class InProcess
 {
-    /// <summary>Opens a level on a fresh save with the tutorial done, aiming by touch as HostRun's; setup runs just before the scene starts.</summary>
-    public static void OpenLevel(string scene, Action setup = null)
+    // The store reads its folder once, so it is named before any test touches it.
+    [ModuleInitializer]
+    internal static void NameTheDataFolder() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-data-").FullName);
+
+    /// <summary>
+    /// Opens a level on a fresh save with the tutorial done, aiming by touch as HostRun's (setup runs
+    /// just before the scene starts), and closes its mission tips and level 1-1's help with two touches.
+    /// </summary>
+    public static GameControl StartLevel(string scene = "Level_1_0", Action setup = null)
     {
         PlayerPrefs.DeleteAll();
         ConstInstance.readFile();
@@ -67,6 +85,13 @@ public static class InProcess
         EngineLoop.SceneBuilder = Scenes.Build;
         EngineLoop.LevelNames = Scenes.Names;
         EngineLoop.Start(scene);
+        for (int i = 0; i < 2; i++)
+        {
+            Frames(1);
+            Input.Touch(new Vector2(480, 320));
+        }
+        Frames(1);
+        return (GameControl)ConstInstance.gameControl;
     }
 
     public static void Frames(float seconds)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static HostRun;
 using static InProcess;
 
 /// <summary>
@@ -8,25 +9,12 @@ using static InProcess;
 /// </summary>
 public class ItemsTests
 {
-    static ItemsTests()
-    {
-        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("items-data-").FullName);
-    }
-
-    // Closes the mission tips (and level 1-1's help).
-    static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
-
-    // Shots at the centre, one a second.
-    static IEnumerable<string> Shots(int count) =>
-        Enumerable.Repeat(new[] { "touch", "tap ButtonFire", "wait 1" }, count).SelectMany(c => c);
-
     [Fact]
     public void HuntingIsWonWhenEnoughMeatIsShotBeforeThePreyEscapes()
     {
         using var run = new HostRun(opens: "Level_2_1");
         // Level 2-2: 30 meat; a deer gives 10, a duck 15; the fifth prey to escape ends it.
-        string output = run.Play("Level_2_1", Start.Concat(Shots(25)).Concat(new[] { "wait 60", "screen" }).ToArray());
+        string output = run.Play("Level_2_1", Start.Concat(Shots(25, "1", (480, 320))).Concat(new[] { "wait 60", "screen" }).ToArray());
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
         Assert.Contains("killNpc animal_02_deer(Clone), kills 3", output);
         Assert.Contains("button ButtonNext\n", output);
@@ -47,7 +35,7 @@ public class ItemsTests
     {
         using var run = new HostRun(opens: "Level_2_2");
         // Level 2-3: the reporter walks to the centre; his kill costs 200 score and 50 cash.
-        string output = run.Play("Level_2_2", Start.Concat(new[] { "wait 10" }).Concat(Shots(5))
+        string output = run.Play("Level_2_2", Start.Concat(new[] { "wait 10" }).Concat(Shots(5, "1", (480, 320)))
             .Concat(new[] { "tap ButtonPause", "tap ButtonExit", "wait 5", "screen" }).ToArray());
         Assert.Contains("killNpc reporter_01(Clone)", output);
         Assert.Contains("label ScoreKills: -200", output);
@@ -65,23 +53,17 @@ public class ItemsTests
     }
 
     //==================== In-process
-    static GameControl StartLevel()
+    static GameControl Play()
     {
-        OpenLevel("Level_1_0");
-        Frames(1);
-        for (int i = 0; i < 2; i++)
-        {
-            Input.Touch(new Vector2(480, 320));
-            Frames(1);
-        }
+        GameControl control = StartLevel();
         Frames(2);
-        return (GameControl)ConstInstance.gameControl;
+        return control;
     }
 
     [Fact]
     public void ABlastKillsTheEnemiesWithinItsRadiusOnly()
     {
-        GameControl control = StartLevel();
+        GameControl control = Play();
         ModelHP[] soldiers = new[] { 0f, 2.5f, 4f }.Select(x =>
         {
             GameObject go = LevelData.LoadModelPrefab((int)MODEL.character_01_01_01, 0, -1, 0);
@@ -105,7 +87,7 @@ public class ItemsTests
     [Fact]
     public void ADropItemShotStartsItsPowerUpForItsTime()
     {
-        GameControl control = StartLevel();
+        GameControl control = Play();
         UnityEngine.Object prefab = Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[(int)DropItem.Beverages]);
         GameObject item = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, 5), Quaternion.identity);
         Assert.False(control.getPowerUpMode());
@@ -122,7 +104,7 @@ public class ItemsTests
     [Fact]
     public void AMovingRangeTargetThatReachesTheLanesEndIsGoneAndCountsAFail()
     {
-        StartLevel();
+        Play();
         var log = new List<string>();
         Debug.Output = log.Add;
         var target = new GameObject("range_ttarget1") { layer = LayerMask.NameToLayer("RangeTarget") };
@@ -155,7 +137,7 @@ public class ItemsTests
     [Fact]
     public void AnEnemysGrenadeIsLobbedOntoThePlayerAndHurtsHim()
     {
-        GameControl control = StartLevel();
+        GameControl control = Play();
         var log = new List<string>();
         Debug.Output = log.Add;
         var weapon = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/weapons/weapon_grenade"), new Vector3(0, 1, 15), Quaternion.identity);

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using static HostRun;
 using static InProcess;
 
 /// <summary>
@@ -8,12 +9,6 @@ using static InProcess;
 /// </summary>
 public class LevelTests
 {
-    // The store reads its folder once, so it is named before anything touches it.
-    static LevelTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("level-data-").FullName);
-
-    // The two touches close the mission tips and the level 1-1 help.
-    static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
-
     static string Play(HostRun run, params string[] commands) => run.Play("Level_1_0", Start.Concat(commands).ToArray());
 
     [Fact]
@@ -115,18 +110,6 @@ public class LevelTests
     }
 
     //==================== In-process, on the host's scene
-    static GameControl StartLevel(string scene = "Level_1_0", Action setup = null)
-    {
-        OpenLevel(scene, setup);
-        Frames(1);
-        for (int i = 0; i < 2; i++)
-        {
-            Input.Touch(new Vector2(480, 320));
-            Frames(1);
-        }
-        return (GameControl)ConstInstance.gameControl;
-    }
-
     [Fact]
     public void TheNextWaveWaitsUntilNoMoreThanTheOverlapCountAreLeftAndItsIntervalHasPassed()
     {

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using static HostRun;
 using static InProcess;
 
 /// <summary>
@@ -12,17 +13,12 @@ using static InProcess;
 /// </summary>
 public class ModesTests
 {
-    static ModesTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("modes-data-").FullName);
-
-    static GameControl StartLevel(string scene)
+    static GameControl Open(string scene)
     {
         // The bosses' ways are shuffled: the same each run.
-        OpenLevel(scene, () => UnityEngine.Random.InitState(1));
-        Frames(1);
-        Input.Touch(new Vector2(480, 320));
-        Frames(3);
+        GameControl control = StartLevel(scene, () => UnityEngine.Random.InitState(1));
         passes = ConstInstance.currentPassingCount;
-        return (GameControl)ConstInstance.gameControl;
+        return control;
     }
 
     static bool ResultShown(GameControl control) => control.gameResultHandler.resultPanel.gameObject.activeSelf;
@@ -31,16 +27,6 @@ public class ModesTests
 
     /// <summary>A win counts one more level passed (for the rating prompt); a loss does not.</summary>
     static bool Won() => ConstInstance.currentPassingCount == passes - 1;
-
-    // Through the host: the two touches close the mission tips and the help.
-    static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };
-
-    /// <summary>Aimed shots: a touch at each point in turn, fire, a pause; `rounds` times round.</summary>
-    static IEnumerable<string> Shots(int rounds, string pause, params (int X, int Y)[] points) =>
-        Enumerable.Repeat(points, rounds).SelectMany(p => p).SelectMany(p => new[] { "touch " + p.X + " " + p.Y, "tap ButtonFire", "wait " + pause });
-
-    /// <summary>The soldiers' heads at x -6, -2, 2, 6 (z 20).</summary>
-    static readonly (int, int)[] Heads = { (314, 366), (425, 366), (535, 366), (646, 366) };
 
     [Theory]
     [InlineData("Level_1_1", 90)]
@@ -62,7 +48,7 @@ public class ModesTests
     [InlineData("Level_2_2")]
     public void ATimedOrSnipeLevelIsLostByDying(string scene)
     {
-        GameControl control = StartLevel(scene);
+        GameControl control = Open(scene);
         Frames(10);
         control.applyDamage(1000);
         // The revive prompt runs out, then the result.
@@ -90,7 +76,7 @@ public class ModesTests
     [Fact]
     public void ABossLevelWarnsOfTheBossAndIsLostWhenItsTimeRunsOut()
     {
-        GameControl control = StartLevel("Level_1_4");
+        GameControl control = Open("Level_1_4");
         var colours = new HashSet<Color>();
         // The warning flashes for its first seconds, then stays white.
         for (int frame = 0; frame < 30 * 5; frame++)
@@ -144,7 +130,7 @@ public class ModesTests
     [Fact]
     public void TheVipShotDownByTheEnemiesLosesTheLevel()
     {
-        GameControl control = StartLevel("Level_2_0");
+        GameControl control = Open("Level_2_0");
         Frames(10);
         ModelHP vip = control.ai_VIP.GetComponent<ModelHP>();
         // The enemies' shots at the hostage they aim at.
@@ -167,7 +153,7 @@ public class ModesTests
     [Fact]
     public void AMoleSinksAndComesUpAtAnotherHole()
     {
-        GameControl control = StartLevel("Level_3_1");
+        GameControl control = Open("Level_3_1");
         GameObject mole = null;
         var holes = new HashSet<float>();
         for (int frame = 0; frame < 30 * 40; frame++)

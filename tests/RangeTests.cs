@@ -8,12 +8,6 @@ using static InProcess;
 /// </summary>
 public class RangeTests
 {
-    static RangeTests()
-    {
-        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("range-data-").FullName);
-    }
-
     [Fact]
     public void TheTrainingLevelRunsItsTargets()
     {
@@ -34,10 +28,8 @@ public class RangeTests
     public void ARangesTargetsHoldItsWavesAreNoKillsAndItClearsOnceItsLastWaveIsDown()
     {
         var log = new List<string>();
-        OpenLevel("Level_1_3", () => Debug.Output = log.Add);
-        Frames(1);
-        Input.Touch(new Vector2(480, 320));
-        Frames(30);
+        StartLevel("Level_1_3", () => Debug.Output = log.Add);
+        Frames(28);
         Assert.Contains("wave 1/3: 3 npc", log);
         Assert.DoesNotContain("wave 2/3: 3 npc", log);
         var control = (GameControl)ConstInstance.gameControl;

@@ -3,11 +3,6 @@ using UnityEngine;
 /// <summary>ConstInstance keeps the player's state, and it survives a restart (written, then read back).</summary>
 public class SaveDataTests
 {
-    static readonly string DataDir = Directory.CreateTempSubdirectory("save-data-").FullName;
-
-    // The store reads its folder once, so it is named before anything touches it.
-    static SaveDataTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-
     static void FirstStart()
     {
         PlayerPrefs.DeleteAll();
@@ -38,7 +33,7 @@ public class SaveDataTests
         ConstInstance.setStoreItemDataDamage(0, 0, 2);
         Restart();
 
-        Assert.True(File.Exists(Path.Combine(DataDir, "PlayerPrefs.txt")));
+        Assert.True(File.Exists(Path.Combine(PlayerPrefs.Folder, "PlayerPrefs.txt")));
         Assert.Equal(1000, ConstInstance.getPlayerCash());
         Assert.Equal(7, ConstInstance.getPlayerCoin());
         Assert.Equal(new[] { 1, 2, 2500 }, ConstInstance.SubLevelData[0][1][0]);
