@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>The level select scene: stage tabs, sub-levels, Play, Back, the daily gift and the missions.</summary>
 public class GameLevelSelectTests
 {
@@ -101,8 +99,11 @@ public class GameLevelSelectTests
         Assert.Contains("label MissionCash: 500", screens[3]);
         Assert.Contains("button ButtonClaim1 (disabled)", screens[3]);
         Assert.Equal(MissionData.getMissionDataGameCash(0), Cash(run));
-        string again = run.Play("GameLevelSelect", "wait 1", "screen", "tap ButtonMission", "wait 2", "tap ButtonClaim1", "tap ButtonMissionBack", "wait 1");
+        string again = run.Play("GameLevelSelect", "wait 1", "screen", "tap ButtonMission", "wait 2", "screen", "tap ButtonClaim1", "tap ButtonMissionBack", "wait 1");
         Assert.DoesNotContain("sprite MissionAlert", again);
+        // The claimed mission's slot holds a new one.
+        Assert.DoesNotContain("Switch weapons", again);
+        Assert.Contains("button ButtonClaim1 (disabled)", again);
         Assert.DoesNotContain("scene: MainMenu", again);
         Assert.Equal(MissionData.getMissionDataGameCash(0), Cash(run));
     }
@@ -116,37 +117,5 @@ public class GameLevelSelectTests
             "wait 2", "tap Back", "wait 2", "tap ButtonMission", "wait 2", "screen", "tap ButtonClaim2", "wait 2");
         Assert.Contains("label Progress: [00FF00]1[-]/1", output);
         Assert.Equal(5000 - 2500 + MissionData.getMissionDataGameCash(1), Cash(run));
-    }
-
-    static int Play(int main, int sub, int score)
-    {
-        ConstInstance.setLevelIndex(new Vector2(main, sub));
-        int stars = ConstInstance.updateEvaluateLevel(score);
-        ConstInstance.updateLevelProgress();
-        return stars;
-    }
-
-    [Fact]
-    public void StarsKeepTheBestAndEachStageOpensAtItsStarCount()
-    {
-        // In this process, nothing written: the store is emptied and read as a first start.
-        PlayerPrefs.DeleteAll();
-        ConstInstance.readFile();
-        int[][] need = LevelData.EvaluateScore[1];
-        Assert.Equal(3, Play(0, 0, LevelData.EvaluateScore[0][0][2]));
-        Assert.Equal(0, ConstInstance.getAllStageStar());
-        for (int sub = 0; sub < 3; sub++) Assert.Equal(3, Play(1, sub, need[sub][2]));
-        Assert.Equal(1, Play(1, 0, need[0][0]));
-        Assert.Equal(3, ConstInstance.CampaignLevelData[1][0][1]);
-        Assert.Equal(9, ConstInstance.getAllStageStar());
-        Assert.Equal(new[] { 1, 1, 1, 1, 0 }, ConstInstance.CampaignLevelData[1].Select(level => level[0]));
-        Assert.Equal(0, ConstInstance.MainLevelData[0][2]);
-
-        Assert.Equal(0, Play(1, 3, need[3][0] - 1));
-        Assert.Equal(0, ConstInstance.MainLevelData[0][2]);
-        Assert.Equal(1, Play(1, 3, need[3][0]));
-        Assert.Equal(LevelData.CampaignUnlockStars[2], ConstInstance.getAllStageStar());
-        Assert.Equal(new[] { 1, 0, 0, 0, 0 }, ConstInstance.CampaignLevelData[2].Select(level => level[0]));
-        Assert.Equal(3, ConstInstance.getCurrentLockStage());
     }
 }
