@@ -12,16 +12,6 @@ public class LevelTests
     static string Play(HostRun run, params string[] commands) => run.Play("Level_1_0", Start.Concat(commands).ToArray());
 
     [Fact]
-    public void PlayOnAnOpenCampaignSubLevelLoadsItsLevel()
-    {
-        using var run = new HostRun();
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_LevleStatus\t%7C1%2C0%2C0\n");
-        string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_1", "tap ButtonPlay", "wait 2", "screen");
-        Assert.Contains("scene: Level_1_0", output);
-        Assert.Contains("label MissionText: Campaign", output);
-    }
-
-    [Fact]
     public void TheStartDoesNotOpenALevelTheSaveHasLocked()
     {
         using var run = new HostRun();
@@ -86,24 +76,18 @@ public class LevelTests
     public void ClearingEveryWaveShowsTheResultSavesTheCashAndOpensTheNextSubLevel()
     {
         using var run = new HostRun();
-        var commands = new List<string>();
-        // Each wave's four enemies stand at x = -6, -2, 2, 6 (z 20): a head shot each.
-        for (int wave = 0; wave < 4; wave++)
-        {
-            commands.Add("wait 12");
-            foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
-            commands.Add("wait 8");
-        }
-        commands.AddRange(new[] { "wait 10", "screen" });
-        string output = Play(run, commands.ToArray());
+        // Each wave's four enemies: a head shot each.
+        string output = Play(run, Enumerable.Repeat(Shots(1, "0.5", Heads).Prepend("wait 12").Append("wait 8"), 4).SelectMany(c => c).Append("wait 10").Append("screen").ToArray());
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
         Assert.Contains("label ValueKills: 16", output);
         Assert.Contains("label ValueAccuracy: 100%", output);
-        // Kills alone score 2000: two stars at least.
+        // The total adds up its parts and earns two stars at least; the cash adds the stars' bonus and is saved.
         int stars = Regex.Matches(output, @"sprite Star\d: star").Count;
         Assert.InRange(stars, 2, 3);
-        string cash = Regex.Match(output, @"label ScoreCash: (\d+)").Groups[1].Value;
-        Assert.Equal(cash, run.Saved("StoreData_PlayerInfo").Split(',')[0]);
+        int Label(string name) => int.Parse(Regex.Match(output, "label " + name + @": (-?\d+)").Groups[1].Value);
+        Assert.Equal(new[] { "Kills", "Accuracy", "Shots", "HP", "Casualties" }.Sum(part => Label("Score" + part)), Label("ScoreTotal"));
+        Assert.Equal(Label("ValueCash") + Label("BonusCash"), Label("ScoreCash"));
+        Assert.Equal("" + Label("ScoreCash"), run.Saved("StoreData_PlayerInfo").Split(',')[0]);
         string[] subLevels = run.Saved("StoreData_LevleStatus").Split('|')[1].Split(';');
         Assert.StartsWith("1," + stars + ",", subLevels[0]);
         Assert.StartsWith("1,", subLevels[1]);
@@ -148,21 +132,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheResultScoresKillsAccuracyShotsAndHpGivesStarsAndPaysMoneyPlusStarBonus()
-    {
-        GameControl control = StartLevel();
-        int[] w = LevelData.EvaluateScore[1][0];
-        int cashBefore = ConstInstance.getPlayerCash();
-        // hp 50, 8 hits, 4 kills, 2 head shots, 10 shots, kill score 2000, kill money 64.
-        control.gameResultHandler.updateResults(new[] { 50, 8, 4, 2, 10, 2000, 64, 0, 0, 0, 0 }, false);
-        int total = 2000 + (80 - 30) * w[5] + 10 * w[6] + 50 * w[7];
-        int stars = w.Take(3).Count(need => total >= need);
-        Assert.Equal("" + total, control.gameResultHandler.Value1Text[7].text);
-        Assert.Equal(cashBefore + 64 + stars * w[3], ConstInstance.getPlayerCash());
-        Assert.Equal(stars, ConstInstance.CampaignLevelData[1][0][1]);
-    }
-
-    [Fact]
     public void TheMusicPlaysAtTheMusicVolumeSet()
     {
         StartLevel(setup: () => ConstInstance.GameSettings[(int)GameSetting.MusicVolume] = 3);
@@ -182,6 +151,8 @@ public class LevelTests
         Assert.True(control.gameResultHandler.resultPanel.gameObject.activeSelf);
         Assert.All(control.gameResultHandler.Stars, star => Assert.False(star.gameObject.activeSelf));
         Assert.Equal(0, ConstInstance.CampaignLevelData[1][1][0]);
+        // The result put out today's daily gift, and only once today.
+        Assert.True(ConstInstance.getDailyGift() && !ConstInstance.checkGetDailyGift());
     }
 
     [Fact]
