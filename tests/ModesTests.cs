@@ -5,11 +5,10 @@ using static InProcess;
 
 /// <summary>
 /// The modes with their own rule, each on its level scene: Survival (1-2) and Assault (3-1) won by
-/// living out their time, lost by dying; Boss (1-5, 2-5, 3-5) won by the boss's death, lost when its
-/// time runs out; Hostage (1-3) won by the hostages saved, lost by three shot; VIP (2-1) won at its
-/// exit, lost by its death; Snipe (2-3) won by clearing its waves, lost by dying. Wins and shots via
-/// the host; deaths in-process (soldiers stop after their attack rounds: no host player dies). And a
-/// mole (3-2) comes up again at another hole.
+/// living out their time; Boss (1-5, 2-5, 3-5) won by the boss's death, lost when its time runs out;
+/// Hostage (1-3) won by the hostages saved, lost by three shot; VIP (2-1) won at its exit, lost by its
+/// death; Snipe (2-3) won by clearing its waves (a death ends every mode as LevelTests' 1-1). Wins and
+/// shots via the host; the others in-process. And a mole (3-2) comes up again at another hole.
 /// </summary>
 public class ModesTests
 {
@@ -40,21 +39,6 @@ public class ModesTests
         Assert.Contains("killNpc", parts[0]);
         Assert.DoesNotContain("doGameOver", parts[0]);
         Assert.Contains("doGameOver: LEVEL_CLEAR", parts[1]);
-    }
-
-    [Theory]
-    [InlineData("Level_1_1")]
-    [InlineData("Level_3_0")]
-    [InlineData("Level_2_2")]
-    public void ATimedOrSnipeLevelIsLostByDying(string scene)
-    {
-        GameControl control = Open(scene);
-        Frames(10);
-        control.applyDamage(1000);
-        // The revive prompt runs out, then the result.
-        Frames(10);
-        Assert.True(ResultShown(control));
-        Assert.False(Won());
     }
 
     [Theory]
