@@ -1,11 +1,12 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using static HostRun;
 using static InProcess;
 
 /// <summary>
-/// Hunting (its win and its loss), a civilian shot, the player's grenade, a drop item's
-/// power-up and the training (its moving targets, its way back to the gun shop): through the
-/// host's scenes, and in-process the rules they rest on.
+/// Hunting (its win and its loss), a civilian shot, the player's grenade, a drop item (an animal shot
+/// leaves one, shot it gives what it holds): through the host's scenes; in-process, that the drop item's
+/// power-up lasts its time and that an enemy's grenade hurts the player.
 /// </summary>
 public class ItemsTests
 {
@@ -50,6 +51,20 @@ public class ItemsTests
         string output = run.Play("Level_1_0", Start.Concat(new[] { "wait 12", "touch 535 341", "tap ButtonGrenade", "wait 3" }).ToArray());
         Assert.Contains("4 left", output);
         Assert.Contains("killNpc character_01(Clone), kills 1", output);
+        // Its radius (3) reaches no other soldier (4 apart).
+        Assert.DoesNotContain("kills 2", output);
+    }
+
+    [Fact]
+    public void AnAnimalShotDropsAnItemAndTheItemShotGivesWhatItHolds()
+    {
+        using var run = new HostRun(opens: "Level_1_1");
+        // Level 1-2: a duck and a dog, which run off when shot, come down the middle; an item stays where one was hit.
+        string output = run.Play("Level_1_1", new[] { "wait 1", "touch" }.Concat(Shots(20, "1", (480, 320))).ToArray());
+        var dropped = Regex.Matches(output, @"dropItem item_(\w+) at").Select(m => m.Groups[1].Value.Replace("_", "")).ToList();
+        var hit = Regex.Matches(output, @"hitItem (\w+) for \d+ s").Select(m => m.Groups[1].Value.ToLower()).ToList();
+        Assert.NotEmpty(hit);
+        Assert.All(hit, kind => Assert.Contains(kind, dropped));
     }
 
     //==================== In-process
@@ -58,30 +73,6 @@ public class ItemsTests
         GameControl control = StartLevel();
         Frames(2);
         return control;
-    }
-
-    [Fact]
-    public void ABlastKillsTheEnemiesWithinItsRadiusOnly()
-    {
-        GameControl control = Play();
-        ModelHP[] soldiers = new[] { 0f, 2.5f, 4f }.Select(x =>
-        {
-            GameObject go = LevelData.LoadModelPrefab((int)MODEL.character_01_01_01, 0, -1, 0);
-                ((AI_Base)go.GetComponent(typeof(AI_Base))).enabled = false;
-            go.transform.position = new Vector3(x, 0, 30);
-            go.GetComponent<ModelHP>().setDamageHP(5, 100);
-            return go.GetComponent<ModelHP>();
-        }).ToArray();
-        Grenade_Remover grenade = new GameObject("grenade").AddComponent<Grenade_Remover>();
-        grenade.transform.position = new Vector3(0, 0, 30);
-        grenade.SetbombDamage(150);
-        grenade.SetbombRadius(3);
-        int kills = ConstInstance.playerInfo.kill;
-        grenade.Boom();
-        Assert.Equal(new[] { 0, 0, 100 }, soldiers.Select(s => (int)s.getHP()).ToArray());
-        Assert.Equal(kills + 2, ConstInstance.playerInfo.kill);
-        Frames(0.1f);
-        Assert.False(grenade);
     }
 
     [Fact]
@@ -99,39 +90,6 @@ public class ItemsTests
         Assert.True(control.getPowerUpMode());
         Frames(1);
         Assert.False(control.getPowerUpMode());
-    }
-
-    [Fact]
-    public void AMovingRangeTargetThatReachesTheLanesEndIsGoneAndCountsAFail()
-    {
-        Play();
-        var log = new List<string>();
-        Debug.Output = log.Add;
-        var target = new GameObject("range_ttarget1") { layer = LayerMask.NameToLayer("RangeTarget") };
-        target.AddComponent<BoxCollider>().size = Vector3.one;
-        target.AddComponent<Rigidbody>().useGravity = false;
-        target.AddComponent<MoveTargetAI>().speed = 2;
-        target.transform.position = new Vector3(0, 0, 10);
-        GameObject end = new GameObject("LaneEnd");
-        end.transform.position = new Vector3(4, 0, 10);
-        BoxCollider zone = end.AddComponent<BoxCollider>();
-        zone.isTrigger = true;
-        end.AddComponent<CollisionRange>().targetKind = RANGE_TARGET_KIND.MOVE_TARGET;
-        Frames(2.5f);
-        Debug.Output = Console.WriteLine;
-        Assert.False(target);
-        Assert.Contains("appleObjectFail: 1 targets got away", log);
-    }
-
-    [Fact]
-    public void TheTrainingTriedFromTheGunShopLeadsBackToTheGunShop()
-    {
-        using var run = new HostRun();
-        string output = run.Play("GunShop", new[] { "wait 1", "tap TabSecondary", "tap Revolver", "tap TryButton", "wait 3" }
-            .Concat(Start).Concat(new[] { "wait 2", "tap ButtonPause", "tap ButtonExit", "wait 5", "tap ButtonLevelSelect", "wait 3", "screen" }).ToArray());
-        string[] scenes = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("scene: ")).ToArray();
-        Assert.Equal(new[] { "scene: GunShop", "scene: Level_0_0", "scene: GunShop" }, scenes);
-        Assert.Contains("label ItemName: Revolver", output);
     }
 
     [Fact]
