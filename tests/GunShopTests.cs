@@ -4,13 +4,6 @@ using static InProcess;
 /// <summary>The gun shop: tabs, buy, equip, ammo, upgrades, Try and Back.</summary>
 public class GunShopTests
 {
-    static void Open(string scene)
-    {
-        (EngineLoop.SceneBuilder, EngineLoop.LevelNames) = (Scenes.Build, Scenes.Names);
-        EngineLoop.Start(scene);
-        Frames(1);
-    }
-
     static void Tap(string name) { UICamera.Tap(GameObject.Find(name)); Frames(1f / 30); }
 
     // A save: cash, 100 coins, the equipped index of each tab, store rows ("|" a tab, ";" a row).
@@ -40,20 +33,11 @@ public class GunShopTests
     }
 
     [Fact]
-    public void BuyingWithCashChargesOwnsEquipsAndSaves()
-    {
-        using var run = Saved(5000);
-        Assert.Contains("label Cash: 2500", run.Play("GunShop", "wait 1", "tap TabSecondary", "tap Revolver", "tap BuyButton", "wait 3", "screen"));
-        Assert.Equal("2500", Info(run)[0]);
-        Assert.Equal("1", Info(run)[3]);
-        Assert.Equal("2", Row(run, 1, 1)[1]);
-    }
-
-    [Fact]
-    public void BuyingIntoAnEmptySlotEquipsTheItem()
+    public void BuyingIntoAnEmptySlotChargesEquipsAndSaves()
     {
         using var run = Saved(5000, "15,0,-1,0", "||0,0");
         run.Play("GunShop", "wait 1", "tap TabEquipment", "tap Flashbang", "tap BuyButton", "wait 3");
+        Assert.Equal("3500", Info(run)[0]);
         Assert.Equal("1", Info(run)[4]);
         Assert.Equal("2", Row(run, 2, 1)[1]);
     }
@@ -90,19 +74,22 @@ public class GunShopTests
     }
 
     [Fact]
-    public void EachUpgradeAndModuleIsPaidShownAndKept()
+    public void EachUpgradeAndModuleIsPaidShownAndKeptAndDamageStopsAtItsTop()
     {
         using var run = Saved(50000);
-        string output = run.Play("GunShop", "wait 1", "tap TryButton", "tap UpgradeButton", "tap Button5", "tap UpgradeButton",
-            "tap Button2", "tap UpgradeButton", "tap Button4", "tap UpgradeButton", "tap Button3", "tap UpgradeButton",
-            "tap Button6", "tap UpgradeButton", "tap Button7", "tap UpgradeButton", "screen", "tap Back");
-        Assert.Equal("46400", Info(run)[0]);
+        string output = run.Play("GunShop", "wait 1", "tap TryButton", "tap UpgradeButton", "tap UpgradeButton", "tap UpgradeButton", "screen",
+            "tap UpgradeButton", "tap Button5", "tap UpgradeButton", "tap Button2", "tap UpgradeButton", "tap Button4", "tap UpgradeButton",
+            "tap Button3", "tap UpgradeButton", "tap Button6", "tap UpgradeButton", "tap Button7", "tap UpgradeButton", "tap Back");
+        Assert.Contains("label MaxLevel: MAX\n  button UpgradeButton (disabled)", output);
+        Assert.Contains("tap ignored: UpgradeButton", output);
+        Assert.Equal("44400", Info(run)[0]);
         // damage, magazine, muffler, reload, fire rate, scope, grenade
-        Assert.Equal(new[] { "1", "2", "2", "1", "1", "2", "2" }, Row(run, 0, 15).Skip(3));
+        Assert.Equal(new[] { "3", "2", "2", "1", "1", "2", "2" }, Row(run, 0, 15).Skip(3));
 
         string restart = run.Play("GunShop", "wait 1", "tap TryButton", "screen");
-        Assert.Equal(7, restart.Split("sprite upgrade_star: upgrade_star_1").Length - 1);
-        Assert.Contains("label Value: 120[00EF5A] +20[-]", restart);
+        Assert.Equal(6, restart.Split("sprite upgrade_star: upgrade_star_1").Length - 1);
+        Assert.Contains("sprite upgrade_star: upgrade_star_3", restart);
+        Assert.Contains("label Value: 160", restart);
     }
 
     [Fact]
@@ -111,17 +98,6 @@ public class GunShopTests
         using var run = Saved(5000);
         run.Play("GunShop", "wait 1", "tap TryButton", "tap UpgradeButton");
         Assert.Equal("4600", Info(run)[0]);
-    }
-
-    [Fact]
-    public void DamageCostsMoreEachLevelAndStopsAtItsTop()
-    {
-        using var run = Saved(5000);
-        string output = run.Play("GunShop", "wait 1", "tap TryButton", "tap UpgradeButton", "tap UpgradeButton", "tap UpgradeButton",
-            "screen", "tap UpgradeButton", "tap Back");
-        Assert.Equal("2600", Info(run)[0]);
-        Assert.Contains("label MaxLevel: MAX", output);
-        Assert.Contains("button UpgradeButton (disabled)", output);
     }
 
     [Fact]
@@ -137,11 +113,16 @@ public class GunShopTests
     }
 
     [Fact]
-    public void TryOnAnUnboughtGunLoadsTheTrainingLevel()
+    public void TryPlaysTheTriedGunInTheTrainingLevelAndLeadsBackToTheShopOnIt()
     {
         using var run = new HostRun();
-        string output = run.Play("GunShop", "wait 1", "tap Carbine", "tap TryButton", "wait 3");
-        Assert.Contains("scene: " + LevelResourceLoader.getLevelName(0, 0), output);
+        string output = run.Play("GunShop", new[] { "wait 1", "tap Carbine", "tap TryButton", "wait 3" }
+            .Concat(HostRun.Start).Concat(new[] { "wait 2", "tap ButtonPause", "tap ButtonExit", "wait 5", "tap ButtonLevelSelect", "wait 3", "screen" }).ToArray());
+        string[] scenes = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("scene: ")).ToArray();
+        Assert.Equal(new[] { "scene: GunShop", "scene: Level_0_0", "scene: GunShop" }, scenes);
+        // The Carbine (row 0) in hand, not the equipped Service Rifle (row 15).
+        Assert.Contains("equip_idx[0]: 0 ,", output);
+        Assert.Contains("label ItemName: Carbine", output);
     }
 
     [Fact]
@@ -154,26 +135,14 @@ public class GunShopTests
     }
 
     [Fact]
-    public void TryPlaysTheTriedGunInTheTrainingLevelAndReopensOnIt()
-    {
-        ConstInstance.setLevelIndex(new Vector2(2, 3));
-        Open("GunShop");
-        Tap("Carbine"); Tap("TryButton");
-        Frames(2);
-        Assert.Equal(LevelResourceLoader.getLevelName(0, 0), Application.loadedLevelName);
-        Assert.Equal(0, ConstInstance.getEquipmentIndex(0));
-        Assert.Equal(ConstInstance.playerInfo.EquipmentIndex[1], ConstInstance.getEquipmentIndex(1));
-        Open("GunShop");
-        Assert.Equal("Carbine", GameObject.Find("ItemName").GetComponent<UILabel>().text);
-    }
-
-    [Fact]
     public void FromAGameTheShopOpensTheUpgradePageAndGoesBackToTheLevel()
     {
         ConstInstance.setLevelIndex(new Vector2(1, 2));
         ConstInstance.openStorefromGame = ConstInstance.openUpgradingPage = true;
         ConstInstance.GunShopUpgradeTabIndex = 1;
-        Open("GunShop");
+        (EngineLoop.SceneBuilder, EngineLoop.LevelNames) = (Scenes.Build, Scenes.Names);
+        EngineLoop.Start("GunShop");
+        Frames(1);
         Assert.Equal("Service Pistol", GameObject.Find("WeaponName").GetComponent<UILabel>().text);
         Tap("Back"); Tap("Back");
         Frames(2);
