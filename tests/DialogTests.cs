@@ -123,15 +123,10 @@ public class DialogTests
         // Play is off; the tile of 1-1 starts it. Drag, fire, then the wave's four head shots.
         var commands = new List<string> { "wait 1", "tap ButtonPlay", "tap Level_2", "tap SubLevel_1", "wait 4", "touch", "wait 2", "touch", "wait 3",
             "screen", "drag TeachDragArea", "wait 1", "screen", "tap TeachButton1", "wait 10" };
-        foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
+        commands.AddRange(HostRun.Shots(1, "0.5", HostRun.Heads));
         commands.AddRange(new[] { "wait 14", "screen", "tap TeachButton1", "wait 10", "screen", "tap TeachButton1", "wait 2", "screen" });
         // The other three waves; the result hides Next, Retry and Shop while teaching.
-        for (int wave = 0; wave < 3; wave++)
-        {
-            commands.Add("wait 12");
-            foreach (int x in new[] { 314, 425, 535, 646 }) commands.AddRange(new[] { "touch " + x + " 366", "tap ButtonFire", "wait 0.5" });
-            commands.Add("wait 8");
-        }
+        for (int wave = 0; wave < 3; wave++) commands.AddRange(HostRun.Shots(1, "0.5", HostRun.Heads).Prepend("wait 12").Append("wait 8"));
         commands.AddRange(new[] { "wait 10", "screen" });
         string output = run.Play("GameLevelSelect", commands.ToArray());
         Assert.Contains("LoadLevel() main = 1,sub = 0", output);
@@ -179,44 +174,20 @@ public class DialogTests
     }
 
     [Fact]
-    public void TheLastTutorialLevelsTrialCancelledGivesTheEarlierGearBackAndEndsTheTutorial()
+    public void TheLastTutorialLevelsTrialUnpaidThenCancelledGivesTheEarlierGearBackAndEndsTheTutorial()
     {
         using var run = new HostRun(tutorialDone: false);
         File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t2%2C0%2C0%2C0\n");
         string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_3", "wait 3", "touch", "wait 3", "tap TeachButton1", "wait 45",
-            "tap ButtonTrialCancel", "wait 1", "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap ButtonPlay", "wait 2");
+            "tap ButtonTrialBuy", "wait 1", "tap ButtonTrialCancel", "wait 1", "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap ButtonPlay", "wait 2");
+        // Too few coins: the buy goes to billing, unpaid, and the offer stays for Cancel.
+        Assert.Contains("onTrialKitButtonOK, isPurchaseSucceeded: False", output);
         // Pack 2 lent; the skill step, then the civilians' hint as they come.
         Assert.Contains("equip_idx[0]: 6 ,[1]:13", output);
         Assert.Matches("OnTeachClick teachState: 2, teachStep: 0(.|\n)*showGameTeach: False, teachState: 2, teachStep: 1", output);
         Assert.Equal(new[] { "15", "0", "0", "0" }, run.Saved("StoreData_PlayerInfo").Split(',').Skip(2).Take(4));
         // Play is on again.
         Assert.Contains("LevelTabHandler OnClickPlay", output);
-    }
-
-    static void OfferTrial(int coins)
-    {
-        GameResultHandler result = Play(coins).gameResultHandler;
-        ConstInstance.teachingSubLevel = 1;
-        ConstInstance.hasTrialPacks = 0;
-        ConstInstance.hasEquipTrial = 0;
-        ConstInstance.lendTrialPack();
-        result.setPopPause(true);
-        result.gameTrialHandler.setDisplayData(result.gameObject, OptionMode.GamePage);
-        result.gameTrialHandler.showPage(true);
-    }
-
-    [Fact]
-    public void AnUnpaidTrialPackStaysOfferedAndCancelGivesTheEarlierGearBack()
-    {
-        OfferTrial(100);
-        Assert.Equal((int)ItemStatus.Own, ConstInstance.StoreItemData[0][15][1]);
-        Tap("ButtonTrialBuy");
-        Assert.True(Shown("TrialPanel") && ConstInstance.getPlayerCoin() == 100);
-        Tap("ButtonTrialCancel");
-        Assert.Equal(0, ConstInstance.hasTrialPacks);
-        Assert.Equal(GameTrialHandler.TrialPacks[0], ConstInstance.playerInfo.EquipmentIndex.Take(4));
-        Assert.Equal((int)ItemStatus.Buy, ConstInstance.StoreItemData[3][20][1]);
-        Assert.Equal((int)ItemStatus.Equip, ConstInstance.StoreItemData[0][15][1]);
     }
 
     // Wins the level by the debug kill, then the result's stars and pop-up wait pass.
