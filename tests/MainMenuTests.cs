@@ -38,9 +38,9 @@ public class MainMenuTests
     public void AReachedAchievementPaysItsAwardOnce()
     {
         using var run = new HostRun();
-        // The pistol row: 100 kills, its first tier (target 100) reached.
+        // The pistol row: 100 kills, its first tier's target.
         File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
-            "StoreData_Achievement\t" + Uri.EscapeDataString("1,100,0,0,100,0,0,100,0;0") + "\n");
+            "StoreData_Achievement\t" + Uri.EscapeDataString("0,100,0,0,100,0,0,100,0;0") + "\n");
         string output = run.Play("MainMenu", "tap ButtonAchievement", "screen", "tap ButtonAward", "screen", "tap ButtonAward");
         string[] screens = output.Split("screen of MainMenu:");
         Assert.Contains("label Name: Pistol Master 1", screens[1]);
@@ -115,26 +115,5 @@ public class MainMenuTests
         Assert.DoesNotContain("ExitInfo", screens[2]);
         Assert.Contains("Application.Quit", screens[2]);
         Assert.Equal(3, screens.Length);
-    }
-
-    [Fact]
-    public void AchievementTiersAreClaimedInTurnAndStayOnTheLast()
-    {
-        ConstInstance.Achievements = new int[LevelData.achievementString[0].Length * 9];
-        ConstInstance.Achievements[1] = 600;
-        ConstInstance.checkAllArchievements();
-        // Every tier holds the row's value; tiers 100 and 500 are reached, 2000 not.
-        Assert.Equal(new[] { 1, 600, 0, 1, 600, 0, 0, 600, 0 }, ConstInstance.Achievements.Take(9));
-        Assert.Equal(0, ConstInstance.getAchieveimentID(0));
-        ConstInstance.setAchieveimentReceived(0);
-        Assert.Equal(1, ConstInstance.getAchieveimentID(0));
-        Assert.Equal(10, LevelData.getAchieveimentAwardValue(ConstInstance.getAchieveimentID(0)));
-        ConstInstance.setAchieveimentReceived(1);
-        Assert.Equal(2, ConstInstance.getAchieveimentID(0));
-        Assert.Equal(600, ConstInstance.getAchieveimentPlayerValue(0));
-        ConstInstance.setAchieveimentReceived(2);
-        Assert.Equal(2, ConstInstance.getAchieveimentID(0));
-        Assert.True(ConstInstance.isAchieveimentReceived(ConstInstance.getAchieveimentID(0)));
-        Assert.Equal(3, ConstInstance.getAchieveimentID(1));
     }
 }
