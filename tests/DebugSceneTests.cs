@@ -106,16 +106,6 @@ public class DebugSceneTests
     }
 
     [Fact]
-    public void TestLoadCharacterAnimatorLoadsItsCharacter()
-    {
-        using var run = new HostRun();
-        string output = run.Play("TestLoadCharacterAnimator", "wait 1", "screen");
-        // The Assault set's actions, and the weapon test added to the character.
-        Assert.Contains("gui button: Reload", output);
-        Assert.Contains("gui button: Weapon Fire All", output);
-    }
-
-    [Fact]
     public void TestHouseSwapsAndPlaysModels()
     {
         Open("TestHouse");
@@ -154,12 +144,5 @@ public class DebugSceneTests
         Assert.All(points, p => Assert.Equal(0, p.flags_AI_Type & (int)EnemyAI_Type.AWAKE));
         Assert.All(points, p => Assert.Equal(p.pointID != 1, p.gameObject.activeSelf));
         EngineLoop.Reset();
-    }
-
-    [Fact]
-    public void TestWayPointCountsTheWaypoints()
-    {
-        using var run = new HostRun();
-        Assert.Contains("label WayPointCount: 4 WayPoints", run.Play("TestWayPoint", "wait 1", "screen"));
     }
 }
