@@ -332,6 +332,9 @@ public partial class GameControl : GameControlBase
 		{
 			hp.setDamageHP(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK), npcData(slot, LEVEL_DATA_COL.NPC_HP));
 			hp.setEnemyDamage(npcData(slot, LEVEL_DATA_COL.NPC_ATTACK));
+			// Its corpse: a copy of the one prepared at slot + 100, posed and shown by ModelHP.dead.
+			Array corpses = NpcModelBase[slot + 100] as Array;
+			if (corpses != null && corpses.length > 0) hp.deadObject = Instantiate(corpses[0] as GameObject) as GameObject;
 			// The boss of a boss level: its HP is the mode's goal.
 			if (ConstInstance.gameMode == GameMode.Boss && profile[(int)PROFILE_COL.UNIT_TYPE] == (int)TPYE.BOSS)
 			{

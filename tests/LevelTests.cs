@@ -135,6 +135,7 @@ public class LevelTests
         GameControl control = StartLevel();
         Frames(10);
         Assert.Equal(4, control.getCurrentNpcCount());
+        ModelHP killed = control.NpcObject[0].GetComponent<ModelHP>();
         // The debug kill: a body-kind hit, so no head shot.
         control.testEnemyDead();
         PlayerInfo info = ConstInstance.playerInfo;
@@ -144,6 +145,10 @@ public class LevelTests
         Assert.Equal(60, info.killScore);
         Assert.Equal(12, info.killMoney);
         Assert.Equal(3, control.getCurrentNpcCount());
+        // Its corpse lies in its place; the model is gone and stops no more bullets.
+        Frames(0.1f);
+        Assert.True(killed.deadObject.activeInHierarchy);
+        Assert.False(killed);
     }
 
     [Fact]
