@@ -420,7 +420,7 @@ public partial class LevelData
 		float wait = 2f - 0.25f * tier;
 		float count = 2 + tier / 2;
 		float loops = 2 + tier / 2;
-		float hostage = 0.2f + 0.1f * tier;
+		float hostage = 20f + 10f * tier;
 		UnityScript.Lang.Array shot = attack(ACT_ATTACK, 0.3f + 0.1f * tier);
 		return new object[] {
 			mode(new float[] { 2f, wait, period, count, loops, hostage }, shot),
