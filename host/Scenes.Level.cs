@@ -210,7 +210,8 @@ public static partial class Scenes
 
     /// <summary>
     /// Four entry points in front of the player, each with the point the enemy moves to, for the
-    /// level's short and middle range soldiers rising from cover; the attack areas cover them.
+    /// level's short and middle range soldiers rising from cover; the attack areas cover them and the
+    /// snipers' and grenadiers' cover further back (z 28-29).
     /// </summary>
     static void Waypoints()
     {
@@ -226,8 +227,8 @@ public static partial class Scenes
             area.isLeft = left;
             BoxCollider box = area.gameObject.AddComponent<BoxCollider>();
             box.isTrigger = true;
-            box.size = new Vector3(10, 6, 6);
-            area.transform.position = new Vector3(left ? -4 : 4, 1, 20);
+            box.size = new Vector3(10, 6, 14);
+            area.transform.position = new Vector3(left ? -4 : 4, 1, 24);
         }
     }
 }

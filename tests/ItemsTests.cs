@@ -86,12 +86,12 @@ public class ItemsTests
         {
             GameObject go = LevelData.LoadModelPrefab((int)MODEL.character_01_01_01, 0, -1, 0);
                 ((AI_Base)go.GetComponent(typeof(AI_Base))).enabled = false;
-            go.transform.position = new Vector3(x, 0, 30);
+            go.transform.position = new Vector3(x, 0, 40);
             go.GetComponent<ModelHP>().setDamageHP(5, 100);
             return go.GetComponent<ModelHP>();
         }).ToArray();
         Grenade_Remover grenade = new GameObject("grenade").AddComponent<Grenade_Remover>();
-        grenade.transform.position = new Vector3(0, 0, 30);
+        grenade.transform.position = new Vector3(0, 0, 40);
         grenade.SetbombDamage(150);
         grenade.SetbombRadius(3);
         int kills = ConstInstance.playerInfo.kill;

@@ -42,14 +42,23 @@ public class ModesTests
     /// <summary>The soldiers' heads at x -6, -2, 2, 6 (z 20).</summary>
     static readonly (int, int)[] Heads = { (314, 366), (425, 366), (535, 366), (646, 366) };
 
+    /// <summary>The heads of the snipers and grenadiers in their cover at x -3 and 3 (z 28).</summary>
+    static readonly (int, int)[] Far = { (421, 352), (539, 352) };
+
+    /// <summary>A bought heavy machine gun (row 9), its damage fully upgraded, 500 bullets.</summary>
+    static void HeavyMachineGun(HostRun run) =>
+        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
+            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
+
     [Theory]
     [InlineData("Level_1_1", 90)]
     [InlineData("Level_3_0", 120)]
     public void ATimedModeIsWonByLivingOutItsTime(string scene, int seconds)
     {
         using var run = new HostRun();
-        // The player shoots at the soldiers (a round of four shots is 2 s) until 10 s are left.
-        string[] parts = run.Play(scene, Start.Concat(Shots((seconds - 10) / 2, "0.4", Heads)).Append("screen").Append("wait 20").ToArray())
+        HeavyMachineGun(run);
+        // The player shoots at the soldiers and the far cover (a round of six shots is 2 s) until 10 s are left.
+        string[] parts = run.Play(scene, Start.Concat(Shots((seconds - 10) / 2, "0.23", Heads.Concat(Far).ToArray())).Append("screen").Append("wait 20").ToArray())
             .Split("screen of");
         Assert.Contains("killNpc", parts[0]);
         Assert.DoesNotContain("doGameOver", parts[0]);
@@ -78,9 +87,7 @@ public class ModesTests
     public void EachBossShotThroughItsWeaponStepsToItsDeathWins(string scene, string boss)
     {
         using var run = new HostRun();
-        // A bought heavy machine gun (row 9), its damage fully upgraded, 500 bullets.
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
-            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
+        HeavyMachineGun(run);
         // The boss stands at x -5, -2, 2 or 5 (z 18 to 22): a shot at each.
         string output = run.Play(scene, Start.Append("wait 4").Concat(Shots(50, "0.1", (342, 334), (425, 334), (535, 334), (618, 334))).ToArray());
         Assert.Contains(boss + "(Clone)do_SwitchAIMode() outWeapon", output);
@@ -158,8 +165,10 @@ public class ModesTests
     public void ASnipeLevelIsWonByClearingEveryWave()
     {
         using var run = new HostRun();
-        // The snipers' heads in their cover at x -3 and 3 (z 28), a shot each second.
-        string output = run.Play("Level_2_2", Start.Concat(Shots(40, "1", (421, 352), (539, 352))).ToArray());
+        // The snipers' heads in their cover, a shot each second.
+        string output = run.Play("Level_2_2", Start.Concat(Shots(40, "1", Far)).ToArray());
+        // From their cover, inside the attack areas, the snipers fire back.
+        Assert.Contains("character_04(Clone)-> start Attack", output);
         Assert.Contains("wave 4/4", output);
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
