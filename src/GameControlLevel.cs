@@ -410,6 +410,7 @@ public partial class GameControl : GameControlBase
 		{
 			currentHostageCount--;
 			hostageSaveCount++;
+			updateGUI();
 		}
 		else currentNpcCount--;
 		if (ConstInstance.gameMode == GameMode.Hunting)

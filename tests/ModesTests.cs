@@ -121,8 +121,9 @@ public class ModesTests
     public void HostagesWhoRunTheirWayAreSavedAndWinTheLevel()
     {
         using var run = new HostRun();
-        // The player holds fire as they run across.
-        string output = run.Play("Level_1_2", Start.Append("wait 40").ToArray());
+        // The player holds fire as they run across; the HUD counts each saved.
+        string output = run.Play("Level_1_2", Start.Concat(new[] { "wait 10", "screen", "wait 30" }).ToArray());
+        Assert.Contains("label ModeText0: 4/5", output);
         Assert.DoesNotContain("killNpc", output);
         Assert.Contains("doGameOver: LEVEL_CLEAR", output);
     }
