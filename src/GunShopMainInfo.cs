@@ -553,6 +553,9 @@ public class GunShopMainInfo : MonoBehaviour {
 			ConstInstance.GunShopTryTabIndex = gunShopItemHandler.getTabIndex();
 			int[] currentIndex = gunShopItemHandler.getCurrentItemIndex();
 			ConstInstance.GunShopTryItemIndex[0] = currentIndex[0]; ConstInstance.GunShopTryItemIndex[1] = currentIndex[1];
+			// The tried gun comes with the ammo a bought one has.
+			if (tabIndex < 2)
+				ConstInstance.StoreItemData[tabIndex][itemIndex][2] = int.Parse(LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ITEM_SUBITEM_BONUS]);
 
 			ConstInstance.openTrainingfromStore = true;
 			ConstInstance.setLevelIndex(Vector2.zero);

@@ -158,9 +158,9 @@ public class PlayerInfo {
 			if(Debug.isDebugBuild) Debug.Log ("PlayerInfo getEquipmentInfo() EquipmentIndex[i]=" + EquipmentIndex[i]);
 			if(EquipmentIndex[i] != -1) {
 				// Column 2 of the store data holds the stored ammo for the equipped item.
-				bulletCurrentTotal[i] = ConstInstance.StoreItemData[i][EquipmentIndex[i]][2];
+				bulletCurrentTotal[i] = ConstInstance.StoreItemData[i][ConstInstance.getEquipmentIndex(i)][2];
 				if(bulletCurrentTotal[i] != 0) {
-					int magazineCount = LevelData.getWeaponDataMagazineCount(i, ConstInstance.getLevelDataEquipmentID(i), ConstInstance.getStoreItemDataMagazineCount(i, EquipmentIndex[i]));
+					int magazineCount = LevelData.getWeaponDataMagazineCount(i, ConstInstance.getLevelDataEquipmentID(i), ConstInstance.getStoreItemDataMagazineCount(i, ConstInstance.getEquipmentIndex(i)));
 					// The magazine is loaded from reserve: magazine 30 with reserve 100 gives
 					// 30/70, with reserve 10 gives 10/0. Pistols then get a reserve of 999.
 					int count = Mathf.Min(magazineCount - bulletCurrentCount[i], bulletCurrentTotal[i]);
@@ -182,9 +182,9 @@ public class PlayerInfo {
 				if(!LevelData.isPistolWeapon(i, ConstInstance.getLevelDataEquipmentID(i))) {
 					// Ammo held, capped at the item limit, is written back to the store data
 					// before updateFreeAmmo runs. Pistols are skipped.
-					ConstInstance.StoreItemData[i][EquipmentIndex[i]][2] = Mathf.Min(UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT]), bulletCurrentTotal[i] + bulletCurrentCount[i]);
-					ConstInstance.updateFreeAmmo(i,  EquipmentIndex[i]);
-					if(ConstInstance.StoreItemData[i][EquipmentIndex[i]][2] < UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT]))
+					ConstInstance.StoreItemData[i][ConstInstance.getEquipmentIndex(i)][2] = Mathf.Min(UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT]), bulletCurrentTotal[i] + bulletCurrentCount[i]);
+					ConstInstance.updateFreeAmmo(i,  ConstInstance.getEquipmentIndex(i));
+					if(ConstInstance.StoreItemData[i][ConstInstance.getEquipmentIndex(i)][2] < UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT]))
 						needSupply = true;
 				}
 		return needSupply;

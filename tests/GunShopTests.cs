@@ -158,13 +158,19 @@ public class GunShopTests
     {
         ConstInstance.setLevelIndex(new Vector2(2, 3));
         Open("GunShop");
-        Tap("Carbine"); Tap("TryButton");
+        PlayerInfo info = ConstInstance.playerInfo;
+        int owned = ConstInstance.StoreItemData[0][info.EquipmentIndex[0]][2];
+        Tap("Bolt Sniper"); Tap("TryButton");
         Frames(60);
         Assert.Equal(LevelResourceLoader.getLevelName(0, 0), Application.loadedLevelName);
-        Assert.Equal(0, ConstInstance.getEquipmentIndex(0));
-        Assert.Equal(ConstInstance.playerInfo.EquipmentIndex[1], ConstInstance.getEquipmentIndex(1));
+        Assert.Equal(3, ConstInstance.getEquipmentIndex(0));
+        Assert.Equal(info.EquipmentIndex[1], ConstInstance.getEquipmentIndex(1));
+        // The tried gun plays with its own ammo; the result's write-back leaves the owned gun's as it was.
+        Assert.Equal(int.Parse(LevelData.ItemFullData[0][ConstInstance.getLevelDataEquipmentID(0)][LevelData.ITEM_SUBITEM_BONUS]), info.bulletCurrentCount[0] + info.bulletCurrentTotal[0]);
+        ConstInstance.updateEquipmentInfo();
+        Assert.Equal(owned, ConstInstance.StoreItemData[0][info.EquipmentIndex[0]][2]);
         Open("GunShop");
-        Assert.Equal("Carbine", GameObject.Find("ItemName").GetComponent<UILabel>().text);
+        Assert.Equal("Bolt Sniper", GameObject.Find("ItemName").GetComponent<UILabel>().text);
     }
 
     [Fact]
