@@ -259,7 +259,7 @@ public class ConstInstance : MonoBehaviour
 				if (idx == equipment[tab])
 				{
 					data[tab][idx][STORE_STATUS] = (int)ItemStatus.Equip;
-					if (tab < 2) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
+					if (tab < 3) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
 				}
 			}
 		}

@@ -667,8 +667,8 @@ public partial class LevelData
 		new float[] { ANI_MACHINE, (int)GunShopLayout.NORMAL_WEAPON, 0, 0, 0, 1, 0, 3.5f, 0.08f, 500, 500, 100, 200 },
 		new float[] { ANI_MGL, (int)GunShopLayout.M32, 0, 1, 0, 1, 0, 3f, 0.8f, 600, 36, 6, 12 },
 		new float[] { ANI_M134, (int)GunShopLayout.NORMAL_WEAPON, 0, 0, 0, 1, 0, 4f, 0.05f, 800, 800, 200, 400 },
-		new float[] { ANI_GRENADE, (int)GunShopLayout.GRENADE, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 0 },
-		new float[] { ANI_GRENADE, (int)GunShopLayout.FLASHBANG, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 0 },
+		new float[] { ANI_GRENADE, (int)GunShopLayout.GRENADE, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 3 },
+		new float[] { ANI_GRENADE, (int)GunShopLayout.FLASHBANG, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 3 },
 	};
 
 	static string cell(float value)

@@ -140,6 +140,8 @@ public class DialogTests
         Assert.Contains("label Ammo: 25/60", screens[3]);
         Assert.Contains("label Ammo: 30/55", screens[4]);
         Assert.Matches("OnTeachDrag teachState: 0, teachStep: 0(.|\n)*OnTeachClick teachState: 0, teachStep: 1(.|\n)*teachStep: 2(.|\n)*teachStep: 3", output);
+        // The grenade step throws one of the default grenades.
+        Assert.Matches("OnTeachClick teachState: 0, teachStep: 3\ngrenade thrown at .*, 2 left", output);
     }
 
     // Teaching level 1-2 (its tile) lends pack 1 to a player who has coins; the level runs out its 90 s.
