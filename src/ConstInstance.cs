@@ -123,6 +123,8 @@ public class ConstInstance : MonoBehaviour
 	public static int hasEquipTrial;
 	/// <summary>The trial pack bought (0 = none, the default equipment).</summary>
 	public static int hasTrialPacks;
+	// The lent pack's items that were already the player's: neither lent nor taken back.
+	static bool[] trialOwned = new bool[4];
 
 	// Day number of the last daily gift counted, the gift waiting to be taken, the new-gun flags and
 	// the leaderboard totals.
@@ -563,16 +565,18 @@ public class ConstInstance : MonoBehaviour
 
 	/// <summary>
 	/// Lends the pack of teaching levels 1 and 2 (GameTrialHandler.TrialPacks[teachingSubLevel]): its items
-	/// are equipped, the owned pack's items kept, until the trial offer after the level.
+	/// not yet the player's are equipped, the items they replace kept, until the trial offer after the level.
 	/// </summary>
 	public static void lendTrialPack()
 	{
 		if (teachingSubLevel == 0 || hasEquipTrial == 1) return;
-		int[] owned = GameTrialHandler.TrialPacks[hasTrialPacks], trial = GameTrialHandler.TrialPacks[teachingSubLevel];
+		int[] trial = GameTrialHandler.TrialPacks[teachingSubLevel];
 		for (int slot = 0; slot < trial.Length; slot++)
 		{
-			if (trial[slot] == owned[slot]) continue;
-			if (owned[slot] >= 0) StoreItemData[slot][owned[slot]][STORE_STATUS] = (int)ItemStatus.Own;
+			int equipped = playerInfo.EquipmentIndex[slot];
+			trialOwned[slot] = StoreItemData[slot][trial[slot]][STORE_STATUS] != (int)ItemStatus.Buy;
+			if (trialOwned[slot]) continue;
+			if (equipped >= 0) StoreItemData[slot][equipped][STORE_STATUS] = (int)ItemStatus.Own;
 			StoreItemData[slot][trial[slot]][STORE_STATUS] = (int)ItemStatus.Equip;
 			// A lent gun comes with the ammo a bought one has (GunShopMainInfo.setItemStatus).
 			if (slot < 2) StoreItemData[slot][trial[slot]][STORE_AMMO] = itemValue(slot, StoreItemData[slot][trial[slot]][STORE_EID], LevelData.ITEM_SUBITEM_BONUS);
@@ -584,13 +588,13 @@ public class ConstInstance : MonoBehaviour
 
 	/// <summary>
 	/// Takes back the trial gear: in each slot {primary, secondary, equipment, character} where it
-	/// differs from the owned pack, the trial item goes back to Buy and the owned item is equipped.
+	/// differs from the owned pack and was lent, the trial item goes back to Buy and the owned item is equipped.
 	/// </summary>
 	public static void setDefaultEquipment(int[] trial, int[] owned)
 	{
 		for (int slot = 0; slot < trial.Length; slot++)
 		{
-			if (trial[slot] == owned[slot]) continue;
+			if (trial[slot] == owned[slot] || trialOwned[slot]) continue;
 			if (trial[slot] >= 0) StoreItemData[slot][trial[slot]][STORE_STATUS] = (int)ItemStatus.Buy;
 			if (owned[slot] >= 0) StoreItemData[slot][owned[slot]][STORE_STATUS] = (int)ItemStatus.Equip;
 			playerInfo.EquipmentIndex[slot] = owned[slot];

@@ -187,12 +187,13 @@ public class DialogTests
         Assert.Contains("LevelTabHandler OnClickPlay", output);
     }
 
-    static void OfferTrial(int coins)
+    static void OfferTrial(int coins, Action before = null)
     {
         GameResultHandler result = StartLevel(coins).gameResultHandler;
         ConstInstance.teachingSubLevel = 1;
         ConstInstance.hasTrialPacks = 0;
         ConstInstance.hasEquipTrial = 0;
+        before?.Invoke();
         ConstInstance.lendTrialPack();
         result.setPopPause(true);
         result.gameTrialHandler.setDisplayData(result.gameObject, OptionMode.GamePage);
@@ -211,6 +212,25 @@ public class DialogTests
         Assert.Equal(GameTrialHandler.TrialPacks[0], ConstInstance.playerInfo.EquipmentIndex.Take(4));
         Assert.Equal((int)ItemStatus.Buy, ConstInstance.StoreItemData[3][20][1]);
         Assert.Equal((int)ItemStatus.Equip, ConstInstance.StoreItemData[0][15][1]);
+    }
+
+    [Fact]
+    public void TheTrialPackLendsAndTakesBackOnlyWhatWasNotThePlayers()
+    {
+        // The player had bought the pack's mercenary (20) and a Bolt Sniper (3), and equipped the sniper.
+        int[][][] items = null;
+        OfferTrial(100, () =>
+        {
+            items = ConstInstance.StoreItemData;
+            items[3][20][1] = items[0][15][1] = (int)ItemStatus.Own;
+            items[0][3][1] = (int)ItemStatus.Equip;
+            ConstInstance.playerInfo.EquipmentIndex[0] = 3;
+        });
+        Assert.Single(items[0], row => row[1] == (int)ItemStatus.Equip);
+        Tap("ButtonTrialCancel");
+        Assert.Equal((int)ItemStatus.Own, items[3][20][1]);
+        Assert.Equal((int)ItemStatus.Buy, items[0][7][1]);
+        Assert.Single(items[0], row => row[1] == (int)ItemStatus.Equip);
     }
 
     [Fact]
