@@ -420,7 +420,7 @@ public partial class LevelData
 		float wait = 2f - 0.25f * tier;
 		float count = 2 + tier / 2;
 		float loops = 2 + tier / 2;
-		float hostage = 0.2f + 0.1f * tier;
+		float hostage = 20f + 10f * tier;
 		UnityScript.Lang.Array shot = attack(ACT_ATTACK, 0.3f + 0.1f * tier);
 		return new object[] {
 			mode(new float[] { 2f, wait, period, count, loops, hostage }, shot),
@@ -667,8 +667,8 @@ public partial class LevelData
 		new float[] { ANI_MACHINE, (int)GunShopLayout.NORMAL_WEAPON, 0, 0, 0, 1, 0, 3.5f, 0.08f, 500, 500, 100, 200 },
 		new float[] { ANI_MGL, (int)GunShopLayout.M32, 0, 1, 0, 1, 0, 3f, 0.8f, 600, 36, 6, 12 },
 		new float[] { ANI_M134, (int)GunShopLayout.NORMAL_WEAPON, 0, 0, 0, 1, 0, 4f, 0.05f, 800, 800, 200, 400 },
-		new float[] { ANI_GRENADE, (int)GunShopLayout.GRENADE, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 0 },
-		new float[] { ANI_GRENADE, (int)GunShopLayout.FLASHBANG, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 0 },
+		new float[] { ANI_GRENADE, (int)GunShopLayout.GRENADE, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 3 },
+		new float[] { ANI_GRENADE, (int)GunShopLayout.FLASHBANG, 0, 0, 0, 1, 0, -1f, 1f, 200, 10, 3, 3 },
 	};
 
 	static string cell(float value)
@@ -758,8 +758,8 @@ public partial class LevelData
 			weapon("Bolt Sniper", 9000, 0, "weapon_bolt_sniper", KIND_SNIPER, 480, 95, 25, 5, 35, 65, 1100),
 			weapon("Compact SMG", 4000, 0, "weapon_compact_smg", KIND_SMG, 90, 60, 160, 35, 70, 40, 600),
 			weapon("Tactical SMG", 8000, 0, "weapon_tactical_smg", KIND_SMG, 120, 65, 170, 40, 72, 45, 900),
-			weapon("Pump Shotgun", 5000, 0, "weapon_pump_shotgun", KIND_SHOTGUN, 400, 40, 45, 8, 30, 40, 700),
-			weapon("Auto Shotgun", 10000, 0, "weapon_auto_shotgun", KIND_SHOTGUN, 450, 45, 80, 12, 35, 45, 1200),
+			weapon("AWP", 5000, 0, "weapon_awp", KIND_SNIPER, 450, 92, 30, 5, 35, 60, 700),
+			weapon("M4A1", 10000, 0, "weapon_m4a1", KIND_RIFLE, 180, 75, 110, 30, 55, 55, 1200),
 			weapon("Light Machine Gun", 12000, 0, "weapon_light_mg", KIND_MACHINE_GUN, 150, 55, 150, 100, 20, 40, 1300),
 			weapon("Heavy Machine Gun", 15000, 0, "weapon_heavy_mg", KIND_MACHINE_GUN, 200, 55, 140, 100, 15, 45, 1600),
 			weapon("Elite Rifle", 0, 40, "weapon_elite_rifle", KIND_RIFLE, 210, 80, 120, 35, 60, 70, 1800),
@@ -777,13 +777,13 @@ public partial class LevelData
 			weapon("Compact Pistol", 1500, 0, "weapon_compact_pistol", KIND_PISTOL, 70, 62, 65, 10, 62, 50, 350),
 			weapon("Target Pistol", 3000, 0, "weapon_target_pistol", KIND_PISTOL, 90, 75, 50, 10, 55, 55, 450),
 			weapon("Tactical Pistol", 3500, 0, "weapon_tactical_pistol", KIND_PISTOL, 100, 70, 55, 15, 58, 50, 500),
-			weapon("Sawed-off Shotgun", 0, 40, "weapon_sawed_off", KIND_SHOTGUN, 300, 35, 40, 2, 35, 40, 700),
+			weapon("M4 Super 90", 0, 40, "weapon_m4_super90", KIND_SHOTGUN, 300, 35, 40, 2, 35, 40, 700),
 			weapon("Magnum", 6000, 0, "weapon_magnum", KIND_PISTOL, 170, 74, 35, 6, 40, 45, 900),
 			weapon("Auto Pistol", 5500, 0, "weapon_auto_pistol", KIND_SMG, 65, 55, 170, 20, 68, 35, 650),
 			weapon("Burst Pistol", 6500, 0, "weapon_burst_pistol", KIND_PISTOL, 85, 65, 90, 18, 60, 45, 700),
 			weapon("Long Revolver", 0, 50, "weapon_long_revolver", KIND_PISTOL, 190, 80, 30, 6, 40, 50, 1000),
 			weapon("Light SMG", 7000, 0, "weapon_light_smg", KIND_SMG, 80, 60, 160, 30, 70, 40, 750),
-			weapon("Compact PDW", 0, 60, "weapon_compact_pdw", KIND_SMG, 100, 66, 180, 40, 72, 45, 1000),
+			weapon("HK MP7A1", 0, 60, "weapon_mp7a1", KIND_SMG, 100, 66, 180, 40, 72, 45, 1000),
 		},
 		new string[][] {
 			weapon("Frag Grenade", 0, 0, "weapon_frag_grenade", KIND_GRENADE, 500, 0, 30, 10, 0, 0, 500),
@@ -811,10 +811,10 @@ public partial class LevelData
 			character("Warden", 0, 135, 250, -1, -1, 0, 1),
 			character("Striker", 16000, 0, 260, -1, -1, 0, 2),
 			character("Guardian", 0, 145, 270, -1, -1, 0, 3),
-			character("Mercenary", 17000, 0, 280, -1, -1, 0, 0),
+			character("John", 17000, 0, 280, -1, -1, 0, 0),
 			character("Ranger Captain", 0, 155, 290, -1, -1, 0, 1),
 			character("Specialist", 18000, 0, 300, -1, -1, 0, 2),
-			character("Field Agent", 0, 165, 310, -1, -1, 0, 3),
+			character("Kuo", 0, 165, 310, -1, -1, 0, 3),
 		},
 	};
 

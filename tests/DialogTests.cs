@@ -143,6 +143,8 @@ public class DialogTests
         Assert.Contains("label Ammo: 25/60", screens[3]);
         Assert.Contains("label Ammo: 30/55", screens[4]);
         Assert.Matches("OnTeachDrag teachState: 0, teachStep: 0(.|\n)*OnTeachClick teachState: 0, teachStep: 1(.|\n)*teachStep: 2(.|\n)*teachStep: 3", output);
+        // The grenade step throws one of the default grenades.
+        Assert.Matches("OnTeachClick teachState: 0, teachStep: 3\ngrenade thrown at .*, 2 left", output);
     }
 
     // Teaching level 1-2 (its tile) lends pack 1 to a player who has coins; the level runs out its 90 s.
@@ -177,7 +179,9 @@ public class DialogTests
     public void TheLastTutorialLevelsTrialUnpaidThenCancelledGivesTheEarlierGearBackAndEndsTheTutorial()
     {
         using var run = new HostRun(tutorialDone: false);
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t2%2C0%2C0%2C0\n");
+        // The player had bought the pack's mercenary Kuo (23) and a Bolt Sniper (3), the sniper equipped.
+        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t2%2C0%2C0%2C0\nStoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,3,0,0,0,3,0,0,0,0")
+            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;3,2;;;;;;;;;;;;15,1|||" + new string(';', 23) + "23,1") + "\n");
         string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_3", "wait 3", "touch", "wait 3", "tap TeachButton1", "wait 45",
             "tap ButtonTrialBuy", "wait 1", "tap ButtonTrialCancel", "wait 1", "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap ButtonPlay", "wait 2");
         // Too few coins: the buy goes to billing, unpaid, and the offer stays for Cancel.
@@ -185,7 +189,11 @@ public class DialogTests
         // Pack 2 lent; the skill step, then the civilians' hint as they come.
         Assert.Contains("equip_idx[0]: 6 ,[1]:13", output);
         Assert.Matches("OnTeachClick teachState: 2, teachStep: 0(.|\n)*showGameTeach: False, teachState: 2, teachStep: 1", output);
+        // Only what was lent goes back: the AWP to Buy, Kuo stays the player's, one gun equipped.
         Assert.Equal(new[] { "15", "0", "0", "0" }, run.Saved("StoreData_PlayerInfo").Split(',').Skip(2).Take(4));
+        string[][] equipments = run.Saved("StoreData_Equipments").Split('|').Select(tab => tab.Split(';').Select(row => row.Split(',')[1]).ToArray()).ToArray();
+        Assert.Equal(("0", "1"), (equipments[0][6], equipments[3][23]));
+        Assert.Single(equipments[0], status => status == "2");
         // Play is on again.
         Assert.Contains("LevelTabHandler OnClickPlay", output);
     }

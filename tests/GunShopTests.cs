@@ -116,13 +116,16 @@ public class GunShopTests
     public void TryPlaysTheTriedGunInTheTrainingLevelAndLeadsBackToTheShopOnIt()
     {
         using var run = new HostRun();
-        string output = run.Play("GunShop", new[] { "wait 1", "tap Carbine", "tap TryButton", "wait 3" }
-            .Concat(HostRun.Start).Concat(new[] { "wait 2", "tap ButtonPause", "tap ButtonExit", "wait 5", "tap ButtonLevelSelect", "wait 3", "screen" }).ToArray());
+        string output = run.Play("GunShop", new[] { "wait 1", "tap Bolt Sniper", "tap TryButton", "wait 3" }
+            .Concat(HostRun.Start).Concat(new[] { "wait 2", "tap ButtonFire", "wait 1", "tap ButtonPause", "tap ButtonExit", "wait 5", "tap ButtonLevelSelect", "wait 3", "screen" }).ToArray());
         string[] scenes = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("scene: ")).ToArray();
         Assert.Equal(new[] { "scene: GunShop", "scene: Level_0_0", "scene: GunShop" }, scenes);
-        // The Carbine (row 0) in hand, not the equipped Service Rifle (row 15).
-        Assert.Contains("equip_idx[0]: 0 ,", output);
-        Assert.Contains("label ItemName: Carbine", output);
+        // The Bolt Sniper (row 3) in hand with its own ammo, not the equipped Service Rifle (row 15),
+        // whose 90 rounds stay as they were.
+        Assert.Contains("equip_idx[0]: 3 ,", output);
+        Assert.Contains("bullet = 5/15", output);
+        Assert.Equal("90", Row(run, 0, 15)[2]);
+        Assert.Contains("label ItemName: Bolt Sniper", output);
     }
 
     [Fact]
