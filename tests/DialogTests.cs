@@ -151,7 +151,7 @@ public class DialogTests
     static HostRun PlayTrialLevel(int coins, out string output)
     {
         var run = new HostRun(tutorialDone: false);
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t1%2C0%2C0%2C0\nStoreData_PlayerInfo\t" + Uri.EscapeDataString("0," + coins + ",15,0,0,0,3,0,0,0,0") + "\n");
+        run.Seed(("Teaching", "1,0,0,0"), ("PlayerInfo", "0," + coins + ",15,0,0,0,3,0,0,0,0"));
         output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_2", "wait 3", "touch", "wait 2", "tap TeachButton1", "wait 120", "screen", "tap ButtonTrialBuy", "wait 1", "screen",
             "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap SubLevel_3", "wait 2");
         return run;
@@ -180,8 +180,7 @@ public class DialogTests
     {
         using var run = new HostRun(tutorialDone: false);
         // The player had bought the pack's mercenary Kuo (23) and a Bolt Sniper (3), the sniper equipped.
-        File.WriteAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Teaching\t2%2C0%2C0%2C0\nStoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,3,0,0,0,3,0,0,0,0")
-            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;3,2;;;;;;;;;;;;15,1|||" + new string(';', 23) + "23,1") + "\n");
+        run.Seed(("Teaching", "2,0,0,0"), ("PlayerInfo", "0,0,3,0,0,0,3,0,0,0,0"), ("Equipments", ";;;3,2;;;;;;;;;;;;15,1|||" + new string(';', 23) + "23,1"));
         string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_3", "wait 3", "touch", "wait 3", "tap TeachButton1", "wait 45",
             "tap ButtonTrialBuy", "wait 1", "tap ButtonTrialCancel", "wait 1", "tap ButtonLevelSelect", "wait 2", "tap ButtonReceive", "wait 1", "tap ButtonPlay", "wait 2");
         // Too few coins: the buy goes to billing, unpaid, and the offer stays for Cancel.

@@ -1,11 +1,6 @@
 /// <summary>The level select scene: stage tabs, sub-levels, Play, Back, the daily gift and the missions.</summary>
 public class GameLevelSelectTests
 {
-    /// <summary>Save data as an earlier session left it: section name, stored text.</summary>
-    static void Seed(HostRun run, params (string section, string text)[] sections) =>
-        File.AppendAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
-            sections.Select(s => Uri.EscapeDataString("StoreData_" + s.section) + "\t" + Uri.EscapeDataString(s.text)));
-
     /// <summary>The lines the screen prints for one object and its children, up to the next tab or tile.</summary>
     static string Part(string screen, string name) =>
         screen.Split("  button ").First(p => p.StartsWith(name + "\n") || p.StartsWith(name + " "));
@@ -33,7 +28,7 @@ public class GameLevelSelectTests
     public void AStageShowsItsSubLevelsWithStarsAndBestScoreLockedOnesShut()
     {
         using var run = new HostRun();
-        Seed(run, ("LevleStatus", "|1,2,2500;1,0,0"));
+        run.Seed(("LevleStatus", "|1,2,2500;1,0,0"));
         string screen = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "screen");
         Assert.Contains("label TotalStar: 2", screen);
         string first = Part(screen, "SubLevel_1"), second = Part(screen, "SubLevel_2"), third = Part(screen, "SubLevel_3");
@@ -52,7 +47,7 @@ public class GameLevelSelectTests
     public void PlayLoadsTheFocusedOpenSubLevelAndALockedOneTakesNoFocus()
     {
         using var run = new HostRun();
-        Seed(run, ("LevleStatus", "|1,2,2500;1,0,0"));
+        run.Seed(("LevleStatus", "|1,2,2500;1,0,0"));
         string output = run.Play("GameLevelSelect", "wait 1", "tap Level_2", "tap SubLevel_1", "tap SubLevel_3", "tap ButtonPlay", "wait 2");
         Assert.Contains("scene: " + LevelResourceLoader.getLevelName(1, 0), output);
     }
@@ -69,7 +64,7 @@ public class GameLevelSelectTests
     {
         using var run = new HostRun();
         // A result of today put out the third day's gift (two coins).
-        Seed(run, ("DailyGift", "3,0,1"));
+        run.Seed(("DailyGift", "3,0,1"));
         string output = run.Play("GameLevelSelect", "wait 1", "screen", "tap ButtonBack", "tap ButtonReceive", "key Escape", "tap ButtonReceive", "wait 2", "screen");
         string[] screens = output.Split("screen of GameLevelSelect:");
         Assert.Contains("label DayText: Day 3", screens[1]);
@@ -87,7 +82,7 @@ public class GameLevelSelectTests
     {
         using var run = new HostRun();
         // Three missions drawn; ten weapon switches done since the first was drawn.
-        Seed(run, ("MissionEvent", "0,0,0,0,4;1,1,0,0,0;2,5,0,0,0|10"));
+        run.Seed(("MissionEvent", "0,0,0,0,4;1,1,0,0,0;2,5,0,0,0|10"));
         string output = run.Play("GameLevelSelect", "wait 1", "screen", "tap ButtonMission", "wait 2", "screen",
             "tap ButtonClaim1", "tap ButtonClaim1", "wait 2", "tap ButtonClaim1", "screen");
         string[] screens = output.Split("screen of GameLevelSelect:");
@@ -112,7 +107,7 @@ public class GameLevelSelectTests
     public void BuyingASecondaryWeaponInTheShopCompletesItsMission()
     {
         using var run = new HostRun();
-        Seed(run, ("PlayerInfo", "5000,100,15,0,0,0,3,0,0,0,0"), ("MissionEvent", "0,0,0,0,0;1,1,0,0,0;2,5,0,0,0|0"));
+        run.Seed(("PlayerInfo", "5000,100,15,0,0,0,3,0,0,0,0"), ("MissionEvent", "0,0,0,0,0;1,1,0,0,0;2,5,0,0,0|0"));
         string output = run.Play("GameLevelSelect", "wait 1", "tap ButtonShop", "wait 2", "tap TabSecondary", "tap Revolver", "tap BuyButton",
             "wait 2", "tap Back", "wait 2", "tap ButtonMission", "wait 2", "screen", "tap ButtonClaim2", "wait 2");
         Assert.Contains("label Progress: [00FF00]1[-]/1", output);

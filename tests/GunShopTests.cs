@@ -10,9 +10,7 @@ public class GunShopTests
     static HostRun Saved(int cash, string equipment = "15,0,0,0", string equipments = "")
     {
         var run = new HostRun();
-        File.AppendAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"), new[] {
-            "StoreData_PlayerInfo\t" + Uri.EscapeDataString(cash + ",100," + equipment + ",3,0,0,0,0"),
-            "StoreData_Equipments\t" + Uri.EscapeDataString(equipments) });
+        run.Seed(("PlayerInfo", cash + ",100," + equipment + ",3,0,0,0,0"), ("Equipments", equipments));
         return run;
     }
 

@@ -17,13 +17,17 @@ public sealed class HostRun : IDisposable
     /// </summary>
     public HostRun(bool tutorialDone = true, string opens = null)
     {
-        string prefs = Path.Combine(DataDir, "PlayerPrefs.txt");
-        File.WriteAllText(prefs, "StoreData_GameSettings\t" + (int)Game_Control.Touch + "\n" + (tutorialDone ? "StoreData_Teaching\t0%2C1%2C0%2C0\n" : ""));
+        Seed(("GameSettings", ((int)Game_Control.Touch).ToString()));
+        if (tutorialDone) Seed(("Teaching", "0,1,0,0"));
         if (opens == null) return;
         int[] level = opens.Split('_').Skip(1).Select(int.Parse).ToArray();
-        File.AppendAllText(prefs, "StoreData_StageStatus\t" + Uri.EscapeDataString(string.Join(",", Enumerable.Repeat(1, level[0] + 1)))
-            + "\nStoreData_LevleStatus\t" + Uri.EscapeDataString(new string('|', level[0]) + new string(';', level[1]) + "1") + "\n");
+        Seed(("StageStatus", string.Join(",", Enumerable.Repeat(1, level[0] + 1))), ("LevleStatus", new string('|', level[0]) + new string(';', level[1]) + "1"));
     }
+
+    /// <summary>Save data as an earlier session left it: section name, stored text.</summary>
+    public void Seed(params (string section, string text)[] sections) =>
+        File.AppendAllLines(Path.Combine(DataDir, "PlayerPrefs.txt"),
+            sections.Select(s => Uri.EscapeDataString("StoreData_" + s.section) + "\t" + Uri.EscapeDataString(s.text)));
 
     /// <summary>Closes a level's mission tips and level 1-1's help.</summary>
     public static readonly string[] Start = { "wait 1", "touch", "wait 1", "touch" };

@@ -47,7 +47,7 @@ public class ItemsTests
     public void TheGrenadeButtonThrowsAGrenadeThatKillsTheEnemyItLandsBy()
     {
         using var run = new HostRun();
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_Equipments\t" + Uri.EscapeDataString("||0,2,5") + "\n");
+        run.Seed(("Equipments", "||0,2,5"));
         string output = run.Play("Level_1_0", Start.Concat(new[] { "wait 12", "touch 535 341", "tap ButtonGrenade", "wait 3" }).ToArray());
         Assert.Contains("4 left", output);
         Assert.Contains("killNpc character_01(Clone), kills 1", output);

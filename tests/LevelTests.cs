@@ -56,7 +56,7 @@ public class LevelTests
     {
         using var run = new HostRun();
         // Relative at sensitivity 10: twice the drag, from the centre (480, 320) to the rifleman's body, then to its head.
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_GameSettings\t0%2C10\n");
+        run.Seed(("GameSettings", "0,10"));
         string output = Play(run, "wait 12", "touch 535 366", "drag 100 100 127.5 110.5", "tap ButtonFire", "wait 1", "drag 0 0 0 12.5", "tap ButtonFire", "wait 1");
         Assert.Matches(@"now HP: [\d.]+,damageCount = [\d.]+,hurt_kind:Gun", output);
         Assert.Contains("killNpc character_01(Clone) head shot, kills 1, head shots 1", output);

@@ -39,8 +39,7 @@ public class MainMenuTests
     {
         using var run = new HostRun();
         // The pistol row: 100 kills, its first tier's target.
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"),
-            "StoreData_Achievement\t" + Uri.EscapeDataString("0,100,0,0,100,0,0,100,0;0") + "\n");
+        run.Seed(("Achievement", "0,100,0,0,100,0,0,100,0;0"));
         string output = run.Play("MainMenu", "tap ButtonAchievement", "screen", "tap ButtonAward", "screen", "tap ButtonAward");
         string[] screens = output.Split("screen of MainMenu:");
         Assert.Contains("label Name: Pistol Master 1", screens[1]);

@@ -32,8 +32,7 @@ public class ModesTests
 
     /// <summary>A bought heavy machine gun (row 9), its damage fully upgraded, 500 bullets.</summary>
     static void HeavyMachineGun(HostRun run) =>
-        File.AppendAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt"), "StoreData_PlayerInfo\t" + Uri.EscapeDataString("0,0,9,0,0,0")
-            + "\nStoreData_Equipments\t" + Uri.EscapeDataString(";;;;;;;;;9,2,500,3") + "\n");
+        run.Seed(("PlayerInfo", "0,0,9,0,0,0"), ("Equipments", ";;;;;;;;;9,2,500,3"));
 
     [Theory]
     [InlineData("Level_1_1", 90)]
