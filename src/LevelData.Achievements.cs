@@ -16,7 +16,7 @@ public partial class LevelData
 	/// each ItemFullData row of the tab.
 	/// </summary>
 	public static int[][] Weapon_ID_TO_Archievement_Master_ID = new int[][] {
-		new int[] { 3, 3, 6, 6, 9, 9, 12, 12, 15, 15, 3, 6, 18, 15, 3, 3 },
+		new int[] { 3, 3, 6, 6, 9, 9, 6, 3, 15, 15, 3, 6, 18, 15, 3, 3 },
 		new int[] { 0, 0, 0, 9, 0, 0, 0, 12, 0, 9, 0, 0, 9, 9 },
 		new int[] { 18, 18, 18 },
 	};
