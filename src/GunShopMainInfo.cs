@@ -368,6 +368,8 @@ public class GunShopMainInfo : MonoBehaviour {
 						StartCoroutine(
 							doIAPPurchase()
 						);
+					// doIAPPurchase clears isPause once the purchase answers.
+					return;
 				}else{
 					updatePurchase();
 					return;
