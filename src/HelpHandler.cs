@@ -131,6 +131,8 @@ public class HelpHandler : MonoBehaviour
 
     public void OnButtonEventGet()
     {
+        if (isPause) return;
+
         StartCoroutine( checkGameReward() );
     }
 
