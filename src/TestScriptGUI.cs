@@ -17,7 +17,7 @@ public class TestScriptGUI : MonoBehaviour
 	/// Buttons are 120x30 when either screen side is under 960, otherwise 240x60; the Plus values
 	/// add a 5 pixel gap.
 	/// </summary>
-	public TestScriptGUI ()
+	void Start ()
 	{
 		x = 200; y = 5;
 		width = Screen.width < 960 || Screen.height < 960 ? 120 : 240;
