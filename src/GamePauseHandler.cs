@@ -63,7 +63,8 @@ public class GamePauseHandler : MonoBehaviour {
     }
 
     public virtual void showPauseMenu(bool isShow) {
-        // With one argument, the game UI is hidden while the pause menu is shown.
+        // With one argument, the game UI goes with the pause menu: hidden while the options page
+        // (OnButtonOption) is up, shown again with the menu when it closes, as gameControl's pause shows it.
         showPauseMenu(isShow,isShow);
     }
     
