@@ -119,8 +119,8 @@ public class GameControlBase : MonoBehaviour {
         if(!isGameOver) {
             setPause(isShowMenu);
         }
-        // The game UI stays visible while paused here, unlike GamePauseHandler's one-argument
-        // overload.
+        // The game UI stays visible whether the menu opens or closes here, unlike GamePauseHandler's
+        // one-argument overload, which hides it with the menu.
         gamePauseHandler.showPauseMenu(isShowMenu,true);
         if(!isShowMenu&&!isGameOver) {
             resetEffect();
