@@ -22,9 +22,10 @@ public class EffectAmountManager : MonoBehaviour {
 	
 	public EffectAmountManager()
 	{
-		// Every list starts null. init, or the first addObject that creates the instance, fills
-		// them.
+		// Every pool starts with an empty list, so a manager placed in the scene, or one init gave
+		// fewer limits, can take any index.
 		objectArray = new System.Collections.Generic.List<GameObject>[maxAmounts.Length];
+		for(int i=0;i<objectArray.Length;i++) objectArray[i] = new System.Collections.Generic.List<GameObject>();
 	}
 	
 	// Use this for initialization

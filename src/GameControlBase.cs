@@ -191,7 +191,8 @@ public class GameControlBase : MonoBehaviour {
     public virtual bool createPlayerModel(bool isTraining,string model_name,int model_idx,int texture_idx,int[] equip_idx,int[] store_item_idx) {
         if(Debug.isDebugBuild) Debug.Log(" createPlayerModel  model_name :"+model_name+" , model_idx : "+model_idx+" ,texture_idx: "+texture_idx+" ,equip_idx[0]: "+equip_idx[0]+" ,[1]:"+equip_idx[1]+" ,[2]:"+equip_idx[2]);
         if(Debug.isDebugBuild) Debug.Log("                    ,store_item_idx[0]: "+store_item_idx[0]+" ,[1]:"+store_item_idx[1]+" ,[2]:"+store_item_idx[2]);
-        var obj=Instantiate(Resources.Load("Prefab/npc/"+model_name)) as GameObject;
+        var prefab=Resources.Load("Prefab/npc/"+model_name);
+        var obj=prefab?Instantiate(prefab) as GameObject:null;
         if(obj!=null) {
             obj.name=model_name;
             var mba=obj.GetComponent<ModelBodyAnimator>();

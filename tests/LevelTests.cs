@@ -161,6 +161,19 @@ public class LevelTests
     }
 
     [Fact]
+    public void APlayerModelWithNoPrefabIsRefusedAndAnEffectManagerPlacedInTheSceneTakesEffects()
+    {
+        GameControl control = StartLevel();
+        Assert.False(control.createPlayerModel(false, "character_none", 0, 0, new[] { 0, -1, -1 }, new[] { 0, 0, 0 }));
+        // A scene that holds its own effect manager: its Start makes it the one every effect goes to.
+        EngineLoop.Reset();
+        new GameObject("EffectAmountManager").AddComponent<EffectAmountManager>();
+        Frames(1f / 30);
+        Assert.NotNull(EffectAmountManager.addObject(0, new GameObject("particle_wood"), Vector3.zero, Quaternion.identity));
+        EngineLoop.Reset();
+    }
+
+    [Fact]
     public void AScriptErrorWhileLeavingLevel3_2IsLoggedAndTheLevelSelectOpens()
     {
         StartLevel("Level_3_1");
