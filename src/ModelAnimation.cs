@@ -278,6 +278,7 @@ public class ModelAnimation : MonoBehaviour {
 		foreach (MyAnimation myAni in myAnimation)
 		{
 			AnimationState state = GetComponent<Animation>()[myAni.clipName];
+			if (state == null) continue;
 			state.enabled = false;
 		}
 	}
@@ -310,7 +311,7 @@ public class ModelAnimation : MonoBehaviour {
 	}	
 
 	public virtual void Play( string name , float fadetime  ) {
-		Play(name, -1, 0, 1);
+		Play(name, fadetime, 0, 1);
 	}	
 
 	public virtual void Play( string name , float fadetime , int add_crossfade_time ) {
@@ -381,8 +382,9 @@ public class ModelAnimation : MonoBehaviour {
 						// A different clip now fills this slot. A running Blend clip is first
 						// moved to layer -1 so the new clip overrides it while it fades, and is
 						// stopped if it is already there. Update's StopAniLayer(-1) later disables
-						// the parked clips. Additive clips stop at once.
-						if(GetComponent<Animation>()[savePlayAni.aniList[i]].enabled)
+						// the parked clips. Additive clips stop at once. A missing old clip never
+						// started, so it is handled as one that is not enabled.
+						if(GetComponent<Animation>()[savePlayAni.aniList[i]] != null && GetComponent<Animation>()[savePlayAni.aniList[i]].enabled)
 						{
 							if(GetComponent<Animation>()[savePlayAni.aniList[i]].blendMode == AnimationBlendMode.Blend)
 							{

@@ -135,6 +135,29 @@ public class DebugSceneTests
     }
 
     [Fact]
+    public void ModelAnimationsPanelShowsThePlayedFadeTimeAndANameAfterAMissingClipPlays()
+    {
+        EngineLoop.Reset();
+        var model = new GameObject("Model");
+        Animation animation = model.AddComponent<Animation>();
+        ModelAnimation modelAnimation = model.AddComponent<ModelAnimation>();
+        modelAnimation.groupAnimation = new GroupAnimation[0];
+        modelAnimation.mixTFS = new Transform[0];
+        Frames(1f / 30);
+        ModelAnimation.isShow = true;
+        modelAnimation.Play("stand,load_assault", 0.5f);
+        Frames(1f / 30);
+        Assert.Contains("\nsaveFadeTime:0.5\n", string.Join("\n", GUI.Shown));
+        // An empty name is a clip the model lacks; the next combination puts a clip in its slot.
+        modelAnimation.Play("stand,,load_assault");
+        modelAnimation.Play("stand,aim_assault,load_assault");
+        Frames(0.5f);
+        ModelAnimation.isShow = false;
+        Assert.True(animation["aim_assault"].enabled);
+        EngineLoop.Reset();
+    }
+
+    [Fact]
     public void TestScriptClearsAITypesAndDisablesListedPoints()
     {
         EnemyWayPoint.waypoints = new UnityScript.Lang.Array();
