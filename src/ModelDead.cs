@@ -179,6 +179,11 @@ public class ModelDead : MonoBehaviour
 		for (int i = 0; i < ((global::System.Array)ragdollRigidbody).Length; i++)
 		{
 			Rigidbody rigidbody = ragdollRigidbody[i];
+			// Bodies lowEffectSet removed in an earlier death take no force.
+			if (!(bool)rigidbody)
+			{
+				continue;
+			}
 			if (flyPower > 0f && !(moveDirection == Vector3.zero))
 			{
 				rigidbody.velocity = moveDirection * flyPower;

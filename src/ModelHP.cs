@@ -414,9 +414,9 @@ public class ModelHP : MonoBehaviour
 		isBigHeadMode = true;
 
 		// 取得大頭原始數值，如果沒有取得過才會執行
-		if (originalBigHeadSize == 0 && bodyScript) {
+		if (originalBigHeadSize <= 0 && bodyScript) {
 			originalBigHeadSize = bodyScript.getBigHeadSize();	
-			// -1 means the model has no head that can be enlarged.
+			// -1 means the model has no head that can be enlarged; the next call asks again.
 			if (originalBigHeadSize == -1) {
 				isBigHeadMode = false;
 				return; // 不設定大頭
@@ -523,7 +523,7 @@ public class ModelHP : MonoBehaviour
 		else Destroy(this.gameObject);
 
 		// 延遲呼叫，不知道為何前一行開始會把AI腳本搞掛
-		if (autoDoDead) aiScript.do_DEAD();
+		if (autoDoDead && aiScript) aiScript.do_DEAD();
 		// The player's death sound bypasses the enemy death-sound limit.
 		if (AudioAmountManager.canPlayEnemyDeadSound() || bodyScript && bodyScript.isPlayer) {
 			AudioDynamicObject ado = GetComponent("AudioDynamicObject") as AudioDynamicObject;

@@ -636,7 +636,8 @@ public class WeaponsManager : MonoBehaviour {
         // treat it the same way.
         if (cloneObj != null) cloneObj.layer = layer;
 
-        if (createBulletMark && retReduce > 0 )
+        // A model without ModelHP takes no damage and is treated as scenery.
+        if (createBulletMark && retReduce > 0 && modelHp_cs != null)
         {
             float damage_calc = 0;
 
@@ -647,8 +648,8 @@ public class WeaponsManager : MonoBehaviour {
             // kinetic 100 that is 50*80/100 = 40. If parc is 0 or less, damage_calc stays 0 and is
             // then raised to the floor of 10.
             float parc = now_kinetic - (kinetic_reduction * (hit.distance - 15));
-            // modelHp_cs must be non-null on this path, since isBoss, hp, getHP and applyDamage
-            // are read from it below. Bosses scale _boss_damage instead of damage.
+            // modelHp_cs is non-null on this path; isBoss, hp, getHP and applyDamage are read
+            // from it below. Bosses scale _boss_damage instead of damage.
             if (parc > 0) damage_calc = ((modelHp_cs.isBoss)?_boss_damage:damage) * parc/kinetic;
 
             // Every hit that reaches a model deals at least 10 before the head or body

@@ -161,6 +161,22 @@ public class LevelTests
     }
 
     [Fact]
+    public void AShotAtAnEnemyLayerPropWithoutHpHitsItAsScenery()
+    {
+        StartLevel();
+        var prop = new GameObject("Prop") { layer = LayerMask.NameToLayer("Enemy"), tag = "Tag_Wood" };
+        prop.AddComponent<BoxCollider>().size = Vector3.one;
+        prop.transform.position = new Vector3(0, 0, 5);
+        TextWriter stderr = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        UICamera.Tap(GameObject.Find("ButtonFire"));
+        Frames(0.1f);
+        Console.SetError(stderr);
+        Assert.Equal("", errors.ToString());
+    }
+
+    [Fact]
     public void APlayerModelWithNoPrefabIsRefusedAndAnEffectManagerPlacedInTheSceneTakesEffects()
     {
         GameControl control = StartLevel();

@@ -25,6 +25,16 @@ public class RangeTests
     }
 
     [Fact]
+    public void AFixedTargetLeftToDoItsOwnDeathBreaksAndCountsItsKill()
+    {
+        StartLevel("Level_0_0");
+        ModelHP target = GameObject.Find("range_ttarget1").GetComponent<ModelHP>();
+        target.autoDoDead = true;
+        Assert.True(target.applyDamage(100, true, HurtKind.Gun, 0, 0.5f, target.transform.position, false));
+        Assert.Equal(1, ConstInstance.playerInfo.kill);
+    }
+
+    [Fact]
     public void ARangesTargetsHoldItsWavesAreNoKillsAndItClearsOnceItsLastWaveIsDown()
     {
         var log = new List<string>();
