@@ -242,6 +242,8 @@ public class AimControl : MonoBehaviour {
 		aimNguiDown.enabled = isShowAim;
 		aimNguiRight.enabled = isShowAim;
 		aimNguiLeft.enabled = isShowAim;
+		// Start's sizing ran while hidden, so the arms take their size once shown.
+		if(isShowAim) updateAimLength();
 	}
 
 }

@@ -134,10 +134,10 @@ using UnityEngine;
 			// With restoration 30 per second, a full spread of 20 settles in about two thirds of a
 			// second.
 			stability -= Time.deltaTime * stabilityRestorationUnit;
+			// Update draws the markers at zero before it clears isMove.
 			if(stability < 0) 
 			{
 				stability = 0;
-				isMove = false ;
 			}					
 		}		
 	}

@@ -31,6 +31,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 	public Transform[] dummyGunFireOther;
 	/// <summary>
 	/// -1 selects dummyGunFire; 0 and up index dummyGunFireOther, cycling after each iTween shot.
+	/// Without dummyGunFire the cycle keeps to dummyGunFireOther.
 	/// </summary>
 	public int dummyGunFireUseIdx = -1;
 	private int dummyGunFireTotal = 0;
@@ -42,6 +43,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 		// Counts every muzzle dummy; zero means the grenade is thrown from this object itself
 		// rather than fired from a muzzle.
 		if( dummyGunFire ) dummyGunFireTotal = 1;
+		else if( dummyGunFireUseIdx == -1 ) dummyGunFireUseIdx = 0;
 		dummyGunFireTotal += dummyGunFireOther.Length;
 	}
 	
@@ -177,14 +179,14 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			if( goGunFire && dummyGunFire && dummyGunFireUseIdx == -1)
 				dynamicGunFire = Instantiate(goGunFire, dummyGunFire.position, dummyGunFire.rotation) as GameObject;
 			else if( goGunFire ){
-				// Out-of-range indices are skipped here, but the reparenting below still reads
-				// dynamicGunFire and the indexed dummy.
-				if( dummyGunFireUseIdx < dummyGunFireOther.Length && dummyGunFireOther[dummyGunFireUseIdx] )
+				// Out-of-range indices and missing dummies create no flash, and then none plays.
+				if( dummyGunFireUseIdx > -1 && dummyGunFireUseIdx < dummyGunFireOther.Length && dummyGunFireOther[dummyGunFireUseIdx] )
 					dynamicGunFire = Instantiate(goGunFire, dummyGunFireOther[dummyGunFireUseIdx].position, dummyGunFireOther[dummyGunFireUseIdx].rotation) as GameObject;
 			}else{
 				if( Debug.isDebugBuild ) Debug.LogError("goGunFire is Empty!");
 			}
 		}
+		if( dynamicGunFire == null ) return;
 		
 		if( dummyGunFireUseIdx == -1 ){
 			// Attaches to the dummy's parent when it has one, so the flash follows the moving
@@ -280,8 +282,8 @@ public class ModelWeaponGrenade : ModelWeaponBase
 					grd_remover.SetOnlyHitPlayer( false );
 				}
 	
-				// Uses je even when no Bomb was found; lobTime sets the remover's life.
-				grd_remover.setRemoveTime( je.lobTime );
+				// The Bomb's lobTime sets the remover's life; without a Bomb it keeps its own.
+				if (je != null) grd_remover.setRemoveTime( je.lobTime );
 			}
 		}
 		
@@ -289,9 +291,10 @@ public class ModelWeaponGrenade : ModelWeaponBase
 		// grenade dummy out
 		if( dummyGunFireTotal == 0 )
 			dynamic_obj.SetActiveRecursively(false);
-		// Advances to the next muzzle; after the last index it wraps back to -1, the main dummy.
+		// Advances to the next muzzle; after the last index it wraps back to -1, the main dummy,
+		// or to 0 when there is none.
 		if( ( dummyGunFireUseIdx += 1 ) >= dummyGunFireOther.Length )
-			dummyGunFireUseIdx = -1;
+			dummyGunFireUseIdx = dummyGunFire ? -1 : 0;
 		//////////////////////////////////////////
 		
 		return insty;
@@ -363,8 +366,8 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				if( is_rocket ){
 					grd_remover.SetRocket( is_rocket );
 					
-					// Straight rocket line with a slight 0.03 lift, at fixed ThrowSpeed.
-					rbody.velocity = ( ( target_pos - create_pos ).normalized + new Vector3( 0f, 0.03f,0f) ) * (float) ThrowSpeed;
+					// Straight rocket line from the muzzle with a slight 0.03 lift, at fixed ThrowSpeed.
+					rbody.velocity = ( ( target_pos - insty.transform.position ).normalized + new Vector3( 0f, 0.03f,0f) ) * (float) ThrowSpeed;
 				}else{
 					Vector3 throwDir = (target_pos-create_pos).normalized;
 					float throwDistance = Vector3.Distance(target_pos, create_pos);

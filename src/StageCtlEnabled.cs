@@ -62,9 +62,8 @@ public class StageCtlEnabled:MonoBehaviour {
 					break;
 				}
 			}
-			// Unlike the way loop, this one has no null check, so a destroyed closeGO entry here
-			// reads a destroyed object.
-			if ( targetTF.localPosition.x < openDistance[ii] && !closeGO[ii].active ){
+			// As in the way loop, an unassigned or destroyed closeGO entry is skipped.
+			if ( targetTF.localPosition.x < openDistance[ii] && closeGO[ii] && !closeGO[ii].active ){
 				closeGO[ii].SetActiveRecursively(true);
 			}
 		}

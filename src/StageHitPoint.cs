@@ -69,9 +69,9 @@ public class StageHitPoint:MonoBehaviour {
 	public virtual void setAllHitPointEffectKind ( GameObject _particle_obj ) {
 		if ( hitPoint.Length == 0 ) 	return;
 		
-		// Only the first hit point's kind receives the particle, so points of other kinds spawn
-		// nothing.
-		hitParticleObj[(int)hitPoint[0].effectKind] = _particle_obj;
+		// Every hit point's kind receives the particle; kinds past the slots are skipped.
+		for ( int ii = 0; ii < hitPoint.Length; ii++ )
+			if ( (int)hitPoint[ii].effectKind < hitParticleObj.Length ) hitParticleObj[(int)hitPoint[ii].effectKind] = _particle_obj;
 	}
 	
 	public virtual void setHitPointParticleObjs ( GameObject[] _particle_obj ){

@@ -86,7 +86,8 @@ public class TestLoadCharacterAnimator : MonoBehaviour
 	public GameObject LoadModelPrefab(string file_name, int model_idx, int texture_idx, string equip_path, string equip_name, string dynamic_animation)
 	{
 		// file_name is a path inside a Resources folder.
-		GameObject obj = (GameObject)Instantiate(Resources.Load(file_name));
+		Object prefab = Resources.Load(file_name);
+		GameObject obj = prefab ? (GameObject)Instantiate(prefab) : null;
 		if (obj != null)
 		{
 			ModelBodyAnimator bodyScript = obj.GetComponent<ModelBodyAnimator>();
@@ -102,7 +103,8 @@ public class TestLoadCharacterAnimator : MonoBehaviour
 	public GameObject LoadModelPrefab(object[] obj, string equip_name)
 	{
 		// obj uses the ATESTMODELLIST layout: name, then three int indexes.
-		GameObject modelObj = (GameObject)Instantiate(Resources.Load("Prefab/npc/" + obj[0]));
+		Object prefab = Resources.Load("Prefab/npc/" + obj[0]);
+		GameObject modelObj = prefab ? (GameObject)Instantiate(prefab) : null;
 		if (modelObj != null)
 		{
 			ModelBodyAnimator bodyScript = modelObj.GetComponent<ModelBodyAnimator>();
