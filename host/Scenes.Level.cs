@@ -219,6 +219,7 @@ public static partial class Scenes
         point.gameObject.AddComponent<FollowCamera>();
         point.pointID = id;
         point.stepID = step;
+        point.note = "";
         point.flags_NpcType = npcTypes;
         point.flags_AI_Type = aiTypes;
         point.transform.position = position;

@@ -138,8 +138,9 @@ public class EnemyWayPoint : MonoBehaviour {
 								continue ;
 							}else{
 								// 32 is treated as the shield NPC type here. It selects the shield
-								// AI mask and also sets which missing-mask error is reported.
-								current_aiType = filterAIType((cur_npc_type==32)?point.flags_AI_Type_Shield:point.flags_AI_Type);
+								// AI mask, read against the shield AI enum (6), and also sets which
+								// missing-mask error is reported.
+								current_aiType = (cur_npc_type==32)?filterAIType(6, point.flags_AI_Type_Shield):filterAIType(point.flags_AI_Type);
 								if(current_aiType.length==0){
 									if(Debug.isDebugBuild)
 										Debug.LogError("Error! 無法解析出可用的AI種類 : "+point.pointID+"-"+point.stepID);
@@ -376,8 +377,7 @@ public class EnemyWayPoint : MonoBehaviour {
 		
 		EnemyWayPoint endPoint = null;
 		
-		// Starts at 0, so a group holding only step 0 has no end point and returns null. Code that
-		// reads FindEnd(...).TwoWay_Support would then throw.
+		// Starts at 0, so a group holding only step 0 has no end point and returns null.
 		int nextStepID = 0;
 		
 		if(waypointHashtable.Contains(pointID)){
@@ -614,7 +614,7 @@ public class EnemyWayPoint : MonoBehaviour {
 				
 				point.TwoWay_Support_matchPoint = getPointIdx( mPoint );
 			}			
-			else if(  ( point.stepID == 0 &&( !FindEnd(point.pointID).TwoWay_Support ) ) || point.stepID!=0 )
+			else if(  ( point.stepID == 0 &&( !FindEnd(point.pointID) || !FindEnd(point.pointID).TwoWay_Support ) ) || point.stepID!=0 )
 			{
 				if(Debug.isDebugBuild)
 					Debug.LogError( point.name + "-> cannot set TwoWay_Support to true!!!" );
@@ -816,12 +816,13 @@ public class EnemyWayPoint : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike isEndPoint, this indexes the hashtable directly, so a point whose group was filtered
-	/// out by enableLevel makes the foreach throw.
+	/// As isEndPoint, a point whose group was filtered out by enableLevel has no step beyond it and
+	/// counts as an end.
 	/// </summary>
 	public static bool  isEndStepPoint( EnemyWayPoint point)
 	{
 		
+		if(!waypointHashtable.Contains(point.pointID)) return true;
 		foreach(EnemyWayPoint p in waypointHashtable[ point.pointID ] as UnityScript.Lang.Array)
 		{
 			if(p.stepID>point.stepID) return false;			

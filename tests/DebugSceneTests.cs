@@ -145,4 +145,34 @@ public class DebugSceneTests
         Assert.All(points, p => Assert.Equal(p.pointID != 1, p.gameObject.activeSelf));
         EngineLoop.Reset();
     }
+
+    static EnemyWayPoint Point(int id, int step)
+    {
+        EnemyWayPoint point = new GameObject(id + "-" + step).AddComponent<EnemyWayPoint>();
+        point.pointID = id;
+        point.stepID = step;
+        point.note = "";
+        return point;
+    }
+
+    [Fact]
+    public void TheWaypointCheckGoesOverEveryPointOfTheScene()
+    {
+        Open("TestScript");
+        // A two-way way of step 0 alone; a two-way step of a way enabled from sub-level 9 on; a
+        // shield's point whose shield AI mask holds no shield AI (8 is AWAKE only for the others).
+        EnemyWayPoint alone = Point(70, 0), late = Point(71, 1), shield = Point(72, 0);
+        alone.TwoWay_Support = late.TwoWay_Support = true;
+        late.enableLevel = 9;
+        shield.flags_NpcType = (int)NPC_TYPE.SHIELD;
+        shield.flags_AI_Type_Shield = (int)EnemyAI_Type.AWAKE;
+        var log = new List<string>();
+        Debug.Output = log.Add;
+        try { alone.TestAllWaypoints(); }
+        finally { Debug.Output = Console.WriteLine; }
+        Assert.False(alone.TwoWay_Support);
+        Assert.Contains("Error: Error! 無法解析出可用的AI種類 : 72-0", log);
+        Assert.Equal("Error: 檢查結束", log[^1]);
+        EngineLoop.Reset();
+    }
 }
