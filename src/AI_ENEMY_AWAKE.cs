@@ -196,10 +196,11 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 					}
 					else if (this.temp_attack_action[0] == (float)AIAnimation_Enemy.ANIMATION_LOAD && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
 					{
-						// Only load code 5 ejects a shell.
+						// Only load code 5 ejects a shell; any load action is handled once, so it
+						// can end.
+						this.attackHandler = true;
 						if (this.temp_attack_action[2] == 5f)
 						{
-							this.attackHandler = true;
 							aiAnimation.outShell();
 						}
 					}

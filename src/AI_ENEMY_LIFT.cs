@@ -208,10 +208,11 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 						}
 						else if(temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler && action_time >= temp_attack_action[1])
 						{
-							// Only a load step whose slot 2 equals 5 ejects a shell.
+							// Only a load step whose slot 2 equals 5 ejects a shell; any load step is
+							// handled once, so the step can end.
+							attackHandler = true;
 							if(temp_attack_action[2] == 5)
 							{
-								attackHandler = true;
 								aiAnimation.outShell();
 							}
 						}

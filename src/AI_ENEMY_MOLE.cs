@@ -294,10 +294,11 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler &&
                         !(action_time < temp_attack_action[1]))
                     {
-                        // A load entry whose index 2 equals 5 ejects a shell once.
+                        // A load entry whose index 2 equals 5 ejects a shell once; any load entry
+                        // is handled once, so it can end.
+                        attackHandler = true;
                         if (temp_attack_action[2] == 5f)
                         {
-                            attackHandler = true;
                             aiAnimation.outShell();
                             return;
                         }

@@ -61,6 +61,23 @@ public class EnemyTests : IDisposable
     }
 
     [Fact]
+    public void ALiftSoldierFiresAfterALoadThatEjectsNoShell()
+    {
+        // The lift soldier's (assault 4) lift attacks: a load whose stage code (1) ejects no shell, then its shot.
+        object[] mode = (object[])LevelData.NPC_AI_DATA[0][(int)AI_DATA.ASSAULT_04][0];
+        object attacks = mode[2];
+        mode[2] = ((UnityScript.Lang.Array[])attacks).Prepend(new UnityScript.Lang.Array((float)AIAnimation_Enemy.ANIMATION_LOAD, 0.1f, 1f, 0f, 0.3f)).ToArray();
+        try
+        {
+            GameObject lift = Await("Level_3_1", "character_10");
+            bool fired = false;
+            Play(15, () => fired |= Fires(lift), () => fired || !lift);
+            Assert.True(fired);
+        }
+        finally { mode[2] = attacks; }
+    }
+
+    [Fact]
     public void AKidnappersHostageShotCountsAgainstThePlayer()
     {
         GameObject kidnapper = Await("Level_3_1", "character_11");
