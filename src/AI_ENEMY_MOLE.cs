@@ -360,7 +360,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
 
     public override void do_WITHDRAW()
     {
-        if (!GetDownMove(temp_data[ITEM_ID_FORWARD_SPEED]))
+        if (!GetDownMove(temp_data[ITEM_ID_WITHDRAW_SPEED]))
         {
             return;
         }
@@ -385,8 +385,8 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
 
     public override void setWITHDRAW()
     {
-        // mole_count is seeded from the forward-speed entry of temp_data.
-        mole_count = (int)temp_data[ITEM_ID_FORWARD_SPEED];
+        // mole_count is set to MOLE_COUNT, so do_WITHDRAW escapes instead of resurfacing.
+        mole_count = (int)temp_data[ITEM_ID_MOLE_COUNT];
         attack_loop_count = 0;
         ai_status = STATUS_WITHDRAW;
         aiAnimation.fixDirection(false);

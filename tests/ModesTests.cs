@@ -158,4 +158,34 @@ public class ModesTests
         }
         Assert.True(holes.Count >= 2);
     }
+
+    [Fact]
+    public void AMoleOrderedToWithdrawLeavesForGood()
+    {
+        // The shotgun mole rises at 2, fewer than the 3 times it comes up.
+        float[] data = (float[])((object[])LevelData.NPC_AI_DATA[17][(int)AI_DATA.MOLE_SHOTGUN_01 % 100][0])[0];
+        float speed = data[0];
+        data[0] = 2;
+        try
+        {
+            GameControl control = Open("Level_3_1");
+            GameObject mole = null;
+            for (int frame = 0; frame < 30 * 20 && !(mole && mole.transform.position.y > -0.1f); frame++)
+            {
+                mole = mole ?? control.NpcObject.FirstOrDefault(n => n && n.GetComponent<AI_ENEMY_MOLE>());
+                Frames(1f / 30);
+            }
+            mole.GetComponent<AI_ENEMY_MOLE>().setWITHDRAW();
+            bool sunk = false, upAgain = false;
+            for (int frame = 0; frame < 30 * 10 && mole; frame++)
+            {
+                sunk |= mole.transform.position.y < -1.9f;
+                upAgain |= sunk && mole.transform.position.y > -0.1f;
+                ConstInstance.playerInfo.updateHP(PlayerInfo.MAX_HP);
+                Frames(1f / 30);
+            }
+            Assert.False(upAgain);
+        }
+        finally { data[0] = speed; }
+    }
 }
