@@ -218,9 +218,9 @@ public class AI_VIP : AI_HOSTAGE_BASE
 			if(escapt_point)target_waypointPosition.x=escapt_point_X;
 			
 			ai_status=STATUS_FORWARD;
-			// This speed is read from the hit-time slot, not a speed slot; it holds only until
-			// Update's camera checks set a walk or run speed.
-			speed=temp_data[ITEM_ID_HIT_TIME_RUN];
+			// It sets off running (isWalking false) until Update's camera checks set a walk or run
+			// speed.
+			speed=temp_data[ITEM_ID_FORWARD_SPEED_RUN];
 			isWalking=false;
 			
 			// 狀態改為可點擊

@@ -119,6 +119,18 @@ public class ModesTests
     }
 
     [Fact]
+    public void TheVipSetsOffRunningUntilItsBound()
+    {
+        AI_VIP vip = Open("Level_2_0").ai_VIP;
+        for (int frame = 0; frame < 30 * 5 && vip.targetedStatus != AI_HOSTAGE_BASE.TARGET_AVAILABLE; frame++) Frames(1f / 30);
+        Frames(0.2f);
+        float x = vip.transform.position.x;
+        Frames(1);
+        // Its run speed, 2.5 m/s (its 2 s of running after a hit are no speed).
+        Assert.Equal(2.5f, x - vip.transform.position.x, 1);
+    }
+
+    [Fact]
     public void TheVipShotDownByTheEnemiesLosesTheLevel()
     {
         GameControl control = Open("Level_2_0");
