@@ -161,7 +161,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
 
         // attackable was read before the flags changed, so start and stop fire only on a
         // transition between not attackable and attackable.
-        if (!attackable && _isAttackable != false)
+        if (!attackable && checkAttackable())
         {
             start_Attack();
             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "-> start Attack");

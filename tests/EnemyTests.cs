@@ -78,6 +78,20 @@ public class EnemyTests : IDisposable
     }
 
     [Fact]
+    public void NoEnemyStartsAnAttackInTheAreasItsPointTurnsOff()
+    {
+        InProcess.StartLevel("Level_1_0");
+        foreach (EnemyWayPoint point in UnityEngine.Object.FindObjectsOfType(typeof(EnemyWayPoint)))
+            point.enabled_LAttackArea = point.enabled_RAttackArea = false;
+        var log = new List<string>();
+        Debug.Output = log.Add;
+        try { Play(20, () => { }); }
+        finally { Debug.Output = Console.WriteLine; }
+        Assert.Contains(log, l => l.Contains("AI_Base setAIData()"));
+        Assert.DoesNotContain(log, l => l.EndsWith("-> start Attack"));
+    }
+
+    [Fact]
     public void AKidnappersHostageShotCountsAgainstThePlayer()
     {
         GameObject kidnapper = Await("Level_3_1", "character_11");
