@@ -276,7 +276,7 @@ public class AI_BOSS_IRONMAN:AI_ENEMY_BASE
 			if(currentAIMode==(int)AI_BOSS_IRONMAN.Boss_IronMan_Mode.M82A1){
 				Vector3 targetDir = curWayPoint.transform.position - transform.position;//目標的向量=下一個座標-目前位置
 				//射手型自動轉向
-				transform.LookAt(new Vector3(targetDir.x, this.transform.position.y, targetDir.z));
+				transform.LookAt(transform.position + new Vector3(targetDir.x, 0, targetDir.z));
 			}
 			ai_status=STATUS_ENTER;//進入前衝
 			aiAnimation.SetSpeed(2f);

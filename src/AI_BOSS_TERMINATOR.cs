@@ -614,11 +614,10 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
         EnemyWayPoint tempWayPoint = null;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() movingStauts=" + movingStauts);
 
-        // This flips the direction with 50% odds. The search below rolls its own independent coin,
-        // so the direction it uses can differ from the one stored.
+        // This flips the direction with 50% odds, and the search below goes the way stored.
         isReverse = UnityEngine.Random.Range(0, 2) != 1 ? !isReverse:isReverse;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() current stepID=" + enemyWayPointStepID + ",isReverse=" + isReverse);
-        tempWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, UnityEngine.Random.Range(0, 2) != 1 ? !isReverse : isReverse, true, movingStauts);
+        tempWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse, true, movingStauts);
 
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() wayPoint.flag_Dodge_Setting=" + tempWayPoint.flag_Dodge_Setting);
         int dodgeSetting = tempWayPoint.flag_Dodge_Setting;

@@ -552,7 +552,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
     {
         var arrived =
             !MoveTowards(start_waypointPosition, !curWayPoint.Follow_Camera ?
-            target_waypointPosition : curWayPoint.transform.position + randomRange, speed, true, true, true, false);
+            target_waypointPosition : curWayPoint.transform.position + randomRange, speed, true, true, true, changeAction);
         return arrived;
     }
     public virtual bool doTurnMove(float speed)
