@@ -161,7 +161,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
 
         // attackable was read before the flags changed, so start and stop fire only on a
         // transition between not attackable and attackable.
-        if (!attackable && _isAttackable != false)
+        if (!attackable && checkAttackable())
         {
             start_Attack();
             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "-> start Attack");
@@ -552,7 +552,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
     {
         var arrived =
             !MoveTowards(start_waypointPosition, !curWayPoint.Follow_Camera ?
-            target_waypointPosition : curWayPoint.transform.position + randomRange, speed, true, true, true, false);
+            target_waypointPosition : curWayPoint.transform.position + randomRange, speed, true, true, true, changeAction);
         return arrived;
     }
     public virtual bool doTurnMove(float speed)

@@ -208,10 +208,11 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 						}
 						else if(temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler && action_time >= temp_attack_action[1])
 						{
-							// Only a load step whose slot 2 equals 5 ejects a shell.
+							// Only a load step whose slot 2 equals 5 ejects a shell; any load step is
+							// handled once, so the step can end.
+							attackHandler = true;
 							if(temp_attack_action[2] == 5)
 							{
-								attackHandler = true;
 								aiAnimation.outShell();
 							}
 						}
@@ -335,7 +336,8 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		{
 			var Nway = this.FindNext(enemyWayPointID,enemyWayPointStepID);
 			// It drops down only when the next waypoint is a dodge point with a non-zero ID.
-			// Otherwise it reloads in place.
+			// Otherwise it reloads in place, whatever an earlier round did.
+			isDodge = false;
 			if(Nway.pointID != 0 && Nway.flag_Dodge_Setting == EnemyWayPoint.DODGE_SETTING_DODGE)
 			{
 				curWayPoint = Nway;
