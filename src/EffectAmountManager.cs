@@ -101,7 +101,6 @@ public class EffectAmountManager : MonoBehaviour {
 		if(instance==null){
 			GameObject eamanager_go = new GameObject("EffectAmountManager");
 			instance = eamanager_go.AddComponent(System.Type.GetType("EffectAmountManager")) as EffectAmountManager;
-			for(i=0;i<instance.objectArray.Length;i++) instance.objectArray[i] = new System.Collections.Generic.List<GameObject>();
 		}
 		
 		if(instance.maxAmounts[_idx]==0) return null;
