@@ -883,7 +883,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
     public virtual void getNextPoint() { }
     public virtual void OnDestroy() { }
 
-    // Boss hooks: ModelHP calls the hit, interrupt and start events through its fw delegates.
+    // Boss hooks: ModelHP calls the hit, interrupt and start events through its HPEvent delegates.
     public virtual bool canChangeAIMode() { return false; }
     public virtual void getHitEvent() { }
     public virtual void getInterruptEvent() { }

@@ -66,10 +66,10 @@ public class ModelHP : MonoBehaviour
 	public bool unDamage = false;
 
 	// 2014-05-24 改用event，希望透過呼叫event來使AI惆悵句，已做解偶
-	public delegate void fw();
-    public fw getHitEvent;
-    public fw getInterruptEvent;
-    public fw startAI;
+	public delegate void HPEvent();
+    public HPEvent getHitEvent;
+    public HPEvent getInterruptEvent;
+    public HPEvent startAI;
     public bool isCanByFlash = true;
 	
 	public bool isCar = false; // delete target是車子
