@@ -83,7 +83,7 @@ public class ShowFps : MonoBehaviour
 			Vector3 pos = go.transform.localPosition;
 			// Each clone sits 0.8 further along x than the last: the first at GO.x + 0.8, the
 			// second at + 1.6.
-			pos.x = GO.transform.localPosition.x + goArray.length * (float)0.8 + (float)0.8;
+			pos.x = GO.transform.localPosition.x + goArray.length * 0.8f + 0.8f;
 			go.transform.localPosition = pos;
 			go.transform.localRotation = GO.transform.localRotation;
 			goArray.Add(go);

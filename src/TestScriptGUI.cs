@@ -93,11 +93,11 @@ public class TestScriptGUI : MonoBehaviour
 			x = this.x;
 			y += this.heightPlus;
 			if (GUI.Button(new Rect(x, y, width, height), "Time + 0.1"))
-				Time.timeScale += (float)0.1;
+				Time.timeScale += 0.1f;
 			
 			x += this.widthPlus;
 			if (GUI.Button(new Rect(x, y, width, height), "Time - 0.1"))
-				Time.timeScale -= (float)0.1;
+				Time.timeScale -= 0.1f;
 
 			x = this.x;
 			y += this.heightPlus;

@@ -5,10 +5,10 @@ public class TestWayPoint : MonoBehaviour
 {
 	public UILabel Text_WPC;	
 	public Color textColor = Color.red;
-	public float updateInterval = (float)0.1;
+	public float updateInterval = 0.1f;
 	public bool showWPC = true;
 
-	private float accum = (float)0.0; // FPS accumulated over the interval
+	private float accum = 0f; // FPS accumulated over the interval
 	private int frames = 0; // Frames drawn over the interval
 	private float timeleft; // Left time for current interval
 	
@@ -36,7 +36,7 @@ public class TestWayPoint : MonoBehaviour
 		++frames;
 		
 		// The waypoint count and colour refresh every updateInterval seconds, not every frame.
-		if (timeleft <= (float) 0.0)
+		if (timeleft <= 0f)
 		{
 			if (showWPC)
 			{
@@ -54,7 +54,7 @@ public class TestWayPoint : MonoBehaviour
 			}
 			
 			timeleft = updateInterval;
-			accum = (float)0.0;
+			accum = 0f;
 			frames = 0;
 		}
 	}
