@@ -40,17 +40,15 @@ using UnityEngine;
 				// A click in the 50-pixel bottom-left corner deals 1000 damage to every live
 				// "Clone" object tagged Tag_Blood instead of firing.
 				if(new Rect(0,0,50,50).Contains(Input.mousePosition)){
-					GameObject[] tgo = null;
-
-					tgo = GameObject.FindGameObjectsWithTag ("Tag_Blood");
-					for(int i=0; i<tgo.Length;++i)
+					GameObject[] bloodObjects = GameObject.FindGameObjectsWithTag ("Tag_Blood");
+					for(int i=0; i<bloodObjects.Length;++i)
 					{
-						GameObject p = tgo[i];
-						if(tgo[i].transform.parent != null) p = tgo[i].transform.parent.gameObject ;
-						if(p.layer != LayerMask.NameToLayer ("DeadObject") && p.name.Contains("Clone"))
+						GameObject owner = bloodObjects[i];
+						if(bloodObjects[i].transform.parent != null) owner = bloodObjects[i].transform.parent.gameObject ;
+						if(owner.layer != LayerMask.NameToLayer ("DeadObject") && owner.name.Contains("Clone"))
 						{
-							ModelHP script = tgo[i].GetComponent (typeof(ModelHP))	as ModelHP;	
-							script.applyDamage(1000,false,HurtKind.Gun);
+							ModelHP hp = bloodObjects[i].GetComponent (typeof(ModelHP))	as ModelHP;	
+							hp.applyDamage(1000,false,HurtKind.Gun);
 						}
 						 
 					}
@@ -61,8 +59,6 @@ using UnityEngine;
 					if(accuracyCtrScript) accuracyCtrScript.GetAimDeviationPos();
 					
 					if(weaponMgrScript){				
-						Ray ray = new Ray();
-						RaycastHit[] hits= null;
 						Vector3 _aimpos = new Vector3(aimCtrScript.aimPos.x,aimCtrScript.aimPos.y,0);
 						
 						if(accuracyCtrScript){
@@ -72,15 +68,14 @@ using UnityEngine;
 						
 						
 											
-						ray = Camera.main.ScreenPointToRay(_aimpos); 
+						Ray ray = Camera.main.ScreenPointToRay(_aimpos); 
 						// RaycastAll reaches 100 units and returns hits in no set order; every hit
 						// is passed on, not just the nearest.
-						hits = Physics.RaycastAll (ray , 100 , layerMask);						
+						RaycastHit[] hits = Physics.RaycastAll (ray , 100 , layerMask);						
 						
 						for(int i=0; i<hits.Length;++i)
 						{
-							int[] debugValue = new int[3] ;
-							debugValue = weaponMgrScript.HitGameObject ( hits[i]
+							weaponMgrScript.HitGameObject ( hits[i]
 																	   , 1000 
 																	   , 2000.0f 
 																	   , 2000.0f

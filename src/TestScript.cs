@@ -48,7 +48,6 @@ public class TestScript : MonoBehaviour
 			{
 				foreach (EnemyWayPoint wp in EnemyWayPoint.waypoints)
 				{
-					int flags = wp.flags_AI_Type;
 					// A mask is removed only when all its bits are set, so subtracting clears
 					// exactly those bits: flags 1011 with mask 0011 gives 1000.
 					for (idx = 0; idx < disable_AI_Type.Length; idx += 1)
