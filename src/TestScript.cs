@@ -37,13 +37,6 @@ public class TestScript : MonoBehaviour
 			EnemyWayPoint.RebuildWaypointList();
 			int idx;
 			
-			if (Debug.isDebugBuild)
-			{
-				for (idx = 0; idx < disable_AI_Type.Length; idx += 1)
-				{
-				}
-			}
-			
 			if (disable_AI_Type.Length > 0)
 			{
 				foreach (EnemyWayPoint wp in EnemyWayPoint.waypoints)
@@ -55,13 +48,6 @@ public class TestScript : MonoBehaviour
 						{
 							wp.flags_AI_Type -= disable_AI_Type[idx];
 						}
-				}
-			}
-
-			if (Debug.isDebugBuild)
-			{
-				for (idx = 0; idx < disable_Point_ID_List.Length; idx += 1)
-				{
 				}
 			}
 
