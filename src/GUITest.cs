@@ -20,14 +20,11 @@ public class GUITest : MonoBehaviour
 	/// </summary>
 	void OnGUI()
 	{
-		float x;
-		float y = 5	;		
+		float x = 5;
+		float y = 20;
 
         float width = Screen.width < 960 || Screen.height < 960 ? 80 : 160;
         float height = Screen.width < 960 || Screen.height < 960 ? 30 : 60;
-		x = 5;	
-	
-		y = 20;
 		
 		// bodyScript must be assigned before any button is pressed.
 		if (GUI.Button(new Rect(x, y, width, height), "Weapon Add Bullet"))

@@ -43,7 +43,7 @@ public class ShowFps : MonoBehaviour
 
     void LateUpdate()
     {
-        string b=string.Empty;
+        string text=string.Empty;
         float deltaTime = Time.smoothDeltaTime;
 		
 		// A zero delta becomes 1 to avoid dividing by zero, which shows Fps:1.
@@ -52,28 +52,26 @@ public class ShowFps : MonoBehaviour
         {
             // Vertices per second: 1000 vertices at 0.02 s gives 50000.
             int vps = (int)(mesh.vertexCount / deltaTime);
-            b += "Vps:" + vps;
+            text += "Vps:" + vps;
         }
 
         if (showFps)
         {
             int fps = (int)(1.0f / deltaTime);
-            b += "Fps:" + fps;
+            text += "Fps:" + fps;
         }
-        GetComponent<GUIText>().text = b.ToString();
+        GetComponent<GUIText>().text = text;
     }
 	
 	void OnGUI()
 	{
 		int i = 0;
-		float x;
-		float y = 5	;		
+		float x = 5;
+		float y = 20;
 
         float width = Screen.width < 960 || Screen.height < 960 ? 80 : 160;
         float height = Screen.width < 960 || Screen.height < 960 ? 30 : 60;
-		x = 5;
 	
-		y = 20;
 		GameObject go;
 			
 		if (GUI.Button(new Rect(x, y, width, height), "Add(" + goArray.length + ")"))
@@ -94,8 +92,7 @@ public class ShowFps : MonoBehaviour
 		if(goArray.length > 0 && GUI.Button(new Rect(x, y, width, height), "Del"))
 		{
 			i = goArray.length -1;
-			object o = goArray[i];
-			go = (GameObject)o;
+			go = (GameObject)goArray[i];
 			Destroy(go);
 			goArray.RemoveAt(i);
 		}
@@ -107,8 +104,7 @@ public class ShowFps : MonoBehaviour
 			isEnabled = !isEnabled;
 			for(i = 0; i < goArray.length; i++)
 			{
-				object o = goArray[i];
-				go = (GameObject)o;
+				go = (GameObject)goArray[i];
 				Animator bodyAnimation = go.GetComponent<Animator>();
 				bodyAnimation.enabled = isEnabled;
 			}
