@@ -62,7 +62,7 @@ public class TestHouse:MonoBehaviour {
 	}
 	public virtual void OnGUI () {
 	
-		float ax = 5.0f;
+		float posY = 5.0f;
 		float posX = 5.0f;
 		
 		// Screens of 960 pixels or more on either side get larger buttons: 260 by 60 instead of
@@ -72,15 +72,15 @@ public class TestHouse:MonoBehaviour {
 		
 		float gapH = boxHeight+5;
 		
-		if ( GUI.Button ( new Rect(posX, ax, boxWidth, boxHeight), "Change1 and play") ){
+		if ( GUI.Button ( new Rect(posX, posY, boxWidth, boxHeight), "Change1 and play") ){
 			LayerMask npcLayer = LayerMask.NameToLayer("Enemy");
 			// Picks a random model index from MODELcharacter_01_01_01 up to, but not including,
 			// that base plus MODELcharacter_06_03_01.
 			model_go1 = changeModel(model_go1, npcLayer, LevelData.MODELcharacter_01_01_01+Random.Range(0,LevelData.MODELcharacter_06_03_01) , -1, LevelData.EQUIPMENT_WHISKEY, AnimatorData.House);
 			playModelAct(model_go1,"Drunk");
 		}
-		ax +=gapH;
-		if ( GUI.Button ( new Rect(posX, ax, boxWidth, boxHeight), "playModelAct2") )
+		posY +=gapH;
+		if ( GUI.Button ( new Rect(posX, posY, boxWidth, boxHeight), "playModelAct2") )
    			playModelAct(model_go2,"Gavin");
 		
 	}

@@ -42,9 +42,9 @@ public class TestLoadCharacterAnimator : MonoBehaviour
 			bodyScript.SetModelIndex(modexIdx, textureIdx, animatorIdx);
 			bodyScript.isPlayer = isPlayer;
 			
-			ModelAnimator mani = saveCharacterObj.GetComponent<ModelAnimator>();
-			if (mani)
-				mani.onGUIDebug = true;
+			ModelAnimator modelAnimator = saveCharacterObj.GetComponent<ModelAnimator>();
+			if (modelAnimator)
+				modelAnimator.onGUIDebug = true;
 
 			bodyScript.SetWeaponName("prefab/weapons/", weaponNameIdxRight == -1 ? string.Empty : WeaponNameIdxList[weaponNameIdxRight], weaponNameIdxLeft == -1 ? string.Empty : WeaponNameIdxList[weaponNameIdxLeft]);
 			
@@ -66,15 +66,15 @@ public class TestLoadCharacterAnimator : MonoBehaviour
 		// With a target set, saveCharacterObj must also be set, since it is not checked here.
 		if (target)
 		{
-			ModelAnimator mani = saveCharacterObj.GetComponent<ModelAnimator>();
+			ModelAnimator modelAnimator = saveCharacterObj.GetComponent<ModelAnimator>();
 			// Falls back to the Animator on the ModelAnimator's own object.
-			if (mani && !mani.animator)
-				mani.animator = mani.GetComponent<Animator>();
+			if (modelAnimator && !modelAnimator.animator)
+				modelAnimator.animator = modelAnimator.GetComponent<Animator>();
 			
-			if (mani)
+			if (modelAnimator)
 			{
-				mani.SetLookAtTarget(target);
-				mani.SetLookAtTarget(true);
+				modelAnimator.SetLookAtTarget(target);
+				modelAnimator.SetLookAtTarget(true);
 			}
 		}
 	}
@@ -100,22 +100,22 @@ public class TestLoadCharacterAnimator : MonoBehaviour
 		return obj;
 	}
 	
-	public GameObject LoadModelPrefab(object[] obj, string equip_name)
+	public GameObject LoadModelPrefab(object[] model, string equip_name)
 	{
-		// obj uses the ATESTMODELLIST layout: name, then three int indexes.
-		Object prefab = Resources.Load("Prefab/npc/" + obj[0]);
+		// model uses the ATESTMODELLIST layout: name, then three int indexes.
+		Object prefab = Resources.Load("Prefab/npc/" + model[0]);
 		GameObject modelObj = prefab ? (GameObject)Instantiate(prefab) : null;
 		if (modelObj != null)
 		{
 			ModelBodyAnimator bodyScript = modelObj.GetComponent<ModelBodyAnimator>();
-			bodyScript.SetModelIndex((int)obj[1], (int)obj[2], (int)obj[3]);
+			bodyScript.SetModelIndex((int)model[1], (int)model[2], (int)model[3]);
 			bodyScript.SetWeaponName("Prefab/weapons/", equip_name);
 
-			ModelAnimator mani = modelObj.GetComponent<ModelAnimator>();
-			mani.onGUIDebug = true;
+			ModelAnimator modelAnimator = modelObj.GetComponent<ModelAnimator>();
+			modelAnimator.onGUIDebug = true;
 		}
 		else if (Debug.isDebugBuild)
-			Debug.LogError("LoadModelPrefab : " + "Prefab/npc/" + obj[0] + "  is Empty!");
+			Debug.LogError("LoadModelPrefab : " + "Prefab/npc/" + model[0] + "  is Empty!");
 		return modelObj;
 	}
 }
