@@ -606,7 +606,7 @@ public class ConstInstance : MonoBehaviour
 	//====================
 	//  Achievements: a row of LevelData.achievementString is one achievement in three tiers, id =
 	//  row * 3 + tier. Every tier of a row holds the row's player value.
-	static int tiers(int row)
+	static int firstTier(int row)
 	{
 		return row * 3;
 	}
@@ -614,7 +614,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>The first tier of the row whose award is not received (the last tier once all are).</summary>
 	public static int getAchieveimentID(int row)
 	{
-		int id = tiers(row);
+		int id = firstTier(row);
 		while (id % 3 < 2 && isAchieveimentReceived(id)) id++;
 		return id;
 	}
@@ -636,7 +636,7 @@ public class ConstInstance : MonoBehaviour
 
 	static void setAchieveimentValue(int row, int value)
 	{
-		for (int id = tiers(row); id < tiers(row) + 3; id++)
+		for (int id = firstTier(row); id < firstTier(row) + 3; id++)
 		{
 			Achievements[id * 3 + 1] = value;
 			if (value >= LevelData.getAchieveimentTargetValue(id)) Achievements[id * 3] = 1;
@@ -656,7 +656,7 @@ public class ConstInstance : MonoBehaviour
 			int eid = getLevelDataEquipmentID(slot);
 			if (eid < 0) continue;
 			int row = LevelData.Weapon_ID_TO_Archievement_Master_ID[slot][eid] / 3;
-			setAchieveimentValue(row, Achievements[tiers(row) * 3 + 1] + playerInfo.weaponKills[slot]);
+			setAchieveimentValue(row, Achievements[firstTier(row) * 3 + 1] + playerInfo.weaponKills[slot]);
 		}
 		checkSpecialArchievements();
 	}
@@ -673,7 +673,7 @@ public class ConstInstance : MonoBehaviour
 	{
 		checkSpecialArchievements();
 		for (int row = 0; row < Achievements.Length / 9; row++)
-			setAchieveimentValue(row, Achievements[tiers(row) * 3 + 1]);
+			setAchieveimentValue(row, Achievements[firstTier(row) * 3 + 1]);
 	}
 
 	/// <summary>
