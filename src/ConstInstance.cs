@@ -261,7 +261,7 @@ public class ConstInstance : MonoBehaviour
 				if (idx == equipment[tab])
 				{
 					data[tab][idx][STORE_STATUS] = (int)ItemStatus.Equip;
-					if (tab < 3) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
+					if (tab < (int)GunShopTabType.CHARACTER) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
 				}
 			}
 		}
@@ -377,7 +377,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>True when an equipped weapon that takes ammo refills has less than its limit.</summary>
 	public static bool checkBuyBulletRemind()
 	{
-		for (int slot = 0; slot < 3; slot++)
+		for (int slot = 0; slot < (int)GunShopTabType.CHARACTER; slot++)
 		{
 			int idx = playerInfo.EquipmentIndex[slot];
 			if (idx < 0) continue;
@@ -651,7 +651,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>After a match: the kills of each equipped weapon count for its kind's achievement.</summary>
 	public static void checkArchievements()
 	{
-		for (int slot = 0; slot < 3; slot++)
+		for (int slot = 0; slot < (int)GunShopTabType.CHARACTER; slot++)
 		{
 			int eid = getLevelDataEquipmentID(slot);
 			if (eid < 0) continue;
