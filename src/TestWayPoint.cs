@@ -42,8 +42,7 @@ public class TestWayPoint : MonoBehaviour
 			{
 				int wpc = EnemyWayPoint.getCurrentAvailablePoints();
 				// Index 0 of the arguments, e.g. "5 WayPoints".
-				string display = string.Format("{00} WayPoints", wpc);
-				Text_WPC.text = display;
+				Text_WPC.text = string.Format("{00} WayPoints", wpc);
 				// Fewer than 7 is red, 7 or 8 yellow, 9 or more green.
 				if (wpc < 7)
 					Text_WPC.color = Color.red;
