@@ -261,7 +261,7 @@ public class ConstInstance : MonoBehaviour
 				if (idx == equipment[tab])
 				{
 					data[tab][idx][STORE_STATUS] = (int)ItemStatus.Equip;
-					if (tab < 3) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
+					if (tab < (int)GunShopTabType.CHARACTER) data[tab][idx][STORE_AMMO] = itemValue(tab, idx, LevelData.ITEM_SUBITEM_BONUS);
 				}
 			}
 		}
@@ -377,7 +377,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>True when an equipped weapon that takes ammo refills has less than its limit.</summary>
 	public static bool checkBuyBulletRemind()
 	{
-		for (int slot = 0; slot < 3; slot++)
+		for (int slot = 0; slot < (int)GunShopTabType.CHARACTER; slot++)
 		{
 			int idx = playerInfo.EquipmentIndex[slot];
 			if (idx < 0) continue;
@@ -606,7 +606,7 @@ public class ConstInstance : MonoBehaviour
 	//====================
 	//  Achievements: a row of LevelData.achievementString is one achievement in three tiers, id =
 	//  row * 3 + tier. Every tier of a row holds the row's player value.
-	static int tiers(int row)
+	static int firstTier(int row)
 	{
 		return row * 3;
 	}
@@ -614,7 +614,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>The first tier of the row whose award is not received (the last tier once all are).</summary>
 	public static int getAchieveimentID(int row)
 	{
-		int id = tiers(row);
+		int id = firstTier(row);
 		while (id % 3 < 2 && isAchieveimentReceived(id)) id++;
 		return id;
 	}
@@ -636,7 +636,7 @@ public class ConstInstance : MonoBehaviour
 
 	static void setAchieveimentValue(int row, int value)
 	{
-		for (int id = tiers(row); id < tiers(row) + 3; id++)
+		for (int id = firstTier(row); id < firstTier(row) + 3; id++)
 		{
 			Achievements[id * 3 + 1] = value;
 			if (value >= LevelData.getAchieveimentTargetValue(id)) Achievements[id * 3] = 1;
@@ -651,12 +651,12 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>After a match: the kills of each equipped weapon count for its kind's achievement.</summary>
 	public static void checkArchievements()
 	{
-		for (int slot = 0; slot < 3; slot++)
+		for (int slot = 0; slot < (int)GunShopTabType.CHARACTER; slot++)
 		{
 			int eid = getLevelDataEquipmentID(slot);
 			if (eid < 0) continue;
 			int row = LevelData.Weapon_ID_TO_Archievement_Master_ID[slot][eid] / 3;
-			setAchieveimentValue(row, Achievements[tiers(row) * 3 + 1] + playerInfo.weaponKills[slot]);
+			setAchieveimentValue(row, Achievements[firstTier(row) * 3 + 1] + playerInfo.weaponKills[slot]);
 		}
 		checkSpecialArchievements();
 	}
@@ -673,7 +673,7 @@ public class ConstInstance : MonoBehaviour
 	{
 		checkSpecialArchievements();
 		for (int row = 0; row < Achievements.Length / 9; row++)
-			setAchieveimentValue(row, Achievements[tiers(row) * 3 + 1]);
+			setAchieveimentValue(row, Achievements[firstTier(row) * 3 + 1]);
 	}
 
 	/// <summary>

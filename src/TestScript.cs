@@ -37,18 +37,10 @@ public class TestScript : MonoBehaviour
 			EnemyWayPoint.RebuildWaypointList();
 			int idx;
 			
-			if (Debug.isDebugBuild)
-			{
-				for (idx = 0; idx < disable_AI_Type.Length; idx += 1)
-				{
-				}
-			}
-			
 			if (disable_AI_Type.Length > 0)
 			{
 				foreach (EnemyWayPoint wp in EnemyWayPoint.waypoints)
 				{
-					int flags = wp.flags_AI_Type;
 					// A mask is removed only when all its bits are set, so subtracting clears
 					// exactly those bits: flags 1011 with mask 0011 gives 1000.
 					for (idx = 0; idx < disable_AI_Type.Length; idx += 1)
@@ -56,13 +48,6 @@ public class TestScript : MonoBehaviour
 						{
 							wp.flags_AI_Type -= disable_AI_Type[idx];
 						}
-				}
-			}
-
-			if (Debug.isDebugBuild)
-			{
-				for (idx = 0; idx < disable_Point_ID_List.Length; idx += 1)
-				{
 				}
 			}
 
