@@ -47,24 +47,24 @@ public class ModelDead : MonoBehaviour
 	public virtual void Start()
 	{
 		// Only characters placed already dead with a positive delay detach their assigned objects.
-		if (!isDead || timeToDestoryAssignObj <= 0f || ((global::System.Array)assignObj).Length <= 0)
+		if (!isDead || timeToDestoryAssignObj <= 0f || assignObj.Length <= 0)
 		{
 			return;
 		}
 		int num = 0;
-		while (num < ((global::System.Array)assignObj).Length)
+		while (num < assignObj.Length)
 		{
-			if ((bool)assignObj[num])
+			if (assignObj[num])
 			{
 				// Detached and stopped so the effects fade out on their own before being destroyed
 				// after the delay.
 				assignObj[num].transform.parent = null;
-				ParticleSystem[] componentsInChildren = (ParticleSystem[])assignObj[num].GetComponentsInChildren<ParticleSystem>();
+				ParticleSystem[] componentsInChildren = assignObj[num].GetComponentsInChildren<ParticleSystem>();
 				int num2 = 0;
-				int num3 = ((global::System.Array)componentsInChildren).Length;
+				int num3 = componentsInChildren.Length;
 				while (num2 < num3)
 				{
-					if ((bool)componentsInChildren[num2])
+					if (componentsInChildren[num2])
 					{
 						componentsInChildren[num2].Stop();
 					}
@@ -85,15 +85,15 @@ public class ModelDead : MonoBehaviour
 			removeTimeCnt += Time.deltaTime;
 			if (!(removeTimeCnt <= removeTime))
 			{
-				if ((bool)explosionObject)
+				if (explosionObject)
 				{
-					GameObject gameObject = (GameObject)Instantiate(explosionObject);
+					GameObject gameObject = Instantiate(explosionObject);
 					Vector3 position = default(Vector3);
 					if (gameObject != null)
 					{
 						// The explosion is placed at the first ragdoll body when there is one,
 						// otherwise at this object.
-						position = ((!RuntimeServices.EqualityOperator(ragdollRigidbody, null) && ((global::System.Array)ragdollRigidbody).Length > 0) ? ragdollRigidbody[0].transform.position : transform.position);
+						position = ((!RuntimeServices.EqualityOperator(ragdollRigidbody, null) && ragdollRigidbody.Length > 0) ? ragdollRigidbody[0].transform.position : transform.position);
 						gameObject.transform.position = position;
 						BombEffectAmountManager.Add(gameObject);
 					}
@@ -124,7 +124,7 @@ public class ModelDead : MonoBehaviour
 		Collider collider = null;
 		Rigidbody rigidbody2 = null;
 		CharacterJoint characterJoint2 = null;
-		num2 = ((!RuntimeServices.op_Equality(ragdollRigidbody, null)) ? ((global::System.Array)ragdollRigidbody).Length : 0);
+		num2 = ((!RuntimeServices.op_Equality(ragdollRigidbody, null)) ? ragdollRigidbody.Length : 0);
 		// Any other ragdoll layout is left unchanged.
 		if (num2 != 11)
 		{
@@ -137,17 +137,17 @@ public class ModelDead : MonoBehaviour
 				if (num == 1 || num == 3 || num == 7 || num == 9)
 				{
 					characterJoint = ragdollRigidbody[num].GetComponent<CharacterJoint>();
-					if ((bool)characterJoint)
+					if (characterJoint)
 					{
 						rigidbody2 = characterJoint.connectedBody;
 					}
-					if ((bool)characterJoint)
+					if (characterJoint)
 					{
 						// The connected body is read before the joint is destroyed.
 						UnityEngine.Object.Destroy(characterJoint);
 					}
 					collider = ragdollRigidbody[num].GetComponent<Collider>();
-					if ((bool)collider)
+					if (collider)
 					{
 						UnityEngine.Object.Destroy(collider);
 					}
@@ -156,7 +156,7 @@ public class ModelDead : MonoBehaviour
 				else if (num == 2 || num == 4 || num == 8 || num == 10)
 				{
 					characterJoint2 = ragdollRigidbody[num].GetComponent<CharacterJoint>();
-					if ((bool)rigidbody2 && (bool)characterJoint2)
+					if (rigidbody2 && characterJoint2)
 					{
 						characterJoint2.connectedBody = rigidbody2;
 					}
@@ -176,11 +176,11 @@ public class ModelDead : MonoBehaviour
 			num = forcePower;
 		}
 		Vector3 position = transform.position;
-		for (int i = 0; i < ((global::System.Array)ragdollRigidbody).Length; i++)
+		for (int i = 0; i < ragdollRigidbody.Length; i++)
 		{
 			Rigidbody rigidbody = ragdollRigidbody[i];
 			// Bodies lowEffectSet removed in an earlier death take no force.
-			if (!(bool)rigidbody)
+			if (!rigidbody)
 			{
 				continue;
 			}
@@ -203,7 +203,7 @@ public class ModelDead : MonoBehaviour
 					}
 					else
 					{
-						if (i == ((global::System.Array)ragdollRigidbody).Length - 1)
+						if (i == ragdollRigidbody.Length - 1)
 						{
 							// A small random z offset for the last body varies the fall.
 							position.z += UnityEngine.Random.Range(0f, 0.5f);
