@@ -51,28 +51,28 @@ public class ModelDead : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
-		while (num < assignObj.Length)
+		int i = 0;
+		while (i < assignObj.Length)
 		{
-			if (assignObj[num])
+			if (assignObj[i])
 			{
 				// Detached and stopped so the effects fade out on their own before being destroyed
 				// after the delay.
-				assignObj[num].transform.parent = null;
-				ParticleSystem[] componentsInChildren = assignObj[num].GetComponentsInChildren<ParticleSystem>();
-				int num2 = 0;
-				int num3 = componentsInChildren.Length;
-				while (num2 < num3)
+				assignObj[i].transform.parent = null;
+				ParticleSystem[] particleSystems = assignObj[i].GetComponentsInChildren<ParticleSystem>();
+				int j = 0;
+				int count = particleSystems.Length;
+				while (j < count)
 				{
-					if (componentsInChildren[num2])
+					if (particleSystems[j])
 					{
-						componentsInChildren[num2].Stop();
+						particleSystems[j].Stop();
 					}
-					num2++;
+					j++;
 				}
-				UnityEngine.Object.Destroy(assignObj[num], timeToDestoryAssignObj);
+				UnityEngine.Object.Destroy(assignObj[i], timeToDestoryAssignObj);
 			}
-			num++;
+			i++;
 		}
 	}
 
@@ -87,15 +87,13 @@ public class ModelDead : MonoBehaviour
 			{
 				if (explosionObject)
 				{
-					GameObject gameObject = Instantiate(explosionObject);
-					Vector3 position = default(Vector3);
-					if (gameObject != null)
+					GameObject explosion = Instantiate(explosionObject);
+					if (explosion != null)
 					{
 						// The explosion is placed at the first ragdoll body when there is one,
 						// otherwise at this object.
-						position = ((!RuntimeServices.EqualityOperator(ragdollRigidbody, null) && ragdollRigidbody.Length > 0) ? ragdollRigidbody[0].transform.position : transform.position);
-						gameObject.transform.position = position;
-						BombEffectAmountManager.Add(gameObject);
+						explosion.transform.position = ((!RuntimeServices.EqualityOperator(ragdollRigidbody, null) && ragdollRigidbody.Length > 0) ? ragdollRigidbody[0].transform.position : transform.position);
+						BombEffectAmountManager.Add(explosion);
 					}
 				}
 				UnityEngine.Object.Destroy(base.gameObject);
@@ -118,51 +116,51 @@ public class ModelDead : MonoBehaviour
 	/// </summary>
 	public virtual void lowEffectSet()
 	{
-		int num = 0;
-		int num2 = 0;
+		int i = 0;
+		int count = 0;
 		CharacterJoint characterJoint = null;
 		Collider collider = null;
-		Rigidbody rigidbody2 = null;
-		CharacterJoint characterJoint2 = null;
-		num2 = ((!RuntimeServices.op_Equality(ragdollRigidbody, null)) ? ragdollRigidbody.Length : 0);
+		Rigidbody parentBody = null;
+		CharacterJoint nextJoint = null;
+		count = ((!RuntimeServices.op_Equality(ragdollRigidbody, null)) ? ragdollRigidbody.Length : 0);
 		// Any other ragdoll layout is left unchanged.
-		if (num2 != 11)
+		if (count != 11)
 		{
 			return;
 		}
-		while (num < num2)
+		while (i < count)
 		{
-			if (ragdollRigidbody[num] != null)
+			if (ragdollRigidbody[i] != null)
 			{
-				if (num == 1 || num == 3 || num == 7 || num == 9)
+				if (i == 1 || i == 3 || i == 7 || i == 9)
 				{
-					characterJoint = ragdollRigidbody[num].GetComponent<CharacterJoint>();
+					characterJoint = ragdollRigidbody[i].GetComponent<CharacterJoint>();
 					if (characterJoint)
 					{
-						rigidbody2 = characterJoint.connectedBody;
+						parentBody = characterJoint.connectedBody;
 					}
 					if (characterJoint)
 					{
 						// The connected body is read before the joint is destroyed.
 						UnityEngine.Object.Destroy(characterJoint);
 					}
-					collider = ragdollRigidbody[num].GetComponent<Collider>();
+					collider = ragdollRigidbody[i].GetComponent<Collider>();
 					if (collider)
 					{
 						UnityEngine.Object.Destroy(collider);
 					}
-					UnityEngine.Object.Destroy(ragdollRigidbody[num]);
+					UnityEngine.Object.Destroy(ragdollRigidbody[i]);
 				}
-				else if (num == 2 || num == 4 || num == 8 || num == 10)
+				else if (i == 2 || i == 4 || i == 8 || i == 10)
 				{
-					characterJoint2 = ragdollRigidbody[num].GetComponent<CharacterJoint>();
-					if (rigidbody2 && characterJoint2)
+					nextJoint = ragdollRigidbody[i].GetComponent<CharacterJoint>();
+					if (parentBody && nextJoint)
 					{
-						characterJoint2.connectedBody = rigidbody2;
+						nextJoint.connectedBody = parentBody;
 					}
 				}
 			}
-			num++;
+			i++;
 		}
 	}
 
@@ -170,10 +168,10 @@ public class ModelDead : MonoBehaviour
 	{
 		// Starts the removal countdown checked in Update.
 		removeTimeCnt = 0f;
-		float num = default(float);
+		float upPower = 0f;
 		if (isHitFly)
 		{
-			num = forcePower;
+			upPower = forcePower;
 		}
 		Vector3 position = transform.position;
 		for (int i = 0; i < ragdollRigidbody.Length; i++)
@@ -218,7 +216,7 @@ public class ModelDead : MonoBehaviour
 			}
 			else if (hurtKind == HurtKind.HeadShot || isHitFly)
 			{
-				rigidbody.AddForceAtPosition(new Vector3(0f, num * 0.5f, 0f - forcePower), forcePosition);
+				rigidbody.AddForceAtPosition(new Vector3(0f, upPower * 0.5f, 0f - forcePower), forcePosition);
 			}
 		}
 		if (headRender != null)
