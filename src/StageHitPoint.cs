@@ -11,7 +11,7 @@ public class StageHitPoint:MonoBehaviour {
 	/// <summary>
 	/// Indexed by EFFECTKIND value; 28 slots, and kinds at or above that are skipped when spawning.
 	/// </summary>
-	private GameObject[] hitParticleObj = new GameObject[28];
+	private GameObject[] hitParticleObj = new GameObject[(int)EFFECTKIND.Max];
 	
 	public HitPoint[] hitPoint;
 	public EFFECTKIND moveEffectKind;

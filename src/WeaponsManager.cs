@@ -268,8 +268,8 @@ public class WeaponsManager : MonoBehaviour {
     /// </summary>
     public virtual GameObject[] getParticleGOs()
     {
-        GameObject[] ret = new GameObject[28];
-        for (int i = 0; i < 28; i++)
+        GameObject[] ret = new GameObject[(int)EFFECTKIND.Max];
+        for (int i = 0; i < (int)EFFECTKIND.Max; i++)
         {
             ret[i] = getParticleGO((EFFECTKIND)i);
         }
@@ -464,114 +464,114 @@ public class WeaponsManager : MonoBehaviour {
             isDecalType = true;
             // The first argument of addObject is the pool slot. It must match the slot this effect
             // was preloaded into in Awake and the index used by getParticleGOs.
-            if (woodParticle && openWoodEffect) cloneObj = EffectAmountManager.addObject(0, woodParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (woodParticle && openWoodEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Wood, woodParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Metal" || drect_tag_name == "Tag_Metal2")
         {
-            if (metalParticle && openMetalEffect) cloneObj = EffectAmountManager.addObject(1, metalParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (metalParticle && openMetalEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Metal, metalParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Concrete")
         {
-            if (concreteParticle && openConcreteEffect) cloneObj = EffectAmountManager.addObject(2, concreteParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (concreteParticle && openConcreteEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Concrete, concreteParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Snow")
         {
-            if (snowParticle && openSnowEffect) cloneObj = EffectAmountManager.addObject(3, snowParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (snowParticle && openSnowEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Snow, snowParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Blood")
         {
-            if (bloodParticle && openBloodEffect) cloneObj = EffectAmountManager.addObject(4, bloodParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (bloodParticle && openBloodEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Blood, bloodParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Cloth")
         {
-            if (clothParticle && openClothEffect) cloneObj = EffectAmountManager.addObject(5, clothParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (clothParticle && openClothEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Cloth, clothParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Grass")
         {
-            if (grassParticle && openGrassEffect) cloneObj = EffectAmountManager.addObject(6, grassParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (grassParticle && openGrassEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Grass, grassParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Roof")
         {
             htype = HitType.WOOD;
             isDecalType = true;
-            if (roofParticle && openRoofEffect) cloneObj = EffectAmountManager.addObject(7, roofParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (roofParticle && openRoofEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Roof, roofParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Straw")
         {
-            if (strawParticle && openStrawEffect) cloneObj = EffectAmountManager.addObject(8, strawParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (strawParticle && openStrawEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Straw, strawParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Tree")
         {
             htype = HitType.WOOD;
             isDecalType = true;
-            if (treeParticle && openTreeEffect) cloneObj = EffectAmountManager.addObject(9, treeParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (treeParticle && openTreeEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Tree, treeParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Water")
         {
-            if (waterParticle && openWaterEffect) cloneObj = EffectAmountManager.addObject(10, waterParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (waterParticle && openWaterEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Water, waterParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Water2")
         {
-            if (water2Particle && openWater2Effect) cloneObj = EffectAmountManager.addObject(11, water2Particle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (water2Particle && openWater2Effect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Water2, water2Particle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Leaf")
         {
-            if (leafParticle && openLeafEffect) cloneObj = EffectAmountManager.addObject(14, leafParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (leafParticle && openLeafEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Leaf, leafParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Dust")
         {
-            if (dustParticle && openDustEffect) cloneObj = EffectAmountManager.addObject(15, dustParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (dustParticle && openDustEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Dust, dustParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Bamboo")
         {
-            if (bambooParticle && openBambooEffect) cloneObj = EffectAmountManager.addObject(16, bambooParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (bambooParticle && openBambooEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Bamboo, bambooParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Paper")
         {
             htype = HitType.PAPER;
             isDecalType = true;
-            if (paperParticle && openPaperEffect) cloneObj = EffectAmountManager.addObject(17, paperParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (paperParticle && openPaperEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Paper, paperParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Glass")
         {
             // Only glass passes the extra argument -1 to addObject.
-            if (glassParticle && openGlassEffect) cloneObj = EffectAmountManager.addObject(18, glassParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false, -1);
+            if (glassParticle && openGlassEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Glass, glassParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false, -1);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_GlassL")
         {
-            if (glassLParticle && openGlassLEffect) cloneObj = EffectAmountManager.addObject(19, glassLParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (glassLParticle && openGlassLEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.GlassL, glassLParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_GlassS")
         {
-            if (glassSParticle && openGlassSEffect) cloneObj = EffectAmountManager.addObject(20, glassSParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (glassSParticle && openGlassSEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.GlassS, glassSParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Gift")
         {
-            if (giftParticle && openGiftEffect) cloneObj = EffectAmountManager.addObject(21, giftParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (giftParticle && openGiftEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Gift, giftParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else if (drect_tag_name == "Tag_Desert")
         {
-            if (desertParticle && openDesertEffect) cloneObj = EffectAmountManager.addObject(22, desertParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
+            if (desertParticle && openDesertEffect) cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Desert, desertParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal), 10, false);
             retReduce = GetColliderReduce(drect_tag_name);
         }
         else retReduce = GetColliderReduce(drect_tag_name);
@@ -666,7 +666,7 @@ public class WeaponsManager : MonoBehaviour {
             // assigned in Start, so before that it is null and this branch is skipped.
             if (damage_calc >= modelHp_cs.hp && gameControl && gameControl.getPowerUpMode())
             {
-                if (criticalParticle && openCriticalEffect) EffectAmountManager.addObject(27, criticalParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal));
+                if (criticalParticle && openCriticalEffect) EffectAmountManager.addObject((int)EFFECTKIND.Critical, criticalParticle, pos, Quaternion.FromToRotation(Vector3.forward, collisionNormal));
                 // Doubles the knockback, then forces it into the range CriticalMin to CriticalMax.
                 // Example: 300 becomes 600, which is clamped up to 1000; 2000 becomes 4000, which
                 // is clamped down to 3000.
@@ -857,7 +857,7 @@ public class WeaponsManager : MonoBehaviour {
         // copy's start audio is turned off so the preload makes no sound.
         if (woodParticle)
         {
-            cloneObj = EffectAmountManager.addObject(0, woodParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Wood, woodParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -866,7 +866,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (metalParticle)
         {
-            cloneObj = EffectAmountManager.addObject(1, metalParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Metal, metalParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -875,7 +875,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (concreteParticle)
         {
-            cloneObj = EffectAmountManager.addObject(2, concreteParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Concrete, concreteParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -884,7 +884,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (snowParticle)
         {
-            cloneObj = EffectAmountManager.addObject(3, snowParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Snow, snowParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -893,7 +893,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (bloodParticle)
         {
-            cloneObj = EffectAmountManager.addObject(4, bloodParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Blood, bloodParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -902,7 +902,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (clothParticle)
         {
-            cloneObj = EffectAmountManager.addObject(5, clothParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Cloth, clothParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -911,7 +911,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (grassParticle)
         {
-            cloneObj = EffectAmountManager.addObject(6, grassParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Grass, grassParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -920,7 +920,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (roofParticle)
         {
-            cloneObj = EffectAmountManager.addObject(7, roofParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Roof, roofParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -929,7 +929,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (strawParticle)
         {
-            cloneObj = EffectAmountManager.addObject(8, strawParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Straw, strawParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -938,7 +938,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (treeParticle)
         {
-            cloneObj = EffectAmountManager.addObject(9, treeParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Tree, treeParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -947,7 +947,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (waterParticle)
         {
-            cloneObj = EffectAmountManager.addObject(10, waterParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Water, waterParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -956,7 +956,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (water2Particle)
         {
-            cloneObj = EffectAmountManager.addObject(11, water2Particle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Water2, water2Particle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -965,7 +965,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (leafParticle)
         {
-            cloneObj = EffectAmountManager.addObject(14, leafParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Leaf, leafParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -974,7 +974,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (dustParticle)
         {
-            cloneObj = EffectAmountManager.addObject(15, dustParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Dust, dustParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -983,7 +983,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (bambooParticle)
         {
-            cloneObj = EffectAmountManager.addObject(16, bambooParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Bamboo, bambooParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -992,7 +992,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (paperParticle)
         {
-            cloneObj = EffectAmountManager.addObject(17, paperParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Paper, paperParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1001,7 +1001,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (glassParticle)
         {
-            cloneObj = EffectAmountManager.addObject(18, glassParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Glass, glassParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1010,7 +1010,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (glassLParticle)
         {
-            cloneObj = EffectAmountManager.addObject(19, glassLParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.GlassL, glassLParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1019,7 +1019,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (glassSParticle)
         {
-            cloneObj = EffectAmountManager.addObject(20, glassSParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.GlassS, glassSParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1028,7 +1028,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (giftParticle)
         {
-            cloneObj = EffectAmountManager.addObject(21, giftParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Gift, giftParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1037,7 +1037,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (desertParticle)
         {
-            cloneObj = EffectAmountManager.addObject(22, desertParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Desert, desertParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
@@ -1046,7 +1046,7 @@ public class WeaponsManager : MonoBehaviour {
         }
         if (criticalParticle)
         {
-            cloneObj = EffectAmountManager.addObject(27, criticalParticle, pos, Quaternion.identity);
+            cloneObj = EffectAmountManager.addObject((int)EFFECTKIND.Critical, criticalParticle, pos, Quaternion.identity);
             if (resource_Low == string.Empty)
             {
                 resource_dynamic = cloneObj.GetComponent<AudioDynamicObjectOnStart>();
