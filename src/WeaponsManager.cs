@@ -619,7 +619,7 @@ public class WeaponsManager : MonoBehaviour {
                     int tmp_int = (int)head_damage_rate;
                     int.TryParse(collArr[1], out tmp_int);
                     isHit = true; 
-                    head_damage_rate = (float)tmp_int;
+                    head_damage_rate = tmp_int;
                     createBulletMark = true; 
                     // Range-target collider parts report a reduction of 1 whatever their tag gave.
                     retReduce = 1;
@@ -671,7 +671,7 @@ public class WeaponsManager : MonoBehaviour {
                 // Example: 300 becomes 600, which is clamped up to 1000; 2000 becomes 4000, which
                 // is clamped down to 3000.
                 hit_fly_pow += hit_fly_pow;
-                hit_fly_pow = Mathf.Clamp(hit_fly_pow, (float)WeaponsManager.CriticalMin, (float)WeaponsManager.CriticalMax);
+                hit_fly_pow = Mathf.Clamp(hit_fly_pow, WeaponsManager.CriticalMin, WeaponsManager.CriticalMax);
             }
 
             bool ishardhit = false;
@@ -685,12 +685,11 @@ public class WeaponsManager : MonoBehaviour {
                 modelHp_cs.getHP() > 0 &&
                 !modelHp_cs.unDamage) gameControl.updateHurtNum(gameObj, (int)damage_calc, hit.point);
 
-            bool tmp_isHostage = layer == LayerMask.NameToLayer("Hostage");
+            bool isHostage = layer == LayerMask.NameToLayer("Hostage");
             // Training mini-game mode treats every model like a hostage. Its damage is applied
             // with the second flag false, it is not counted as a kill, and the hit reports 0 in
             // [1].
-            if (!tmp_isHostage) tmp_isHostage = ConstInstance.getIsTrainigMiniGameMode();
-            bool isHostage = tmp_isHostage;
+            if (!isHostage) isHostage = ConstInstance.getIsTrainigMiniGameMode();
             if (modelHp_cs.applyDamage(damage_calc, !isHostage, (!isHit)?HurtKind.Gun : HurtKind.HeadShot, hit_fly_pow, 0.5f, hit.point, ishardhit))
             {
                 if (!isHostage) retObj[2]++;
@@ -770,7 +769,7 @@ public class WeaponsManager : MonoBehaviour {
                 Grenade_Remover grenade_Remover_cs = cloneObj.GetComponentInChildren(typeof(Grenade_Remover)) as Grenade_Remover;
                 if (grenade_Remover_cs != null)
                 {
-                    grenade_Remover_cs.SetbombDamage((float)damage);
+                    grenade_Remover_cs.SetbombDamage(damage);
                     Rigidbody objects_rigidbody = (Rigidbody)cloneObj.GetComponentInChildren(typeof(Rigidbody));
                     if (isrocket)
                     {
