@@ -174,12 +174,10 @@ public class EffectAmountManager : MonoBehaviour {
 	/// </summary>
 	public static void playParticleSystem( GameObject _go, Vector3 _pos, Quaternion _quaterion, float time_to_destroy, bool use_Lifetime ){
 		
-		bool trueFalse = true;
-		
 		GameObject go = Instantiate( _go, _pos, _quaterion ) as GameObject;
 		go.transform.parent = instance.transform;
 		
-		if( use_Lifetime == trueFalse ){
+		if( use_Lifetime ){
 			ParticleSystem[] g_particleSystem = go.GetComponentsInChildren<ParticleSystem>();
 			float targetLifetime = 0;
 			for(int i=0;i<g_particleSystem.Length;i++){

@@ -11,14 +11,13 @@ public class EffectObject : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		
-		bool trueFalse = true;
 		int i = 0;
 		int cnt = 0;
 		int pCount = myParticleSystem.Length;
 		
 		if(isPlaying){
 			for(i=0;i<pCount;i++){
-				if(myParticleSystem[i].isPlaying == trueFalse){
+				if(myParticleSystem[i].isPlaying){
 					break;
 				}else{
 					cnt++;

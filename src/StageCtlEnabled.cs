@@ -43,8 +43,6 @@ public class StageCtlEnabled:MonoBehaviour {
 	public virtual void Update()
 	{
 		
-		bool value = true;
-		
 		checkTimeCnt += Time.deltaTime;
 		// Checks run only every half second, not each frame.
 		if ( checkTimeCnt < checkTime )	return;
@@ -56,7 +54,7 @@ public class StageCtlEnabled:MonoBehaviour {
 			// Areas close as the camera's local x drops below a threshold, so thresholds are in
 			// order of decreasing x.
 			if ( targetTF.localPosition.x < closeDistance[ii] ){
-				if ( closeGO[ii] && closeGO[ii].active == value ){
+				if ( closeGO[ii] && closeGO[ii].active ){
 					Destroy(closeGO[ii]);
 					cnt = ii+1;
 					break;
@@ -70,7 +68,7 @@ public class StageCtlEnabled:MonoBehaviour {
 		
 		for ( int ii = cntWay; ii < closeWayDistance.Length; ii++ ) {
 			if ( targetTF.localPosition.x < closeWayDistance[ii] ){
-				if ( closeWayGO[ii] && closeWayGO[ii].active == value ){
+				if ( closeWayGO[ii] && closeWayGO[ii].active ){
 					Destroy(closeWayGO[ii]);
 					cntWay = ii+1;
 					break;
