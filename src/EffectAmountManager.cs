@@ -206,7 +206,7 @@ public class EffectAmountManager : MonoBehaviour {
 			
 			for( int j=0; j < instance.objectArray[i].Count; j++ ){
 				
-				go = instance.objectArray[i][j] as GameObject;
+				go = instance.objectArray[i][j];
 				Destroy(go);
 				
 			}
@@ -233,7 +233,7 @@ public class EffectAmountManager : MonoBehaviour {
 		int nCount = instance.objectArray[_idx].Count;
 		for( i=0; i < nCount; i++ ){
 			
-			nextObj = instance.objectArray[_idx][i] as GameObject;
+			nextObj = instance.objectArray[_idx][i];
 			// EffectObject removes itself once its particles stop, so a missing component marks a
 			// finished object.
 			effectObject = nextObj.GetComponent<EffectObject>();
@@ -252,7 +252,7 @@ public class EffectAmountManager : MonoBehaviour {
 		if( i == instance.maxAmounts[_idx] ){
 			if( _priority < 128 ){
 				i = 0;
-				nextObj = instance.objectArray[_idx][i] as GameObject;
+				nextObj = instance.objectArray[_idx][i];
 				instance.objectArray[_idx].RemoveAt(i);
 				instance.objectArray[_idx].Add(nextObj);
 			}else{

@@ -61,7 +61,7 @@ public class ShellAmountManager : MonoBehaviour {
 		GameObject eachObject = null;
 		if(instance.objectArray.Count >= instance.maxAmounts){
 			
-			eachObject = instance.objectArray[0] as GameObject;
+			eachObject = instance.objectArray[0];
 			
 			if(eachObject!=null) Destroy(eachObject);
 			
@@ -85,7 +85,7 @@ public class ShellAmountManager : MonoBehaviour {
 			
 			for( int i=0; i < instance.objectArray.Count; i++ ){
 				
-				eachObject = instance.objectArray[i] as GameObject;
+				eachObject = instance.objectArray[i];
 			
 				Destroy(eachObject);
 				
