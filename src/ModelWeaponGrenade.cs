@@ -65,7 +65,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				go.AddComponent<Rigidbody>();
 							
 				// Add BoxCollider
-				BoxCollider bxCollider = go.AddComponent<BoxCollider>() as BoxCollider;
+				BoxCollider bxCollider = go.AddComponent<BoxCollider>();
 				
 				// Hard-coded collider size for the safety piece mesh.
 				bxCollider.size = new Vector3(0.04688099f,0.04368737f,0.2397714f);
@@ -161,10 +161,10 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				
 				grd_remover = (Grenade_Remover)insty.GetComponentInChildren(typeof(Grenade_Remover));
 				if (grd_remover != null ){
-					grd_remover.SetbombDamage((float)damage);
+					grd_remover.SetbombDamage(damage);
 					// Enemy damage is doubled here and in the iTween shot, but not in
 					// throwGenerateStuff.
-					grd_remover.SetbombEnemyDamage((float)(damageEnemy+damageEnemy) );
+					grd_remover.SetbombEnemyDamage(damageEnemy+damageEnemy );
 				}
 			}
 			
@@ -198,7 +198,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			dynamicGunFire.transform.localPosition = Vector3.zero;
 		}
 		
-		ParticleSystem[] childParticleSystems = (ParticleSystem[]) dynamicGunFire.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] childParticleSystems = dynamicGunFire.GetComponentsInChildren<ParticleSystem>();
 		for(int i=0; i<childParticleSystems.Length; i++){
 			if( childParticleSystems[i] != null ){
 				childParticleSystems[i].Play();
@@ -267,9 +267,9 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			if (grd_remover != null ){
 				grd_remover.SetRocket( true );
 				grd_remover.SetUseITween( true );
-				grd_remover.SetbombDamage((float)damage);
-				grd_remover.SetbombEnemyDamage((float)(damageEnemy+damageEnemy) );
-				grd_remover.setBombBossDamage( (float)(damageEnemy+damageEnemy) );
+				grd_remover.SetbombDamage(damage);
+				grd_remover.SetbombEnemyDamage(damageEnemy+damageEnemy );
+				grd_remover.setBombBossDamage( damageEnemy+damageEnemy );
 				
 				if( modelBodyScript != null && modelBodyScript.isPlayer == false )
 					grd_remover.SetbombRadius( 4.0f );
@@ -350,9 +350,9 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			if (grd_remover != null ){
 				grd_remover.SetRocket( false );
 				grd_remover.SetUseITween( false );
-				grd_remover.SetbombDamage((float)damage);
-				grd_remover.SetbombEnemyDamage((float)damageEnemy);
-				grd_remover.setBombBossDamage( (float)damageBoss );
+				grd_remover.SetbombDamage(damage);
+				grd_remover.SetbombEnemyDamage(damageEnemy);
+				grd_remover.setBombBossDamage( damageBoss );
 				grd_remover.SetOnlyHitPlayer( false );
 				
 				if( go_collider != null ){
@@ -367,7 +367,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 					grd_remover.SetRocket( is_rocket );
 					
 					// Straight rocket line from the muzzle with a slight 0.03 lift, at fixed ThrowSpeed.
-					rbody.velocity = ( ( target_pos - insty.transform.position ).normalized + new Vector3( 0f, 0.03f,0f) ) * (float) ThrowSpeed;
+					rbody.velocity = ( ( target_pos - insty.transform.position ).normalized + new Vector3( 0f, 0.03f,0f) ) * ThrowSpeed;
 				}else{
 					Vector3 throwDir = (target_pos-create_pos).normalized;
 					float throwDistance = Vector3.Distance(target_pos, create_pos);
