@@ -247,18 +247,18 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			// Points the projectile at the target before Bomb takes over its flight.
 			insty.transform.LookAt(weapons_target);
 	
-			Bomb je = insty.GetComponent(typeof(Bomb)) as Bomb;
-			if (je != null) {
+			Bomb bomb = insty.GetComponent(typeof(Bomb)) as Bomb;
+			if (bomb != null) {
 			
-				je.targetTF = weapons_target;
-				je.IsTarget = true;
+				bomb.targetTF = weapons_target;
+				bomb.IsTarget = true;
 				
 				if( weapons_target.parent ){
 					Transform target_base = weapons_target.parent;
 					GameObjectMove gom = target_base.GetComponent<GameObjectMove>();
 					if( gom ){
 						// Adds twice the moving platform's distance as a lead on the x axis.
-						je.targetAddPos.x = gom.moveDistance + gom.moveDistance;
+						bomb.targetAddPos.x = gom.moveDistance + gom.moveDistance;
 					}
 				}					
 			}
@@ -283,7 +283,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				}
 	
 				// The Bomb's lobTime sets the remover's life; without a Bomb it keeps its own.
-				if (je != null) grd_remover.setRemoveTime( je.lobTime );
+				if (bomb != null) grd_remover.setRemoveTime( bomb.lobTime );
 			}
 		}
 		
@@ -340,10 +340,10 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			
 			insty.transform.LookAt( target_pos );
 			
-			Bomb je = insty.GetComponent(typeof(Bomb)) as Bomb;
-			if (je != null) {
+			Bomb bomb = insty.GetComponent(typeof(Bomb)) as Bomb;
+			if (bomb != null) {
 				// The Bomb script is removed, so Rigidbody velocity alone drives the flight.
-				Destroy( je );
+				Destroy( bomb );
 			}
 	
 			Grenade_Remover grd_remover = insty.GetComponentInChildren(typeof(Grenade_Remover)) as Grenade_Remover;
