@@ -12,7 +12,7 @@ public class AttackColliderDetect : MonoBehaviour {
         AI_Base ai_base;
         // Looks up AI_Base on the parent of the entering collider, so the tagged collider must be
         // a child of the object carrying the AI script.
-        ai_base = (AI_Base) ((Component) other.transform.parent).GetComponent(typeof(AI_Base));
+        ai_base = (AI_Base) other.transform.parent.GetComponent(typeof(AI_Base));
         // Tagged objects whose parent has no AI_Base are ignored.
         if(!ai_base) return;
         if(Enter) ai_base.setAttack(true, isLeft);

@@ -308,7 +308,7 @@ public class ModelHP : MonoBehaviour
 
 				// 擊殺++
 				if (set_killlog) {
-					(ConstInstance.gameControl as GameControlBase).killNpc(this.gameObject, updateKill, (hurtKind == HurtKind.Gun || hurtKind == HurtKind.HeadShot), hurtKind == HurtKind.HeadShot, aiScript && aiScript.isFlashed, hurtKind == HurtKind.MGL);
+					ConstInstance.gameControl.killNpc(this.gameObject, updateKill, (hurtKind == HurtKind.Gun || hurtKind == HurtKind.HeadShot), hurtKind == HurtKind.HeadShot, aiScript && aiScript.isFlashed, hurtKind == HurtKind.MGL);
 				}
 			}
 			else{ // 被傷害後判斷條件
@@ -358,7 +358,7 @@ public class ModelHP : MonoBehaviour
 				
 				if (!aiScript) aiScript = GetComponent("AI_Base") as AI_Base;
 				// 擊殺++
-				(ConstInstance.gameControl as GameControlBase).killNpc(gameObject, false, true, false, false, false);
+				ConstInstance.gameControl.killNpc(gameObject, false, true, false, false, false);
 			}
 			
 			return hp < 0.5f;				
@@ -464,7 +464,7 @@ public class ModelHP : MonoBehaviour
 				for(int i=0; i<assignObj.Length; i++){
 					if(assignObj[i]){
 						assignObj[i].transform.parent = null;
-						ParticleSystem[] pss = assignObj[i].GetComponentsInChildren<ParticleSystem>() as ParticleSystem[];
+						ParticleSystem[] pss = assignObj[i].GetComponentsInChildren<ParticleSystem>();
 						foreach (ParticleSystem ps in pss) {
 							if (ps) ps.Stop ();
 						}
