@@ -18,10 +18,9 @@ public class WeaponCtl : MonoBehaviour
 
 	public virtual void setWeapon (string _res_path_name, string _go_name, int[] _weapon_lv)
 	{
-		string go_name = _go_name;
 		// The model is only loaded again when the name changes, so calling again with the same
 		// name only updates the levels.
-		if (weaponObject == null || weaponName != go_name) {
+		if (weaponObject == null || weaponName != _go_name) {
 			if (weaponObject) {
 				Destroy (weaponObject);
 			}
@@ -30,8 +29,8 @@ public class WeaponCtl : MonoBehaviour
 
 			weaponObject = Instantiate (go) as GameObject;
 			
-			weaponObject.name = go_name;
-			weaponName = go_name;
+			weaponObject.name = _go_name;
+			weaponName = _go_name;
 			
 			
 			if (weaponObject.GetComponent<Rigidbody> ())
