@@ -15,11 +15,11 @@ public class GameObjectMove : MonoBehaviour {
 		target_transform = moveTarget.transform;
 
 		int[] levelData = LevelData.getLevelData(ConstInstance.mainLevelSelectIndex,ConstInstance.subLevelSelectIndex);
-		int levelID = levelData[0];
+		GameMode gameMode = (GameMode)levelData[(int)LEVEL_DATA_COL.LEVEL_GAME_MODE];
 
-		// Only levels with ID 6 or 3 scroll; every other level sets the speed to zero so Update
+		// Only Assault and VIP levels scroll; every other level sets the speed to zero so Update
 		// leaves the map still.
-		moveDistance = (levelID == 6 || levelID == 3)?moveDistance:0;
+		moveDistance = (gameMode == GameMode.Assault || gameMode == GameMode.VIP)?moveDistance:0;
 
 		// Start already shifts once by one frame's step, so scrolling begins on the first frame.
 		target_transform.position -= Vector3.right*moveDistance*Time.deltaTime;
