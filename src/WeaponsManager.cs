@@ -744,7 +744,7 @@ public class WeaponsManager : MonoBehaviour {
         RemoverBase remover_cs = gameObject.GetComponent(typeof(RemoverBase)) as RemoverBase;
         if (remover_cs != null)
         {
-            if (remover_cs.isUseITween) ConstInstance.missionEventAct[10]++;
+            if (remover_cs.isUseITween) ConstInstance.missionEventAct[MissionData.MISSION_EVENT_HIT_GRENADE]++;
             remover_cs.HitDead();
         }
         return;
