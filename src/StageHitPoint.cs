@@ -85,11 +85,11 @@ public class StageHitPoint:MonoBehaviour {
 		
 		if ( hitPoint.Length == 0 ) 	return;
 		// One random hit point is used per call; the upper bound is exclusive.
-		int cnt = UnityEngine.Random.Range(0, hitPoint.Length);
-		Transform tf = hitPoint[cnt].dummy;
+		int index = UnityEngine.Random.Range(0, hitPoint.Length);
+		Transform tf = hitPoint[index].dummy;
 		
-		if ( (int)hitPoint[cnt].effectKind < hitParticleObj.Length )
-		EffectAmountManager.addObject ( (int)hitPoint[cnt].effectKind, hitParticleObj[(int)hitPoint[cnt].effectKind], tf.position, tf.rotation );
+		if ( (int)hitPoint[index].effectKind < hitParticleObj.Length )
+		EffectAmountManager.addObject ( (int)hitPoint[index].effectKind, hitParticleObj[(int)hitPoint[index].effectKind], tf.position, tf.rotation );
 		
 	}
 }
