@@ -615,11 +615,11 @@ public class WeaponsManager : MonoBehaviour {
                 {
                     // Range-target collider parts are named "<something>_<rate>", and the number
                     // after the underscore becomes the head multiplier. When TryParse fails it
-                    // writes 0 into tmp_int, so the rate becomes 0, not the value passed in.
-                    int tmp_int = (int)head_damage_rate;
-                    int.TryParse(collArr[1], out tmp_int);
+                    // writes 0 into parsedRate, so the rate becomes 0, not the value passed in.
+                    int parsedRate = (int)head_damage_rate;
+                    int.TryParse(collArr[1], out parsedRate);
                     isHit = true; 
-                    head_damage_rate = tmp_int;
+                    head_damage_rate = parsedRate;
                     createBulletMark = true; 
                     // Range-target collider parts report a reduction of 1 whatever their tag gave.
                     retReduce = 1;
