@@ -24,7 +24,7 @@ public class objectInstantiate : MonoBehaviour
 
 			outTimes = outTime + Time.realtimeSinceStartup;
 			GameObject objs;
-			objs = (GameObject)Instantiate(obj);
+			objs = Instantiate(obj);
 			Rigidbody r = (Rigidbody)objs.GetComponent(typeof(Rigidbody));
 			// Integer Range overload: each axis gets -100 to 99.
 			Vector3 cp = new Vector3(UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100));
