@@ -23,13 +23,13 @@ public class objectInstantiate : MonoBehaviour
 		if(outTimes <= Time.realtimeSinceStartup){
 
 			outTimes = outTime + Time.realtimeSinceStartup;
-			GameObject objs;
-			objs = Instantiate(obj);
-			Rigidbody r = (Rigidbody)objs.GetComponent(typeof(Rigidbody));
+			GameObject clone;
+			clone = Instantiate(obj);
+			Rigidbody body = (Rigidbody)clone.GetComponent(typeof(Rigidbody));
 			// Integer Range overload: each axis gets -100 to 99.
-			Vector3 cp = new Vector3(UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100));
-			r.AddRelativeForce (cp);
-			r.AddRelativeTorque (0,100,0);
+			Vector3 force = new Vector3(UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100),UnityEngine.Random.Range(-100,100));
+			body.AddRelativeForce (force);
+			body.AddRelativeTorque (0,100,0);
 
 		}
 	
