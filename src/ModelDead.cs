@@ -181,7 +181,7 @@ public class ModelDead : MonoBehaviour
 			{
 				continue;
 			}
-			if (flyPower > 0f && !(moveDirection == Vector3.zero))
+			if (flyPower > 0f && moveDirection != Vector3.zero)
 			{
 				rigidbody.velocity = moveDirection * flyPower;
 			}
