@@ -739,9 +739,9 @@ public class WeaponsManager : MonoBehaviour {
     /// Stage objects with a RemoverBase are destroyed through it. Those that use iTween also
     /// advance mission counter 10. Objects without a RemoverBase are left as they are.
     /// </summary>
-    public virtual void HitDead(GameObject gameObject)
+    public virtual void HitDead(GameObject stageObject)
     {
-        RemoverBase remover_cs = gameObject.GetComponent(typeof(RemoverBase)) as RemoverBase;
+        RemoverBase remover_cs = stageObject.GetComponent(typeof(RemoverBase)) as RemoverBase;
         if (remover_cs != null)
         {
             if (remover_cs.isUseITween) ConstInstance.missionEventAct[MissionData.MISSION_EVENT_HIT_GRENADE]++;
