@@ -174,12 +174,10 @@ public class EffectAmountManager : MonoBehaviour {
 	/// </summary>
 	public static void playParticleSystem( GameObject _go, Vector3 _pos, Quaternion _quaterion, float time_to_destroy, bool use_Lifetime ){
 		
-		bool trueFalse = true;
-		
 		GameObject go = Instantiate( _go, _pos, _quaterion ) as GameObject;
 		go.transform.parent = instance.transform;
 		
-		if( use_Lifetime == trueFalse ){
+		if( use_Lifetime ){
 			ParticleSystem[] g_particleSystem = go.GetComponentsInChildren<ParticleSystem>();
 			float targetLifetime = 0;
 			for(int i=0;i<g_particleSystem.Length;i++){
@@ -208,7 +206,7 @@ public class EffectAmountManager : MonoBehaviour {
 			
 			for( int j=0; j < instance.objectArray[i].Count; j++ ){
 				
-				go = instance.objectArray[i][j] as GameObject;
+				go = instance.objectArray[i][j];
 				Destroy(go);
 				
 			}
@@ -235,7 +233,7 @@ public class EffectAmountManager : MonoBehaviour {
 		int nCount = instance.objectArray[_idx].Count;
 		for( i=0; i < nCount; i++ ){
 			
-			nextObj = instance.objectArray[_idx][i] as GameObject;
+			nextObj = instance.objectArray[_idx][i];
 			// EffectObject removes itself once its particles stop, so a missing component marks a
 			// finished object.
 			effectObject = nextObj.GetComponent<EffectObject>();
@@ -254,7 +252,7 @@ public class EffectAmountManager : MonoBehaviour {
 		if( i == instance.maxAmounts[_idx] ){
 			if( _priority < 128 ){
 				i = 0;
-				nextObj = instance.objectArray[_idx][i] as GameObject;
+				nextObj = instance.objectArray[_idx][i];
 				instance.objectArray[_idx].RemoveAt(i);
 				instance.objectArray[_idx].Add(nextObj);
 			}else{

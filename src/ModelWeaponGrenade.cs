@@ -65,7 +65,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				go.AddComponent<Rigidbody>();
 							
 				// Add BoxCollider
-				BoxCollider bxCollider = go.AddComponent<BoxCollider>() as BoxCollider;
+				BoxCollider bxCollider = go.AddComponent<BoxCollider>();
 				
 				// Hard-coded collider size for the safety piece mesh.
 				bxCollider.size = new Vector3(0.04688099f,0.04368737f,0.2397714f);
@@ -161,10 +161,10 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				
 				grd_remover = (Grenade_Remover)insty.GetComponentInChildren(typeof(Grenade_Remover));
 				if (grd_remover != null ){
-					grd_remover.SetbombDamage((float)damage);
+					grd_remover.SetbombDamage(damage);
 					// Enemy damage is doubled here and in the iTween shot, but not in
 					// throwGenerateStuff.
-					grd_remover.SetbombEnemyDamage((float)(damageEnemy+damageEnemy) );
+					grd_remover.SetbombEnemyDamage(damageEnemy+damageEnemy );
 				}
 			}
 			
@@ -198,7 +198,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			dynamicGunFire.transform.localPosition = Vector3.zero;
 		}
 		
-		ParticleSystem[] childParticleSystems = (ParticleSystem[]) dynamicGunFire.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] childParticleSystems = dynamicGunFire.GetComponentsInChildren<ParticleSystem>();
 		for(int i=0; i<childParticleSystems.Length; i++){
 			if( childParticleSystems[i] != null ){
 				childParticleSystems[i].Play();
@@ -247,18 +247,18 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			// Points the projectile at the target before Bomb takes over its flight.
 			insty.transform.LookAt(weapons_target);
 	
-			Bomb je = insty.GetComponent(typeof(Bomb)) as Bomb;
-			if (je != null) {
+			Bomb bomb = insty.GetComponent(typeof(Bomb)) as Bomb;
+			if (bomb != null) {
 			
-				je.targetTF = weapons_target;
-				je.IsTarget = true;
+				bomb.targetTF = weapons_target;
+				bomb.IsTarget = true;
 				
 				if( weapons_target.parent ){
 					Transform target_base = weapons_target.parent;
 					GameObjectMove gom = target_base.GetComponent<GameObjectMove>();
 					if( gom ){
 						// Adds twice the moving platform's distance as a lead on the x axis.
-						je.targetAddPos.x = gom.moveDistance + gom.moveDistance;
+						bomb.targetAddPos.x = gom.moveDistance + gom.moveDistance;
 					}
 				}					
 			}
@@ -267,9 +267,9 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			if (grd_remover != null ){
 				grd_remover.SetRocket( true );
 				grd_remover.SetUseITween( true );
-				grd_remover.SetbombDamage((float)damage);
-				grd_remover.SetbombEnemyDamage((float)(damageEnemy+damageEnemy) );
-				grd_remover.setBombBossDamage( (float)(damageEnemy+damageEnemy) );
+				grd_remover.SetbombDamage(damage);
+				grd_remover.SetbombEnemyDamage(damageEnemy+damageEnemy );
+				grd_remover.setBombBossDamage( damageEnemy+damageEnemy );
 				
 				if( modelBodyScript != null && modelBodyScript.isPlayer == false )
 					grd_remover.SetbombRadius( 4.0f );
@@ -283,7 +283,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 				}
 	
 				// The Bomb's lobTime sets the remover's life; without a Bomb it keeps its own.
-				if (je != null) grd_remover.setRemoveTime( je.lobTime );
+				if (bomb != null) grd_remover.setRemoveTime( bomb.lobTime );
 			}
 		}
 		
@@ -340,19 +340,19 @@ public class ModelWeaponGrenade : ModelWeaponBase
 			
 			insty.transform.LookAt( target_pos );
 			
-			Bomb je = insty.GetComponent(typeof(Bomb)) as Bomb;
-			if (je != null) {
+			Bomb bomb = insty.GetComponent(typeof(Bomb)) as Bomb;
+			if (bomb != null) {
 				// The Bomb script is removed, so Rigidbody velocity alone drives the flight.
-				Destroy( je );
+				Destroy( bomb );
 			}
 	
 			Grenade_Remover grd_remover = insty.GetComponentInChildren(typeof(Grenade_Remover)) as Grenade_Remover;
 			if (grd_remover != null ){
 				grd_remover.SetRocket( false );
 				grd_remover.SetUseITween( false );
-				grd_remover.SetbombDamage((float)damage);
-				grd_remover.SetbombEnemyDamage((float)damageEnemy);
-				grd_remover.setBombBossDamage( (float)damageBoss );
+				grd_remover.SetbombDamage(damage);
+				grd_remover.SetbombEnemyDamage(damageEnemy);
+				grd_remover.setBombBossDamage( damageBoss );
 				grd_remover.SetOnlyHitPlayer( false );
 				
 				if( go_collider != null ){
@@ -367,7 +367,7 @@ public class ModelWeaponGrenade : ModelWeaponBase
 					grd_remover.SetRocket( is_rocket );
 					
 					// Straight rocket line from the muzzle with a slight 0.03 lift, at fixed ThrowSpeed.
-					rbody.velocity = ( ( target_pos - insty.transform.position ).normalized + new Vector3( 0f, 0.03f,0f) ) * (float) ThrowSpeed;
+					rbody.velocity = ( ( target_pos - insty.transform.position ).normalized + new Vector3( 0f, 0.03f,0f) ) * ThrowSpeed;
 				}else{
 					Vector3 throwDir = (target_pos-create_pos).normalized;
 					float throwDistance = Vector3.Distance(target_pos, create_pos);
