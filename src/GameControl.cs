@@ -43,9 +43,9 @@ public partial class GameControl : GameControlBase
 			//---------------------------------------
 			//Duplicate a copy of the dead bodies
 			//---------------------------------------
-				GameObject npsmodeldead = new GameObject();
-				npsmodeldead.name = "NpcModel_D";
-				npsmodeldead.transform.position = new Vector3(55f, 1f, (float)0);
+				GameObject deadModelRoot = new GameObject();
+				deadModelRoot.name = "NpcModel_D";
+				deadModelRoot.transform.position = new Vector3(55f, 1f, 0f);
 				
 				Hashtable tempHT = new Hashtable();
 				// Each enemy prototype list under key k gets a corpse list under k + 100, e.g. key
@@ -59,26 +59,26 @@ public partial class GameControl : GameControlBase
 						// Corpses are collected in a temporary table first because NpcModelBase is
 						// being enumerated and cannot take new keys inside this loop.
 						tempHT.Add(tkey, new Array());
-						Array array = NpcModelBase[key] as Array;
-						for (int i = 0; i < array.length; i++)
+						Array prototypes = NpcModelBase[key] as Array;
+						for (int i = 0; i < prototypes.length; i++)
 						{
-							GameObject tmpNpcObjBase = array[i] as GameObject;
-							ModelHP hp = tmpNpcObjBase.GetComponent<ModelHP>();
+							GameObject prototype = prototypes[i] as GameObject;
+							ModelHP hp = prototype.GetComponent<ModelHP>();
 							if (hp != null)
 							{
 								GameObject deadobj = null;
 								// A prototype without a prepared dead object gets a ragdoll body
 								// built from its own model instead.
 								if(hp.deadObject == null)
-									deadobj = ModelRagdoll.createDeadBody(tmpNpcObjBase, tmpNpcObjBase.name);
+									deadobj = ModelRagdoll.createDeadBody(prototype, prototype.name);
 								else
 									deadobj = GameObject.Instantiate(hp.deadObject) as GameObject;
 								
-								deadobj.name = tmpNpcObjBase.name + "_D";
-								deadobj.transform.parent = npsmodeldead.transform;
+								deadobj.name = prototype.name + "_D";
+								deadobj.transform.parent = deadModelRoot.transform;
 								// Corpses keep the prototype's local z so each one sits in the
 								// same depth lane as its living model.
-								deadobj.transform.localPosition = new Vector3(0, 0, tmpNpcObjBase.transform.localPosition.z);
+								deadobj.transform.localPosition = new Vector3(0, 0, prototype.transform.localPosition.z);
 								(tempHT[tkey] as Array).Add(deadobj);
 							}
 						}
@@ -91,9 +91,9 @@ public partial class GameControl : GameControlBase
 					// list for every key in NpcModelBase.
 					NpcModel.Add(key, new Array());
 					NpcModelBase.Add(key, new Array());
-					Array array = tempHT[key] as Array;
-					for (int i = 0; i < array.length; i++)
-						(NpcModelBase[key] as Array).Add(array[i] as GameObject);
+					Array corpses = tempHT[key] as Array;
+					for (int i = 0; i < corpses.length; i++)
+						(NpcModelBase[key] as Array).Add(corpses[i] as GameObject);
 				}
 				tempHT.Clear();
 
@@ -111,9 +111,9 @@ public partial class GameControl : GameControlBase
 				gameStatus = GAME_STATUS_SHOW_MISSION_TIPS;
 		
 				string[] playerinfo = LevelData.getCharacterData (ConstInstance.getLevelDataEquipmentID (3));
-				int[] tmpEquipId = new int[] {ConstInstance.getLevelDataEquipmentID (0), ConstInstance.getLevelDataEquipmentID (1), ConstInstance.getLevelDataEquipmentID (2)};
-				int[] tmpEquipIndex = new int[] {ConstInstance.getEquipmentIndex (0), ConstInstance.getEquipmentIndex (1), ConstInstance.getEquipmentIndex (2)};
-				createPlayerModel (false, playerinfo[0], int.Parse (playerinfo[1]), int.Parse (playerinfo[2]), tmpEquipId, tmpEquipIndex);
+				int[] equipIds = new int[] {ConstInstance.getLevelDataEquipmentID (0), ConstInstance.getLevelDataEquipmentID (1), ConstInstance.getLevelDataEquipmentID (2)};
+				int[] equipIndexes = new int[] {ConstInstance.getEquipmentIndex (0), ConstInstance.getEquipmentIndex (1), ConstInstance.getEquipmentIndex (2)};
+				createPlayerModel (false, playerinfo[0], int.Parse (playerinfo[1]), int.Parse (playerinfo[2]), equipIds, equipIndexes);
 
 				//preload
 				for (int i = 0; i < 16; i++)
