@@ -81,11 +81,9 @@ public partial class GameControl : GameControlBase {
         {
             if (filterAIType.length==1)
             {
-                int tmp_aiType;
                 foreach(int aiType in filterAIType)
                 {
-                    tmp_aiType=aiType;
-                    if (tmp_aiType==4)
+                    if (aiType==(int)EnemyAI_Type.RUNNING_ATTACK)
                     {
                         if(Debug.isDebugBuild) Debug.LogWarning("onlyRunAttackAI() 此點只有跑攻AI:"+(pointIdx/100)+"-"+(pointIdx%100));
                         return true;
