@@ -44,19 +44,19 @@ public partial class GameControl : GameControlBase {
     /// the AI type (0, 11 or 16).
     /// </summary>
     public virtual int getRunAttackNumber(int[] Npc_Profile_Data, int NpcAIType) {
-        int tmp_NpcAIType = 0, NpcAIIdx = 0;
+        int aiMode = 0, dataCol = 0;
         switch(NpcAIType) {
         case 0:
-            tmp_NpcAIType=LevelData.SPECIAL_FILTER_AI_INDEX_ENEMY;
-            NpcAIIdx=LevelData.SPECIAL_FILTER_AI_DATA_COL_ENEMY;
+            aiMode=LevelData.SPECIAL_FILTER_AI_INDEX_ENEMY;
+            dataCol=LevelData.SPECIAL_FILTER_AI_DATA_COL_ENEMY;
             break;
         case 11:
-            tmp_NpcAIType=LevelData.SPECIAL_FILTER_AI_INDEX_HELICOPTER;
-            NpcAIIdx=LevelData.SPECIAL_FILTER_AI_DATA_COL_HELICOPTER;
+            aiMode=LevelData.SPECIAL_FILTER_AI_INDEX_HELICOPTER;
+            dataCol=LevelData.SPECIAL_FILTER_AI_DATA_COL_HELICOPTER;
             break;
         case 16:
-            tmp_NpcAIType=LevelData.SPECIAL_FILTER_AI_INDEX_QUADCOPTER;
-            NpcAIIdx=LevelData.SPECIAL_FILTER_AI_DATA_COL_QUADCOPTER;
+            aiMode=LevelData.SPECIAL_FILTER_AI_INDEX_QUADCOPTER;
+            dataCol=LevelData.SPECIAL_FILTER_AI_DATA_COL_QUADCOPTER;
             // Npc_Profile_Data[2] packs type and index as type*100+index, so 1203 gives type 12,
             // index 3.
             int npc_type_idx=Npc_Profile_Data[2]/100;
@@ -66,9 +66,9 @@ public partial class GameControl : GameControlBase {
             if(LevelData.NPC_AI_DATA[npc_type_idx][npc_idx].Length!=2) return 0;
             break;
         }
-        Array tmp=new Array(new object[]{LevelData.getAIData(Npc_Profile_Data[2],tmp_NpcAIType)[0]});
-        float[] tmp_data=AI_Base.ArrayConvertToFloat(tmp);
-        return (int)tmp_data[NpcAIIdx];
+        Array aiData=new Array(new object[]{LevelData.getAIData(Npc_Profile_Data[2],aiMode)[0]});
+        float[] aiValues=AI_Base.ArrayConvertToFloat(aiData);
+        return (int)aiValues[dataCol];
     }
 
     /// <summary>
