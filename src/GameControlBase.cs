@@ -217,7 +217,7 @@ public class GameControlBase : MonoBehaviour {
                 Destroy(tmp_cc);
             }
             mba.isPlayer=true;
-            playerScript=playerModel.AddComponent<ModelPlayer>() as ModelPlayer;
+            playerScript=playerModel.AddComponent<ModelPlayer>();
             playerScript.setWeaponMode(0);
             playerScript.setInputCtlScript(inputControl);
             playerScript.setCharacterName(model_name);
