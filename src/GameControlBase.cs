@@ -163,9 +163,9 @@ public class GameControlBase : MonoBehaviour {
     /// play.
     /// </summary>
     public virtual void preAllocation() {
-        object[] tmp_objs=new object[1024];
-        for(int i=0;i<1024;i++) tmp_objs[i]=new byte[1024];
-        tmp_objs=null;
+        object[] blocks=new object[1024];
+        for(int i=0;i<1024;i++) blocks[i]=new byte[1024];
+        blocks=null;
     }
     
     public virtual void updateHurtNum(GameObject gameObject,int _num,Vector3 _point) {}
@@ -212,9 +212,9 @@ public class GameControlBase : MonoBehaviour {
             playerModel.transform.parent=transform.parent;
             playerModel.transform.localPosition=new Vector3(-0.5f,-2.472527f,10.14334f);
             playerModel.transform.localRotation=Quaternion.Euler(351f,0.02f,-0.00114f);
-            var tmp_cc=playerModel.GetComponent<CharacterController>();
-            if(tmp_cc) {
-                Destroy(tmp_cc);
+            var characterController=playerModel.GetComponent<CharacterController>();
+            if(characterController) {
+                Destroy(characterController);
             }
             mba.isPlayer=true;
             playerScript=playerModel.AddComponent<ModelPlayer>();
@@ -222,48 +222,48 @@ public class GameControlBase : MonoBehaviour {
             playerScript.setInputCtlScript(inputControl);
             playerScript.setCharacterName(model_name);
             
-            int awndx;
+            int animatorDataIdx;
             // Slots 1 and 2 take optional weapons; -1 means empty, but weapon stats are still set
             // up for that slot.
-            for(var tmp_idx=1;tmp_idx<3;tmp_idx++) {
-                if(equip_idx[tmp_idx]!=-1) {
-                    var tmp_gameObject=Resources.Load(mba.gunResPath+LevelData.getItemDataPrefabName(tmp_idx,equip_idx[tmp_idx]),typeof(GameObject)) as GameObject;
-                    var tmp_item=Instantiate(tmp_gameObject,tmp_gameObject.transform.position,tmp_gameObject.transform.rotation) as GameObject;
-                    var tmp_mwb=tmp_item.GetComponent<ModelWeaponBase>();
-                    tmp_mwb.setModelBodyScript(mba);
-                    var tmp_mw=tmp_item.GetComponent<ModelWeapon>();
-                    if(tmp_mw) {
-                        var tmp_mwd=new int[]{ConstInstance.getStoreItemDataSinperState(tmp_idx,store_item_idx[tmp_idx]),ConstInstance.getStoreItemDataRecoilState(tmp_idx,store_item_idx[tmp_idx]),ConstInstance.getStoreItemDataGrenadeState(tmp_idx,store_item_idx[tmp_idx]),ConstInstance.getStoreItemDataMagazineCountState(tmp_idx,store_item_idx[tmp_idx])};
+            for(var slot=1;slot<3;slot++) {
+                if(equip_idx[slot]!=-1) {
+                    var weaponPrefab=Resources.Load(mba.gunResPath+LevelData.getItemDataPrefabName(slot,equip_idx[slot]),typeof(GameObject)) as GameObject;
+                    var weapon=Instantiate(weaponPrefab,weaponPrefab.transform.position,weaponPrefab.transform.rotation) as GameObject;
+                    var weaponBase=weapon.GetComponent<ModelWeaponBase>();
+                    weaponBase.setModelBodyScript(mba);
+                    var modelWeapon=weapon.GetComponent<ModelWeapon>();
+                    if(modelWeapon) {
+                        var moduleStates=new int[]{ConstInstance.getStoreItemDataSinperState(slot,store_item_idx[slot]),ConstInstance.getStoreItemDataRecoilState(slot,store_item_idx[slot]),ConstInstance.getStoreItemDataGrenadeState(slot,store_item_idx[slot]),ConstInstance.getStoreItemDataMagazineCountState(slot,store_item_idx[slot])};
                         for(var i=0;i<4;i++) {
                             // Module states become a flag: only state 2 counts as fitted (1),
                             // every other value becomes 0.
-                            if(tmp_mwd[i]==2) tmp_mwd[i]=1;
-                            else tmp_mwd[i]=0;
+                            if(moduleStates[i]==2) moduleStates[i]=1;
+                            else moduleStates[i]=0;
                         }
-                        tmp_mw.moduleLv=tmp_mwd;
+                        modelWeapon.moduleLv=moduleStates;
                     }
                     // Secondary weapons start hidden until switched to.
-                    tmp_item.SetActive(false);
-                    playerScript.weaponGOs[tmp_idx]=tmp_item;
-                    controller_name=LevelData.getWeaponAnimatorDataControllerName(model_name,tmp_idx,equip_idx[tmp_idx]);
-                    playerScript.weaponControllers[tmp_idx]=Resources.Load(controller_name)as RuntimeAnimatorController;
-                    if(playerScript.weaponControllers[tmp_idx]==null) if(Debug.isDebugBuild) Debug.LogError(" controller_name : "+controller_name+"  is Empty!");
+                    weapon.SetActive(false);
+                    playerScript.weaponGOs[slot]=weapon;
+                    controller_name=LevelData.getWeaponAnimatorDataControllerName(model_name,slot,equip_idx[slot]);
+                    playerScript.weaponControllers[slot]=Resources.Load(controller_name)as RuntimeAnimatorController;
+                    if(playerScript.weaponControllers[slot]==null) if(Debug.isDebugBuild) Debug.LogError(" controller_name : "+controller_name+"  is Empty!");
                 }
                 // Each slot is made active in turn so init runs against that slot's animator data.
-                playerScript.setWeaponMode(tmp_idx);
-                awndx=LevelData.getWeaponAnimatorDataIndex(tmp_idx,equip_idx[tmp_idx]);
-                mba.setAnimatorDataIdx(awndx);
-                playerScript.setIsShotgun(tmp_idx,LevelData.getWeaponIsShotgun(tmp_idx,equip_idx[tmp_idx]));
-                playerScript.setIsFireLoad(tmp_idx,LevelData.getWeaponIsFireLoad(tmp_idx,equip_idx[tmp_idx]));
-                playerScript.setReloadTime(tmp_idx,LevelData.getWeaponReloadTime(tmp_idx,equip_idx[tmp_idx],ConstInstance.getStoreItemDataReload(tmp_idx,store_item_idx[tmp_idx])));
-                playerScript.setLoadTime(tmp_idx,LevelData.getWeaponLoadTime(tmp_idx,equip_idx[tmp_idx],ConstInstance.getStoreItemDataLoad(tmp_idx,store_item_idx[tmp_idx])));
-                playerScript.init(LevelData.getWeaponAnimatorDataIndex(tmp_idx,equip_idx[tmp_idx]));
+                playerScript.setWeaponMode(slot);
+                animatorDataIdx=LevelData.getWeaponAnimatorDataIndex(slot,equip_idx[slot]);
+                mba.setAnimatorDataIdx(animatorDataIdx);
+                playerScript.setIsShotgun(slot,LevelData.getWeaponIsShotgun(slot,equip_idx[slot]));
+                playerScript.setIsFireLoad(slot,LevelData.getWeaponIsFireLoad(slot,equip_idx[slot]));
+                playerScript.setReloadTime(slot,LevelData.getWeaponReloadTime(slot,equip_idx[slot],ConstInstance.getStoreItemDataReload(slot,store_item_idx[slot])));
+                playerScript.setLoadTime(slot,LevelData.getWeaponLoadTime(slot,equip_idx[slot],ConstInstance.getStoreItemDataLoad(slot,store_item_idx[slot])));
+                playerScript.init(LevelData.getWeaponAnimatorDataIndex(slot,equip_idx[slot]));
             }
             
             // Slot 0 is set up last so the player starts holding the primary weapon.
             playerScript.setWeaponMode(0);
-            awndx=LevelData.getWeaponAnimatorDataIndex(0,equip_idx[0]);
-            mba.setAnimatorDataIdx(awndx);
+            animatorDataIdx=LevelData.getWeaponAnimatorDataIndex(0,equip_idx[0]);
+            mba.setAnimatorDataIdx(animatorDataIdx);
             playerScript.setIsShotgun(0,LevelData.getWeaponIsShotgun(0,equip_idx[0]));
             playerScript.setIsFireLoad(0,LevelData.getWeaponIsFireLoad(0,equip_idx[0]));
             playerScript.setReloadTime(0,LevelData.getWeaponReloadTime(0,equip_idx[0],ConstInstance.getStoreItemDataReload(0,store_item_idx[0])));
