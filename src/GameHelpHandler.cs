@@ -49,7 +49,7 @@ public class GameHelpHandler : MonoBehaviour {
     }
 
     public virtual void doContinue() {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound((int)SoundIdx.Button);
         isPause=true;
         showGameHelp(false);
     }

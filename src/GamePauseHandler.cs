@@ -96,7 +96,7 @@ public class GamePauseHandler : MonoBehaviour {
     public virtual void OnButtonPause(GameObject gameObject) {
         if (!isQuit)
 		{
-			ConstInstance.PlaySound(0);
+			ConstInstance.PlaySound((int)SoundIdx.Button);
 			if(Debug.isDebugBuild) Debug.Log("GamePauseHandler OnButtonPause()");
 			gameControl.showPauseMenu(true);
 		}
@@ -104,7 +104,7 @@ public class GamePauseHandler : MonoBehaviour {
 
     public virtual void OnButtonResume(GameObject gameObject) {
         OnButtonResume2();
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound((int)SoundIdx.Button);
         if(Debug.isDebugBuild) Debug.Log("GamePauseHandler OnButtonResume()");
     }
     
@@ -113,7 +113,7 @@ public class GamePauseHandler : MonoBehaviour {
     }
     
     public virtual void OnButtonOption(GameObject gameObject) {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound((int)SoundIdx.Button);
         if(Debug.isDebugBuild) Debug.Log("GamePauseHandler OnButtonOption()");
         showPauseMenu(false);
         optionHandler.setDisplayMode(OptionMode.GamePage);
@@ -131,7 +131,7 @@ public class GamePauseHandler : MonoBehaviour {
         gameControl.showPauseMenu(false);
         isQuit=true;
         
-        ConstInstance.PlaySound(1);
+        ConstInstance.PlaySound((int)SoundIdx.Back);
     }
 
     public virtual void Main() {

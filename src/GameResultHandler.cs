@@ -673,7 +673,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickRetry");
 		isPause = true;
 		resetHandler();
@@ -688,7 +688,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickPlay");
         isPause = true;
 		resetHandler();
@@ -710,7 +710,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(1);			
+		ConstInstance.PlaySound((int)SoundIdx.Back);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler openLevelSelect");	
 		openLevelSelect2();
 	}
@@ -751,7 +751,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 		
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickBuy");
 		Reset();
 		// The result panel hides but the ad stays up.
@@ -766,7 +766,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler openStore");
 		
 		showAD(false);
@@ -783,7 +783,7 @@ public class GameResultHandler : MonoBehaviour
 		{
 			return;
 		}
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		Reset();
 		showGameResult(false, false);
 		missionEventHandler.showPage();

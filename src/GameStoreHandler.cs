@@ -103,7 +103,7 @@ public class GameStoreHandler : MonoBehaviour
 	
 	public void OnClickPlay(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if(Debug.isDebugBuild)
 			Debug.Log("GameStoreHandler OnClickPlay");		
 		// Set before reloading so Update stops reacting to the back key during the load.
@@ -129,14 +129,14 @@ public class GameStoreHandler : MonoBehaviour
 	
 	public void OnClikBack(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		isPause = true;
 		handleBack();
 	}
 	
 	public void OnClickBuyAmmo(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if(Debug.isDebugBuild)
 			Debug.Log("GameShopSubInfo OnClickBuyAmmo");
 		
@@ -152,7 +152,7 @@ public class GameStoreHandler : MonoBehaviour
 	
 	public void OnClickFreeAmmo()
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if(Debug.isDebugBuild)
 			Debug.Log("GameStoreHandler OnClickFreeAmmo");
 		

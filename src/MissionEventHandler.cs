@@ -296,7 +296,7 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void OnButtonBack(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("MissionEveleHandler OnButtonBack()");
@@ -333,7 +333,7 @@ public class MissionEventHandler : MonoBehaviour
 		{
 			return;
 		}
-		ConstInstance.PlaySound(6);
+		ConstInstance.PlaySound((int)SoundIdx.Button2);
 		MissionEventItem missionEventItem = null;
 		if (Debug.isDebugBuild)
 		{

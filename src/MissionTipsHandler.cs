@@ -35,7 +35,7 @@ public class MissionTipsHandler : MonoBehaviour {
 	}
 
 	public virtual void doContinue() {
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		showMissionTips(false);
 	}
 }
