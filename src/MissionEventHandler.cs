@@ -371,7 +371,7 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void updateCash()
 	{
 		currentCash = ConstInstance.getPlayerCash();
-		cashText.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, currentCash);
+		cashText.text = "" + currentCash;
 		// A zero balance is shown in red.
 		cashText.color = ((currentCash != 0) ? Color.white : Color.red);
 	}
@@ -379,7 +379,7 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void updateCoin()
 	{
 		currentCoin = ConstInstance.getPlayerCoin();
-		coinText.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, currentCoin);
+		coinText.text = "" + currentCoin;
 		coinText.color = ((currentCoin != 0) ? Color.white : Color.red);
 	}
 

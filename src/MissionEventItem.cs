@@ -107,52 +107,52 @@ public class MissionEventItem : MonoBehaviour
 		// the default branch.
 		if (eventId == MissionData.MISSION_EVENT_BUY_WEAPON_S || eventId == MissionData.MISSION_EVENT_BUY_WEAPON_B || eventId == MissionData.MISSION_EVENT_CHANGE_WEAPON || eventId == MissionData.MISSION_EVENT_UPDATE_WEAPON || eventId == MissionData.MISSION_EVENT_BUY_MERCENARY || eventId == MissionData.MISSION_EVENT_USE_SKILL || eventId == MissionData.MISSION_EVENT_COLLECT_ITEM || eventId == MissionData.MISSION_EVENT_BOMB_GRENADE || eventId == MissionData.MISSION_EVENT_HIT_GRENADE || eventId == MissionData.MISSION_EVENT_TRAINING_PREY || eventId == MissionData.MISSION_EVENT_SAVE_CIVILIAN)
 		{
-			targetText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter);
+			targetText = "" + missionDataParameter2;
+			valueText = "" + missionDataParameter;
 		}
 		else if (eventId == MissionData.MISSION_EVENT_BUY_GRENADE || eventId == MissionData.MISSION_EVENT_BUY_FLASH_G)
 		{
 			// Parameter 1 names an item, and the first argument selects the item table.
 			targetText = LevelData.getItemDataItemName(2, missionDataParameter);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
+			valueText = "" + missionDataParameter2;
 		}
 		else if (eventId == MissionData.MISSION_EVENT_USE_GRENADE || eventId == MissionData.MISSION_EVENT_USE_FLASH_G)
 		{
 			targetText = LevelData.getItemDataItemName(2, missionDataParameter);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
+			valueText = "" + missionDataParameter2;
 		}
 		else if (eventId == MissionData.MISSION_EVENT_USE_WEAPON_B)
 		{
 			targetText = LevelData.getItemDataItemName(0, missionDataParameter);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
+			valueText = "" + missionDataParameter2;
 		}
 		else if (eventId == MissionData.MISSION_EVENT_USE_WEAPON_S)
 		{
 			targetText = LevelData.getItemDataItemName(1, missionDataParameter);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
+			valueText = "" + missionDataParameter2;
 		}
 		else
 		{
-			targetText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter);
-			valueText = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, missionDataParameter2);
+			targetText = "" + missionDataParameter;
+			valueText = "" + missionDataParameter2;
 		}
 		description.text = MissionData.getMissionDataTextInfo(MissionData.getMissionDataTextID(missionEventID), targetText, colorHex, valueText, valueColorHex);
 		icon.spriteName = MissionEventIcon[eventId][0];
 		int target;
 		int current = _mission_event.number;
 		// A parameter of -1 gives a target of 1.
-		target = ((!(MissionEventIcon[eventId][1] == "0")) ? ((missionDataParameter2 != -1) ? missionDataParameter2 : 1) : ((missionDataParameter != -1) ? missionDataParameter : 1));
+		target = ((MissionEventIcon[eventId][1] != "0") ? ((missionDataParameter2 != -1) ? missionDataParameter2 : 1) : ((missionDataParameter != -1) ? missionDataParameter : 1));
 		colorHex = HexConverter.RGBToHex(currentValueColor);
 		// Progress is capped at the target and then drawn in the target-value color, so 7 of 5
 		// shows 5/5. The [hex]...[-] pairs are NGUI color markup.
 		if (current >= target)
 		{
 			current = target;
-			value.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("[", valueColorHex), "]"), (object)current), "[-]"), "/"), (object)target);
+			value.text = "[" + valueColorHex + "]" + current + "[-]/" + target;
 		}
 		else
 		{
-			value.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("[", colorHex), "]"), (object)current), "[-]"), "/"), (object)target);
+			value.text = "[" + colorHex + "]" + current + "[-]/" + target;
 		}
 		// Zero progress hides the fill sprite instead of drawing a zero-width bar.
 		progressbar_base.gameObject.SetActive(current != 0);
@@ -166,12 +166,12 @@ public class MissionEventItem : MonoBehaviour
 		if (awardKind == MissionData.MISSION_REWARD_DIAMOND)
 		{
 			awardIcon.spriteName = "icon_coin_s";
-			awardValue.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, (object)MissionData.getMissionDataDiamond(missionEventID));
+			awardValue.text = "" + MissionData.getMissionDataDiamond(missionEventID);
 		}
 		else
 		{
 			awardIcon.spriteName = "icon_cash_s";
-			awardValue.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, (object)MissionData.getMissionDataGameCash(missionEventID));
+			awardValue.text = "" + MissionData.getMissionDataGameCash(missionEventID);
 		}
 		// Only eventState 2 enables the claim button.
 		if (_mission_event.eventState == 2)
