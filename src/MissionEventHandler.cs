@@ -99,7 +99,7 @@ public class MissionEventHandler : MonoBehaviour
 	/// </summary>
 	public virtual void showAD(object isShow)
 	{
-		if (!(gameResultHandler == null))
+		if (gameResultHandler != null)
 		{
 			if (global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(adViewer, null))
 			{
@@ -158,15 +158,15 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void setShowPage(bool isShow)
 	{
 		NGUITools.SetActive(missionEventGameObj, isShow);
-		if ((bool)uiCamera_Main)
+		if (uiCamera_Main)
 		{
 			uiCamera_Main.enabled = !isShow;
 		}
-		if ((bool)uiCamera_Tab)
+		if (uiCamera_Tab)
 		{
 			uiCamera_Tab.enabled = !isShow;
 		}
-		if ((bool)uiCamera_PopUp)
+		if (uiCamera_PopUp)
 		{
 			uiCamera_PopUp.enabled = isShow;
 		}
@@ -315,11 +315,11 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void OnButtonBack3()
 	{
 		setShowPage(false);
-		if ((bool)gameLevelSelectMain)
+		if (gameLevelSelectMain)
 		{
 			gameLevelSelectMain.OnEnable();
 		}
-		if ((bool)gameResultHandler)
+		if (gameResultHandler)
 		{
 			showAD(false);
 			gameResultHandler.showGameResult(true);
