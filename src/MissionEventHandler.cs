@@ -393,11 +393,11 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void initTweenPosition(GameObject _go, Vector3 _pos_from, Vector3 _pos_to)
 	{
-		TweenPosition component = _go.GetComponent<TweenPosition>();
-		component.ResetToBeginning();
-		component.from = _pos_from;
-		component.to = _pos_to;
-		component.Play();
+		TweenPosition tween = _go.GetComponent<TweenPosition>();
+		tween.ResetToBeginning();
+		tween.from = _pos_from;
+		tween.to = _pos_to;
+		tween.Play();
 	}
 
 	public virtual void setTweenPosition(GameObject _go, Vector3 _pos_to)
@@ -407,19 +407,19 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void setTweenPosition(GameObject _go, Vector3 _pos_to, bool _call)
 	{
-		TweenPosition component = _go.GetComponent<TweenPosition>();
+		TweenPosition tween = _go.GetComponent<TweenPosition>();
 		// Starting from the current position avoids a jump. The reset after setting from and to
 		// puts the tween back at its start.
-		component.from = _go.transform.localPosition;
-		component.to = _pos_to;
-		component.ResetToBeginning();
+		tween.from = _go.transform.localPosition;
+		tween.to = _pos_to;
+		tween.ResetToBeginning();
 		if (_call)
 		{
 			// Added as one-shot, so the callback is removed after it fires and repeated claims do
 			// not stack handlers.
-			EventDelegate.Add(component.onFinished, new EventDelegate.Callback(onFinished), true);
+			EventDelegate.Add(tween.onFinished, new EventDelegate.Callback(onFinished), true);
 		}
-		component.Play();
+		tween.Play();
 	}
 
 	public virtual void onFinished()
