@@ -34,9 +34,8 @@ public class GameHelpHandler : MonoBehaviour {
         if(Utility.onBack_check()) doContinue();
         else
         {
-            int tmp_c=Input.touchCount;
             // Continues on touch release, not on touch start.
-            if(tmp_c!=0)	if(Input.GetTouch(0).phase==TouchPhase.Ended) doContinue();
+            if(Input.touchCount!=0)	if(Input.GetTouch(0).phase==TouchPhase.Ended) doContinue();
             
             continuePassTime+=Time.deltaTime;
             if(continuePassTime>=continueFlashTime)
