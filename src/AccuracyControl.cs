@@ -72,7 +72,7 @@ public class AccuracyControl : MonoBehaviour {
 		accuracyDeviationUnit = accuracy_unit*RealScaleY;
 		accuracyLv = accuracy_lv;
 		// Shake is a tenth of the unit per level; unit 2 at level 5 gives 1.
-		accuracyShakeNum = accuracyDeviationUnit*(float)accuracyLv/10;
+		accuracyShakeNum = accuracyDeviationUnit*accuracyLv/10;
 		accuracyShakeResume = shake_resume*RealScaleY;
 
 		accuracyShakeResumeV2 = deviationAimPos.normalized * accuracyShakeResume;

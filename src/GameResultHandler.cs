@@ -49,7 +49,7 @@ public class GameResultHandler : MonoBehaviour
 	private int lastFocusId			= -1;
 	
 	int[] ScoreWeight = new int[] {100,100,50,50};
-	int HurtScoreUpBound = (int) (10000);
+	int HurtScoreUpBound = 10000;
 	
 	int starLevel = 0;
 	
@@ -482,7 +482,7 @@ public class GameResultHandler : MonoBehaviour
 		starAnimatingObject.SetActive(true);
 		// With zero stars there is nothing to reveal, so the screen jumps straight to its final
 		// state.
-		starAnimating = !(starLevel == 0);
+		starAnimating = starLevel != 0;
         if (starAnimating)
         {
             starAnimatingIndex = 0;

@@ -40,7 +40,7 @@ public class GameUnlockHandler : MonoBehaviour
     {
         NGUITools.SetActive(unlockPanel.gameObject, isShow);
         // The result camera is turned off while the popup shows, so touches reach only this popup.
-        resultCamera.enabled = isShow ? false : true;
+        resultCamera.enabled = !isShow;
     }
     // Update is called once per frame
     public virtual void Update()

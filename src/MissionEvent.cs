@@ -37,7 +37,7 @@ public class MissionEvent {
 	}
 	
 	public virtual bool getCanChangeEvent() {
-		return !(eventState<3);
+		return eventState>=3;
 	}
 	
 	public virtual bool getIsHide() {
