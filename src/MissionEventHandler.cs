@@ -182,8 +182,7 @@ public class MissionEventHandler : MonoBehaviour
 		int changeableCount = 0;
 		// Counts changeable entries only among the first missionEventItemObject.Length data
 		// entries.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			if (i < ConstInstance.missionEventData.Length && ConstInstance.missionEventData[i].getCanChangeEvent())
 			{
@@ -201,8 +200,7 @@ public class MissionEventHandler : MonoBehaviour
 		// Gives each unchangeable entry a card. slot advances once per entry that already has a
 		// card and once per card filled here. New entries therefore go to the next card in array
 		// order, and only if that card is empty.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			if (i >= ConstInstance.missionEventData.Length || ConstInstance.missionEventData[i].getCanChangeEvent())
 			{
@@ -269,8 +267,7 @@ public class MissionEventHandler : MonoBehaviour
 		}
 		// Hides empty cards and redraws the kept ones from current data, since progress may have
 		// changed while the page was hidden.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			otherItem = (missionEventItemObject[i].GetComponent(typeof(MissionEventItem)) as MissionEventItem);
 			if (otherItem.missionDataIndex == -1)
