@@ -194,8 +194,7 @@ public class GameResultHandler : MonoBehaviour
 		{
 			// Lifting the first touch while stars are still appearing finishes the animation at
 			// once.
-			int count = Input.touchCount;
-			if ( count!=0 ) {
+			if ( Input.touchCount!=0 ) {
 				Touch aTouch = Input.GetTouch( 0 );
 				if(aTouch.phase == TouchPhase.Ended)
 				{
