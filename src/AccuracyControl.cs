@@ -88,8 +88,7 @@ public class AccuracyControl : MonoBehaviour {
 
 	public virtual Vector2 GetAimDeviationPos ()
 	{
-		Vector2 tempV;
-		tempV = new Vector2(0,0);
+		Vector2 clampedDeviation = new Vector2(0,0);
 		
 		isRecoil = true;
 		// With shake 1: minNum 2, yMaxNum 5, ymin 7, xMaxNum 3, when the unit is 1.
@@ -128,13 +127,13 @@ public class AccuracyControl : MonoBehaviour {
 	
 		hitPos.y = hitPos.y + Random.Range(-minNum,minNum);//亂數取得射出位置(y)
 		
-		tempV.x = deviationAimPos.x;
-		tempV.y = deviationAimPos.y;
+		clampedDeviation.x = deviationAimPos.x;
+		clampedDeviation.y = deviationAimPos.y;
 		
 		// Only the displayed deviation is clamped; hitPos is never limited to the rect.
-		tempV = CheckRectRange(AttackRangeRect,tempV);
-		deviationAimPos.x = tempV.x;
-		deviationAimPos.y = tempV.y;
+		clampedDeviation = CheckRectRange(AttackRangeRect,clampedDeviation);
+		deviationAimPos.x = clampedDeviation.x;
+		deviationAimPos.y = clampedDeviation.y;
 		// Recovery waits one frame's time before it begins.
 		upCnts = Time.deltaTime;//開始
 		

@@ -219,10 +219,10 @@ public class AimControl : MonoBehaviour {
 		//該2D區域不可呆設定值 待用參數來修飾
 		float rangeOffset = stabilityMax;//修改時必須觀察接近BOSS時的範圍可否能過小
 		
-			float _2rangeOffset = rangeOffset+rangeOffset;
+			float rangeSize = rangeOffset+rangeOffset;
 			// Moves within stabilityMax of the last accepted point snap back; only larger moves
 			// are applied and become the new anchor.
-			if(!new Rect(beforePos.x-rangeOffset,beforePos.y-rangeOffset,_2rangeOffset,_2rangeOffset).Contains(_pos+aimPos))
+			if(!new Rect(beforePos.x-rangeOffset,beforePos.y-rangeOffset,rangeSize,rangeSize).Contains(_pos+aimPos))
 			{
 				aimPos+=_pos;//射出向量(進行依序位移動作，目的是使得修正使用)
 				beforePos = aimPos;
