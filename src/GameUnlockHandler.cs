@@ -11,7 +11,7 @@ public class GameUnlockHandler : MonoBehaviour
     InputControl playSoundScript;
 
     OptionMode prePageOption;
-    object prePageHandler;
+    GameResultHandler prePageHandler;
 
     public virtual void Start()
     {
@@ -64,8 +64,8 @@ public class GameUnlockHandler : MonoBehaviour
         switch (prePageOption)
         {
             case OptionMode.GamePage:
-                (prePageHandler as GameResultHandler).setPopPause(false);
-                (prePageHandler as GameResultHandler).checkUnlockPopUp();
+                prePageHandler.setPopPause(false);
+                prePageHandler.checkUnlockPopUp();
                 break;
             default: break;
         }
