@@ -53,8 +53,6 @@ using UnityEngine;
 			// or it is lost.
 			Rect upInset = aimTextrueUp.pixelInset;
 			upInset.x = aimPos.x;
-			aimTextrueUp.pixelInset = upInset;
-			upInset = aimTextrueUp.pixelInset;
 			// Up marker starts centerDistance + stability above aimPos; with 4 and 0 it sits 4
 			// pixels up.
 			upInset.y = aimPos.y + centerDistance + stability;
@@ -62,8 +60,6 @@ using UnityEngine;
 
 			Rect downInset = aimTextrueDown.pixelInset;
 			downInset.x = aimPos.x		;
-			aimTextrueDown.pixelInset = downInset;
-			downInset = aimTextrueDown.pixelInset;
 			// Down and left also subtract aimLength because their inset origin is the far end;
 			// with 4, 16, 0 the down marker starts 20 below.
 			downInset.y = aimPos.y - centerDistance - aimLength - stability;
@@ -71,15 +67,11 @@ using UnityEngine;
 
 			Rect rightInset = aimTextrueRight.pixelInset;
 			rightInset.x = aimPos.x + centerDistance + stability;
-			aimTextrueRight.pixelInset = rightInset;
-			rightInset = aimTextrueRight.pixelInset;
 			rightInset.y = aimPos.y ;
 			aimTextrueRight.pixelInset = rightInset;
 
 			Rect leftInset = aimTextrueLeft.pixelInset;
 			leftInset.x = aimPos.x - centerDistance - aimLength - stability;
-			aimTextrueLeft.pixelInset = leftInset;
-			leftInset = aimTextrueLeft.pixelInset;
 			leftInset.y = aimPos.y;
 			aimTextrueLeft.pixelInset = leftInset;
 
