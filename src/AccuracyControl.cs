@@ -144,15 +144,15 @@ public class AccuracyControl : MonoBehaviour {
 
 
 
-	public virtual Vector2 CheckRectRange(Rect range,Vector2 pos2)
+	public virtual Vector2 CheckRectRange(Rect range,Vector2 point)
 	{
-		Vector2 pos = pos2;
+		Vector2 clamped = point;
 		
 		// Every clamp counts as a shot; after five, drifting out a side flips the direction back
 		// inward.
 		FireCnt++;//每次射出都計數
 		
-		if(!range.Contains(pos2))//如果準心顯示準心不存在Rect設定的範圍內
+		if(!range.Contains(point))//如果準心顯示準心不存在Rect設定的範圍內
 		{
 			// Clamped points jitter by a fifth of the width, so they may land slightly outside the
 			// rect.
@@ -160,29 +160,29 @@ public class AccuracyControl : MonoBehaviour {
 			
 			// The rect's width and height act as the right and top limits, not x+width and
 			// y+height.
-			if(pos2.x >= range.width)
+			if(point.x >= range.width)
 			{
-				pos.x = range.width+Random.Range(-offset,offset);
+				clamped.x = range.width+Random.Range(-offset,offset);
 				if(FireCnt > 5 && TrajectoryToDirection >= 0)
 					TrajectoryToDirection = -1;//所以產生一個偏移值
 			}
-			else if(pos2.x <= range.x)
+			else if(point.x <= range.x)
 			{
-				pos.x = range.x+Random.Range(-offset,offset);//那麼就把他帶回安全範圍內
+				clamped.x = range.x+Random.Range(-offset,offset);//那麼就把他帶回安全範圍內
 				if(FireCnt > 5 && TrajectoryToDirection <= 0)
 					TrajectoryToDirection = 1;
 			}
 			
-			if(pos2.y >= range.height)
+			if(point.y >= range.height)
 			{
-				pos.y = range.height+Random.Range(-offset,offset);
+				clamped.y = range.height+Random.Range(-offset,offset);
 				if (TrajectoryToDirection == 0)
 					TrajectoryToDirection = Random.Range(-1,2);
 			}
-			else if(pos2.y <= range.y)
-				pos.y = range.y+Random.Range(-offset,offset);
+			else if(point.y <= range.y)
+				clamped.y = range.y+Random.Range(-offset,offset);
 		}
-		return pos;
+		return clamped;
 	}
 	
 	public virtual Rect GetMaxAttackRange()
