@@ -64,7 +64,7 @@ public class GameStoreHandler : MonoBehaviour
 		}
 		
 		// Clearing isPause on show lets Update handle the back key again.
-		if(isShow == true) {
+		if(isShow) {
 			isPause = false;
 		}
 	}
