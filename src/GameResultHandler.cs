@@ -49,7 +49,7 @@ public class GameResultHandler : MonoBehaviour
 	private int lastFocusId			= -1;
 	
 	int[] ScoreWeight = new int[] {100,100,50,50};
-	int HurtScoreUpBound = (int) (10000);
+	int HurtScoreUpBound = 10000;
 	
 	int starLevel = 0;
 	
@@ -194,8 +194,7 @@ public class GameResultHandler : MonoBehaviour
 		{
 			// Lifting the first touch while stars are still appearing finishes the animation at
 			// once.
-			int count = Input.touchCount;
-			if ( count!=0 ) {
+			if ( Input.touchCount!=0 ) {
 				Touch aTouch = Input.GetTouch( 0 );
 				if(aTouch.phase == TouchPhase.Ended)
 				{
@@ -482,7 +481,7 @@ public class GameResultHandler : MonoBehaviour
 		starAnimatingObject.SetActive(true);
 		// With zero stars there is nothing to reveal, so the screen jumps straight to its final
 		// state.
-		starAnimating = !(starLevel == 0);
+		starAnimating = starLevel != 0;
         if (starAnimating)
         {
             starAnimatingIndex = 0;
@@ -673,7 +672,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickRetry");
 		isPause = true;
 		resetHandler();
@@ -688,7 +687,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickPlay");
         isPause = true;
 		resetHandler();
@@ -710,7 +709,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(1);			
+		ConstInstance.PlaySound((int)SoundIdx.Back);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler openLevelSelect");	
 		openLevelSelect2();
 	}
@@ -751,7 +750,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 		
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler OnClickBuy");
 		Reset();
 		// The result panel hides but the ad stays up.
@@ -766,7 +765,7 @@ public class GameResultHandler : MonoBehaviour
 			return;
 		}
 
-		ConstInstance.PlaySound(0);			
+		ConstInstance.PlaySound((int)SoundIdx.Button);			
         if (Debug.isDebugBuild) Debug.Log("GameResultHandler openStore");
 		
 		showAD(false);
@@ -783,7 +782,7 @@ public class GameResultHandler : MonoBehaviour
 		{
 			return;
 		}
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		Reset();
 		showGameResult(false, false);
 		missionEventHandler.showPage();

@@ -11,7 +11,7 @@ public class GameUnlockHandler : MonoBehaviour
     InputControl playSoundScript;
 
     OptionMode prePageOption;
-    object prePageHandler;
+    GameResultHandler prePageHandler;
 
     public virtual void Start()
     {
@@ -40,7 +40,7 @@ public class GameUnlockHandler : MonoBehaviour
     {
         NGUITools.SetActive(unlockPanel.gameObject, isShow);
         // The result camera is turned off while the popup shows, so touches reach only this popup.
-        resultCamera.enabled = isShow ? false : true;
+        resultCamera.enabled = !isShow;
     }
     // Update is called once per frame
     public virtual void Update()
@@ -64,8 +64,8 @@ public class GameUnlockHandler : MonoBehaviour
         switch (prePageOption)
         {
             case OptionMode.GamePage:
-                (prePageHandler as GameResultHandler).setPopPause(false);
-                (prePageHandler as GameResultHandler).checkUnlockPopUp();
+                prePageHandler.setPopPause(false);
+                prePageHandler.checkUnlockPopUp();
                 break;
             default: break;
         }

@@ -99,7 +99,7 @@ public class MissionEventHandler : MonoBehaviour
 	/// </summary>
 	public virtual void showAD(object isShow)
 	{
-		if (!(gameResultHandler == null))
+		if (gameResultHandler != null)
 		{
 			if (global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(adViewer, null))
 			{
@@ -158,15 +158,15 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void setShowPage(bool isShow)
 	{
 		NGUITools.SetActive(missionEventGameObj, isShow);
-		if ((bool)uiCamera_Main)
+		if (uiCamera_Main)
 		{
 			uiCamera_Main.enabled = !isShow;
 		}
-		if ((bool)uiCamera_Tab)
+		if (uiCamera_Tab)
 		{
 			uiCamera_Tab.enabled = !isShow;
 		}
-		if ((bool)uiCamera_PopUp)
+		if (uiCamera_PopUp)
 		{
 			uiCamera_PopUp.enabled = isShow;
 		}
@@ -182,8 +182,7 @@ public class MissionEventHandler : MonoBehaviour
 		int changeableCount = 0;
 		// Counts changeable entries only among the first missionEventItemObject.Length data
 		// entries.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			if (i < ConstInstance.missionEventData.Length && ConstInstance.missionEventData[i].getCanChangeEvent())
 			{
@@ -201,8 +200,7 @@ public class MissionEventHandler : MonoBehaviour
 		// Gives each unchangeable entry a card. slot advances once per entry that already has a
 		// card and once per card filled here. New entries therefore go to the next card in array
 		// order, and only if that card is empty.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			if (i >= ConstInstance.missionEventData.Length || ConstInstance.missionEventData[i].getCanChangeEvent())
 			{
@@ -269,8 +267,7 @@ public class MissionEventHandler : MonoBehaviour
 		}
 		// Hides empty cards and redraws the kept ones from current data, since progress may have
 		// changed while the page was hidden.
-		i = 0;
-		for (; i < missionEventItemObject.Length; i++)
+		for (i = 0; i < missionEventItemObject.Length; i++)
 		{
 			otherItem = (missionEventItemObject[i].GetComponent(typeof(MissionEventItem)) as MissionEventItem);
 			if (otherItem.missionDataIndex == -1)
@@ -296,7 +293,7 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void OnButtonBack(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("MissionEveleHandler OnButtonBack()");
@@ -315,11 +312,11 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void OnButtonBack3()
 	{
 		setShowPage(false);
-		if ((bool)gameLevelSelectMain)
+		if (gameLevelSelectMain)
 		{
 			gameLevelSelectMain.OnEnable();
 		}
-		if ((bool)gameResultHandler)
+		if (gameResultHandler)
 		{
 			showAD(false);
 			gameResultHandler.showGameResult(true);
@@ -333,7 +330,7 @@ public class MissionEventHandler : MonoBehaviour
 		{
 			return;
 		}
-		ConstInstance.PlaySound(6);
+		ConstInstance.PlaySound((int)SoundIdx.Button2);
 		MissionEventItem missionEventItem = null;
 		if (Debug.isDebugBuild)
 		{
@@ -371,7 +368,7 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void updateCash()
 	{
 		currentCash = ConstInstance.getPlayerCash();
-		cashText.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, currentCash);
+		cashText.text = "" + currentCash;
 		// A zero balance is shown in red.
 		cashText.color = ((currentCash != 0) ? Color.white : Color.red);
 	}
@@ -379,7 +376,7 @@ public class MissionEventHandler : MonoBehaviour
 	public virtual void updateCoin()
 	{
 		currentCoin = ConstInstance.getPlayerCoin();
-		coinText.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, currentCoin);
+		coinText.text = "" + currentCoin;
 		coinText.color = ((currentCoin != 0) ? Color.white : Color.red);
 	}
 
@@ -393,11 +390,11 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void initTweenPosition(GameObject _go, Vector3 _pos_from, Vector3 _pos_to)
 	{
-		TweenPosition component = _go.GetComponent<TweenPosition>();
-		component.ResetToBeginning();
-		component.from = _pos_from;
-		component.to = _pos_to;
-		component.Play();
+		TweenPosition tween = _go.GetComponent<TweenPosition>();
+		tween.ResetToBeginning();
+		tween.from = _pos_from;
+		tween.to = _pos_to;
+		tween.Play();
 	}
 
 	public virtual void setTweenPosition(GameObject _go, Vector3 _pos_to)
@@ -407,19 +404,19 @@ public class MissionEventHandler : MonoBehaviour
 
 	public virtual void setTweenPosition(GameObject _go, Vector3 _pos_to, bool _call)
 	{
-		TweenPosition component = _go.GetComponent<TweenPosition>();
+		TweenPosition tween = _go.GetComponent<TweenPosition>();
 		// Starting from the current position avoids a jump. The reset after setting from and to
 		// puts the tween back at its start.
-		component.from = _go.transform.localPosition;
-		component.to = _pos_to;
-		component.ResetToBeginning();
+		tween.from = _go.transform.localPosition;
+		tween.to = _pos_to;
+		tween.ResetToBeginning();
 		if (_call)
 		{
 			// Added as one-shot, so the callback is removed after it fires and repeated claims do
 			// not stack handlers.
-			EventDelegate.Add(component.onFinished, new EventDelegate.Callback(onFinished), true);
+			EventDelegate.Add(tween.onFinished, new EventDelegate.Callback(onFinished), true);
 		}
-		component.Play();
+		tween.Play();
 	}
 
 	public virtual void onFinished()
