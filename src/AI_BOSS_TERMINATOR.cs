@@ -31,8 +31,8 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
     public override void Start()
     {
         base.Start();
-        hpScript.getHitEvent = new CompilerGenerated.fw(getHitEvent);
-        hpScript.getInterruptEvent = new CompilerGenerated.fw(getInterruptEvent);
+        hpScript.getHitEvent = getHitEvent;
+        hpScript.getInterruptEvent = getInterruptEvent;
         resetAIMode();
     }
 
