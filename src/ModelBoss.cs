@@ -59,30 +59,30 @@ public class ModelBoss : MonoBehaviour
 		defaultWeaponDummyL = bodyScript.getLeftDummyTF();
 		for (int i = 0; i < ((global::System.Array)attackStepEquip).Length; i++)
 		{
-			int[] array = LevelData.bossStepEquip[bossIdx][i];
+			int[] stepEquip = LevelData.bossStepEquip[bossIdx][i];
 			attackStepEquip[i] = new AttackStepEquip();
-			attackStepEquip[i].useDummyIdx = array[LevelData.BOSS_S_E_DUMMY_IDX];
+			attackStepEquip[i].useDummyIdx = stepEquip[LevelData.BOSS_S_E_DUMMY_IDX];
 			// Step 0 reuses what the body already holds; later steps load and instantiate their
 			// own controller and weapons.
 			if (i > 0)
 			{
-				GameObject gameObject = null;
-				GameObject gameObject2 = null;
-				ModelWeaponBase component = null;
-				attackStepEquip[i].controller = (RuntimeAnimatorController)Resources.Load(AnimatorData.getAnimatorControllerPath(array[LevelData.BOSS_S_E_CTL_IDX]));
+				GameObject weaponPrefab = null;
+				GameObject weapon = null;
+				ModelWeaponBase weaponScript = null;
+				attackStepEquip[i].controller = (RuntimeAnimatorController)Resources.Load(AnimatorData.getAnimatorControllerPath(stepEquip[LevelData.BOSS_S_E_CTL_IDX]));
 				// A weapon index of -1 means that hand is empty for this step.
-				if (array[LevelData.BOSS_S_E_R_WEAPON_IDX] != -1)
+				if (stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX] != -1)
 				{
-					gameObject = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[array[LevelData.BOSS_S_E_R_WEAPON_IDX]]), typeof(GameObject));
-					gameObject2 = createRightWeapon(gameObject);
-					attackStepEquip[i].weaponR = gameObject2;
-					component = gameObject2.GetComponent<ModelWeaponBase>();
-					component.setModelBodyScript(bodyScript);
+					weaponPrefab = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX]]), typeof(GameObject));
+					weapon = createRightWeapon(weaponPrefab);
+					attackStepEquip[i].weaponR = weapon;
+					weaponScript = weapon.GetComponent<ModelWeaponBase>();
+					weaponScript.setModelBodyScript(bodyScript);
 					// Hidden weapons are left unparented, which setStepEquip relies on to skip
 					// them when deactivating.
-					if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+					if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 					{
-						gameObject2.SetActive(false);
+						weapon.SetActive(false);
 					}
 					else
 					{
@@ -91,39 +91,39 @@ public class ModelBoss : MonoBehaviour
 						// origin.
 						if ((bool)otherWeaponDummyR && attackStepEquip[i].useDummyIdx == 1)
 						{
-							gameObject2.transform.parent = otherWeaponDummyR;
+							weapon.transform.parent = otherWeaponDummyR;
 						}
 						else if ((bool)defaultWeaponDummyR && attackStepEquip[i].useDummyIdx == 0)
 						{
-							gameObject2.transform.parent = defaultWeaponDummyR;
+							weapon.transform.parent = defaultWeaponDummyR;
 						}
-						gameObject2.transform.localPosition = Vector3.zero;
-						gameObject2.transform.localRotation = Quaternion.identity;
+						weapon.transform.localPosition = Vector3.zero;
+						weapon.transform.localRotation = Quaternion.identity;
 					}
 				}
-				if (array[LevelData.BOSS_S_E_L_WEAPON_IDX] != -1)
+				if (stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX] != -1)
 				{
-					gameObject = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[array[LevelData.BOSS_S_E_L_WEAPON_IDX]]), typeof(GameObject));
-					gameObject2 = createLeftWeapon(gameObject);
-					attackStepEquip[i].weaponL = gameObject2;
-					component = gameObject2.GetComponent<ModelWeaponBase>();
-					component.setModelBodyScript(bodyScript);
-					if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+					weaponPrefab = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX]]), typeof(GameObject));
+					weapon = createLeftWeapon(weaponPrefab);
+					attackStepEquip[i].weaponL = weapon;
+					weaponScript = weapon.GetComponent<ModelWeaponBase>();
+					weaponScript.setModelBodyScript(bodyScript);
+					if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 					{
-						gameObject2.SetActive(false);
+						weapon.SetActive(false);
 					}
 					else
 					{
 						if ((bool)otherWeaponDummyL && attackStepEquip[i].useDummyIdx == 1)
 						{
-							gameObject2.transform.parent = otherWeaponDummyL;
+							weapon.transform.parent = otherWeaponDummyL;
 						}
 						else if ((bool)defaultWeaponDummyL && attackStepEquip[i].useDummyIdx == 0)
 						{
-							gameObject2.transform.parent = defaultWeaponDummyL;
+							weapon.transform.parent = defaultWeaponDummyL;
 						}
-						gameObject2.transform.localPosition = Vector3.zero;
-						gameObject2.transform.localRotation = Quaternion.identity;
+						weapon.transform.localPosition = Vector3.zero;
+						weapon.transform.localRotation = Quaternion.identity;
 					}
 				}
 			}
@@ -134,7 +134,7 @@ public class ModelBoss : MonoBehaviour
 				attackStepEquip[i].weaponL = bodyScript.getLeftWeaponGO();
 				// Both base weapons are deactivated here, so a step-0 hide flag needs both hands
 				// to hold a weapon.
-				if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+				if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 				{
 					attackStepEquip[i].weaponR.SetActive(false);
 					attackStepEquip[i].weaponL.SetActive(false);
