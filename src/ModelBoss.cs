@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -73,7 +71,7 @@ public class ModelBoss : MonoBehaviour
 				// A weapon index of -1 means that hand is empty for this step.
 				if (stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX] != -1)
 				{
-					weaponPrefab = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX]]), typeof(GameObject));
+					weaponPrefab = (GameObject)Resources.Load(bodyScript.gunResPath + LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX]], typeof(GameObject));
 					weapon = createRightWeapon(weaponPrefab);
 					attackStepEquip[i].weaponR = weapon;
 					weaponScript = weapon.GetComponent<ModelWeaponBase>();
@@ -103,7 +101,7 @@ public class ModelBoss : MonoBehaviour
 				}
 				if (stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX] != -1)
 				{
-					weaponPrefab = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX]]), typeof(GameObject));
+					weaponPrefab = (GameObject)Resources.Load(bodyScript.gunResPath + LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX]], typeof(GameObject));
 					weapon = createLeftWeapon(weaponPrefab);
 					attackStepEquip[i].weaponL = weapon;
 					weaponScript = weapon.GetComponent<ModelWeaponBase>();
