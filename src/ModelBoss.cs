@@ -143,8 +143,7 @@ public class ModelBoss : MonoBehaviour
 
 	public virtual GameObject createRightWeapon(GameObject _go)
 	{
-		GameObject result = null;
-		result = (GameObject)Instantiate(_go);
+		GameObject result = Instantiate(_go);
 		result.name = _go.name;
 		rightWeaponArray.Add(result);
 		return result;
@@ -152,8 +151,7 @@ public class ModelBoss : MonoBehaviour
 
 	public virtual GameObject createLeftWeapon(GameObject _go)
 	{
-		GameObject result = null;
-		result = (GameObject)Instantiate(_go);
+		GameObject result = Instantiate(_go);
 		result.name = _go.name;
 		leftWeaponArray.Add(result);
 		return result;
