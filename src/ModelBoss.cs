@@ -179,15 +179,15 @@ public class ModelBoss : MonoBehaviour
 		{
 			return;
 		}
-		int num = LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_CTL_IDX];
+		int controllerIdx = LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_CTL_IDX];
 		// A controller index of -1 keeps the current animator and its data.
-		if (num != -1)
+		if (controllerIdx != -1)
 		{
 			bodyScript.setAnimatorController(attackStepEquip[_idx].controller);
-			animatorScript.initAnimatorData(AnimatorData.getAnimatorData(num), num);
+			animatorScript.initAnimatorData(AnimatorData.getAnimatorData(controllerIdx), controllerIdx);
 			animatorScript.resetData();
 		}
-		int num2 = 0;
+		int weaponCount = 0;
 		if (attackStepEquip[_idx].useDummyIdx == 1)
 		{
 			if ((bool)otherWeaponDummyR)
@@ -221,7 +221,7 @@ public class ModelBoss : MonoBehaviour
 			bodyScript.setBossRightWeaponGO(attackStepEquip[_idx].weaponR);
 			// Counting equipped hands lets two weapons override the single-hand kind set below
 			// with TwoHand.
-			num2++;
+			weaponCount++;
 		}
 		if (LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_L_WEAPON_IDX] == -1)
 		{
@@ -232,9 +232,9 @@ public class ModelBoss : MonoBehaviour
 			attackStepEquip[_idx].weaponL.SetActive(true);
 			bodyScript.handKind = HandKind.Left;
 			bodyScript.setBossLeftWeaponGO(attackStepEquip[_idx].weaponL);
-			num2++;
+			weaponCount++;
 		}
-		if (num2 == 2)
+		if (weaponCount == 2)
 		{
 			bodyScript.handKind = HandKind.TwoHand;
 		}
