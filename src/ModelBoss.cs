@@ -252,29 +252,26 @@ public class ModelBoss : MonoBehaviour
 		{
 			return;
 		}
-		ModelHP component = GetComponent<ModelHP>();
+		ModelHP hpScript = GetComponent<ModelHP>();
 		// The boss cannot be hurt while it is being thrown in.
-		component.setHurtStatus(false);
-		GameObject gameObject = Instantiate(outShowObj);
-		gameObject.transform.position = _pos;
-		Transform transform = gameObject.transform;
-		Vector3 position = gameObject.transform.position;
+		hpScript.setHurtStatus(false);
+		GameObject entrance = Instantiate(outShowObj);
+		entrance.transform.position = _pos;
+		Vector3 position = entrance.transform.position;
 		// The spawn height is always forced to 8 and the point shifted by (-3.83, 0, -19.15); from
 		// the default point it lands at (-8.53, 8, -29.15).
-		gameObject.transform.position = (transform.position = new Vector3(position.x, 8f, position.z));
-		Transform transform2 = gameObject.transform;
-		Vector3 position2 = gameObject.transform.position;
-		gameObject.transform.position = (transform2.position = new Vector3(position2.x - 3.83f, position2.y, position2.z));
-		Transform transform3 = gameObject.transform;
-		Vector3 position3 = gameObject.transform.position;
-		gameObject.transform.position = (transform3.position = new Vector3(position3.x, position3.y, position3.z - 19.15f));
+		entrance.transform.position = new Vector3(position.x, 8f, position.z);
+		position = entrance.transform.position;
+		entrance.transform.position = new Vector3(position.x - 3.83f, position.y, position.z);
+		position = entrance.transform.position;
+		entrance.transform.position = new Vector3(position.x, position.y, position.z - 19.15f);
 		// Launches the boss forward along +z, requires a Rigidbody on outShowObj.
-		gameObject.GetComponent<Rigidbody>().velocity = new Vector3(3f, 0f, 15f);
-		OutShow component2 = gameObject.GetComponent<OutShow>();
-		if ((bool)component2)
+		entrance.GetComponent<Rigidbody>().velocity = new Vector3(3f, 0f, 15f);
+		OutShow outShowScript = entrance.GetComponent<OutShow>();
+		if ((bool)outShowScript)
 		{
 			// Gives the entrance object a reference to this boss.
-			component2.outObj = base.gameObject;
+			outShowScript.outObj = base.gameObject;
 		}
 	}
 }
