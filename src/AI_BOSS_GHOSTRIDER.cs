@@ -109,14 +109,14 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			if(Debug.isDebugBuild)
 				Debug.LogWarning(name+"getHitEvent() 模式改變:"+(currentAIMode+1));
 			switch(currentAIMode) {
-			case 0:
+			case (int)Boss_GhostRider_Mode.UZI:
 				aiAnimation.breakAttack();
 				aiAnimation.Play(aiAnimation.getState(AIAnimation_Boss_GhostRider.ANIMATION_FIGHTOFF));
 				aiAnimation.BestPlay(aiAnimation.getState(AIAnimation_Boss_GhostRider.ANIMATION_FIGHTOFF));
 				ai_status=STATUS_FIGHTOFF;
 				break;
 
-			case 1:
+			case (int)Boss_GhostRider_Mode.REMINGTON_870:
 				changeAIMode();
 				break;
 			}

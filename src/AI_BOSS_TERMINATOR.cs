@@ -67,7 +67,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                     aiAnimation.breakAttack();
                     // Only the first phase plays the fight-off animation. In M202A1_1, do_FIGHTOFF
                     // sees no animation playing and moves on to do_SwitchAIMode on its next tick.
-                    if (currentAIMode == 0)
+                    if (currentAIMode == (int)Boss_Terminator_Mode.M134)
                     {
                         aiAnimation.Play(aiAnimation.getState(AIAnimation_Boss_Terminator.ANIMATION_FIGHTOFF));
                         aiAnimation.BestPlay(aiAnimation.getState(AIAnimation_Boss_Terminator.ANIMATION_FIGHTOFF));
