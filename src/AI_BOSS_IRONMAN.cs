@@ -130,7 +130,7 @@ public class AI_BOSS_IRONMAN:AI_ENEMY_BASE
 				 	tempWayPoint=EnemyWayPoint.Find(ids[i]);
 						// Only MOVING points are taken. The current point is excluded, so the boss
 						// always moves somewhere new. If none fits, the position stays as it was.
-						if((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "MOVING")) == 2
+						if((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "MOVING")) == EnemyWayPoint.MOVING
 								&&  tempWayPoint.pointID != curWayPoint.pointID)
 					{//這邊就是射擊型
 						if(Debug.isDebugBuild)Debug.Log(name+"resetAIMode() 這是另外的V字升降型(MOVING)出兵點");
@@ -157,7 +157,7 @@ public class AI_BOSS_IRONMAN:AI_ENEMY_BASE
 				for(int i=0;i<ids.Length;i++){
 					if(Debug.isDebugBuild)Debug.Log("--> "+ids[i]);
 				 	tempWayPoint=EnemyWayPoint.Find(ids[i]);
-						if((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "LIFT")) == 1
+						if((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "LIFT")) == EnemyWayPoint.LIFT
 								&&  tempWayPoint.pointID != curWayPoint.pointID)
 					{//這邊就是射擊型
 						if(Debug.isDebugBuild)Debug.Log(name+"resetAIMode() 這是另外的I字升降型(LIFT)出兵點");
@@ -185,9 +185,9 @@ public class AI_BOSS_IRONMAN:AI_ENEMY_BASE
 					if(Debug.isDebugBuild)Debug.Log("--> "+ids[i]);
 				 	tempWayPoint=EnemyWayPoint.Find(ids[i]);
 				 	if(subAI == 0
-				 	&&(tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "AWAKE")) == 8
+				 	&&(tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "AWAKE")) == (int)EnemyAI_Type.AWAKE
 					 || (subAI != 0
-					 && (tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "RUNNING_ATTACK")) == 4
+					 && (tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "RUNNING_ATTACK")) == EnemyWayPoint.RUNNING_ATTACK
 					 && tempWayPoint.transform.position.x*this.transform.position.x>0)
 						){//這邊就是射擊型
 						if(Debug.isDebugBuild){

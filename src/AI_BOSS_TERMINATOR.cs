@@ -118,7 +118,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                     tempWayPoint = EnemyWayPoint.Find(tempList[i]);
                     // The first shuffled point carrying the MOVING flag is taken. If none
                     // qualifies, the position and waypoint stay unchanged.
-                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(0, "MOVING")) == 2)
+                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "MOVING")) == EnemyWayPoint.MOVING)
                     {
                         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 這是MOVING出兵點");
                         setWayPoint(tempList[i]);
@@ -174,7 +174,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                 {
                     if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
                     tempWayPoint = EnemyWayPoint.Find(tempList[i]);
-                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(0, "RUNNING_ATTACK")) == 4)
+                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "RUNNING_ATTACK")) == EnemyWayPoint.RUNNING_ATTACK)
                     {
                         // A positive product of the x values means the point lies on the same side
                         // of x = 0 as the boss. Points on the opposite side, or with an x of
