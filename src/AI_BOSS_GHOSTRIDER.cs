@@ -67,10 +67,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 		// The boss starts parked at x = -20, out of view, with the AI switched off. Only startAI
 		// (set as the hpScript callback) begins the state machine.
 		aiAnimation.setBossOutShow(transform.position);
-		float tx=-20;
-		Vector3 t=transform.position;
-		t.x=tx;
-		transform.position=t;
+		Vector3 pos=transform.position;
+		pos.x=-20;
+		transform.position=pos;
 		runAI=false;
 	}
 
@@ -325,10 +324,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			action_totaltime+=Time.deltaTime;
 			if(action_totaltime>=showBossTime) {
 				transform.position=curWayPoint.transform.position;
-				float ty=0.1f;
-				Vector3 t=transform.position;
-				t.y=ty;
-				transform.position=t;
+				Vector3 pos=transform.position;
+				pos.y=0.1f;
+				transform.position=pos;
 			}
 		}
 	}
@@ -518,7 +516,7 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 								else if(attackAction==AIAnimation_Boss_GhostRider.ANIMATION_RWEAPON_ATTACK)
 									aiAnimation.fireLightR();
 
-								if(temp_attack_action[3]>0) applyDamage((float)hpScript.getWeaponDamage());
+								if(temp_attack_action[3]>0) applyDamage(hpScript.getWeaponDamage());
 							}
 							else if((temp_attack_action[4]>0 ? action_time>=(temp_attack_action[4]) : !aiAnimation.isPlaying())) {
 								action_index++;
