@@ -112,7 +112,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                 tempList = AI_Base.ArrayConvertToInt(tempArray);
                 tempList = Utility.Shuffle(tempList);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M134 可用出兵點");
-                for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tempList); ++i) 
+                for (int i = 0; i < tempList.Length; ++i) 
                 {
                     if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
                     tempWayPoint = EnemyWayPoint.Find(tempList[i]);
@@ -170,7 +170,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
 
                 tempList = Utility.Shuffle(tempList);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M202A1_2 可用出兵點");
-                for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tempList); ++i)
+                for (int i = 0; i < tempList.Length; ++i)
                 {
                     if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
                     tempWayPoint = EnemyWayPoint.Find(tempList[i]);
