@@ -103,25 +103,25 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("resetAIMode() currentAIMode = " + currentAIMode);
         // The waypoints registered for this NpcID. They are shuffled below so the boss does not
         // always enter at the same point.
-        UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array)EnemyWayPoint.NpcIDHashtable[NpcID];
+        UnityScript.Lang.Array npcArray = (UnityScript.Lang.Array)EnemyWayPoint.NpcIDHashtable[NpcID];
         EnemyWayPoint tempWayPoint;
-        int[] tempList;
+        int[] wayPointIDs;
         switch (currentAIMode)
         {
             case (int)Boss_Terminator_Mode.M134:
-                tempList = AI_Base.ArrayConvertToInt(tempArray);
-                tempList = Utility.Shuffle(tempList);
+                wayPointIDs = AI_Base.ArrayConvertToInt(npcArray);
+                wayPointIDs = Utility.Shuffle(wayPointIDs);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M134 可用出兵點");
-                for (int i = 0; i < tempList.Length; ++i) 
+                for (int i = 0; i < wayPointIDs.Length; ++i) 
                 {
-                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
-                    tempWayPoint = EnemyWayPoint.Find(tempList[i]);
+                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + wayPointIDs[i]);
+                    tempWayPoint = EnemyWayPoint.Find(wayPointIDs[i]);
                     // The first shuffled point carrying the MOVING flag is taken. If none
                     // qualifies, the position and waypoint stay unchanged.
                     if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "MOVING")) == EnemyWayPoint.MOVING)
                     {
                         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 這是MOVING出兵點");
-                        setWayPoint(tempList[i]);
+                        setWayPoint(wayPointIDs[i]);
 
                         curWayPoint = tempWayPoint;
                         // Each axis is copied one by one from the chosen point, so the boss snaps
@@ -166,14 +166,14 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                 hpScript.setEnemyDamage(temp_data[ITEM_ID_ROCKET_DAMAGE_NPC]);
                 break;
             case (int)Boss_Terminator_Mode.M202A1_2:
-                tempList = AI_Base.ArrayConvertToInt(tempArray);
+                wayPointIDs = AI_Base.ArrayConvertToInt(npcArray);
 
-                tempList = Utility.Shuffle(tempList);
+                wayPointIDs = Utility.Shuffle(wayPointIDs);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M202A1_2 可用出兵點");
-                for (int i = 0; i < tempList.Length; ++i)
+                for (int i = 0; i < wayPointIDs.Length; ++i)
                 {
-                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
-                    tempWayPoint = EnemyWayPoint.Find(tempList[i]);
+                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + wayPointIDs[i]);
+                    tempWayPoint = EnemyWayPoint.Find(wayPointIDs[i]);
                     if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "RUNNING_ATTACK")) == EnemyWayPoint.RUNNING_ATTACK)
                     {
                         // A positive product of the x values means the point lies on the same side
@@ -182,7 +182,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                         if ((tempWayPoint.transform.position.x * transform.position.x) > 0)
                         {
                             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> 跟目前Boss同一側的RUNNING_ATTACK");
-                            setWayPoint(tempList[i]);
+                            setWayPoint(wayPointIDs[i]);
 
                             curWayPoint = tempWayPoint;
                             Vector3 tempV3 = transform.position;
