@@ -496,9 +496,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 							if(!attackHandler && action_time>=(temp_attack_action[1])) {
 
 								if(curWayPoint.destroyObject!=null) {
-									DestroyScript _Scp=(DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+									DestroyScript destroyScript=(DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
 									// Assumes the attached object has a DestroyScript component.
-									_Scp.destroy(0);
+									destroyScript.destroy(0);
 								}
 
 
@@ -690,7 +690,7 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 	public override void goNext()
 	{
 		if(currentAIMode==(int)Boss_GhostRider_Mode.UZI) {
-			EnemyWayPoint _wayPoint=null;
+			EnemyWayPoint nextWayPoint=null;
 
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() movingStauts="+movingStauts);
@@ -700,11 +700,11 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			isReverse=UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse;
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() current stepID="+enemyWayPointStepID+",isReverse="+isReverse);
-			_wayPoint=FindNext(enemyWayPointID, enemyWayPointStepID, UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse, true, movingStauts);
+			nextWayPoint=FindNext(enemyWayPointID, enemyWayPointStepID, UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse, true, movingStauts);
 			if(Debug.isDebugBuild)
-				Debug.Log(name+"goNext() wayPoint.flag_Dodge_Setting="+_wayPoint.flag_Dodge_Setting);
+				Debug.Log(name+"goNext() wayPoint.flag_Dodge_Setting="+nextWayPoint.flag_Dodge_Setting);
 
-			int dodgeSetting=_wayPoint.flag_Dodge_Setting;
+			int dodgeSetting=nextWayPoint.flag_Dodge_Setting;
 			// Only SHIFT_DEFENCE is a valid next point for the boss. The other settings only log
 			// in debug builds and leave the status unchanged.
 			if(dodgeSetting==EnemyWayPoint.DODGE_SETTING_TURN_POINT) {
@@ -719,13 +719,13 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			else if(dodgeSetting==EnemyWayPoint.DODGE_SETTING_SHIFT_DEFENCE) {
 				ai_status=STATUS_SHIFT_DEFENCE;
 				aiAnimation.fixDirection(false);
-				curWayPoint=_wayPoint;
+				curWayPoint=nextWayPoint;
 				setWaypoint(true);
 			}
 
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() next StepID="+enemyWayPointStepID);
-			movingStauts=_wayPoint.flag_Dodge_Setting;
+			movingStauts=nextWayPoint.flag_Dodge_Setting;
 			resetALL();
 		}
 		else {

@@ -460,8 +460,8 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                                     {
                                         if (curWayPoint.destroyObject != null)
                                         {
-                                            DestroyScript d_script = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
-                                            d_script.destroy(0);
+                                            DestroyScript destroyScript = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+                                            destroyScript.destroy(0);
                                         }
 
                                         attackHandler = true;
@@ -611,16 +611,16 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
 
     public override void goNext()
     {
-        EnemyWayPoint tempWayPoint = null;
+        EnemyWayPoint nextWayPoint = null;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() movingStauts=" + movingStauts);
 
         // This flips the direction with 50% odds, and the search below goes the way stored.
         isReverse = UnityEngine.Random.Range(0, 2) != 1 ? !isReverse:isReverse;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() current stepID=" + enemyWayPointStepID + ",isReverse=" + isReverse);
-        tempWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse, true, movingStauts);
+        nextWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse, true, movingStauts);
 
-        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() wayPoint.flag_Dodge_Setting=" + tempWayPoint.flag_Dodge_Setting);
-        int dodgeSetting = tempWayPoint.flag_Dodge_Setting;
+        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() wayPoint.flag_Dodge_Setting=" + nextWayPoint.flag_Dodge_Setting);
+        int dodgeSetting = nextWayPoint.flag_Dodge_Setting;
         // Only SHIFT_DEFENCE points move the boss. The other settings just log, leave the status
         // unchanged, and still record movingStauts.
         if (dodgeSetting == EnemyWayPoint.DODGE_SETTING_TURN_POINT)
@@ -639,12 +639,12 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
         {
             ai_status = STATUS_SHIFT_DEFENCE;
             aiAnimation.fixDirection(false);
-            curWayPoint = tempWayPoint;
+            curWayPoint = nextWayPoint;
             setWaypoint(true);
         }
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() next StepID=" + enemyWayPointStepID);
 
-        movingStauts = tempWayPoint.flag_Dodge_Setting;
+        movingStauts = nextWayPoint.flag_Dodge_Setting;
         resetALL();
     }
 
