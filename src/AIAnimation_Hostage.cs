@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Maps hostage actions to clip names. Each action takes two adjacent slots, left then right, so an
@@ -126,9 +125,9 @@ public class AIAnimation_Hostage : AIAnimation_Base
 		// Above 0.8 the move clip plays at 1.0, otherwise the idle clip plays at 0. For example, a
 		// speed of 0.5 with direction 1 plays slot ANIMATION_WALK + 1, which is "Run".
 		if(speed > 0.8f)
-			modelAnimation.Play((string) Boo.Lang.Runtime.RuntimeServices.Coerce(stateName[moveAction+this.getDirection()],typeof(string)),1.0f);
+			modelAnimation.Play(stateName[moveAction+this.getDirection()],1.0f);
 		else
-			modelAnimation.Play((string) Boo.Lang.Runtime.RuntimeServices.Coerce(stateName[idleAction+this.getDirection()],typeof(string)),(float)0);
+			modelAnimation.Play(stateName[idleAction+this.getDirection()],0f);
 	}
 
 	/// <summary>
@@ -137,8 +136,8 @@ public class AIAnimation_Hostage : AIAnimation_Base
 	public override void SetLiftSpeed(float speed)
 	{
 		if(speed > 0.8f)
-			modelAnimation.Play((string) Boo.Lang.Runtime.RuntimeServices.Coerce(stateName[moveAction+this.getDirection()],typeof(string)));
+			modelAnimation.Play(stateName[moveAction+this.getDirection()]);
 		else
-			modelAnimation.Play((string) Boo.Lang.Runtime.RuntimeServices.Coerce(stateName[idleAction+this.getDirection()],typeof(string)));
+			modelAnimation.Play(stateName[idleAction+this.getDirection()]);
 	}
 }
