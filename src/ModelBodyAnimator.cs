@@ -154,7 +154,7 @@ public class ModelBodyAnimator : MonoBehaviour
 			if (Debug.isDebugBuild) Debug.LogError("ModelBodyAnimator : " + gunResPath + _name + " is Empty!");
 			return null;
 		}
-		GameObject weapon = Instantiate(prefab) as GameObject;
+		GameObject weapon = Instantiate(prefab);
 		hangWeapon(weapon, _dummy);
 		return weapon;
 	}
