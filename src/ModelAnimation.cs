@@ -329,7 +329,7 @@ public class ModelAnimation : MonoBehaviour {
 
 		// Names are split on commas without trimming. Since names contain spaces, "run, run top"
 		// would look up " run top".
-		String[] _names = name.Split(new char[] { ","[0] });
+		String[] _names = name.Split(new char[] { ',' });
 		float maxLength = 0;
 		int i = 0;
 		for  ( ; i<_names.Length; i++) {

@@ -50,14 +50,14 @@ public class ModelBody : MonoBehaviour {
 
             for (int i = 0; i < body.obj.Length; ++i )
             {
-                GameObject modelPart = GameObject.Instantiate(body.obj[i].go) as GameObject;
+                GameObject modelPart = GameObject.Instantiate(body.obj[i].go);
                 modelPart.transform.parent = body.obj[i].dummy;
                 modelPart.transform.localPosition = Vector3.zero;
                 modelPart.transform.localRotation = Quaternion.identity;
 
                 // The part's name is split on '_' and only the first token is tested, so
                 // "Head_01(Clone)" gives "Head" and gets the head skin.
-                string [] names = modelPart.name.ToString().Split("_"[0]);
+                string [] names = modelPart.name.Split('_');
                 if (names.Length > 0 )
                  {
                     if ( names[0].Contains("Head") )
@@ -111,7 +111,7 @@ public class ModelBody : MonoBehaviour {
         if ( handKind == HandKind.Right || handKind == HandKind.TwoHand)
         {
             rHandObj.weaponObj.go = Obj;
-            Obj = GameObject.Instantiate(rHandObj.weaponObj.go) as GameObject;
+            Obj = GameObject.Instantiate(rHandObj.weaponObj.go);
             Obj.transform.parent = rHandObj.weaponObj.dummy;
             Obj.transform.localPosition = Vector3.zero;
             Obj.transform.localRotation = Quaternion.identity;
@@ -121,7 +121,7 @@ public class ModelBody : MonoBehaviour {
         if ( handKind == HandKind.Left || handKind == HandKind.TwoHand)
         {
             lHandObj.weaponObj.go = Obj;
-            Obj = GameObject.Instantiate(lHandObj.weaponObj.go) as GameObject;
+            Obj = GameObject.Instantiate(lHandObj.weaponObj.go);
             Obj.transform.parent = lHandObj.weaponObj.dummy;
             Obj.transform.localPosition = Vector3.zero;
             Obj.transform.localRotation = Quaternion.identity;
