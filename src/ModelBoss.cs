@@ -42,9 +42,9 @@ public class ModelBoss : MonoBehaviour
 			animatorScript = GetComponent<ModelAnimator>();
 			// Bosses with no row in LevelData.bossStepEquip get no step equipment and stay
 			// uninitialised.
-			if (bossIdx < ((global::System.Array)LevelData.bossStepEquip).Length)
+			if (bossIdx < LevelData.bossStepEquip.Length)
 			{
-				attackStepEquip = new AttackStepEquip[((global::System.Array)LevelData.bossStepEquip[bossIdx]).Length];
+				attackStepEquip = new AttackStepEquip[LevelData.bossStepEquip[bossIdx].Length];
 				init();
 			}
 		}
@@ -55,7 +55,7 @@ public class ModelBoss : MonoBehaviour
 		isInit = true;
 		defaultWeaponDummyR = bodyScript.getRightDummyTF();
 		defaultWeaponDummyL = bodyScript.getLeftDummyTF();
-		for (int i = 0; i < ((global::System.Array)attackStepEquip).Length; i++)
+		for (int i = 0; i < attackStepEquip.Length; i++)
 		{
 			int[] stepEquip = LevelData.bossStepEquip[bossIdx][i];
 			attackStepEquip[i] = new AttackStepEquip();
@@ -164,7 +164,7 @@ public class ModelBoss : MonoBehaviour
 	{
 		// Only parented weapons are deactivated here; unparented instances keep their active
 		// state.
-		for (int i = 0; i < ((global::System.Array)attackStepEquip).Length; i++)
+		for (int i = 0; i < attackStepEquip.Length; i++)
 		{
 			if ((bool)attackStepEquip[i].weaponR && attackStepEquip[i].weaponR.transform.parent != null)
 			{
@@ -175,7 +175,7 @@ public class ModelBoss : MonoBehaviour
 				attackStepEquip[i].weaponL.SetActive(false);
 			}
 		}
-		if (_idx >= ((global::System.Array)attackStepEquip).Length)
+		if (_idx >= attackStepEquip.Length)
 		{
 			return;
 		}
