@@ -87,11 +87,11 @@ public class ModelBoss : MonoBehaviour
 						// With a useDummyIdx other than 0 or 1, or a missing dummy, the weapon
 						// stays unparented but is still zeroed locally, which then means world
 						// origin.
-						if ((bool)otherWeaponDummyR && attackStepEquip[i].useDummyIdx == 1)
+						if (otherWeaponDummyR && attackStepEquip[i].useDummyIdx == 1)
 						{
 							weapon.transform.parent = otherWeaponDummyR;
 						}
-						else if ((bool)defaultWeaponDummyR && attackStepEquip[i].useDummyIdx == 0)
+						else if (defaultWeaponDummyR && attackStepEquip[i].useDummyIdx == 0)
 						{
 							weapon.transform.parent = defaultWeaponDummyR;
 						}
@@ -112,11 +112,11 @@ public class ModelBoss : MonoBehaviour
 					}
 					else
 					{
-						if ((bool)otherWeaponDummyL && attackStepEquip[i].useDummyIdx == 1)
+						if (otherWeaponDummyL && attackStepEquip[i].useDummyIdx == 1)
 						{
 							weapon.transform.parent = otherWeaponDummyL;
 						}
-						else if ((bool)defaultWeaponDummyL && attackStepEquip[i].useDummyIdx == 0)
+						else if (defaultWeaponDummyL && attackStepEquip[i].useDummyIdx == 0)
 						{
 							weapon.transform.parent = defaultWeaponDummyL;
 						}
@@ -166,11 +166,11 @@ public class ModelBoss : MonoBehaviour
 		// state.
 		for (int i = 0; i < attackStepEquip.Length; i++)
 		{
-			if ((bool)attackStepEquip[i].weaponR && attackStepEquip[i].weaponR.transform.parent != null)
+			if (attackStepEquip[i].weaponR && attackStepEquip[i].weaponR.transform.parent != null)
 			{
 				attackStepEquip[i].weaponR.SetActive(false);
 			}
-			if ((bool)attackStepEquip[i].weaponL && attackStepEquip[i].weaponL.transform.parent != null)
+			if (attackStepEquip[i].weaponL && attackStepEquip[i].weaponL.transform.parent != null)
 			{
 				attackStepEquip[i].weaponL.SetActive(false);
 			}
@@ -190,22 +190,22 @@ public class ModelBoss : MonoBehaviour
 		int weaponCount = 0;
 		if (attackStepEquip[_idx].useDummyIdx == 1)
 		{
-			if ((bool)otherWeaponDummyR)
+			if (otherWeaponDummyR)
 			{
 				bodyScript.setRightDummyTF(otherWeaponDummyR);
 			}
-			if ((bool)otherWeaponDummyL)
+			if (otherWeaponDummyL)
 			{
 				bodyScript.setLeftDummyTF(otherWeaponDummyL);
 			}
 		}
 		else
 		{
-			if ((bool)defaultWeaponDummyR)
+			if (defaultWeaponDummyR)
 			{
 				bodyScript.setRightDummyTF(defaultWeaponDummyR);
 			}
-			if ((bool)defaultWeaponDummyL)
+			if (defaultWeaponDummyL)
 			{
 				bodyScript.setLeftDummyTF(defaultWeaponDummyL);
 			}
@@ -268,7 +268,7 @@ public class ModelBoss : MonoBehaviour
 		// Launches the boss forward along +z, requires a Rigidbody on outShowObj.
 		entrance.GetComponent<Rigidbody>().velocity = new Vector3(3f, 0f, 15f);
 		OutShow outShowScript = entrance.GetComponent<OutShow>();
-		if ((bool)outShowScript)
+		if (outShowScript)
 		{
 			// Gives the entrance object a reference to this boss.
 			outShowScript.outObj = base.gameObject;
