@@ -105,27 +105,27 @@ public class ModelBody : MonoBehaviour {
         // The path is plain concatenation, so _path needs its trailing slash, as in
         // "prefab/weapons/" + "weapon_m4a1".
         string path = _path + _weaponname;
-        GameObject Obj = Resources.Load(path, typeof(GameObject)) as GameObject;
+        GameObject weapon = Resources.Load(path, typeof(GameObject)) as GameObject;
 
         // TwoHand fills both blocks; Right or Left fills one.
         if ( handKind == HandKind.Right || handKind == HandKind.TwoHand)
         {
-            rHandObj.weaponObj.go = Obj;
-            Obj = GameObject.Instantiate(rHandObj.weaponObj.go);
-            Obj.transform.parent = rHandObj.weaponObj.dummy;
-            Obj.transform.localPosition = Vector3.zero;
-            Obj.transform.localRotation = Quaternion.identity;
-            rHandObj.dynamicWeaponObj = Obj;
+            rHandObj.weaponObj.go = weapon;
+            weapon = GameObject.Instantiate(rHandObj.weaponObj.go);
+            weapon.transform.parent = rHandObj.weaponObj.dummy;
+            weapon.transform.localPosition = Vector3.zero;
+            weapon.transform.localRotation = Quaternion.identity;
+            rHandObj.dynamicWeaponObj = weapon;
         }
 
         if ( handKind == HandKind.Left || handKind == HandKind.TwoHand)
         {
-            lHandObj.weaponObj.go = Obj;
-            Obj = GameObject.Instantiate(lHandObj.weaponObj.go);
-            Obj.transform.parent = lHandObj.weaponObj.dummy;
-            Obj.transform.localPosition = Vector3.zero;
-            Obj.transform.localRotation = Quaternion.identity;
-            lHandObj.dynamicWeaponObj = Obj;
+            lHandObj.weaponObj.go = weapon;
+            weapon = GameObject.Instantiate(lHandObj.weaponObj.go);
+            weapon.transform.parent = lHandObj.weaponObj.dummy;
+            weapon.transform.localPosition = Vector3.zero;
+            weapon.transform.localRotation = Quaternion.identity;
+            lHandObj.dynamicWeaponObj = weapon;
         }
     }
 
