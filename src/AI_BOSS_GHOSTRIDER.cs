@@ -67,10 +67,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 		// The boss starts parked at x = -20, out of view, with the AI switched off. Only startAI
 		// (set as the hpScript callback) begins the state machine.
 		aiAnimation.setBossOutShow(transform.position);
-		float tx=-20;
-		Vector3 t=transform.position;
-		t.x=tx;
-		transform.position=t;
+		Vector3 pos=transform.position;
+		pos.x=-20;
+		transform.position=pos;
 		runAI=false;
 	}
 
@@ -109,14 +108,14 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			if(Debug.isDebugBuild)
 				Debug.LogWarning(name+"getHitEvent() 模式改變:"+(currentAIMode+1));
 			switch(currentAIMode) {
-			case 0:
+			case (int)Boss_GhostRider_Mode.UZI:
 				aiAnimation.breakAttack();
 				aiAnimation.Play(aiAnimation.getState(AIAnimation_Boss_GhostRider.ANIMATION_FIGHTOFF));
 				aiAnimation.BestPlay(aiAnimation.getState(AIAnimation_Boss_GhostRider.ANIMATION_FIGHTOFF));
 				ai_status=STATUS_FIGHTOFF;
 				break;
 
-			case 1:
+			case (int)Boss_GhostRider_Mode.REMINGTON_870:
 				changeAIMode();
 				break;
 			}
@@ -325,10 +324,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			action_totaltime+=Time.deltaTime;
 			if(action_totaltime>=showBossTime) {
 				transform.position=curWayPoint.transform.position;
-				float ty=0.1f;
-				Vector3 t=transform.position;
-				t.y=ty;
-				transform.position=t;
+				Vector3 pos=transform.position;
+				pos.y=0.1f;
+				transform.position=pos;
 			}
 		}
 	}
@@ -498,9 +496,9 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 							if(!attackHandler && action_time>=(temp_attack_action[1])) {
 
 								if(curWayPoint.destroyObject!=null) {
-									DestroyScript _Scp=(DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+									DestroyScript destroyScript=(DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
 									// Assumes the attached object has a DestroyScript component.
-									_Scp.destroy(0);
+									destroyScript.destroy(0);
 								}
 
 
@@ -518,7 +516,7 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 								else if(attackAction==AIAnimation_Boss_GhostRider.ANIMATION_RWEAPON_ATTACK)
 									aiAnimation.fireLightR();
 
-								if(temp_attack_action[3]>0) applyDamage((float)hpScript.getWeaponDamage());
+								if(temp_attack_action[3]>0) applyDamage(hpScript.getWeaponDamage());
 							}
 							else if((temp_attack_action[4]>0 ? action_time>=(temp_attack_action[4]) : !aiAnimation.isPlaying())) {
 								action_index++;
@@ -692,7 +690,7 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 	public override void goNext()
 	{
 		if(currentAIMode==(int)Boss_GhostRider_Mode.UZI) {
-			EnemyWayPoint _wayPoint=null;
+			EnemyWayPoint nextWayPoint=null;
 
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() movingStauts="+movingStauts);
@@ -702,11 +700,11 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			isReverse=UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse;
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() current stepID="+enemyWayPointStepID+",isReverse="+isReverse);
-			_wayPoint=FindNext(enemyWayPointID, enemyWayPointStepID, UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse, true, movingStauts);
+			nextWayPoint=FindNext(enemyWayPointID, enemyWayPointStepID, UnityEngine.Random.Range(0, 2)==1? !isReverse : isReverse, true, movingStauts);
 			if(Debug.isDebugBuild)
-				Debug.Log(name+"goNext() wayPoint.flag_Dodge_Setting="+_wayPoint.flag_Dodge_Setting);
+				Debug.Log(name+"goNext() wayPoint.flag_Dodge_Setting="+nextWayPoint.flag_Dodge_Setting);
 
-			int dodgeSetting=_wayPoint.flag_Dodge_Setting;
+			int dodgeSetting=nextWayPoint.flag_Dodge_Setting;
 			// Only SHIFT_DEFENCE is a valid next point for the boss. The other settings only log
 			// in debug builds and leave the status unchanged.
 			if(dodgeSetting==EnemyWayPoint.DODGE_SETTING_TURN_POINT) {
@@ -721,13 +719,13 @@ public class AI_BOSS_GHOSTRIDER : AI_ENEMY_BASE
 			else if(dodgeSetting==EnemyWayPoint.DODGE_SETTING_SHIFT_DEFENCE) {
 				ai_status=STATUS_SHIFT_DEFENCE;
 				aiAnimation.fixDirection(false);
-				curWayPoint=_wayPoint;
+				curWayPoint=nextWayPoint;
 				setWaypoint(true);
 			}
 
 			if(Debug.isDebugBuild)
 				Debug.Log(name+"goNext() next StepID="+enemyWayPointStepID);
-			movingStauts=_wayPoint.flag_Dodge_Setting;
+			movingStauts=nextWayPoint.flag_Dodge_Setting;
 			resetALL();
 		}
 		else {

@@ -67,7 +67,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                     aiAnimation.breakAttack();
                     // Only the first phase plays the fight-off animation. In M202A1_1, do_FIGHTOFF
                     // sees no animation playing and moves on to do_SwitchAIMode on its next tick.
-                    if (currentAIMode == 0)
+                    if (currentAIMode == (int)Boss_Terminator_Mode.M134)
                     {
                         aiAnimation.Play(aiAnimation.getState(AIAnimation_Boss_Terminator.ANIMATION_FIGHTOFF));
                         aiAnimation.BestPlay(aiAnimation.getState(AIAnimation_Boss_Terminator.ANIMATION_FIGHTOFF));
@@ -103,25 +103,25 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("resetAIMode() currentAIMode = " + currentAIMode);
         // The waypoints registered for this NpcID. They are shuffled below so the boss does not
         // always enter at the same point.
-        UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array)EnemyWayPoint.NpcIDHashtable[NpcID];
+        UnityScript.Lang.Array npcArray = (UnityScript.Lang.Array)EnemyWayPoint.NpcIDHashtable[NpcID];
         EnemyWayPoint tempWayPoint;
-        int[] tempList;
+        int[] wayPointIDs;
         switch (currentAIMode)
         {
             case (int)Boss_Terminator_Mode.M134:
-                tempList = AI_Base.ArrayConvertToInt(tempArray);
-                tempList = Utility.Shuffle(tempList);
+                wayPointIDs = AI_Base.ArrayConvertToInt(npcArray);
+                wayPointIDs = Utility.Shuffle(wayPointIDs);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M134 可用出兵點");
-                for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tempList); ++i) 
+                for (int i = 0; i < wayPointIDs.Length; ++i) 
                 {
-                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
-                    tempWayPoint = EnemyWayPoint.Find(tempList[i]);
+                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + wayPointIDs[i]);
+                    tempWayPoint = EnemyWayPoint.Find(wayPointIDs[i]);
                     // The first shuffled point carrying the MOVING flag is taken. If none
                     // qualifies, the position and waypoint stay unchanged.
-                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(0, "MOVING")) == 2)
+                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "MOVING")) == EnemyWayPoint.MOVING)
                     {
                         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 這是MOVING出兵點");
-                        setWayPoint(tempList[i]);
+                        setWayPoint(wayPointIDs[i]);
 
                         curWayPoint = tempWayPoint;
                         // Each axis is copied one by one from the chosen point, so the boss snaps
@@ -166,15 +166,15 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                 hpScript.setEnemyDamage(temp_data[ITEM_ID_ROCKET_DAMAGE_NPC]);
                 break;
             case (int)Boss_Terminator_Mode.M202A1_2:
-                tempList = AI_Base.ArrayConvertToInt(tempArray);
+                wayPointIDs = AI_Base.ArrayConvertToInt(npcArray);
 
-                tempList = Utility.Shuffle(tempList);
+                wayPointIDs = Utility.Shuffle(wayPointIDs);
                 if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "resetAIMode() 檢查 M202A1_2 可用出兵點");
-                for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tempList); ++i)
+                for (int i = 0; i < wayPointIDs.Length; ++i)
                 {
-                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + tempList[i]);
-                    tempWayPoint = EnemyWayPoint.Find(tempList[i]);
-                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(0, "RUNNING_ATTACK")) == 4)
+                    if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> " + wayPointIDs[i]);
+                    tempWayPoint = EnemyWayPoint.Find(wayPointIDs[i]);
+                    if ((tempWayPoint.flags_AI_Type & EnemyWayPoint.ParseEnumNames(EnemyWayPoint.FLAGS_FIELD_AI, "RUNNING_ATTACK")) == EnemyWayPoint.RUNNING_ATTACK)
                     {
                         // A positive product of the x values means the point lies on the same side
                         // of x = 0 as the boss. Points on the opposite side, or with an x of
@@ -182,7 +182,7 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                         if ((tempWayPoint.transform.position.x * transform.position.x) > 0)
                         {
                             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("--> 跟目前Boss同一側的RUNNING_ATTACK");
-                            setWayPoint(tempList[i]);
+                            setWayPoint(wayPointIDs[i]);
 
                             curWayPoint = tempWayPoint;
                             Vector3 tempV3 = transform.position;
@@ -460,8 +460,8 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
                                     {
                                         if (curWayPoint.destroyObject != null)
                                         {
-                                            DestroyScript d_script = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
-                                            d_script.destroy(0);
+                                            DestroyScript destroyScript = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+                                            destroyScript.destroy(0);
                                         }
 
                                         attackHandler = true;
@@ -611,16 +611,16 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
 
     public override void goNext()
     {
-        EnemyWayPoint tempWayPoint = null;
+        EnemyWayPoint nextWayPoint = null;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() movingStauts=" + movingStauts);
 
         // This flips the direction with 50% odds, and the search below goes the way stored.
         isReverse = UnityEngine.Random.Range(0, 2) != 1 ? !isReverse:isReverse;
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() current stepID=" + enemyWayPointStepID + ",isReverse=" + isReverse);
-        tempWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse, true, movingStauts);
+        nextWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse, true, movingStauts);
 
-        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() wayPoint.flag_Dodge_Setting=" + tempWayPoint.flag_Dodge_Setting);
-        int dodgeSetting = tempWayPoint.flag_Dodge_Setting;
+        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() wayPoint.flag_Dodge_Setting=" + nextWayPoint.flag_Dodge_Setting);
+        int dodgeSetting = nextWayPoint.flag_Dodge_Setting;
         // Only SHIFT_DEFENCE points move the boss. The other settings just log, leave the status
         // unchanged, and still record movingStauts.
         if (dodgeSetting == EnemyWayPoint.DODGE_SETTING_TURN_POINT)
@@ -639,12 +639,12 @@ public class AI_BOSS_TERMINATOR : AI_ENEMY_BASE
         {
             ai_status = STATUS_SHIFT_DEFENCE;
             aiAnimation.fixDirection(false);
-            curWayPoint = tempWayPoint;
+            curWayPoint = nextWayPoint;
             setWaypoint(true);
         }
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(name + "goNext() next StepID=" + enemyWayPointStepID);
 
-        movingStauts = tempWayPoint.flag_Dodge_Setting;
+        movingStauts = nextWayPoint.flag_Dodge_Setting;
         resetALL();
     }
 

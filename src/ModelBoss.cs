@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -44,9 +42,9 @@ public class ModelBoss : MonoBehaviour
 			animatorScript = GetComponent<ModelAnimator>();
 			// Bosses with no row in LevelData.bossStepEquip get no step equipment and stay
 			// uninitialised.
-			if (bossIdx < ((global::System.Array)LevelData.bossStepEquip).Length)
+			if (bossIdx < LevelData.bossStepEquip.Length)
 			{
-				attackStepEquip = new AttackStepEquip[((global::System.Array)LevelData.bossStepEquip[bossIdx]).Length];
+				attackStepEquip = new AttackStepEquip[LevelData.bossStepEquip[bossIdx].Length];
 				init();
 			}
 		}
@@ -57,73 +55,73 @@ public class ModelBoss : MonoBehaviour
 		isInit = true;
 		defaultWeaponDummyR = bodyScript.getRightDummyTF();
 		defaultWeaponDummyL = bodyScript.getLeftDummyTF();
-		for (int i = 0; i < ((global::System.Array)attackStepEquip).Length; i++)
+		for (int i = 0; i < attackStepEquip.Length; i++)
 		{
-			int[] array = LevelData.bossStepEquip[bossIdx][i];
+			int[] stepEquip = LevelData.bossStepEquip[bossIdx][i];
 			attackStepEquip[i] = new AttackStepEquip();
-			attackStepEquip[i].useDummyIdx = array[LevelData.BOSS_S_E_DUMMY_IDX];
+			attackStepEquip[i].useDummyIdx = stepEquip[LevelData.BOSS_S_E_DUMMY_IDX];
 			// Step 0 reuses what the body already holds; later steps load and instantiate their
 			// own controller and weapons.
 			if (i > 0)
 			{
-				GameObject gameObject = null;
-				GameObject gameObject2 = null;
-				ModelWeaponBase component = null;
-				attackStepEquip[i].controller = (RuntimeAnimatorController)Resources.Load(AnimatorData.getAnimatorControllerPath(array[LevelData.BOSS_S_E_CTL_IDX]));
+				GameObject weaponPrefab = null;
+				GameObject weapon = null;
+				ModelWeaponBase weaponScript = null;
+				attackStepEquip[i].controller = (RuntimeAnimatorController)Resources.Load(AnimatorData.getAnimatorControllerPath(stepEquip[LevelData.BOSS_S_E_CTL_IDX]));
 				// A weapon index of -1 means that hand is empty for this step.
-				if (array[LevelData.BOSS_S_E_R_WEAPON_IDX] != -1)
+				if (stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX] != -1)
 				{
-					gameObject = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[array[LevelData.BOSS_S_E_R_WEAPON_IDX]]), typeof(GameObject));
-					gameObject2 = createRightWeapon(gameObject);
-					attackStepEquip[i].weaponR = gameObject2;
-					component = gameObject2.GetComponent<ModelWeaponBase>();
-					component.setModelBodyScript(bodyScript);
+					weaponPrefab = (GameObject)Resources.Load(bodyScript.gunResPath + LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_R_WEAPON_IDX]], typeof(GameObject));
+					weapon = createRightWeapon(weaponPrefab);
+					attackStepEquip[i].weaponR = weapon;
+					weaponScript = weapon.GetComponent<ModelWeaponBase>();
+					weaponScript.setModelBodyScript(bodyScript);
 					// Hidden weapons are left unparented, which setStepEquip relies on to skip
 					// them when deactivating.
-					if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+					if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 					{
-						gameObject2.SetActive(false);
+						weapon.SetActive(false);
 					}
 					else
 					{
 						// With a useDummyIdx other than 0 or 1, or a missing dummy, the weapon
 						// stays unparented but is still zeroed locally, which then means world
 						// origin.
-						if ((bool)otherWeaponDummyR && attackStepEquip[i].useDummyIdx == 1)
+						if (otherWeaponDummyR && attackStepEquip[i].useDummyIdx == 1)
 						{
-							gameObject2.transform.parent = otherWeaponDummyR;
+							weapon.transform.parent = otherWeaponDummyR;
 						}
-						else if ((bool)defaultWeaponDummyR && attackStepEquip[i].useDummyIdx == 0)
+						else if (defaultWeaponDummyR && attackStepEquip[i].useDummyIdx == 0)
 						{
-							gameObject2.transform.parent = defaultWeaponDummyR;
+							weapon.transform.parent = defaultWeaponDummyR;
 						}
-						gameObject2.transform.localPosition = Vector3.zero;
-						gameObject2.transform.localRotation = Quaternion.identity;
+						weapon.transform.localPosition = Vector3.zero;
+						weapon.transform.localRotation = Quaternion.identity;
 					}
 				}
-				if (array[LevelData.BOSS_S_E_L_WEAPON_IDX] != -1)
+				if (stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX] != -1)
 				{
-					gameObject = (GameObject)Resources.Load((string)RuntimeServices.op_Addition(bodyScript.gunResPath, LevelData.EQUIPLIST[array[LevelData.BOSS_S_E_L_WEAPON_IDX]]), typeof(GameObject));
-					gameObject2 = createLeftWeapon(gameObject);
-					attackStepEquip[i].weaponL = gameObject2;
-					component = gameObject2.GetComponent<ModelWeaponBase>();
-					component.setModelBodyScript(bodyScript);
-					if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+					weaponPrefab = (GameObject)Resources.Load(bodyScript.gunResPath + LevelData.EQUIPLIST[stepEquip[LevelData.BOSS_S_E_L_WEAPON_IDX]], typeof(GameObject));
+					weapon = createLeftWeapon(weaponPrefab);
+					attackStepEquip[i].weaponL = weapon;
+					weaponScript = weapon.GetComponent<ModelWeaponBase>();
+					weaponScript.setModelBodyScript(bodyScript);
+					if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 					{
-						gameObject2.SetActive(false);
+						weapon.SetActive(false);
 					}
 					else
 					{
-						if ((bool)otherWeaponDummyL && attackStepEquip[i].useDummyIdx == 1)
+						if (otherWeaponDummyL && attackStepEquip[i].useDummyIdx == 1)
 						{
-							gameObject2.transform.parent = otherWeaponDummyL;
+							weapon.transform.parent = otherWeaponDummyL;
 						}
-						else if ((bool)defaultWeaponDummyL && attackStepEquip[i].useDummyIdx == 0)
+						else if (defaultWeaponDummyL && attackStepEquip[i].useDummyIdx == 0)
 						{
-							gameObject2.transform.parent = defaultWeaponDummyL;
+							weapon.transform.parent = defaultWeaponDummyL;
 						}
-						gameObject2.transform.localPosition = Vector3.zero;
-						gameObject2.transform.localRotation = Quaternion.identity;
+						weapon.transform.localPosition = Vector3.zero;
+						weapon.transform.localRotation = Quaternion.identity;
 					}
 				}
 			}
@@ -134,7 +132,7 @@ public class ModelBoss : MonoBehaviour
 				attackStepEquip[i].weaponL = bodyScript.getLeftWeaponGO();
 				// Both base weapons are deactivated here, so a step-0 hide flag needs both hands
 				// to hold a weapon.
-				if (array[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
+				if (stepEquip[LevelData.BOSS_S_E_WEAPON_HIDE] == 1)
 				{
 					attackStepEquip[i].weaponR.SetActive(false);
 					attackStepEquip[i].weaponL.SetActive(false);
@@ -145,8 +143,7 @@ public class ModelBoss : MonoBehaviour
 
 	public virtual GameObject createRightWeapon(GameObject _go)
 	{
-		GameObject result = null;
-		result = (GameObject)Instantiate(_go);
+		GameObject result = Instantiate(_go);
 		result.name = _go.name;
 		rightWeaponArray.Add(result);
 		return result;
@@ -154,8 +151,7 @@ public class ModelBoss : MonoBehaviour
 
 	public virtual GameObject createLeftWeapon(GameObject _go)
 	{
-		GameObject result = null;
-		result = (GameObject)Instantiate(_go);
+		GameObject result = Instantiate(_go);
 		result.name = _go.name;
 		leftWeaponArray.Add(result);
 		return result;
@@ -168,48 +164,48 @@ public class ModelBoss : MonoBehaviour
 	{
 		// Only parented weapons are deactivated here; unparented instances keep their active
 		// state.
-		for (int i = 0; i < ((global::System.Array)attackStepEquip).Length; i++)
+		for (int i = 0; i < attackStepEquip.Length; i++)
 		{
-			if ((bool)attackStepEquip[i].weaponR && attackStepEquip[i].weaponR.transform.parent != null)
+			if (attackStepEquip[i].weaponR && attackStepEquip[i].weaponR.transform.parent != null)
 			{
 				attackStepEquip[i].weaponR.SetActive(false);
 			}
-			if ((bool)attackStepEquip[i].weaponL && attackStepEquip[i].weaponL.transform.parent != null)
+			if (attackStepEquip[i].weaponL && attackStepEquip[i].weaponL.transform.parent != null)
 			{
 				attackStepEquip[i].weaponL.SetActive(false);
 			}
 		}
-		if (_idx >= ((global::System.Array)attackStepEquip).Length)
+		if (_idx >= attackStepEquip.Length)
 		{
 			return;
 		}
-		int num = LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_CTL_IDX];
+		int controllerIdx = LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_CTL_IDX];
 		// A controller index of -1 keeps the current animator and its data.
-		if (num != -1)
+		if (controllerIdx != -1)
 		{
 			bodyScript.setAnimatorController(attackStepEquip[_idx].controller);
-			animatorScript.initAnimatorData(AnimatorData.getAnimatorData(num), num);
+			animatorScript.initAnimatorData(AnimatorData.getAnimatorData(controllerIdx), controllerIdx);
 			animatorScript.resetData();
 		}
-		int num2 = 0;
+		int weaponCount = 0;
 		if (attackStepEquip[_idx].useDummyIdx == 1)
 		{
-			if ((bool)otherWeaponDummyR)
+			if (otherWeaponDummyR)
 			{
 				bodyScript.setRightDummyTF(otherWeaponDummyR);
 			}
-			if ((bool)otherWeaponDummyL)
+			if (otherWeaponDummyL)
 			{
 				bodyScript.setLeftDummyTF(otherWeaponDummyL);
 			}
 		}
 		else
 		{
-			if ((bool)defaultWeaponDummyR)
+			if (defaultWeaponDummyR)
 			{
 				bodyScript.setRightDummyTF(defaultWeaponDummyR);
 			}
-			if ((bool)defaultWeaponDummyL)
+			if (defaultWeaponDummyL)
 			{
 				bodyScript.setLeftDummyTF(defaultWeaponDummyL);
 			}
@@ -225,7 +221,7 @@ public class ModelBoss : MonoBehaviour
 			bodyScript.setBossRightWeaponGO(attackStepEquip[_idx].weaponR);
 			// Counting equipped hands lets two weapons override the single-hand kind set below
 			// with TwoHand.
-			num2++;
+			weaponCount++;
 		}
 		if (LevelData.bossStepEquip[bossIdx][_idx][LevelData.BOSS_S_E_L_WEAPON_IDX] == -1)
 		{
@@ -236,9 +232,9 @@ public class ModelBoss : MonoBehaviour
 			attackStepEquip[_idx].weaponL.SetActive(true);
 			bodyScript.handKind = HandKind.Left;
 			bodyScript.setBossLeftWeaponGO(attackStepEquip[_idx].weaponL);
-			num2++;
+			weaponCount++;
 		}
-		if (num2 == 2)
+		if (weaponCount == 2)
 		{
 			bodyScript.handKind = HandKind.TwoHand;
 		}
@@ -256,29 +252,26 @@ public class ModelBoss : MonoBehaviour
 		{
 			return;
 		}
-		ModelHP component = GetComponent<ModelHP>();
+		ModelHP hpScript = GetComponent<ModelHP>();
 		// The boss cannot be hurt while it is being thrown in.
-		component.setHurtStatus(false);
-		GameObject gameObject = Instantiate(outShowObj);
-		gameObject.transform.position = _pos;
-		Transform transform = gameObject.transform;
-		Vector3 position = gameObject.transform.position;
+		hpScript.setHurtStatus(false);
+		GameObject entrance = Instantiate(outShowObj);
+		entrance.transform.position = _pos;
+		Vector3 position = entrance.transform.position;
 		// The spawn height is always forced to 8 and the point shifted by (-3.83, 0, -19.15); from
 		// the default point it lands at (-8.53, 8, -29.15).
-		gameObject.transform.position = (transform.position = new Vector3(position.x, 8f, position.z));
-		Transform transform2 = gameObject.transform;
-		Vector3 position2 = gameObject.transform.position;
-		gameObject.transform.position = (transform2.position = new Vector3(position2.x - 3.83f, position2.y, position2.z));
-		Transform transform3 = gameObject.transform;
-		Vector3 position3 = gameObject.transform.position;
-		gameObject.transform.position = (transform3.position = new Vector3(position3.x, position3.y, position3.z - 19.15f));
+		entrance.transform.position = new Vector3(position.x, 8f, position.z);
+		position = entrance.transform.position;
+		entrance.transform.position = new Vector3(position.x - 3.83f, position.y, position.z);
+		position = entrance.transform.position;
+		entrance.transform.position = new Vector3(position.x, position.y, position.z - 19.15f);
 		// Launches the boss forward along +z, requires a Rigidbody on outShowObj.
-		gameObject.GetComponent<Rigidbody>().velocity = new Vector3(3f, 0f, 15f);
-		OutShow component2 = gameObject.GetComponent<OutShow>();
-		if ((bool)component2)
+		entrance.GetComponent<Rigidbody>().velocity = new Vector3(3f, 0f, 15f);
+		OutShow outShowScript = entrance.GetComponent<OutShow>();
+		if (outShowScript)
 		{
 			// Gives the entrance object a reference to this boss.
-			component2.outObj = base.gameObject;
+			outShowScript.outObj = base.gameObject;
 		}
 	}
 }
