@@ -226,86 +226,86 @@ public class UpgradeInfo : MonoBehaviour
 	/// </summary>
 	public virtual bool setAttributeValue()
 	{
-		string text = "0.1";
-		string text2 = "0.1";
-		string text3 = "0.1";
+		string baseValue = "0.1";
+		string currentValue = "0.1";
+		string nextValue = "0.1";
 		bool flag = false;
 		switch (upgrateType)
 		{
 		case GunUpgradeTabType.DAMAGE:
-			text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1];
+			baseValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1];
 			upgrade_level = ConstInstance.getStoreItemDataDamage(tabIndex, itemIndex);
 			// Damage has three paid steps, each with its own price column. The other stats have a
 			// single step and price.
 			flag = upgrade_level == 3;
 			if (upgrade_level > 0)
 			{
-				text2 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1 + upgrade_level];
+				currentValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1 + upgrade_level];
 			}
 			if (!flag)
 			{
-				text3 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1 + upgrade_level + 1];
+				nextValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1 + upgrade_level + 1];
 				moneyText.text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_DAMAGE1_COST + upgrade_level];
 			}
 			// Called with false during layout and with true in updatePurchase after a buy.
 			weaponCtlScript.upgradeWeaponEmpty(false);
 			break;
 		case GunUpgradeTabType.MAGAZINE:
-			text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1];
+			baseValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1];
 			upgrade_level = ConstInstance.getStoreItemDataMagazineCount(tabIndex, itemIndex);
 			flag = upgrade_level == 1;
 			if (upgrade_level > 0)
 			{
-				text2 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1 + upgrade_level];
+				currentValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1 + upgrade_level];
 			}
 			if (!flag)
 			{
-				text3 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1 + upgrade_level + 1];
+				nextValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1 + upgrade_level + 1];
 				moneyText.text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_CLIP1_COST];
 				weaponCtlScript.upgradeWeaponMagazine(2, false);
 			}
 			break;
 		case GunUpgradeTabType.MUFFLER:
-			text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1];
+			baseValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1];
 			upgrade_level = ConstInstance.getStoreItemDataRecoil(tabIndex, itemIndex);
 			flag = upgrade_level == 1;
 			if (upgrade_level > 0)
 			{
-				text2 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1 + upgrade_level];
+				currentValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1 + upgrade_level];
 			}
 			if (!flag)
 			{
-				text3 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1 + upgrade_level + 1];
+				nextValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1 + upgrade_level + 1];
 				moneyText.text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_STABLE1_COST];
 				weaponCtlScript.upgradeWeaponMuffier(2, false);
 			}
 			break;
 		case GunUpgradeTabType.RELOAD:
-			text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1];
+			baseValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1];
 			upgrade_level = ConstInstance.getStoreItemDataReload(tabIndex, itemIndex);
 			flag = upgrade_level == 1;
 			if (upgrade_level > 0)
 			{
-				text2 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1 + upgrade_level];
+				currentValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1 + upgrade_level];
 			}
 			if (!flag)
 			{
-				text3 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1 + upgrade_level + 1];
+				nextValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1 + upgrade_level + 1];
 				moneyText.text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_RELOAD1_COST];
 			}
 			weaponCtlScript.upgradeWeaponEmpty(false);
 			break;
 		case GunUpgradeTabType.LOAD:
-			text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1];
+			baseValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1];
 			upgrade_level = ConstInstance.getStoreItemDataLoad(tabIndex, itemIndex);
 			flag = upgrade_level == 1;
 			if (upgrade_level > 0)
 			{
-				text2 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1 + upgrade_level];
+				currentValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1 + upgrade_level];
 			}
 			if (!flag)
 			{
-				text3 = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1 + upgrade_level + 1];
+				nextValue = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1 + upgrade_level + 1];
 				moneyText.text = LevelData.ItemFullData[tabIndex][equitmentID][LevelData.ATTRIBUTE_FIRERATE1_COST];
 			}
 			weaponCtlScript.upgradeWeaponEmpty(false);
@@ -340,9 +340,9 @@ public class UpgradeInfo : MonoBehaviour
 		properties[(int)layoutType[(int)upgrateType]].value_Max = attribute_max_value[(int)upgrateType];
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("upgrateType=", upgrateType), ",base_value="), text), ",plus_value="), text2), ",plus2_value="), text3));
+			Debug.Log("upgrateType=" + upgrateType + ",base_value=" + baseValue + ",plus_value=" + currentValue + ",plus2_value=" + nextValue);
 		}
-		properties[(int)layoutType[(int)upgrateType]].setProperty(attribute_sprite[(int)upgrateType], UnityBuiltins.parseFloat(text), UnityBuiltins.parseFloat(text2), UnityBuiltins.parseFloat(text3));
+		properties[(int)layoutType[(int)upgrateType]].setProperty(attribute_sprite[(int)upgrateType], UnityBuiltins.parseFloat(baseValue), UnityBuiltins.parseFloat(currentValue), UnityBuiltins.parseFloat(nextValue));
 		return flag;
 	}
 
