@@ -550,34 +550,34 @@ public class UpgradeInfo : MonoBehaviour
 	{
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition("UpgradeInfo OnClickItem = ", gameObject.name));
+			Debug.Log("UpgradeInfo OnClickItem = " + gameObject.name);
 		}
-		string text = gameObject.name;
-		if (text == "Button1")
+		string buttonName = gameObject.name;
+		if (buttonName == "Button1")
 		{
 			setLayout(GunUpgradeTabType.DAMAGE);
 		}
-		else if (text == "Button2")
+		else if (buttonName == "Button2")
 		{
 			setLayout(GunUpgradeTabType.MAGAZINE);
 		}
-		else if (text == "Button3")
+		else if (buttonName == "Button3")
 		{
 			setLayout(GunUpgradeTabType.MUFFLER);
 		}
-		else if (text == "Button4")
+		else if (buttonName == "Button4")
 		{
 			setLayout(GunUpgradeTabType.RELOAD);
 		}
-		else if (text == "Button5")
+		else if (buttonName == "Button5")
 		{
 			setLayout(GunUpgradeTabType.LOAD);
 		}
-		else if (text == "Button6")
+		else if (buttonName == "Button6")
 		{
 			setLayout(GunUpgradeTabType.SCOPE);
 		}
-		else if (text == "Button7")
+		else if (buttonName == "Button7")
 		{
 			setLayout(GunUpgradeTabType.GRENADE);
 		}
@@ -607,7 +607,7 @@ public class UpgradeInfo : MonoBehaviour
 	public virtual void updateCash()
 	{
 		currentCash = ConstInstance.getPlayerCash();
-		cashText.text = RuntimeServices.op_Addition(string.Empty, currentCash);
+		cashText.text = string.Empty + currentCash;
 		// A zero balance is shown in red.
 		cashText.color = ((currentCash == 0) ? Color.red : Color.white);
 	}
@@ -615,7 +615,7 @@ public class UpgradeInfo : MonoBehaviour
 	public virtual void updateCoin()
 	{
 		currentCoin = ConstInstance.getPlayerCoin();
-		coinText.text = RuntimeServices.op_Addition(string.Empty, currentCoin);
+		coinText.text = string.Empty + currentCoin;
 		coinText.color = ((currentCoin == 0) ? Color.red : Color.white);
 	}
 
