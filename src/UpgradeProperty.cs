@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 #pragma warning disable 109
 
@@ -35,7 +34,7 @@ public class UpgradeProperty : MonoBehaviour
 	{
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition("setProperty= ", spriteName));
+			Debug.Log("setProperty= " + spriteName);
 		}
 		if (propertyType == UpgradePropertyType.Attribute)
 		{
@@ -57,18 +56,18 @@ public class UpgradeProperty : MonoBehaviour
 			propertyName.MakePixelPerfect();
 			// Shows the larger of base and current, plus the gain to the next level in green.
 			// Example: 40, 50, 60 gives "50[00EF5A] +10[-]".
-			float num = Mathf.Max(baseValue, plusValue);
-			value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), (!(plus2Value <= num)) ? RuntimeServices.op_Addition(RuntimeServices.op_Addition("[00EF5A] +", plus2Value - num), "[-]") : string.Empty);
+			float shownValue = Mathf.Max(baseValue, plusValue);
+			value.text = string.Empty + shownValue + ((!(plus2Value <= shownValue)) ? "[00EF5A] +" + (plus2Value - shownValue) + "[-]" : string.Empty);
 			// Clamped to the range 0.1 to value_Max, so a bar never exceeds the background.
 			// Example: width 300, max 120, value 60 gives 150.
 			progressbar_plus2_value = Mathf.Min(value_Max, plus2Value);
 			progressbar_plus2_value = Mathf.Max(progressbar_plus2_value, 0.1f);
-			progressbar_plus2.width = (int)((float)progressbar_bg.width * progressbar_plus2_value / value_Max);
+			progressbar_plus2.width = (int)(progressbar_bg.width * progressbar_plus2_value / value_Max);
 			progressbar_plus_value = Mathf.Min(value_Max, plusValue);
 			progressbar_plus_value = Mathf.Max(progressbar_plus_value, 0.1f);
-			progressbar_plus.width = (int)((float)progressbar_bg.width * progressbar_plus_value / value_Max);
+			progressbar_plus.width = (int)(progressbar_bg.width * progressbar_plus_value / value_Max);
 			progressbar_base_value = Mathf.Min(value_Max, baseValue);
-			progressbar_base.width = (int)((float)progressbar_bg.width * progressbar_base_value / value_Max);
+			progressbar_base.width = (int)(progressbar_bg.width * progressbar_base_value / value_Max);
 		}
 		else
 		{
