@@ -61,7 +61,7 @@ public class SubLevel : MonoBehaviour
 		int missionMode = levelData[0];
 		// The title is "main-(sub+1) " plus the mode text, so main 2, sub 0 gives "2-1 ". Main 0
 		// shows the mode text alone.
-		levelText.text = global::Boo.Lang.Runtime.RuntimeServices.op_Addition((mainIndex != 0) ? global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition((object)mainIndex, "-"), (object)(subIndex + 1)), " ") : string.Empty, LevelData.GameMode_Mission_Text[(int)ConstInstance.buildLocal][0][missionMode]);
+		levelText.text = ((mainIndex != 0) ? mainIndex + "-" + (subIndex + 1) + " " : string.Empty) + LevelData.GameMode_Mission_Text[(int)ConstInstance.buildLocal][0][missionMode];
 		setScore(mainIndex, subIndex);
 		// Must run before setFocus, which reads isLocaked, so a locked tile is never focused.
 		// Field 0 equal to 0 means locked, and field 1 is the star count.
@@ -95,7 +95,7 @@ public class SubLevel : MonoBehaviour
 			showScore = subIndex != 0;
 		}
 		scoreText.text = ((!showScore) ? " " : SubLevel_Text[(int)ConstInstance.buildLocal][0]);
-		scoreValue.text = ((!showScore) ? " " : global::Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, (object)ConstInstance.SubLevelData[0][mainIndex][subIndex][2]));
+		scoreValue.text = ((!showScore) ? " " : string.Empty + ConstInstance.SubLevelData[0][mainIndex][subIndex][2]);
 	}
 
 	public virtual bool getLocked()
@@ -129,7 +129,7 @@ public class SubLevel : MonoBehaviour
 	public virtual void setButtonMessageTarget(GameObject gameObject)
 	{
 		// Expects a UIButtonMessage on the same object.
-		UIButtonMessage uIButtonMessage = (GetComponent(typeof(UIButtonMessage)) as UIButtonMessage);
-		uIButtonMessage.target = gameObject;
+		UIButtonMessage buttonMessage = (GetComponent(typeof(UIButtonMessage)) as UIButtonMessage);
+		buttonMessage.target = gameObject;
 	}
 }
