@@ -108,7 +108,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonBack (GameObject gameObject) {
-		ConstInstance.PlaySound (1);
+		ConstInstance.PlaySound ((int)SoundIdx.Back);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonBack()");
 
 		OnButtonBack2();
@@ -120,7 +120,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonAwardReceived (GameObject gameObject) {
-		ConstInstance.PlaySound (6);
+		ConstInstance.PlaySound ((int)SoundIdx.Button2);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonAwardReceived()");
 
 		// The reward button must be a direct child of the AchievementItem object.
@@ -136,13 +136,13 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonLeaderboards (GameObject gameObject) {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonLeaderboards()");
 
 		ShowGameCenterLeaderboards ();
 	}
 	public virtual void OnButtonAchievements (GameObject gameObject) {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonAchievements()");
 
 		ShowGameCenterAchievements ();

@@ -84,7 +84,7 @@ public class DailyGiftHandler : MonoBehaviour {
     // and is never reset.
     if (hasReceieved) yield break;
     hasReceieved = true;
-    ConstInstance.PlaySound(6);
+    ConstInstance.PlaySound((int)SoundIdx.Button2);
     if (Debug.isDebugBuild) Debug.Log("DailyGidtHandler OnButtonAwardReceived()");
     
     // First entry 0 means cash, any other value diamonds, matching the sprite choice in DailyItem.

@@ -84,7 +84,7 @@ public class GameLevelSelectMain : MonoBehaviour {
   public void openStore(GameObject gameObject) {
     // In VELNENO builds shop and missions stay closed until hasTeaching is nonzero.
     if ((ConstInstance.useVELNENO_IAP)&&(ConstInstance.hasTeaching == 0)) return;
-    ConstInstance.PlaySound(0);
+    ConstInstance.PlaySound((int)SoundIdx.Button);
     openStore2();
   }
 
@@ -96,7 +96,7 @@ public class GameLevelSelectMain : MonoBehaviour {
   }
 
   public void openMainMenu(GameObject gameObject) {
-    ConstInstance.PlaySound(1);
+    ConstInstance.PlaySound((int)SoundIdx.Back);
     openMainMenu2();
   }
 
@@ -107,7 +107,7 @@ public class GameLevelSelectMain : MonoBehaviour {
   
   public void openMissionEvent() {
     if ((ConstInstance.useVELNENO_IAP)&&(ConstInstance.hasTeaching == 0)) return;
-    ConstInstance.PlaySound(0);
+    ConstInstance.PlaySound((int)SoundIdx.Button);
     if (missionEventHandler) {
       ConstInstance.missionEventData = MissionData.checkMissionEventCompleted(ConstInstance.missionEventData, ConstInstance.missionEventAct);
       missionEventHandler.showPage();

@@ -39,13 +39,13 @@ public class IAPConfirmHandler : MonoBehaviour
 
 	public virtual void OnButtonOK(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		answer(true);
 	}
 
 	public virtual void OnButtonCancel(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		answer(false);
 	}
 
