@@ -48,7 +48,7 @@ public class GunShopItemHandler : MonoBehaviour
 	/// <summary>A tab button: the tab opens on its equipped entry (the first without one).</summary>
 	public virtual void OnClickTab (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		int tab = System.Array.IndexOf(tabGroup.Tabs, gameObject);
 		int equipped = ConstInstance.playerInfo.EquipmentIndex[tab];
 		openTab(tab, equipped != -1 ? equipped : 0);
@@ -56,7 +56,7 @@ public class GunShopItemHandler : MonoBehaviour
 
 	public virtual void OnClickItem (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		selectItem(gameObject.GetComponent<GunShopItem>());
 	}
 

@@ -76,7 +76,7 @@ public class GunShopMain : MonoBehaviour
 	{
 		if (isPause)
 			return;
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		goBack();
 	}
 

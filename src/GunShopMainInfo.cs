@@ -82,7 +82,7 @@ public class GunShopMainInfo : MonoBehaviour {
 
 		if (result == ShowResult.Finished) {
 
-			ConstInstance.PlaySound(0);
+			ConstInstance.PlaySound((int)SoundIdx.Button);
 			// Only a finished ad pays out; skipped or failed views give nothing. Saving right
 			// after the grant keeps the reward if the app closes.
 			ConstInstance.updatePlayerCoin(unityAdsHandler.getRewardValue());
@@ -347,7 +347,7 @@ public class GunShopMainInfo : MonoBehaviour {
 			gunShopMain.setPause(isPause);
 
 		if (itemStatus == 0){
-			ConstInstance.PlaySound(3);
+			ConstInstance.PlaySound((int)SoundIdx.Buy);
 			if (Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickButton Buy");
 
 			if (ConstInstance.useVELNENO_IAP){
@@ -547,7 +547,7 @@ public class GunShopMainInfo : MonoBehaviour {
 	public virtual void OnClickButton2 (GameObject gameObject) {
 		if (isPause)
 			return;
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 
 		if (itemStatus == 0){
 			if (Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickButton TRY");
@@ -578,7 +578,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		if (gunShopMain)
 			gunShopMain.setPause(isPause);
 		
-		ConstInstance.PlaySound(5);
+		ConstInstance.PlaySound((int)SoundIdx.BuyBullet);
 		if (Debug.isDebugBuild) Debug.Log("GameShopSubInfo OnClickBuyAmmo");
 
 		if (ConstInstance.useVELNENO_IAP){
@@ -657,7 +657,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		
 		// Re-checks cash because the IAP path may arrive here after the balance changed.
 		if ( ConstInstance.getPlayerCash() >= gunShopSubInfo.getAmmoCost()) {
-			ConstInstance.PlaySound(5);
+			ConstInstance.PlaySound((int)SoundIdx.BuyBullet);
 			ConstInstance.setPlayerCash(-gunShopSubInfo.getAmmoCost());
 			gunShopSubInfo.doBuyAmmo();
 
@@ -672,7 +672,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		if (isPause)
 			return;
 		
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if (Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickAddCash");
 		updateCash();
 	}
@@ -696,7 +696,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		if (isPause)
 			return;
 		
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if (Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickAddCoin");
 		updateCoin();
 	}

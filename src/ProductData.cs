@@ -37,7 +37,7 @@ public class ProductData : MonoBehaviour
         if (Debug.isDebugBuild)
             Debug.Log("ProductData OnClick");
         if (is_play_sound)
-            ConstInstance.PlaySound(0);
+            ConstInstance.PlaySound((int)SoundIdx.Button);
         if ((bool)((UnityEngine.Object)uiFocus))
         {
             // Snaps the highlight to this entry first, then nudges it one local unit left and one

@@ -193,7 +193,7 @@ public class ProductMain : MonoBehaviour {
 	#region unityads
 	public void onShowResultEvent (UnityEngine.Advertisements.ShowResult result) {
 		if(result == UnityEngine.Advertisements.ShowResult.Finished) {
-			ConstInstance.PlaySound(0);
+			ConstInstance.PlaySound((int)SoundIdx.Button);
 			ConstInstance.updatePlayerCoin(unityAdsHandler.getRewardValue());
 			ConstInstance.writeFile(true);
 			updateCoin();
@@ -262,7 +262,7 @@ public class ProductMain : MonoBehaviour {
 	public void OnButtonBack(GameObject gameObject) {
 		if(Debug.isDebugBuild) Debug.Log("ProductMain OnButtonBack");
 		if(isPurchaseConfirm) {
-			ConstInstance.PlaySound(1);
+			ConstInstance.PlaySound((int)SoundIdx.Back);
 			StartCoroutine(setPurchaseConfirm (false));
 		}
 		else
@@ -270,7 +270,7 @@ public class ProductMain : MonoBehaviour {
 	}
 	public void OnButtonBack() {
 		showAD(false);
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound((int)SoundIdx.Back);
 		if(Debug.isDebugBuild) Debug.Log("OnButtonBack() backlevelName : " + backlevelName);
 		ConstInstance.instance.levelLoadFade.FadeAndLoadLevel(backlevelName, true );
 	}
@@ -338,7 +338,7 @@ public class ProductMain : MonoBehaviour {
 		if(Debug.isDebugBuild) Debug.Log("ProductMain OnButtonPurchase buttonIndex="+buttonIndex);
 		if(ConstInstance.useVELNENO_IAP) OnButtonBuy();
 		else if(buttonIndex==5 || buttonIndex==6) {
-			ConstInstance.PlaySound(0);
+			ConstInstance.PlaySound((int)SoundIdx.Button);
 			StartCoroutine(setPurchaseConfirm (true));
 			waitToContinueCnt = 0;
 		} else
@@ -366,7 +366,7 @@ public class ProductMain : MonoBehaviour {
 				int iapCost = int.Parse(IAPStoreItemData[buttonIndex][2], System.Globalization.NumberStyles.AllowThousands);
 				int iapValue = int.Parse(IAPStoreItemData[buttonIndex][3], System.Globalization.NumberStyles.AllowThousands);
 				if(ConstInstance.getPlayerCoin()>=iapCost) {
-					ConstInstance.PlaySound(0);
+					ConstInstance.PlaySound((int)SoundIdx.Button);
 					ConstInstance.setPlayerCash(iapValue);
 					ConstInstance.updatePlayerCoin(-iapCost);
 					ConstInstance.writeFile(true);
@@ -388,7 +388,7 @@ public class ProductMain : MonoBehaviour {
 			if(Debug.isDebugBuild) Debug.Log("doIAPPurchase - idx = -1");
 			yield break;
 		}
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		savePurchaseIdx = idx;
 		NGUITools.SetActive(loadingIcon, true);
 		backButton.isEnabled = false;
@@ -423,7 +423,7 @@ public class ProductMain : MonoBehaviour {
 		coinText.color = currentCoin!=0?Color.white:Color.red;
 	}
     public void OnButtonRestore(GameObject gameObject) {
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log("ProductMain OnButtonRestore");
 		waitRestore = true;
 		restoreStatus = 0;

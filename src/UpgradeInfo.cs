@@ -357,7 +357,7 @@ public class UpgradeInfo : MonoBehaviour
 		{
 			gunShopMain.setPause(isPause);
 		}
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("UpgradeInfo OnClickUpgrade");
@@ -588,7 +588,7 @@ public class UpgradeInfo : MonoBehaviour
 	/// </summary>
 	public virtual void OnClickAddCash(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("UpgradeInfo OnClickAddCash");
@@ -597,7 +597,7 @@ public class UpgradeInfo : MonoBehaviour
 
 	public virtual void OnClickAddCoin(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound((int)SoundIdx.Button);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("UpgradeInfo OnClickAddCoin");

@@ -253,7 +253,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	public virtual void OnClick (GameObject gameObject) {
 		if (isCanPlaySound) {
-			ConstInstance.PlaySound (0);
+			ConstInstance.PlaySound ((int)SoundIdx.Button);
 		}
 		if (Debug.isDebugBuild) {
 			Debug.Log ("UpgradeTabHandler OnClick");
@@ -286,14 +286,14 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	
 	public virtual void onButtonOneKey () {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		showOneKeyPopup (true);
 	}
 	public virtual void onOneKeyButtonOK () {
 		if (isPause) {
 			return;
 		}
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		
 		// isPause blocks repeat presses and the back key until the purchase finishes. Every exit
 		// path must clear it again.
@@ -395,7 +395,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	
 	public virtual void onOneKeyButtonCancel () {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		
 		showOneKeyPopup (false);
 	}
