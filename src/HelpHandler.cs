@@ -91,7 +91,7 @@ public class HelpHandler : MonoBehaviour
     {
         if (isPause) return;
 
-        ConstInstance.PlaySound(Convert.ToInt32(SoundIdx.Button));
+        ConstInstance.PlaySound((int)SoundIdx.Button);
 
         if (Debug.isDebugBuild) Debug.Log("HelpHandler OnButtonBack()");
 
@@ -108,12 +108,12 @@ public class HelpHandler : MonoBehaviour
     {
         if (isPause) return;
 
-        ConstInstance.PlaySound(Convert.ToInt32(SoundIdx.Button));
+        ConstInstance.PlaySound((int)SoundIdx.Button);
 
         if (Debug.isDebugBuild) Debug.Log("HelpHandler OnButtonMail()");
 
-        Application.OpenURL(ConstInstance.webURL[Convert.ToInt32(URL_TYPE.EMail)]);
-        FlurryUtil.FlurryWebLink(ConstInstance.webURL[Convert.ToInt32(URL_TYPE.EMail)]);
+        Application.OpenURL(ConstInstance.webURL[(int)URL_TYPE.EMail]);
+        FlurryUtil.FlurryWebLink(ConstInstance.webURL[(int)URL_TYPE.EMail]);
     }
 
     public void OnButtonEvent()

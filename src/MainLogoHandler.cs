@@ -142,7 +142,7 @@ public class MainLogoHandler : MonoBehaviour
                 
                 if (ConstInstance.useCloudSave && !ConstInstance.cloudSaveChecked)
                 {
-                    if (ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] == 1)
+                    if (ConstInstance.GameSettings[(int)GameSetting.CloudSave] == 1)
                     {
                         ConstInstance.cloudSaveChecked = true;
                         ConstInstance.storeData(StoreDataType.GameSettings, true);
@@ -188,7 +188,7 @@ public class MainLogoHandler : MonoBehaviour
         else
             return;
 
-        ConstInstance.PlaySound(Convert.ToInt32(SoundIdx.Button));
+        ConstInstance.PlaySound((int)SoundIdx.Button);
         ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("MainMenu", true);
     }
 
@@ -230,14 +230,14 @@ public class MainLogoHandler : MonoBehaviour
 
             if(PlayGameServices.isSignedIn())
             {
-                ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 1;
+                ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 1;
                 ConstInstance.isCloudSave = true;
 
                 StartCoroutine(setConfirmDialog(false));
             }
             else
             {
-                ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 0;
+                ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 0;
                 ConstInstance.isCloudSave = false;
             }
             ConstInstance.cloudSaveChecked = true;
@@ -254,7 +254,7 @@ public class MainLogoHandler : MonoBehaviour
 
         StartCoroutine(setConfirmDialog(false));
 
-        ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 0;
+        ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 0;
         ConstInstance.isCloudSave = false;
         ConstInstance.cloudSaveChecked = true;
 
