@@ -141,7 +141,7 @@ public class GunShopMainInfo : MonoBehaviour {
 
 		// Characters (tab 3) always use the CHARACTER layout; other tabs look theirs up by
 		// equipment ID.
-		int layout = tabIndex == 3 ? (int)GunShopLayout.CHARACTER:LevelData.getGunShopLayout(tabIndex, equitmentID);
+		int layout = tabIndex == (int)GunShopTabType.CHARACTER ? (int)GunShopLayout.CHARACTER:LevelData.getGunShopLayout(tabIndex, equitmentID);
 		itemStatus = gunShopItem.getItemStatus();
 
 		moneyType = gunShopItem.getMoneyIconType();
@@ -174,7 +174,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		setPropertyName(tabIndex, equitmentID);
 
 		switch(layout){
-		case 0: //hp and skill
+		case (int)GunShopLayout.CHARACTER: //hp and skill
 			for (int i = 0; i < properties.Length; i++){
 				properties[i].gameObject.SetActive(i < layoutAttributes[layout].Length);
 				if (i < layoutAttributes[layout].Length)
@@ -193,11 +193,11 @@ public class GunShopMainInfo : MonoBehaviour {
 			// An equipped item hides the main button; otherwise it reads buy (unowned) or
 			// select/equip (owned).
 			buttons[0].gameObject.SetActive(itemStatus != 2);
-			setButtonSprite(0, itemStatus == 0 ? 0 : 4);
+			setButtonSprite(0, itemStatus == 0 ? (int)ButtonSprite.BUY : (int)ButtonSprite.SELECT);
 			buttons[0].isEnabled = (itemStatus == 0 && isMoneyEnough) || (itemStatus != 0);
 			buttons[1].gameObject.SetActive(false);
 			break;
-		case 1://equitment, secondary, melee
+		case (int)GunShopLayout.NORMAL_WEAPON://equitment, secondary, melee
 			for (int i = 0; i < properties.Length; i++){
 				properties[i].gameObject.SetActive(i < layoutAttributes[layout].Length);
 				if (i < layoutAttributes[layout].Length)
@@ -205,13 +205,13 @@ public class GunShopMainInfo : MonoBehaviour {
 			}
 
 			buttons[0].gameObject.SetActive(itemStatus != 2);
-			setButtonSprite(0, itemStatus == 0 ? 0 : 2);
+			setButtonSprite(0, itemStatus == 0 ? (int)ButtonSprite.BUY : (int)ButtonSprite.EQUIP);
 			buttons[0].isEnabled = (itemStatus == 0 && isMoneyEnough) || (itemStatus != 0);
 			buttons[1].gameObject.SetActive(true);
 			// Second button is try while unowned, and upgrade once owned.
-			setButtonSprite(1, itemStatus == 0 ? 1 : 3);
+			setButtonSprite(1, itemStatus == 0 ? (int)ButtonSprite.TRY : (int)ButtonSprite.UPGRADE);
 			break;
-		case 2: // main weapon
+		case (int)GunShopLayout.M32: // main weapon
 			for (int i = 0; i < properties.Length; i++){
 				properties[i].gameObject.SetActive(i < layoutAttributes[layout].Length);
 				if (i < layoutAttributes[layout].Length)
@@ -219,12 +219,12 @@ public class GunShopMainInfo : MonoBehaviour {
 			}
 
 			buttons[0].gameObject.SetActive(itemStatus != 2);
-			setButtonSprite(0, itemStatus == 0 ? 0 : 2);
+			setButtonSprite(0, itemStatus == 0 ? (int)ButtonSprite.BUY : (int)ButtonSprite.EQUIP);
 			buttons[0].isEnabled = (itemStatus == 0 && isMoneyEnough) || (itemStatus != 0);
 			buttons[1].gameObject.SetActive(true);
-			setButtonSprite(1, itemStatus == 0 ? 1 : 3);
+			setButtonSprite(1, itemStatus == 0 ? (int)ButtonSprite.TRY : (int)ButtonSprite.UPGRADE);
 			break;
-		case 3: // special weapon
+		case (int)GunShopLayout.GRENADE: // special weapon
 			for (int i = 0; i < properties.Length; i++){
 				properties[i].gameObject.SetActive(i < layoutAttributes[layout].Length);
 				if (i < layoutAttributes[layout].Length)
@@ -232,11 +232,11 @@ public class GunShopMainInfo : MonoBehaviour {
 			}
 
 			buttons[0].gameObject.SetActive(itemStatus != 2);
-			setButtonSprite(0, itemStatus == 0 ? 0 : 2);
+			setButtonSprite(0, itemStatus == 0 ? (int)ButtonSprite.BUY : (int)ButtonSprite.EQUIP);
 			buttons[0].isEnabled = (itemStatus == 0 && isMoneyEnough) || (itemStatus != 0);
 			buttons[1].gameObject.SetActive(false);
 			break;
-		case 4: // flash bang
+		case (int)GunShopLayout.FLASHBANG: // flash bang
 			for (int i = 0; i < properties.Length; i++){
 				// The flash bang layout shows only the description row in the last slot.
 				properties[i].gameObject.SetActive(i == 7);
@@ -245,7 +245,7 @@ public class GunShopMainInfo : MonoBehaviour {
 			}
 
 			buttons[0].gameObject.SetActive(itemStatus != 2);
-			setButtonSprite(0, itemStatus == 0 ? 0 : 2);
+			setButtonSprite(0, itemStatus == 0 ? (int)ButtonSprite.BUY : (int)ButtonSprite.EQUIP);
 			buttons[0].isEnabled = (itemStatus == 0 && isMoneyEnough) || (itemStatus != 0);
 			buttons[1].gameObject.SetActive(false);
 			break;
@@ -265,7 +265,7 @@ public class GunShopMainInfo : MonoBehaviour {
 		PropertyName.text = LevelData.ItemFullData[typeIndex][_equitmentID][LevelData.ITEM_ITEM_NAME];
 		// Characters map to master ID 21; dividing by 3 groups three master IDs per type icon,
 		// e.g. 21 / 3 = 7.
-		int storemastarid = typeIndex == 3 ? 21 : LevelData.Weapon_ID_TO_Archievement_Master_ID[typeIndex][_equitmentID];
+		int storemastarid = typeIndex == (int)GunShopTabType.CHARACTER ? 21 : LevelData.Weapon_ID_TO_Archievement_Master_ID[typeIndex][_equitmentID];
 		TypeIcon.spriteName = LevelData.WeaponTypeString[ storemastarid / 3];
 	}
 
