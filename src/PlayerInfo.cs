@@ -78,7 +78,7 @@ public class PlayerInfo {
 	// when player revives or enter stage
 	public virtual void resetGameInfo () {
 		// HP is set before MAX_HP copies it, so a match always starts at full health.
-		hp = UnityBuiltins.parseInt(LevelData.ItemFullData[3][ConstInstance.getLevelDataEquipmentID(3)][LevelData.CHARACTER_HP]);
+		hp = UnityBuiltins.parseInt(LevelData.ItemFullData[(int)GunShopTabType.CHARACTER][ConstInstance.getLevelDataEquipmentID((int)GunShopTabType.CHARACTER)][LevelData.CHARACTER_HP]);
 		MAX_HP = hp;
 		getEquipmentInfo();
 		kill = 0;
