@@ -18,7 +18,7 @@ public class ProductData : MonoBehaviour
     virtual public void showHaveProduct()
     {
         // The Unity object check skips a missing or destroyed badge; the owned flag is still set.
-        if ((bool)((UnityEngine.Object)haveTexture))
+        if (haveTexture)
             haveTexture.gameObject.SetActive(true);
         isHave = true;
     }
@@ -38,19 +38,17 @@ public class ProductData : MonoBehaviour
             Debug.Log("ProductData OnClick");
         if (is_play_sound)
             ConstInstance.PlaySound((int)SoundIdx.Button);
-        if ((bool)((UnityEngine.Object)uiFocus))
+        if (uiFocus)
         {
             // Snaps the highlight to this entry first, then nudges it one local unit left and one
             // up. Example: entry at local (10, 20) ends at (9, 21).
             uiFocus.gameObject.transform.position = gameObject.transform.position;
-            float localPositionX = uiFocus.gameObject.transform.localPosition.x - 1;
-            Vector3 localPosition1 = uiFocus.gameObject.transform.localPosition;
-            localPosition1.x = localPositionX;
-            uiFocus.gameObject.transform.localPosition = localPosition1;
-            float localPositionY = uiFocus.gameObject.transform.localPosition.y + 1;
-            Vector3 localPosition3 = uiFocus.gameObject.transform.localPosition;
-            localPosition3.y = localPositionY;
-            uiFocus.gameObject.transform.localPosition = localPosition3;
+            Vector3 focusPosition = uiFocus.gameObject.transform.localPosition;
+            focusPosition.x -= 1;
+            uiFocus.gameObject.transform.localPosition = focusPosition;
+            focusPosition = uiFocus.gameObject.transform.localPosition;
+            focusPosition.y += 1;
+            uiFocus.gameObject.transform.localPosition = focusPosition;
         }
     }
 }
