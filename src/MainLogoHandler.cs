@@ -166,8 +166,7 @@ public class MainLogoHandler : MonoBehaviour
                 doContinue();
             else
             {
-                int touchCount = Input.touchCount;
-                if (touchCount != 0)
+                if (Input.touchCount != 0)
                     doContinue();
 
                 //畫面點擊閃爍

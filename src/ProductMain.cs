@@ -136,9 +136,9 @@ public class ProductMain : MonoBehaviour {
 				productObject[i].SetActive( !ConstInstance.useAwardOfferWall?iapIndexList[i]!=-1:iapIndexList[i]==-1);
 			// Reposition moves the table itself, so its position is saved and put back after the
 			// hidden rows are laid out again.
-			Vector3 p = uiTable.transform.position;
+			Vector3 tablePosition = uiTable.transform.position;
 			uiTable.Reposition();
-			uiTable.transform.position = p;
+			uiTable.transform.position = tablePosition;
 		}
 		restoreButton.gameObject.SetActive( ConstInstance.useAndroidIAB || ConstInstance.useAmazonIAP || ConstInstance.useTStoreIAP || ConstInstance.useLGIAP || ConstInstance.useKTIAP);
 		// Restore and price loading start automatically only until initIAPItemPrice is set at the
@@ -235,8 +235,7 @@ public class ProductMain : MonoBehaviour {
 		// dragSection and then ends or is cancelled, the popup closes. The early return skips the
 		// back-key check for that frame.
 		if(isPurchaseConfirm) {
-			int touchCount = Input.touchCount;
-			if(touchCount == 0) Reset();
+			if(Input.touchCount == 0) Reset();
 			
 			else {
 				Touch t = Input.GetTouch(0);
