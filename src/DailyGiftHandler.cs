@@ -61,9 +61,8 @@ public class DailyGiftHandler : MonoBehaviour {
       dailyItems[i].setProperty(new int[]{tmpWeekCount * 7 + i + 1, LevelData.DailyGiftData[weekCount][i][0], LevelData.DailyGiftData[weekCount][i][1]});
     }
 
-    float placement = dailyItems[dayIndex].transform.position.x;
     Vector3 focusPosition = itemFocus.transform.position;
-    focusPosition.x = placement;
+    focusPosition.x = dailyItems[dayIndex].transform.position.x;
     itemFocus.transform.position = focusPosition;
   }
   

@@ -349,10 +349,9 @@ public class LevelTabHandler : MonoBehaviour {
 	}
 	
 	public virtual void setTabDepth(int index, int depth, float shift){
-		var y = yPos+shift;
-		var lp = Tabs[index].transform.localPosition;
-		lp.y = y;
-		Tabs[index].transform.localPosition = lp;
+		var tabPosition = Tabs[index].transform.localPosition;
+		tabPosition.y = yPos+shift;
+		Tabs[index].transform.localPosition = tabPosition;
 		
 		TabSprite[index].depth = depth;
 		// The lock overlay always draws one layer above the tab sprite.

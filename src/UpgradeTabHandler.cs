@@ -191,7 +191,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 		
 		if (init) {
 			tabIndex = -1;
-			int i = 0;
+			int shownTabs = 0;
 			for (int j = 0; j < max_level.Length; j++) {
 				// Only tabs with a max level above zero are shown, and the first such tab takes
 				// the focus. If no stat can be upgraded, tabIndex stays -1 and the Tabs lookup
@@ -201,16 +201,15 @@ public class UpgradeTabHandler : MonoBehaviour {
 					tabIndex = j;
 				}
 				if (max_level [j] > 0) {
-					i ++;
+					shownTabs ++;
 				}
 			}
 			// The table is shifted left by half the width of the visible tabs, using padding on
 			// both sides. For example, 3 tabs 100 wide with padding 10 give -(300 + 60) / 2 =
 			// -180.
-			float sw = -((TabWidth * i + i * 2 * uiTable.padding.x) / 2);
-			Vector3 v3 = uiTable.transform.localPosition;
-			v3.x = sw;
-			uiTable.transform.localPosition = v3;
+			Vector3 tablePosition = uiTable.transform.localPosition;
+			tablePosition.x = -((TabWidth * shownTabs + shownTabs * 2 * uiTable.padding.x) / 2);
+			uiTable.transform.localPosition = tablePosition;
 			uiTable.repositionNow = true;
 		}
 		
