@@ -75,8 +75,7 @@ public class AchievementItem : MonoBehaviour {
 		// player progress is read by itemId.
 		achievementID = ConstInstance.getAchieveimentID(itemId);
 		achievementName.text = LevelData.getAchieveimentName(achievementID);
-		string color = "";
-		color = HexConverter.RGBToHex(targetValueColor);
+		string color = HexConverter.RGBToHex(targetValueColor);
 		description.text = LevelData.getAchieveimentDescription(achievementID, color);
 		icon.spriteName = AchievementIcon[itemId][0];
 		icon_type.spriteName = AchievementIcon[itemId][1];

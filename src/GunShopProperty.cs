@@ -22,8 +22,8 @@ public class GunShopProperty : MonoBehaviour
 	{
 		propertyName.spriteName = spriteName;
 		propertyName.MakePixelPerfect ();
-		float num = Mathf.Max (baseValue, plusValue);
-		value.text = string.Empty + num;
+		float shownValue = Mathf.Max (baseValue, plusValue);
+		value.text = string.Empty + shownValue;
 		progressbar_plus.width = (int)(progressbar_bg.width * Mathf.Max (Mathf.Min (value_Max, plusValue), 0.1f) / value_Max);
 		progressbar_base.width = (int)(progressbar_bg.width * Mathf.Min (value_Max, baseValue) / value_Max);
 	}
