@@ -45,21 +45,21 @@ public class AchievementHandler : MonoBehaviour {
 		// LevelData.achievementString. Row i gets item ID i.
 		int count = LevelData.achievementString[0].Length;
 		achievementList = new GameObject[count];
-		GameObject tempGameObject = null;
+		GameObject itemObject = null;
 		for(var i=0; i<count; i++) {
-			tempGameObject = Instantiate (achievementItemPrefab) as GameObject;
+			itemObject = Instantiate (achievementItemPrefab) as GameObject;
 			// Parent first, then reset the local position and scale so every copy starts at the
 			// table origin at unit scale before Reposition lays them out.
-			tempGameObject.transform.parent = uiTable.transform;
-			tempGameObject.transform.localPosition = Vector3.zero;
-			tempGameObject.transform.localScale = Vector3.one;
+			itemObject.transform.parent = uiTable.transform;
+			itemObject.transform.localPosition = Vector3.zero;
+			itemObject.transform.localScale = Vector3.one;
 
-			achievementItem = tempGameObject.GetComponent(typeof(AchievementItem)) as AchievementItem;
+			achievementItem = itemObject.GetComponent(typeof(AchievementItem)) as AchievementItem;
 			achievementItem.setItemID (i);
 			achievementItem.setProperty();
 
-			tempGameObject.SetActive (true);
-			achievementList[i] = tempGameObject;
+			itemObject.SetActive (true);
+			achievementList[i] = itemObject;
 		}
 		// Called once after all rows exist so the table lays them out in a single pass.
 		uiTable.Reposition ();

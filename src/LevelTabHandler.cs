@@ -78,20 +78,20 @@ public class LevelTabHandler : MonoBehaviour {
 		Tabs = new GameObject[ConstInstance.MainLevelData[0].Length];
 		TabSprite = new UISprite[Tabs.Length];
 		TabLocked = new UISprite[Tabs.Length];
-		GameObject obj = null;
+		GameObject tabObject = null;
 		LevelTab lvlTab = null;
 		for(int i = 0; i < Tabs.Length; i++) {
-			obj = Instantiate(LevelTabPrefab) as GameObject;
-			obj.name = "Level_"+(i+1);
-			obj.transform.parent = LevelTabRoot.transform;
-			obj.transform.localPosition = Vector3.zero;
-			obj.transform.localScale = Vector3.one;
+			tabObject = Instantiate(LevelTabPrefab) as GameObject;
+			tabObject.name = "Level_"+(i+1);
+			tabObject.transform.parent = LevelTabRoot.transform;
+			tabObject.transform.localPosition = Vector3.zero;
+			tabObject.transform.localScale = Vector3.one;
 
 			// Tabs are laid out left to right at a fixed stride of item_width, starting from the
 			// root's origin.
-			obj.transform.localPosition = new Vector3(i*item_width, obj.transform.localPosition.y, obj.transform.localPosition.z);
+			tabObject.transform.localPosition = new Vector3(i*item_width, tabObject.transform.localPosition.y, tabObject.transform.localPosition.z);
 
-			lvlTab = obj.GetComponent(typeof(LevelTab)) as LevelTab;
+			lvlTab = tabObject.GetComponent(typeof(LevelTab)) as LevelTab;
 			lvlTab.setViewCamera(viewCamera);
 			lvlTab.setButtonMessageTarget(this.gameObject);
 			lvlTab.addButtonMessageTarget(subLevelHandler.gameObject, "OnClickTab");
@@ -102,7 +102,7 @@ public class LevelTabHandler : MonoBehaviour {
 			
 			lvlTab.setTabIndex(i);
 
-			Tabs[i] = obj;
+			Tabs[i] = tabObject;
 			TabSprite[i] = lvlTab.getSprite();
 			TabLocked[i] = lvlTab.getLocked();
 			

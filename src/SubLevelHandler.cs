@@ -58,16 +58,16 @@ public class SubLevelHandler : MonoBehaviour {
 		for(int i = 0; i < Items.Length; i++) Destroy(Items[i]);
 		Items = new GameObject[subLevels.Length];
 		for(int i = 0; i < Items.Length; i++) {
-			GameObject obj = Instantiate(SubLevelPrefab) as GameObject;
-			obj.name = "SubLevel_"+(i+1);
-			obj.transform.parent = SubLevelRoot.transform;
-			obj.transform.localPosition = new Vector3(i*item_width, 0, 0);
-			obj.transform.localScale = Vector3.one;
+			GameObject itemObject = Instantiate(SubLevelPrefab) as GameObject;
+			itemObject.name = "SubLevel_"+(i+1);
+			itemObject.transform.parent = SubLevelRoot.transform;
+			itemObject.transform.localPosition = new Vector3(i*item_width, 0, 0);
+			itemObject.transform.localScale = Vector3.one;
 			
-			SubLevel subLevel = obj.GetComponent(typeof(SubLevel)) as SubLevel;
+			SubLevel subLevel = itemObject.GetComponent(typeof(SubLevel)) as SubLevel;
 			subLevel.setLevelData(tabIndex, i, MapSpriteName+String.Format("{0:00}", tabIndex), i==itemIndex);
 			subLevel.setButtonMessageTarget(this.gameObject);
-			Items[i] = obj;
+			Items[i] = itemObject;
 		}
 	}
 	
