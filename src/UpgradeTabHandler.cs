@@ -226,8 +226,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	public virtual void initTabs () {
 		if (Tabs.Length != 0) {
-			int i;
-			for (i = 0; i < Tabs.Length; i++) {
+			for (int i = 0; i < Tabs.Length; i++) {
 				TabSprite.Add (Tabs [i].GetComponentsInChildren<UISprite> ());
 			}
 		}
