@@ -23,7 +23,7 @@ public class ButtonGroupHandler : MonoBehaviour {
 	}
 
 	public virtual void initTab () {
-		// With no tabs, TabSprite stays null and setTabDepth does nothing.
+		// With no tabs, TabSprite stays null and setTabColor does nothing.
 		if(Tabs.Length != 0) {
 			TabSprite = new UISprite[Tabs.Length];
 			for(var i=0; i<Tabs.Length; i++)
@@ -57,13 +57,13 @@ public class ButtonGroupHandler : MonoBehaviour {
 	}
 
 	public virtual void getFocus (int index) {
-		setTabDepth(index, OnFocusColor);
+		setTabColor(index, OnFocusColor);
 	}
 	public virtual void lostFocus (int index) {
-		setTabDepth(index, OnNormalColor);
+		setTabColor(index, OnNormalColor);
 	}
 
-	public virtual void setTabDepth (int index, Color color) {
+	public virtual void setTabColor (int index, Color color) {
 		if(TabSprite != null && TabSprite[index])
 			TabSprite[index].color = color;
 	}

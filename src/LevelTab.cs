@@ -8,7 +8,7 @@ public class LevelTab : MonoBehaviour {
   /// <summary>
   /// Starts true until setTabLocked runs, whatever the overlay's initial state.
   /// </summary>
-  private bool tabStatus = true; // Hide or Show
+  private bool isLocked = true; // Hide or Show
 
   public void setItemSprite(string spriteName) {
     tabSprite.spriteName = spriteName;
@@ -23,7 +23,7 @@ public class LevelTab : MonoBehaviour {
   }
 
   public void setTabLocked(bool _locked) {
-    tabStatus = _locked;
+    isLocked = _locked;
     tabLocked.gameObject.SetActive(_locked);
   }
 
@@ -32,7 +32,7 @@ public class LevelTab : MonoBehaviour {
    *   Return false is show
    */
   public bool getTabLocked() {
-    return tabStatus;
+    return isLocked;
   }
 
   public float getTabWidth() {
