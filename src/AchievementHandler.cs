@@ -45,21 +45,21 @@ public class AchievementHandler : MonoBehaviour {
 		// LevelData.achievementString. Row i gets item ID i.
 		int count = LevelData.achievementString[0].Length;
 		achievementList = new GameObject[count];
-		GameObject tempGameObject = null;
+		GameObject itemObject = null;
 		for(var i=0; i<count; i++) {
-			tempGameObject = Instantiate (achievementItemPrefab) as GameObject;
+			itemObject = Instantiate (achievementItemPrefab) as GameObject;
 			// Parent first, then reset the local position and scale so every copy starts at the
 			// table origin at unit scale before Reposition lays them out.
-			tempGameObject.transform.parent = uiTable.transform;
-			tempGameObject.transform.localPosition = Vector3.zero;
-			tempGameObject.transform.localScale = Vector3.one;
+			itemObject.transform.parent = uiTable.transform;
+			itemObject.transform.localPosition = Vector3.zero;
+			itemObject.transform.localScale = Vector3.one;
 
-			achievementItem = tempGameObject.GetComponent(typeof(AchievementItem)) as AchievementItem;
+			achievementItem = itemObject.GetComponent(typeof(AchievementItem)) as AchievementItem;
 			achievementItem.setItemID (i);
 			achievementItem.setProperty();
 
-			tempGameObject.SetActive (true);
-			achievementList[i] = tempGameObject;
+			itemObject.SetActive (true);
+			achievementList[i] = itemObject;
 		}
 		// Called once after all rows exist so the table lays them out in a single pass.
 		uiTable.Reposition ();
@@ -108,7 +108,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonBack (GameObject gameObject) {
-		ConstInstance.PlaySound (1);
+		ConstInstance.PlaySound ((int)SoundIdx.Back);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonBack()");
 
 		OnButtonBack2();
@@ -120,7 +120,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonAwardReceived (GameObject gameObject) {
-		ConstInstance.PlaySound (6);
+		ConstInstance.PlaySound ((int)SoundIdx.Button2);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonAwardReceived()");
 
 		// The reward button must be a direct child of the AchievementItem object.
@@ -136,13 +136,13 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	public virtual void OnButtonLeaderboards (GameObject gameObject) {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonLeaderboards()");
 
 		ShowGameCenterLeaderboards ();
 	}
 	public virtual void OnButtonAchievements (GameObject gameObject) {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		if(Debug.isDebugBuild) Debug.Log ("AchievementHandler OnButtonAchievements()");
 
 		ShowGameCenterAchievements ();

@@ -61,9 +61,8 @@ public class DailyGiftHandler : MonoBehaviour {
       dailyItems[i].setProperty(new int[]{tmpWeekCount * 7 + i + 1, LevelData.DailyGiftData[weekCount][i][0], LevelData.DailyGiftData[weekCount][i][1]});
     }
 
-    float placement = dailyItems[dayIndex].transform.position.x;
     Vector3 focusPosition = itemFocus.transform.position;
-    focusPosition.x = placement;
+    focusPosition.x = dailyItems[dayIndex].transform.position.x;
     itemFocus.transform.position = focusPosition;
   }
   
@@ -84,7 +83,7 @@ public class DailyGiftHandler : MonoBehaviour {
     // and is never reset.
     if (hasReceieved) yield break;
     hasReceieved = true;
-    ConstInstance.PlaySound(6);
+    ConstInstance.PlaySound((int)SoundIdx.Button2);
     if (Debug.isDebugBuild) Debug.Log("DailyGidtHandler OnButtonAwardReceived()");
     
     // First entry 0 means cash, any other value diamonds, matching the sprite choice in DailyItem.

@@ -142,7 +142,7 @@ public class MainLogoHandler : MonoBehaviour
                 
                 if (ConstInstance.useCloudSave && !ConstInstance.cloudSaveChecked)
                 {
-                    if (ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] == 1)
+                    if (ConstInstance.GameSettings[(int)GameSetting.CloudSave] == 1)
                     {
                         ConstInstance.cloudSaveChecked = true;
                         ConstInstance.storeData(StoreDataType.GameSettings, true);
@@ -166,8 +166,7 @@ public class MainLogoHandler : MonoBehaviour
                 doContinue();
             else
             {
-                int touchCount = Input.touchCount;
-                if (touchCount != 0)
+                if (Input.touchCount != 0)
                     doContinue();
 
                 //畫面點擊閃爍
@@ -188,7 +187,7 @@ public class MainLogoHandler : MonoBehaviour
         else
             return;
 
-        ConstInstance.PlaySound(Convert.ToInt32(SoundIdx.Button));
+        ConstInstance.PlaySound((int)SoundIdx.Button);
         ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("MainMenu", true);
     }
 
@@ -230,14 +229,14 @@ public class MainLogoHandler : MonoBehaviour
 
             if(PlayGameServices.isSignedIn())
             {
-                ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 1;
+                ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 1;
                 ConstInstance.isCloudSave = true;
 
                 StartCoroutine(setConfirmDialog(false));
             }
             else
             {
-                ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 0;
+                ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 0;
                 ConstInstance.isCloudSave = false;
             }
             ConstInstance.cloudSaveChecked = true;
@@ -254,7 +253,7 @@ public class MainLogoHandler : MonoBehaviour
 
         StartCoroutine(setConfirmDialog(false));
 
-        ConstInstance.GameSettings[Convert.ToInt32(GameSetting.CloudSave)] = 0;
+        ConstInstance.GameSettings[(int)GameSetting.CloudSave] = 0;
         ConstInstance.isCloudSave = false;
         ConstInstance.cloudSaveChecked = true;
 

@@ -191,7 +191,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 		
 		if (init) {
 			tabIndex = -1;
-			int i = 0;
+			int shownTabs = 0;
 			for (int j = 0; j < max_level.Length; j++) {
 				// Only tabs with a max level above zero are shown, and the first such tab takes
 				// the focus. If no stat can be upgraded, tabIndex stays -1 and the Tabs lookup
@@ -201,16 +201,15 @@ public class UpgradeTabHandler : MonoBehaviour {
 					tabIndex = j;
 				}
 				if (max_level [j] > 0) {
-					i ++;
+					shownTabs ++;
 				}
 			}
 			// The table is shifted left by half the width of the visible tabs, using padding on
 			// both sides. For example, 3 tabs 100 wide with padding 10 give -(300 + 60) / 2 =
 			// -180.
-			float sw = -((TabWidth * i + i * 2 * uiTable.padding.x) / 2);
-			Vector3 v3 = uiTable.transform.localPosition;
-			v3.x = sw;
-			uiTable.transform.localPosition = v3;
+			Vector3 tablePosition = uiTable.transform.localPosition;
+			tablePosition.x = -((TabWidth * shownTabs + shownTabs * 2 * uiTable.padding.x) / 2);
+			uiTable.transform.localPosition = tablePosition;
 			uiTable.repositionNow = true;
 		}
 		
@@ -227,8 +226,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	public virtual void initTabs () {
 		if (Tabs.Length != 0) {
-			int i;
-			for (i = 0; i < Tabs.Length; i++) {
+			for (int i = 0; i < Tabs.Length; i++) {
 				TabSprite.Add (Tabs [i].GetComponentsInChildren<UISprite> ());
 			}
 		}
@@ -253,7 +251,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	public virtual void OnClick (GameObject gameObject) {
 		if (isCanPlaySound) {
-			ConstInstance.PlaySound (0);
+			ConstInstance.PlaySound ((int)SoundIdx.Button);
 		}
 		if (Debug.isDebugBuild) {
 			Debug.Log ("UpgradeTabHandler OnClick");
@@ -286,14 +284,14 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	
 	public virtual void onButtonOneKey () {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		showOneKeyPopup (true);
 	}
 	public virtual void onOneKeyButtonOK () {
 		if (isPause) {
 			return;
 		}
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		
 		// isPause blocks repeat presses and the back key until the purchase finishes. Every exit
 		// path must clear it again.
@@ -395,7 +393,7 @@ public class UpgradeTabHandler : MonoBehaviour {
 	
 	
 	public virtual void onOneKeyButtonCancel () {
-		ConstInstance.PlaySound (0);
+		ConstInstance.PlaySound ((int)SoundIdx.Button);
 		
 		showOneKeyPopup (false);
 	}
