@@ -70,16 +70,15 @@ public class AI_CIVILIAN_BASE : AI_Base
         }
         // The flash is handled before this dispatch, so a flash switches the state within the same
         // frame.
-        int num = this.ai_status;
-        if (num == AI_CIVILIAN_BASE.STATUS_INIT)
+        if (this.ai_status == AI_CIVILIAN_BASE.STATUS_INIT)
             this.do_INIT();
-        else if (num == AI_CIVILIAN_BASE.STATUS_FORWARD)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_FORWARD)
             this.do_FORWARD();
-        else if (num == AI_CIVILIAN_BASE.STATUS_ACTION)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_ACTION)
             this.do_ACTION();
-        else if (num == AI_CIVILIAN_BASE.STATUS_WITHDRAW)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_WITHDRAW)
             this.do_WITHDRAW();
-        else if (num == AI_CIVILIAN_BASE.STATUS_RUNAWAY)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_RUNAWAY)
             this.do_RUNAWAY();
     }
 
@@ -226,8 +225,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
                 this.attackCount++;
                 return;
             }
-            int num = this.action_status;
-            if (num == 0)
+            if (this.action_status == 0)
             {
                 object action = AI_Attack_Action[this.action_index];
                 if (!(action is UnityScript.Lang.Array))
@@ -241,7 +239,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
                 this.last_action = (int)this.temp_attack_action[0];
                 this.action_status++;
             }
-            else if (num == 1)
+            else if (this.action_status == 1)
                 if (!this.attackHandler && !(this.action_time < this.temp_attack_action[1]))
                 {
                     this.attackHandler = true;

@@ -107,8 +107,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 		this.action_totaltime += Time.deltaTime;
 		if (this.action_index < this.AI_Attack_Wait_Action.length)
 		{
-			float num = (float)this.action_status;
-			if (num == 0f)
+			if (this.action_status == 0)
 			{
 				this.tempArray = (Boo.Lang.Runtime.RuntimeServices.Coerce(this.AI_Attack_Wait_Action[this.action_index], typeof(UnityScript.Lang.Array)) as UnityScript.Lang.Array);
 				this.temp_wait_action = AI_Base.ArrayConvertToFloat(this.tempArray);
@@ -124,7 +123,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 				this.action_time = 0f;
 				return;
 			}
-			else if (num == 1f)
+			else if (this.action_status == 1)
 			{
 				if (!aiAnimation.isPlaying())
 				{
@@ -156,8 +155,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 			this.action_totaltime += Time.deltaTime;
 			if (this.action_index < this.AI_Attack_Action.length)
 			{
-				float num = (float)this.action_status;
-				if (num == 0f)
+				if (this.action_status == 0)
 				{
 					this.tempArray = (Boo.Lang.Runtime.RuntimeServices.Coerce(this.AI_Attack_Action[this.action_index], typeof(UnityScript.Lang.Array)) as UnityScript.Lang.Array);
 					this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);
@@ -169,7 +167,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 					aiAnimation.readyFire();
 					return;
 				}
-				if (num == 1f)
+				if (this.action_status == 1)
 				{
 					// Entry layout: [0] animation id, [1] seconds into the action when it fires,
 					// [2] stage hit point or load code, [3] chance to deal weapon damage, [4]
@@ -238,11 +236,9 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 
 	public override void goNext()
 	{
-		int num = this.attack_loop_count + 1;
-		this.attack_loop_count = num;
 		// Loops below ATTACK_LOOP_COUNT reload and then pick a target again through do_RELOAD. The
 		// last loop returns to idle.
-		if (num >= this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
+		if (++this.attack_loop_count >= this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
 			this.ai_status = AI_ENEMY_BASE.STATUS_IDLE;

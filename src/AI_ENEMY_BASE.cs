@@ -156,48 +156,47 @@ public class AI_ENEMY_BASE : AI_Base
 			this.setFlashTime(this.testFlashTime);
 			this.testFlashOn = false;
 		}
-		int num = this.ai_status;
-		if (num == AI_ENEMY_BASE.STATUS_INIT)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_INIT)
 		{
 			this.do_INIT();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_ENTER)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_ENTER)
 		{
 			this.do_ENTER();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_FORWARD)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_FORWARD)
 		{
 			this.do_FORWARD();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_IDLE)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_IDLE)
 		{
 			this.do_IDLE();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_AWAKE)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_AWAKE)
 		{
 			this.do_AWAKE();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_WAIT_ATTACK)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_WAIT_ATTACK)
 		{
 			this.do_WAIT_ATTACK();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_SELECT_TARGET)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_SELECT_TARGET)
 		{
 			this.do_SELECT_TARGET();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_SELECT_POSTURE)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_SELECT_POSTURE)
 		{
 			this.do_SELECT_POSTURE();
 			return;
 		}
-		if (num == AI_ENEMY_BASE.STATUS_ATTACK)
+		if (this.ai_status == AI_ENEMY_BASE.STATUS_ATTACK)
 		{
 			// The idle counter resets only while attacking is possible. Frames where it is not
 			// possible add up until the timeout.
@@ -220,47 +219,47 @@ public class AI_ENEMY_BASE : AI_Base
 		}
 		else
 		{
-			if (num == AI_ENEMY_BASE.STATUS_DODGE)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_DODGE)
 			{
 				this.do_DODGE();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_SHIFT_DEFENCE)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_SHIFT_DEFENCE)
 			{
 				this.do_SHIFT_DEFENCE();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_LOAD)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_LOAD)
 			{
 				this.do_LOAD();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_RELOAD)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_RELOAD)
 			{
 				this.do_RELOAD();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_WITHDRAW)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_WITHDRAW)
 			{
 				this.do_WITHDRAW();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_RUNAWAY)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_RUNAWAY)
 			{
 				this.do_RUNAWAY();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_FLASH)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_FLASH)
 			{
 				this.do_FLASH();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_INTERRUPT)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_INTERRUPT)
 			{
 				this.do_INTERRUPT();
 				return;
 			}
-			if (num == AI_ENEMY_BASE.STATUS_FIGHTOFF)
+			if (this.ai_status == AI_ENEMY_BASE.STATUS_FIGHTOFF)
 			{
 				this.do_FIGHTOFF();
 			}

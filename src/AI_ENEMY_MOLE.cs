@@ -197,10 +197,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // end before advancing. An entry whose first value is -1 is skipped with no animation.
         if (action_index < AI_Attack_Wait_Action.length)
         {
-            var num = action_status;
-            if (num != 0)
+            if (action_status != 0)
             {
-                if (num != 1)
+                if (action_status != 1)
                 {
                     return;
                 }
@@ -257,10 +256,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             action_totaltime += Time.deltaTime;
             if (action_index < AI_Attack_Action.length)
             {
-                var num = action_status;
-                if (num != 0)
+                if (action_status != 0)
                 {
-                    if (num != 1)
+                    if (action_status != 1)
                     {
                         return;
                     }

@@ -48,15 +48,14 @@ public class AI_HOSTAGE_BASE : AI_Base
 	public override void Update()
 	{
 		base.Update();
-		int num = this.ai_status;
-		if (num == AI_HOSTAGE_BASE.STATUS_INIT) this.do_INIT();
-		else if (num == AI_HOSTAGE_BASE.STATUS_ENTER) this.do_ENTER();
-		else if (num == AI_HOSTAGE_BASE.STATUS_HELP) this.do_HELP();
-		else if (num == AI_HOSTAGE_BASE.STATUS_FORWARD) this.do_FORWARD();
-		else if (num == AI_HOSTAGE_BASE.STATUS_AFRAID) this.do_AFRAID();
-		else if (num == AI_HOSTAGE_BASE.STATUS_THANKS) this.do_THANKS();
-		else if (num == AI_HOSTAGE_BASE.STATUS_WITHDRAW) this.do_WITHDRAW();
-		else if (num == AI_HOSTAGE_BASE.STATUS_RUNAWAY) this.do_RUNAWAY();
+		if (this.ai_status == AI_HOSTAGE_BASE.STATUS_INIT) this.do_INIT();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_ENTER) this.do_ENTER();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_HELP) this.do_HELP();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_FORWARD) this.do_FORWARD();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_AFRAID) this.do_AFRAID();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_THANKS) this.do_THANKS();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_WITHDRAW) this.do_WITHDRAW();
+		else if (this.ai_status == AI_HOSTAGE_BASE.STATUS_RUNAWAY) this.do_RUNAWAY();
 	}
 
 	[NonSerialized]
