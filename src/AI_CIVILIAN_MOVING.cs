@@ -162,17 +162,12 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
         base.Start();
         if (!this.curWayPoint.dontCheckHeight)
         {
-            int num;
-            Vector3 pos;
-            Vector3 pos2;
             // A spawn below ground is lifted to y = 1 unless the waypoint opts out.
             if (this.transform.position.y < 0)
             {
-                num = 1;
-                pos = this.transform.position;
-                pos.y = (float)num;
-                pos2 = pos;
-                this.transform.position = pos2;
+                Vector3 position = this.transform.position;
+                position.y = 1;
+                this.transform.position = position;
             }
         }
     }

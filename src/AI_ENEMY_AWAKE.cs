@@ -31,10 +31,9 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 		base.Start();
 		// Lowers the spawn height by the waypoint's randomRangeY, but never below 0.01. With y 1.0
 		// and randomRangeY 1.5, y becomes 0.01.
-		float num = Mathf.Max(0.01f, transform.position.y - curWayPoint.randomRangeY);
 		Vector3 position = transform.position;
-		position.y = num;
-		Vector3 vector = transform.position = position;
+		position.y = Mathf.Max(0.01f, transform.position.y - curWayPoint.randomRangeY);
+		transform.position = position;
 		aiAnimation.setIdleAction(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE);
 	}
 	

@@ -356,14 +356,14 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		
 		if(transform.position.y < target_waypointPosition.y)
 		{
-			var new_posbyME = transform.position;
-			new_posbyME.y = transform.position.y + speed*UnityEngine.Time.deltaTime;
-			transform.position = new_posbyME;
+			var position = transform.position;
+			position.y = transform.position.y + speed*UnityEngine.Time.deltaTime;
+			transform.position = position;
 			if(transform.position.y >= target_waypointPosition.y)
 			{
-				var new_pos = transform.position;
-				new_pos.y = target_waypointPosition.y;
-				transform.position = new_pos;
+				position = transform.position;
+				position.y = target_waypointPosition.y;
+				transform.position = position;
 			}
 			
 		}
@@ -373,15 +373,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		if(moveCnt == 0)
 		savePos = transform.position;
 		
-		var x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
-		var new_posbyX = transform.position;
-		new_posbyX.x = x;
-		transform.position = new_posbyX;
+		var newPosition = transform.position;
+		newPosition.x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
+		transform.position = newPosition;
 		
-		var z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
-		var new_posbyZ = transform.position;
-		new_posbyZ.z = z;
-		transform.position = new_posbyZ;
+		newPosition = transform.position;
+		newPosition.z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
+		transform.position = newPosition;
 		
 		moveCnt = moveCnt + UnityEngine.Time.deltaTime;
 		// If the lift is already at or above the target height, this returns true at once and
@@ -401,14 +399,14 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		
 		if(transform.position.y > target_waypointPosition.y)
 		{
-			var new_posbyME = transform.position;
-			new_posbyME.y = transform.position.y -speed*UnityEngine.Time.deltaTime;
-			transform.position = new_posbyME;
+			var position = transform.position;
+			position.y = transform.position.y -speed*UnityEngine.Time.deltaTime;
+			transform.position = position;
 			if(transform.position.y <= target_waypointPosition.y)
 			{
-				var new_pos = transform.position;
-				new_pos.y = target_waypointPosition.y;
-				transform.position = new_pos;
+				position = transform.position;
+				position.y = target_waypointPosition.y;
+				transform.position = position;
 			}
 			
 		}
@@ -416,15 +414,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		if(moveCnt == 0)
 		savePos = transform.position;
 		
-		var x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
-		var new_posbyX = transform.position;
-		new_posbyX.x = x;
-		transform.position = new_posbyX;
+		var newPosition = transform.position;
+		newPosition.x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
+		transform.position = newPosition;
 		
-		var z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
-		var new_posbyZ = transform.position;
-		new_posbyZ.z = z;
-		transform.position = new_posbyZ;
+		newPosition = transform.position;
+		newPosition.z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
+		transform.position = newPosition;
 	
 		moveCnt = moveCnt + UnityEngine.Time.deltaTime;
 		if(transform.position.y <= target_waypointPosition.y)

@@ -106,17 +106,14 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                 curWayPoint = enemyWayPoint;
                 // The enemy is teleported to the new point's x, z and y at once, before it rises
                 // again.
-                float num = curWayPoint.transform.position.x;
                 var position = transform.position;
-                position.x = num;
+                position.x = curWayPoint.transform.position.x;
                 transform.position = position;
-                num = curWayPoint.transform.position.z;
                 position = transform.position;
-                position.z = num;
+                position.z = curWayPoint.transform.position.z;
                 transform.position = position;
-                num = curWayPoint.transform.position.y;
                 position = transform.position;
-                position.y = num;
+                position.y = curWayPoint.transform.position.y;
                 transform.position = position;
                 break;
             }
@@ -431,11 +428,10 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         Vector3 position;
         if (!(transform.position.y >= target_waypointPosition.y))
         {
-            var num = transform.position.y + (speed * Time.deltaTime);
             // Climb on y by speed*deltaTime and clamp to the target height so a large frame step
             // never overshoots the waypoint.
             position = transform.position;
-            position.y = num;
+            position.y = transform.position.y + (speed * Time.deltaTime);
             transform.position = position;
             if (!(transform.position.y < target_waypointPosition.y))
             {
@@ -455,13 +451,11 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // moveCnt grows by deltaTime and is used directly as the lerp factor, so the horizontal
         // slide takes about one second, e.g. after 0.5 s x is halfway from savePos.x to the target
         // x. Mathf.Lerp clamps the factor at 1.
-        var num6 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         position = transform.position;
-        position.x = num6;
+        position.x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         transform.position = position;
-        var num8 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         position = transform.position;
-        position.z = num8;
+        position.z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         transform.position = position;
         moveCnt += Time.deltaTime;
         // Arrival is judged on height alone; on arrival the position snaps to the exact waypoint
@@ -483,9 +477,8 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // height is reached.
         if (!(transform.position.y <= target_waypointPosition.y))
         {
-            var num = transform.position.y - (speed * Time.deltaTime);
             position = transform.position;
-            position.y = num;
+            position.y = transform.position.y - (speed * Time.deltaTime);
             transform.position = position;
             if (!(transform.position.y > target_waypointPosition.y))
             {
@@ -500,13 +493,11 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             savePos = transform.position;
         }
 
-        var num6 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         position = transform.position;
-        position.x = num6;
+        position.x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         transform.position = position;
-        var num8 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         position = transform.position;
-        position.z = num8;
+        position.z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         transform.position = position;
         moveCnt += Time.deltaTime;
         if (!(transform.position.y > target_waypointPosition.y))
