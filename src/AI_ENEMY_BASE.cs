@@ -323,7 +323,7 @@ public class AI_ENEMY_BASE : AI_Base
 		}
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.name, "-> do_SELECT_TARGET target = "), this.target));
+			Debug.Log(this.name + "-> do_SELECT_TARGET target = " + this.target);
 		}
 		// Every path leads to WAIT_ATTACK, which includes keeping the current target.
 		this.ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;

@@ -54,28 +54,25 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         array2 = Utility.Shuffle(array2);
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(name, "getNextPoint() 檢查可用出兵點"));
+            Debug.Log(name + "getNextPoint() 檢查可用出兵點");
         }
 
         for (var i = 0; i < array2.Length; i++)
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition("--> ", array2[i]));
+                Debug.Log("--> " + array2[i]);
             }
 
             enemyWayPoint = EnemyWayPoint.Find(array2[i]);
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(name, "getNextPoint() 檢查點="), enemyWayPoint.pointID),
-                    ","), enemyWayPoint.stepID));
+                Debug.Log(name + "getNextPoint() 檢查點=" + enemyWayPoint.pointID + "," + enemyWayPoint.stepID);
             }
 
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "getNextPoint() 是否使用中="),
-                    enemyWayPoint.hasUsed));
+                Debug.Log(name + "getNextPoint() 是否使用中=" + enemyWayPoint.hasUsed);
             }
 
             // A point qualifies only if it differs from the current one and no other enemy holds
@@ -84,7 +81,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             {
                 if (Debug.isDebugBuild)
                 {
-                    Debug.Log(RuntimeServices.op_Addition(name, "getNextPoint() 這是另外的 LIFT 出兵點"));
+                    Debug.Log(name + "getNextPoint() 這是另外的 LIFT 出兵點");
                 }
 
                 setWayPoint(array2[i]);
@@ -96,9 +93,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     curWayPoint.hasUsed = false;
                     if (Debug.isDebugBuild)
                     {
-                        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                            RuntimeServices.op_Addition(name, "->找到下一點, 釋放目前標記="), curWayPoint.pointID),
-                            ","), curWayPoint.stepID));
+                        Debug.Log(name + "->找到下一點, 釋放目前標記=" + curWayPoint.pointID + "," + curWayPoint.stepID);
                     }
                 }
 
@@ -372,9 +367,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         curWayPoint.hasUsed = false;
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(name, "->逃脫, 釋放目前標記="), curWayPoint.pointID),
-                ","), curWayPoint.stepID));
+            Debug.Log(name + "->逃脫, 釋放目前標記=" + curWayPoint.pointID + "," + curWayPoint.stepID);
         }
     }
 
@@ -405,8 +398,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "goNext() attack_loop_count="),
-                    attack_loop_count));
+                Debug.Log(name + "goNext() attack_loop_count=" + attack_loop_count);
             }
 
             ai_status = STATUS_WITHDRAW;
@@ -533,8 +525,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
     {
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(name, "->死亡, 釋放目前標記="), curWayPoint.pointID), ",0"));
+            Debug.Log(name + "->死亡, 釋放目前標記=" + curWayPoint.pointID + ",0");
         }
 
         // Frees the held point on destruction so other enemies can spawn there.
