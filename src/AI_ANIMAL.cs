@@ -83,7 +83,7 @@ public class AI_ANIMAL : AI_Base
 	{
 		// A value of 1 means hunting, where a shot kills and counts as meat. Any other value means
 		// a shot makes the animal flee.
-		isHunting = temp_data[(int)ITEM_ID_GAME_MODE] == 1 ? true : false; // 狩獵模式, 可以被射殺
+		isHunting = temp_data[ITEM_ID_GAME_MODE] == 1; // 狩獵模式, 可以被射殺
 
 		//init
 		curWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse);
@@ -95,7 +95,7 @@ public class AI_ANIMAL : AI_Base
 		if(!isHunting && hpScript.deadObject)
 			GameObject.Destroy(hpScript.deadObject);
 
-		isFly = temp_data[(int)ITEM_ID_ACTION_MODE] == 1 ? true : false;
+		isFly = temp_data[ITEM_ID_ACTION_MODE] == 1;
 
 		// Flying animals drop animate physics and the CharacterController, so they can move freely
 		// in 3D through the transform.
@@ -114,7 +114,7 @@ public class AI_ANIMAL : AI_Base
 	{
 		// The speed slot is chosen by state and facing. For example, if shot while dynamic and
 		// facing right (direction 1), the slot is 5 + 1 = 6, the right flee speed.
-		currentSpeedIdx = !isHitting ? (isDynamic ? (int)ITEM_ID_FORWARD_SPEED_LEFT + aiAnimation.getDirection() : (int)ITEM_ID_FORWARD_SPEED) : (isDynamic ? (int)ITEM_ID_FLEE_SPEED_LEFT + aiAnimation.getDirection() : (int)ITEM_ID_FLEE_SPEED);
+		currentSpeedIdx = !isHitting ? (isDynamic ? ITEM_ID_FORWARD_SPEED_LEFT + aiAnimation.getDirection() : ITEM_ID_FORWARD_SPEED) : (isDynamic ? ITEM_ID_FLEE_SPEED_LEFT + aiAnimation.getDirection() : ITEM_ID_FLEE_SPEED);
 		if(!isFly ? doMove(temp_data[currentSpeedIdx]) : doFlyMove(temp_data[currentSpeedIdx]))
 		{
 			// Turn points chain on to the next waypoint. Any other point ends the path.

@@ -258,7 +258,7 @@ public class AI_Base : UnityEngine.MonoBehaviour
         enemyWayPointID = EnemyWayPoint.getPointID(pointIdx);
         enemyWayPointStepID = EnemyWayPoint.getStepID(pointIdx);
         // Any step other than 0 starts the path in reverse.
-        isReverse = (enemyWayPointStepID == 0) ? false : true;
+        isReverse = enemyWayPointStepID != 0;
 
         waypointGroup = new Array();
         EnemyWayPoint each;

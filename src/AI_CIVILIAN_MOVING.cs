@@ -44,7 +44,7 @@ public class AI_CIVILIAN_BASE : AI_Base
     public AI_CIVILIAN_BASE()
     {
         this.ai_status = AI_CIVILIAN_BASE.STATUS_INIT;
-        this.attackTime = (float)0.5;
+        this.attackTime = 0.5f;
     }
 
     public override void Start()
@@ -65,7 +65,7 @@ public class AI_CIVILIAN_BASE : AI_Base
         if (this.testFlashOn)
         {
             // The real flash was checked above, so this test flash takes effect on the next frame.
-            this.setFlashTime((float)0);
+            this.setFlashTime(0f);
             this.testFlashOn = false;
         }
         // The flash is handled before this dispatch, so a flash switches the state within the same
@@ -102,7 +102,7 @@ public class AI_CIVILIAN_BASE : AI_Base
     {
         // The civilian leaves the game control's list before it is destroyed.
         AI_Base.gameControl.eraseNpc(this.gameObject);
-        if ((bool)this.hpScript.deadObject)
+        if (this.hpScript.deadObject)
             UnityEngine.Object.Destroy(this.hpScript.deadObject);
         UnityEngine.Object.Destroy(this.gameObject);
     }
@@ -127,7 +127,7 @@ public class AI_CIVILIAN_BASE : AI_Base
             this.curWayPoint = this.FindNext(this.enemyWayPointID, this.enemyWayPointStepID, this.isReverse);
             this.setWaypoint(false);
         }
-        this.aiAnimation.Play(this.aiAnimation.getState(this.aiAnimation.getFlashedAction()), (float)1, false);
+        this.aiAnimation.Play(this.aiAnimation.getState(this.aiAnimation.getFlashedAction()), 1f, false);
     }
 
     public override void do_DEAD()
@@ -215,7 +215,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
             this.action_totaltime += UnityEngine.Time.deltaTime;
             // The action list is never rewound, so once it has played through, attackCount rises
             // by one per frame until it reaches the limit in temp_data[3].
-            if (this.action_index >= (int)AI_Attack_Action.length)
+            if (this.action_index >= AI_Attack_Action.length)
             {
                 this.attackCount++;
                 return;
@@ -244,7 +244,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
                 {
                     this.action_index++;
                     this.action_status = 0;
-                    this.action_time = (float)0;
+                    this.action_time = 0f;
                     this.attackHandler = false;
                 }
         }

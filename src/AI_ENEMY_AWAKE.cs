@@ -171,7 +171,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 					// Entry layout: [0] animation id, [1] seconds into the action when it fires,
 					// [2] stage hit point or load code, [3] chance to deal weapon damage, [4]
 					// action length. attackHandler limits each action to one shot.
-					if (this.temp_attack_action[0] == (float)AIAnimation_Enemy.ANIMATION_ATTACK && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
+					if (this.temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
 					{
 						if (curWayPoint.destroyObject != null)
 						{
@@ -184,14 +184,14 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 						// applyStageHitPoint.
 						if (this.temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < this.temp_attack_action[3])
 						{
-							this.applyDamage((float)hpScript.getWeaponDamage());
+							this.applyDamage(hpScript.getWeaponDamage());
 						}
 						else
 						{
 							this.applyStageHitPoint((int)this.temp_attack_action[2]);
 						}
 					}
-					else if (this.temp_attack_action[0] == (float)AIAnimation_Enemy.ANIMATION_LOAD && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
+					else if (this.temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
 					{
 						// Only load code 5 ejects a shell; any load action is handled once, so it
 						// can end.

@@ -27,9 +27,9 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		base.Start();
 		savePos = transform.position;
 		// Movement writes transform.position directly, so the controller is removed.
-		var chcon = ((UnityEngine.CharacterController)(System.Object)gameObject.GetComponent(typeof(UnityEngine.CharacterController)));
-		if(((bool)((UnityEngine.Object)chcon)) == true)
-			UnityEngine.Object.Destroy(chcon);
+		var controller = (UnityEngine.CharacterController)gameObject.GetComponent(typeof(UnityEngine.CharacterController));
+		if(controller)
+			UnityEngine.Object.Destroy(controller);
 	}
 	
 	public override void  Update()
@@ -189,8 +189,8 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 							
 							if(this.curWayPoint.destroyObject != null)
 							{
-								var ds = ((DestroyScript)(System.Object)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript)));
-								ds.destroy(0);
+								var destroyScript = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+								destroyScript.destroy(0);
 							}
 							attackHandler = true;
 							aiAnimation.fireLight();
@@ -216,7 +216,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 								aiAnimation.outShell();
 							}
 						}
-						else if(((temp_attack_action[4] <= 0)?(!aiAnimation.isPlaying()):(action_time >= temp_attack_action[4])) == true)
+						else if((temp_attack_action[4] <= 0)?(!aiAnimation.isPlaying()):(action_time >= temp_attack_action[4]))
 						{
 							
 							
@@ -322,7 +322,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 			curWayPoint = this.Find(enemyWayPointID,0);
 			aiAnimation.SetSpeed(2f);
 			
-			if(((bool)((UnityEngine.Object)curWayPoint)) == true)
+			if(curWayPoint)
 			{
 				setWaypoint(false);
 			}
