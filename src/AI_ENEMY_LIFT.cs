@@ -44,7 +44,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		aiAnimation.SetSpeed(2f);
 		// Bit 1 of the waypoint's restrict flags forbids kneeling. Otherwise it is a 50% chance,
 		// since the int Range(0,2) returns 0 or 1.
-		if((((curWayPoint.flags_Restrict_Action & ((int)(1))))) != 1 && UnityEngine.Random.Range(0,2) == 1)
+		if((curWayPoint.flags_Restrict_Action & (int)Restrict_Action.NO_KNEEL) != (int)Restrict_Action.NO_KNEEL && UnityEngine.Random.Range(0,2) == 1)
 		{
 			isKneel  = true;
 		}

@@ -125,7 +125,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         PickNextWaypoint(false);
         aiAnimation.SetSpeed(2f);
         // Bit 1 of flags_Restrict_Action forbids kneeling; otherwise kneeling is a coin flip.
-        if ((curWayPoint.flags_Restrict_Action & UnityBuiltins.parseInt(1)) != 1 && UnityEngine.Random.Range(0, 2) == 1)
+        if ((curWayPoint.flags_Restrict_Action & (int)Restrict_Action.NO_KNEEL) != (int)Restrict_Action.NO_KNEEL && UnityEngine.Random.Range(0, 2) == 1)
         {
             isKneel = true;
         }

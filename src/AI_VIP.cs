@@ -55,19 +55,19 @@ public class AI_VIP : AI_HOSTAGE_BASE
 	{
 		ModelBodyAnimator modelBodyAnimator=GetComponent<ModelBodyAnimator>();
 		int animatorID=AnimatorData.Hostage;
-		modelBodyAnimator.SetModelIndex((int)LevelData.MODELLIST[20][1],(int)LevelData.MODELLIST[20][2],animatorID);
+		modelBodyAnimator.SetModelIndex((int)LevelData.MODELLIST[(int)MODEL.hostage_01_01_01_vip][1],(int)LevelData.MODELLIST[(int)MODEL.hostage_01_01_01_vip][2],animatorID);
 		
 		
 		// 取得 Model HP 資訊
 		int[] _LevelData=LevelData.getLevelData(ConstInstance.mainLevelSelectIndex,ConstInstance.subLevelSelectIndex);
 		ModelHP modelHP=GetComponent<ModelHP>();
-		modelHP.setHP(_LevelData[3]);
+		modelHP.setHP(_LevelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2]);
 
 		// 人質模型設定
-		setProfile(LevelData.getNpcProfileData(33));
+		setProfile(LevelData.getNpcProfileData((int)PROFILE.VIP_01));
 		setAIData(0);
 		
-		Escort_Distance=_LevelData[2];
+		Escort_Distance=_LevelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
 		
 		if(!start_point) start_point=GameObject.FindWithTag("Vip_Start_Point").transform;
 		if(start_point) start_point_X=start_point.position.x;

@@ -128,11 +128,11 @@ public class EnemyWayPoint : MonoBehaviour {
 						// above.
 						if((cur_npc_type&pre_npc_type)==cur_npc_type){
 							
-							if( cur_npc_type != 32 && point.flags_AI_Type==0){ // no shield
+							if( cur_npc_type != (int)NPC_TYPE.SHIELD && point.flags_AI_Type==0){ // no shield
 								if(Debug.isDebugBuild)
 									Debug.LogError("Error! 這一點沒有設定可用的一般敵兵AI種類 : "+point.pointID+"-"+point.stepID);
 								continue ;
-							}else if(cur_npc_type == 32 && point.flags_AI_Type_Shield==0){ // no shield
+							}else if(cur_npc_type == (int)NPC_TYPE.SHIELD && point.flags_AI_Type_Shield==0){ // no shield
 								if(Debug.isDebugBuild)
 									Debug.LogError("Error! 這一點沒有設定可用的盾牌兵AI種類 : "+point.pointID+"-"+point.stepID);
 								continue ;
@@ -140,7 +140,7 @@ public class EnemyWayPoint : MonoBehaviour {
 								// 32 is treated as the shield NPC type here. It selects the shield
 								// AI mask, read against the shield AI enum (6), and also sets which
 								// missing-mask error is reported.
-								current_aiType = (cur_npc_type==32)?filterAIType(6, point.flags_AI_Type_Shield):filterAIType(point.flags_AI_Type);
+								current_aiType = (cur_npc_type==(int)NPC_TYPE.SHIELD)?filterAIType(6, point.flags_AI_Type_Shield):filterAIType(point.flags_AI_Type);
 								if(current_aiType.length==0){
 									if(Debug.isDebugBuild)
 										Debug.LogError("Error! 無法解析出可用的AI種類 : "+point.pointID+"-"+point.stepID);
@@ -566,8 +566,7 @@ public class EnemyWayPoint : MonoBehaviour {
 	{
 		NpcIDHashtable.Clear();
 		
-		int[] current_level_data =null;
-		current_level_data = LevelData.getLevelData();
+		int[] current_level_data = LevelData.getLevelData();
 		
 		foreach(EnemyWayPoint point in waypoints) 
 		{	
@@ -578,7 +577,7 @@ public class EnemyWayPoint : MonoBehaviour {
 				continue;
 
 			// Index 13 of the level data is used as the number of NPC slots to match.
-			for ( int i=0;i< current_level_data[13];i++)
+			for ( int i=0;i< current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT];i++)
 			{
 				checkNpc( current_level_data , i , point );
 			}
@@ -716,7 +715,7 @@ public class EnemyWayPoint : MonoBehaviour {
 	}
 	
 	public static UnityScript.Lang.Array filterAIType( int aiType ){	
-		return filterAIType(0, aiType);
+		return filterAIType(FLAGS_FIELD_AI, aiType);
 	}
 	
 	public static UnityScript.Lang.Array filterAIType(int npc_Type ,  int aiType ){
