@@ -103,9 +103,9 @@ public class AI_ANIMAL : AI_Base
 		{
 			setAnimatePhysics(false);
 
-			CharacterController cc = this.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
-			if(cc)
-				GameObject.Destroy(cc);
+			CharacterController controller = this.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
+			if(controller)
+				GameObject.Destroy(controller);
 		}
 
 		ai_status = STATUS_FORWARD;
@@ -180,18 +180,17 @@ public class AI_ANIMAL : AI_Base
 			this.transform.eulerAngles = new Vector3(0, this.transform.eulerAngles.y, 0);
 
 			//前進
-			Vector3 v = Vector3.zero;
-			v = movement.normalized * speed;
+			Vector3 velocity = movement.normalized * speed;
 
 			// Only movement's offset is scaled by deltaTime here, so the comparison mostly checks
 			// whether this frame's step reaches the target.
 			Vector3 baseMovement = movement + (!isDynamic ? Vector3.zero : (!curWayPoint.Follow_Camera ? Vector3.zero : new Vector3(aiAnimation.getDirection()!=0 ? -dynamicSpeed : dynamicSpeed, 0, 0))) * Time.deltaTime;
 			// Arrival means this frame's step is at least the remaining distance, so the step is
 			// not allowed to overshoot more than one frame.
-			if (!(v.magnitude * Time.deltaTime < baseMovement.magnitude))
+			if (!(velocity.magnitude * Time.deltaTime < baseMovement.magnitude))
 				isArrived = true;
 
-			this.transform.position += v * Time.deltaTime;
+			this.transform.position += velocity * Time.deltaTime;
 			aiAnimation.SetSpeed(speed);
 
 			if(isArrived)

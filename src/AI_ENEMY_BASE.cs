@@ -299,10 +299,10 @@ public class AI_ENEMY_BASE : AI_Base
 		else
 		{
 			// -1 means no attackable hostage.
-			int num = AI_Base.gameControl.hasAttackableHostage();
-			if (num != -1 && this.attackHostage)
+			int hostageIdx = AI_Base.gameControl.hasAttackableHostage();
+			if (hostageIdx != -1 && this.attackHostage)
 			{
-				AI_HOSTAGE_BASE hostage = AI_Base.gameControl.getHostage(num);
+				AI_HOSTAGE_BASE hostage = AI_Base.gameControl.getHostage(hostageIdx);
 				if (hostage)
 				{
 					this.target = hostage.gameObject.transform;

@@ -334,13 +334,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		}
 		else
 		{
-			var Nway = this.FindNext(enemyWayPointID,enemyWayPointStepID);
+			var nextWayPoint = this.FindNext(enemyWayPointID,enemyWayPointStepID);
 			// It drops down only when the next waypoint is a dodge point with a non-zero ID.
 			// Otherwise it reloads in place, whatever an earlier round did.
 			isDodge = false;
-			if(Nway.pointID != 0 && Nway.flag_Dodge_Setting == EnemyWayPoint.DODGE_SETTING_DODGE)
+			if(nextWayPoint.pointID != 0 && nextWayPoint.flag_Dodge_Setting == EnemyWayPoint.DODGE_SETTING_DODGE)
 			{
-				curWayPoint = Nway;
+				curWayPoint = nextWayPoint;
 				setWaypoint(false);
 			
 				aiAnimation.SetSpeed(2f);

@@ -30,10 +30,10 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         init = false;
         savePos = transform.position;
         // Any CharacterController is removed; movement here sets transform.position directly.
-        var component = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
-        if (component)
+        var controller = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
+        if (controller)
         {
-            Destroy(component);
+            Destroy(controller);
         }
     }
 
@@ -41,30 +41,29 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
 
     public override void getNextPoint()
     {
-        object @in = EnemyWayPoint.NpcIDHashtable[NpcID];
-        if (!(@in is Array))
+        object npcPoints = EnemyWayPoint.NpcIDHashtable[NpcID];
+        if (!(npcPoints is Array))
         {
-            @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+            npcPoints = (Array)RuntimeServices.Coerce(npcPoints, typeof(Array));
         }
 
-        var array = (Array)@in;
+        var npcPointList = (Array)npcPoints;
         EnemyWayPoint enemyWayPoint = null;
-        int[] array2 = null;
-        array2 = AI_Base.ArrayConvertToInt(array);
-        array2 = Utility.Shuffle(array2);
+        int[] pointIdxs = AI_Base.ArrayConvertToInt(npcPointList);
+        pointIdxs = Utility.Shuffle(pointIdxs);
         if (Debug.isDebugBuild)
         {
             Debug.Log(name + "getNextPoint() 檢查可用出兵點");
         }
 
-        for (var i = 0; i < array2.Length; i++)
+        for (var i = 0; i < pointIdxs.Length; i++)
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log("--> " + array2[i]);
+                Debug.Log("--> " + pointIdxs[i]);
             }
 
-            enemyWayPoint = EnemyWayPoint.Find(array2[i]);
+            enemyWayPoint = EnemyWayPoint.Find(pointIdxs[i]);
             if (Debug.isDebugBuild)
             {
                 Debug.Log(name + "getNextPoint() 檢查點=" + enemyWayPoint.pointID + "," + enemyWayPoint.stepID);
@@ -84,7 +83,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     Debug.Log(name + "getNextPoint() 這是另外的 LIFT 出兵點");
                 }
 
-                setWayPoint(array2[i]);
+                setWayPoint(pointIdxs[i]);
                 // During Start the current point was never claimed by this enemy, so it must not
                 // be released here; afterwards the old point is freed before the new one is
                 // claimed.
@@ -207,13 +206,13 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                 return;
             }
 
-            object @in = AI_Attack_Wait_Action[action_index];
-            if (!(@in is Array))
+            object action = AI_Attack_Wait_Action[action_index];
+            if (!(action is Array))
             {
-                @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+                action = (Array)RuntimeServices.Coerce(action, typeof(Array));
             }
 
-            tempArray = (Array)@in;
+            tempArray = (Array)action;
             temp_wait_action = AI_Base.ArrayConvertToFloat(tempArray);
             if (!(temp_wait_action[0] != -1))
             {
@@ -264,9 +263,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                         // Any object tied to this waypoint is destroyed on the first shot.
                         if (curWayPoint.destroyObject != null)
                         {
-                            var component =
+                            var destroyScript =
                                 (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
-                            component.destroy(0f);
+                            destroyScript.destroy(0f);
                         }
 
                         attackHandler = true;
@@ -311,13 +310,13 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     return;
                 }
 
-                object @in = AI_Attack_Action[action_index];
-                if (!(@in is Array))
+                object action = AI_Attack_Action[action_index];
+                if (!(action is Array))
                 {
-                    @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+                    action = (Array)RuntimeServices.Coerce(action, typeof(Array));
                 }
 
-                tempArray = (Array)@in;
+                tempArray = (Array)action;
                 temp_attack_action = AI_Base.ArrayConvertToFloat(tempArray);
                 aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
                 checkTarget();

@@ -59,15 +59,15 @@ public class AI_VIP : AI_HOSTAGE_BASE
 		
 		
 		// 取得 Model HP 資訊
-		int[] _LevelData=LevelData.getLevelData(ConstInstance.mainLevelSelectIndex,ConstInstance.subLevelSelectIndex);
+		int[] levelData=LevelData.getLevelData(ConstInstance.mainLevelSelectIndex,ConstInstance.subLevelSelectIndex);
 		ModelHP modelHP=GetComponent<ModelHP>();
-		modelHP.setHP(_LevelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2]);
+		modelHP.setHP(levelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2]);
 
 		// 人質模型設定
 		setProfile(LevelData.getNpcProfileData((int)PROFILE.VIP_01));
 		setAIData(0);
 		
-		Escort_Distance=_LevelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
+		Escort_Distance=levelData[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
 		
 		if(!start_point) start_point=GameObject.FindWithTag("Vip_Start_Point").transform;
 		if(start_point) start_point_X=start_point.position.x;

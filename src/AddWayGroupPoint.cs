@@ -121,7 +121,7 @@ public class AddWayGroupPoint : MonoBehaviour
 		for(int i=0;i<EraseAI_List.Length;i++) validAIValue+=(int) EraseAI_List[i] ;
 		UnityScript.Lang.Array validAIList=EnemyWayPoint.filterNpcType(validAIValue);
 		
-		UnityScript.Lang.Array filterNpcType=null;
+		UnityScript.Lang.Array pointNpcTypes=null;
 		foreach(EnemyWayPoint point in EnemyWayPoint.waypoints)
 		{
 			// Only path start points and two-way end points carry NPC type flags.
@@ -140,20 +140,20 @@ public class AddWayGroupPoint : MonoBehaviour
 					}
 				
 					// 過濾點位上不可使用的類型
-					filterNpcType=EnemyWayPoint.filterNpcType(point.flags_NpcType);
+					pointNpcTypes=EnemyWayPoint.filterNpcType(point.flags_NpcType);
 				
 					foreach(int validAI in validAIList)
 					{
-						foreach(int _AI in filterNpcType)
+						foreach(int npcType in pointNpcTypes)
 						{
 							// A type is erased when all of its bits lie within an erasable type.
-							if((_AI & validAI)==_AI)
+							if((npcType & validAI)==npcType)
 							{
 								if(Debug.isDebugBuild){
 									Debug.Log("subEraseKind ="+validAI+">> Match (Point-Step):"+point.pointID+"-"+point.stepID);
 								}
 							 	// 抹掉這個AI
-							 	point.flags_NpcType=point.flags_NpcType-_AI;
+							 	point.flags_NpcType=point.flags_NpcType-npcType;
 							}
 						}
 					}

@@ -802,8 +802,8 @@ public class EnemyWayPoint : MonoBehaviour {
 			distance = new float[connected.length];
 			for( int i=0;i<distance.Length;i++){
 				
-				EnemyWayPoint tmp = connected[i] as EnemyWayPoint;
-				distance[i] = Vector3.Distance(this.transform.position, tmp.transform.position );
+				EnemyWayPoint connectedPoint = connected[i] as EnemyWayPoint;
+				distance[i] = Vector3.Distance(this.transform.position, connectedPoint.transform.position );
 			}
 		}
 	}		

@@ -26,10 +26,10 @@ public class WayPointColliderDetect : MonoBehaviour {
 			FollowCamera[] followCameras = (FollowCamera[])FindObjectsOfType(typeof(FollowCamera));
 			foreach(FollowCamera fc in followCameras)
 			{
-				EnemyWayPoint temp = fc.gameObject.GetComponent(typeof(EnemyWayPoint)) as EnemyWayPoint;
+				EnemyWayPoint wayPoint = fc.gameObject.GetComponent(typeof(EnemyWayPoint)) as EnemyWayPoint;
 				if(fc.enabled)
-					if(temp.stepID == 0 || temp.TwoWay_Support)
-						followPoints.Add(temp);
+					if(wayPoint.stepID == 0 || wayPoint.TwoWay_Support)
+						followPoints.Add(wayPoint);
 			}
 		}
 	}
@@ -39,16 +39,16 @@ public class WayPointColliderDetect : MonoBehaviour {
 	/// </summary>
 	public static UnityScript.Lang.Array getColliderWayPoints()
 	{
-		UnityScript.Lang.Array arr = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array wayPoints = new UnityScript.Lang.Array();
 		for(int i=0;i<followPoints.length;i++)
-			arr.Add(followPoints[i]);
+			wayPoints.Add(followPoints[i]);
 
 		// Colliders are keyed by name, so two waypoints with the same name count as one entry.
 		foreach(string key in detectColliders.Keys)
 		{
-			arr.Add(detectColliders[key]);
+			wayPoints.Add(detectColliders[key]);
 		}
-		return arr;
+		return wayPoints;
 	}
 	/// <summary>
 	/// Rows group enemy states, and this class never reads them.
@@ -103,20 +103,20 @@ public class WayPointColliderDetect : MonoBehaviour {
 				}
 				else
 				{
-					int tempInt = (int)detectColliderCount[other.name];
-					tempInt ++;
-					detectColliderCount[other.name]=tempInt;
+					int count = (int)detectColliderCount[other.name];
+					count ++;
+					detectColliderCount[other.name]=count;
 				}
 			}
 			else
 			{
 				if(detectColliders.Contains(other.name))
 				{
-					int tempInt = (int)detectColliderCount[other.name];
-					if(tempInt>1)
+					int count = (int)detectColliderCount[other.name];
+					if(count>1)
 					{
-						tempInt--;
-						detectColliderCount [other.name]=tempInt;
+						count--;
+						detectColliderCount [other.name]=count;
 					}
 					else
 					{
