@@ -214,7 +214,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
 
             tempArray = (Array)action;
             temp_wait_action = AI_Base.ArrayConvertToFloat(tempArray);
-            if (!(temp_wait_action[0] != -1))
+            if (temp_wait_action[0] == -1)
             {
                 action_index++;
                 action_status = 0;
