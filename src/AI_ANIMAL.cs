@@ -83,7 +83,7 @@ public class AI_ANIMAL : AI_Base
 	{
 		// A value of 1 means hunting, where a shot kills and counts as meat. Any other value means
 		// a shot makes the animal flee.
-		isHunting = temp_data[(int)ITEM_ID_GAME_MODE] == 1 ? true : false; // 狩獵模式, 可以被射殺
+		isHunting = temp_data[ITEM_ID_GAME_MODE] == 1; // 狩獵模式, 可以被射殺
 
 		//init
 		curWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse);
@@ -95,7 +95,7 @@ public class AI_ANIMAL : AI_Base
 		if(!isHunting && hpScript.deadObject)
 			GameObject.Destroy(hpScript.deadObject);
 
-		isFly = temp_data[(int)ITEM_ID_ACTION_MODE] == 1 ? true : false;
+		isFly = temp_data[ITEM_ID_ACTION_MODE] == 1;
 
 		// Flying animals drop animate physics and the CharacterController, so they can move freely
 		// in 3D through the transform.
@@ -103,9 +103,9 @@ public class AI_ANIMAL : AI_Base
 		{
 			setAnimatePhysics(false);
 
-			CharacterController cc = this.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
-			if(cc)
-				GameObject.Destroy(cc);
+			CharacterController controller = this.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
+			if(controller)
+				GameObject.Destroy(controller);
 		}
 
 		ai_status = STATUS_FORWARD;
@@ -114,7 +114,7 @@ public class AI_ANIMAL : AI_Base
 	{
 		// The speed slot is chosen by state and facing. For example, if shot while dynamic and
 		// facing right (direction 1), the slot is 5 + 1 = 6, the right flee speed.
-		currentSpeedIdx = !isHitting ? (isDynamic ? (int)ITEM_ID_FORWARD_SPEED_LEFT + aiAnimation.getDirection() : (int)ITEM_ID_FORWARD_SPEED) : (isDynamic ? (int)ITEM_ID_FLEE_SPEED_LEFT + aiAnimation.getDirection() : (int)ITEM_ID_FLEE_SPEED);
+		currentSpeedIdx = !isHitting ? (isDynamic ? ITEM_ID_FORWARD_SPEED_LEFT + aiAnimation.getDirection() : ITEM_ID_FORWARD_SPEED) : (isDynamic ? ITEM_ID_FLEE_SPEED_LEFT + aiAnimation.getDirection() : ITEM_ID_FLEE_SPEED);
 		if(!isFly ? doMove(temp_data[currentSpeedIdx]) : doFlyMove(temp_data[currentSpeedIdx]))
 		{
 			// Turn points chain on to the next waypoint. Any other point ends the path.
@@ -180,18 +180,17 @@ public class AI_ANIMAL : AI_Base
 			this.transform.eulerAngles = new Vector3(0, this.transform.eulerAngles.y, 0);
 
 			//前進
-			Vector3 v = Vector3.zero;
-			v = movement.normalized * speed;
+			Vector3 velocity = movement.normalized * speed;
 
 			// Only movement's offset is scaled by deltaTime here, so the comparison mostly checks
 			// whether this frame's step reaches the target.
 			Vector3 baseMovement = movement + (!isDynamic ? Vector3.zero : (!curWayPoint.Follow_Camera ? Vector3.zero : new Vector3(aiAnimation.getDirection()!=0 ? -dynamicSpeed : dynamicSpeed, 0, 0))) * Time.deltaTime;
 			// Arrival means this frame's step is at least the remaining distance, so the step is
 			// not allowed to overshoot more than one frame.
-			if (!(v.magnitude * Time.deltaTime < baseMovement.magnitude))
+			if (!(velocity.magnitude * Time.deltaTime < baseMovement.magnitude))
 				isArrived = true;
 
-			this.transform.position += v * Time.deltaTime;
+			this.transform.position += velocity * Time.deltaTime;
 			aiAnimation.SetSpeed(speed);
 
 			if(isArrived)

@@ -44,7 +44,7 @@ public class AI_CIVILIAN_BASE : AI_Base
     public AI_CIVILIAN_BASE()
     {
         this.ai_status = AI_CIVILIAN_BASE.STATUS_INIT;
-        this.attackTime = (float)0.5;
+        this.attackTime = 0.5f;
     }
 
     public override void Start()
@@ -65,21 +65,20 @@ public class AI_CIVILIAN_BASE : AI_Base
         if (this.testFlashOn)
         {
             // The real flash was checked above, so this test flash takes effect on the next frame.
-            this.setFlashTime((float)0);
+            this.setFlashTime(0f);
             this.testFlashOn = false;
         }
         // The flash is handled before this dispatch, so a flash switches the state within the same
         // frame.
-        int num = this.ai_status;
-        if (num == AI_CIVILIAN_BASE.STATUS_INIT)
+        if (this.ai_status == AI_CIVILIAN_BASE.STATUS_INIT)
             this.do_INIT();
-        else if (num == AI_CIVILIAN_BASE.STATUS_FORWARD)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_FORWARD)
             this.do_FORWARD();
-        else if (num == AI_CIVILIAN_BASE.STATUS_ACTION)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_ACTION)
             this.do_ACTION();
-        else if (num == AI_CIVILIAN_BASE.STATUS_WITHDRAW)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_WITHDRAW)
             this.do_WITHDRAW();
-        else if (num == AI_CIVILIAN_BASE.STATUS_RUNAWAY)
+        else if (this.ai_status == AI_CIVILIAN_BASE.STATUS_RUNAWAY)
             this.do_RUNAWAY();
     }
 
@@ -103,7 +102,7 @@ public class AI_CIVILIAN_BASE : AI_Base
     {
         // The civilian leaves the game control's list before it is destroyed.
         AI_Base.gameControl.eraseNpc(this.gameObject);
-        if ((bool)this.hpScript.deadObject)
+        if (this.hpScript.deadObject)
             UnityEngine.Object.Destroy(this.hpScript.deadObject);
         UnityEngine.Object.Destroy(this.gameObject);
     }
@@ -128,7 +127,7 @@ public class AI_CIVILIAN_BASE : AI_Base
             this.curWayPoint = this.FindNext(this.enemyWayPointID, this.enemyWayPointStepID, this.isReverse);
             this.setWaypoint(false);
         }
-        this.aiAnimation.Play(this.aiAnimation.getState(this.aiAnimation.getFlashedAction()), (float)1, false);
+        this.aiAnimation.Play(this.aiAnimation.getState(this.aiAnimation.getFlashedAction()), 1f, false);
     }
 
     public override void do_DEAD()
@@ -163,17 +162,12 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
         base.Start();
         if (!this.curWayPoint.dontCheckHeight)
         {
-            int num;
-            Vector3 pos;
-            Vector3 pos2;
             // A spawn below ground is lifted to y = 1 unless the waypoint opts out.
             if (this.transform.position.y < 0)
             {
-                num = 1;
-                pos = this.transform.position;
-                pos.y = (float)num;
-                pos2 = pos;
-                this.transform.position = pos2;
+                Vector3 position = this.transform.position;
+                position.y = 1;
+                this.transform.position = position;
             }
         }
     }
@@ -221,13 +215,12 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
             this.action_totaltime += UnityEngine.Time.deltaTime;
             // The action list is never rewound, so once it has played through, attackCount rises
             // by one per frame until it reaches the limit in temp_data[3].
-            if (this.action_index >= (int)AI_Attack_Action.length)
+            if (this.action_index >= AI_Attack_Action.length)
             {
                 this.attackCount++;
                 return;
             }
-            int num = this.action_status;
-            if (num == 0)
+            if (this.action_status == 0)
             {
                 object action = AI_Attack_Action[this.action_index];
                 if (!(action is UnityScript.Lang.Array))
@@ -241,7 +234,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
                 this.last_action = (int)this.temp_attack_action[0];
                 this.action_status++;
             }
-            else if (num == 1)
+            else if (this.action_status == 1)
                 if (!this.attackHandler && !(this.action_time < this.temp_attack_action[1]))
                 {
                     this.attackHandler = true;
@@ -251,7 +244,7 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE
                 {
                     this.action_index++;
                     this.action_status = 0;
-                    this.action_time = (float)0;
+                    this.action_time = 0f;
                     this.attackHandler = false;
                 }
         }

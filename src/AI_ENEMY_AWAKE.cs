@@ -31,10 +31,9 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 		base.Start();
 		// Lowers the spawn height by the waypoint's randomRangeY, but never below 0.01. With y 1.0
 		// and randomRangeY 1.5, y becomes 0.01.
-		float num = Mathf.Max(0.01f, transform.position.y - curWayPoint.randomRangeY);
 		Vector3 position = transform.position;
-		position.y = num;
-		Vector3 vector = transform.position = position;
+		position.y = Mathf.Max(0.01f, transform.position.y - curWayPoint.randomRangeY);
+		transform.position = position;
 		aiAnimation.setIdleAction(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE);
 	}
 	
@@ -107,8 +106,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 		this.action_totaltime += Time.deltaTime;
 		if (this.action_index < this.AI_Attack_Wait_Action.length)
 		{
-			float num = (float)this.action_status;
-			if (num == 0f)
+			if (this.action_status == 0)
 			{
 				this.tempArray = (Boo.Lang.Runtime.RuntimeServices.Coerce(this.AI_Attack_Wait_Action[this.action_index], typeof(UnityScript.Lang.Array)) as UnityScript.Lang.Array);
 				this.temp_wait_action = AI_Base.ArrayConvertToFloat(this.tempArray);
@@ -124,7 +122,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 				this.action_time = 0f;
 				return;
 			}
-			else if (num == 1f)
+			else if (this.action_status == 1)
 			{
 				if (!aiAnimation.isPlaying())
 				{
@@ -156,8 +154,7 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 			this.action_totaltime += Time.deltaTime;
 			if (this.action_index < this.AI_Attack_Action.length)
 			{
-				float num = (float)this.action_status;
-				if (num == 0f)
+				if (this.action_status == 0)
 				{
 					this.tempArray = (Boo.Lang.Runtime.RuntimeServices.Coerce(this.AI_Attack_Action[this.action_index], typeof(UnityScript.Lang.Array)) as UnityScript.Lang.Array);
 					this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);
@@ -169,12 +166,12 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 					aiAnimation.readyFire();
 					return;
 				}
-				if (num == 1f)
+				if (this.action_status == 1)
 				{
 					// Entry layout: [0] animation id, [1] seconds into the action when it fires,
 					// [2] stage hit point or load code, [3] chance to deal weapon damage, [4]
 					// action length. attackHandler limits each action to one shot.
-					if (this.temp_attack_action[0] == (float)AIAnimation_Enemy.ANIMATION_ATTACK && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
+					if (this.temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
 					{
 						if (curWayPoint.destroyObject != null)
 						{
@@ -187,14 +184,14 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 						// applyStageHitPoint.
 						if (this.temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < this.temp_attack_action[3])
 						{
-							this.applyDamage((float)hpScript.getWeaponDamage());
+							this.applyDamage(hpScript.getWeaponDamage());
 						}
 						else
 						{
 							this.applyStageHitPoint((int)this.temp_attack_action[2]);
 						}
 					}
-					else if (this.temp_attack_action[0] == (float)AIAnimation_Enemy.ANIMATION_LOAD && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
+					else if (this.temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !this.attackHandler && this.action_time >= this.temp_attack_action[1])
 					{
 						// Only load code 5 ejects a shell; any load action is handled once, so it
 						// can end.
@@ -238,11 +235,9 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE
 
 	public override void goNext()
 	{
-		int num = this.attack_loop_count + 1;
-		this.attack_loop_count = num;
 		// Loops below ATTACK_LOOP_COUNT reload and then pick a target again through do_RELOAD. The
 		// last loop returns to idle.
-		if (num >= this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
+		if (++this.attack_loop_count >= this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
 			this.ai_status = AI_ENEMY_BASE.STATUS_IDLE;

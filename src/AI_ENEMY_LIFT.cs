@@ -27,9 +27,9 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		base.Start();
 		savePos = transform.position;
 		// Movement writes transform.position directly, so the controller is removed.
-		var chcon = ((UnityEngine.CharacterController)(System.Object)gameObject.GetComponent(typeof(UnityEngine.CharacterController)));
-		if(((bool)((UnityEngine.Object)chcon)) == true)
-			UnityEngine.Object.Destroy(chcon);
+		var controller = (UnityEngine.CharacterController)gameObject.GetComponent(typeof(UnityEngine.CharacterController));
+		if(controller)
+			UnityEngine.Object.Destroy(controller);
 	}
 	
 	public override void  Update()
@@ -44,7 +44,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		aiAnimation.SetSpeed(2f);
 		// Bit 1 of the waypoint's restrict flags forbids kneeling. Otherwise it is a 50% chance,
 		// since the int Range(0,2) returns 0 or 1.
-		if((((curWayPoint.flags_Restrict_Action & ((int)(1))))) != 1 && UnityEngine.Random.Range(0,2) == 1)
+		if((curWayPoint.flags_Restrict_Action & (int)Restrict_Action.NO_KNEEL) != (int)Restrict_Action.NO_KNEEL && UnityEngine.Random.Range(0,2) == 1)
 		{
 			isKneel  = true;
 		}
@@ -189,8 +189,8 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 							
 							if(this.curWayPoint.destroyObject != null)
 							{
-								var ds = ((DestroyScript)(System.Object)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript)));
-								ds.destroy(0);
+								var destroyScript = (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
+								destroyScript.destroy(0);
 							}
 							attackHandler = true;
 							aiAnimation.fireLight();
@@ -216,7 +216,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 								aiAnimation.outShell();
 							}
 						}
-						else if(((temp_attack_action[4] <= 0)?(!aiAnimation.isPlaying()):(action_time >= temp_attack_action[4])) == true)
+						else if((temp_attack_action[4] <= 0)?(!aiAnimation.isPlaying()):(action_time >= temp_attack_action[4]))
 						{
 							
 							
@@ -322,7 +322,7 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 			curWayPoint = this.Find(enemyWayPointID,0);
 			aiAnimation.SetSpeed(2f);
 			
-			if(((bool)((UnityEngine.Object)curWayPoint)) == true)
+			if(curWayPoint)
 			{
 				setWaypoint(false);
 			}
@@ -334,13 +334,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		}
 		else
 		{
-			var Nway = this.FindNext(enemyWayPointID,enemyWayPointStepID);
+			var nextWayPoint = this.FindNext(enemyWayPointID,enemyWayPointStepID);
 			// It drops down only when the next waypoint is a dodge point with a non-zero ID.
 			// Otherwise it reloads in place, whatever an earlier round did.
 			isDodge = false;
-			if(Nway.pointID != 0 && Nway.flag_Dodge_Setting == EnemyWayPoint.DODGE_SETTING_DODGE)
+			if(nextWayPoint.pointID != 0 && nextWayPoint.flag_Dodge_Setting == EnemyWayPoint.DODGE_SETTING_DODGE)
 			{
-				curWayPoint = Nway;
+				curWayPoint = nextWayPoint;
 				setWaypoint(false);
 			
 				aiAnimation.SetSpeed(2f);
@@ -356,14 +356,14 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		
 		if(transform.position.y < target_waypointPosition.y)
 		{
-			var new_posbyME = transform.position;
-			new_posbyME.y = transform.position.y + speed*UnityEngine.Time.deltaTime;
-			transform.position = new_posbyME;
+			var position = transform.position;
+			position.y = transform.position.y + speed*UnityEngine.Time.deltaTime;
+			transform.position = position;
 			if(transform.position.y >= target_waypointPosition.y)
 			{
-				var new_pos = transform.position;
-				new_pos.y = target_waypointPosition.y;
-				transform.position = new_pos;
+				position = transform.position;
+				position.y = target_waypointPosition.y;
+				transform.position = position;
 			}
 			
 		}
@@ -373,15 +373,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		if(moveCnt == 0)
 		savePos = transform.position;
 		
-		var x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
-		var new_posbyX = transform.position;
-		new_posbyX.x = x;
-		transform.position = new_posbyX;
+		var newPosition = transform.position;
+		newPosition.x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
+		transform.position = newPosition;
 		
-		var z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
-		var new_posbyZ = transform.position;
-		new_posbyZ.z = z;
-		transform.position = new_posbyZ;
+		newPosition = transform.position;
+		newPosition.z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
+		transform.position = newPosition;
 		
 		moveCnt = moveCnt + UnityEngine.Time.deltaTime;
 		// If the lift is already at or above the target height, this returns true at once and
@@ -401,14 +399,14 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		
 		if(transform.position.y > target_waypointPosition.y)
 		{
-			var new_posbyME = transform.position;
-			new_posbyME.y = transform.position.y -speed*UnityEngine.Time.deltaTime;
-			transform.position = new_posbyME;
+			var position = transform.position;
+			position.y = transform.position.y -speed*UnityEngine.Time.deltaTime;
+			transform.position = position;
 			if(transform.position.y <= target_waypointPosition.y)
 			{
-				var new_pos = transform.position;
-				new_pos.y = target_waypointPosition.y;
-				transform.position = new_pos;
+				position = transform.position;
+				position.y = target_waypointPosition.y;
+				transform.position = position;
 			}
 			
 		}
@@ -416,15 +414,13 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 		if(moveCnt == 0)
 		savePos = transform.position;
 		
-		var x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
-		var new_posbyX = transform.position;
-		new_posbyX.x = x;
-		transform.position = new_posbyX;
+		var newPosition = transform.position;
+		newPosition.x = UnityEngine.Mathf.Lerp(savePos.x,target_waypointPosition.x,moveCnt);
+		transform.position = newPosition;
 		
-		var z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
-		var new_posbyZ = transform.position;
-		new_posbyZ.z = z;
-		transform.position = new_posbyZ;
+		newPosition = transform.position;
+		newPosition.z = UnityEngine.Mathf.Lerp(savePos.z,target_waypointPosition.z,moveCnt);
+		transform.position = newPosition;
 	
 		moveCnt = moveCnt + UnityEngine.Time.deltaTime;
 		if(transform.position.y <= target_waypointPosition.y)

@@ -30,10 +30,10 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         init = false;
         savePos = transform.position;
         // Any CharacterController is removed; movement here sets transform.position directly.
-        var component = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
-        if (component)
+        var controller = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
+        if (controller)
         {
-            Destroy(component);
+            Destroy(controller);
         }
     }
 
@@ -41,41 +41,37 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
 
     public override void getNextPoint()
     {
-        object @in = EnemyWayPoint.NpcIDHashtable[NpcID];
-        if (!(@in is Array))
+        object npcPoints = EnemyWayPoint.NpcIDHashtable[NpcID];
+        if (!(npcPoints is Array))
         {
-            @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+            npcPoints = (Array)RuntimeServices.Coerce(npcPoints, typeof(Array));
         }
 
-        var array = (Array)@in;
+        var npcPointList = (Array)npcPoints;
         EnemyWayPoint enemyWayPoint = null;
-        int[] array2 = null;
-        array2 = AI_Base.ArrayConvertToInt(array);
-        array2 = Utility.Shuffle(array2);
+        int[] pointIdxs = AI_Base.ArrayConvertToInt(npcPointList);
+        pointIdxs = Utility.Shuffle(pointIdxs);
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(name, "getNextPoint() 檢查可用出兵點"));
+            Debug.Log(name + "getNextPoint() 檢查可用出兵點");
         }
 
-        for (var i = 0; i < array2.Length; i++)
+        for (var i = 0; i < pointIdxs.Length; i++)
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition("--> ", array2[i]));
+                Debug.Log("--> " + pointIdxs[i]);
             }
 
-            enemyWayPoint = EnemyWayPoint.Find(array2[i]);
+            enemyWayPoint = EnemyWayPoint.Find(pointIdxs[i]);
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(name, "getNextPoint() 檢查點="), enemyWayPoint.pointID),
-                    ","), enemyWayPoint.stepID));
+                Debug.Log(name + "getNextPoint() 檢查點=" + enemyWayPoint.pointID + "," + enemyWayPoint.stepID);
             }
 
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "getNextPoint() 是否使用中="),
-                    enemyWayPoint.hasUsed));
+                Debug.Log(name + "getNextPoint() 是否使用中=" + enemyWayPoint.hasUsed);
             }
 
             // A point qualifies only if it differs from the current one and no other enemy holds
@@ -84,10 +80,10 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             {
                 if (Debug.isDebugBuild)
                 {
-                    Debug.Log(RuntimeServices.op_Addition(name, "getNextPoint() 這是另外的 LIFT 出兵點"));
+                    Debug.Log(name + "getNextPoint() 這是另外的 LIFT 出兵點");
                 }
 
-                setWayPoint(array2[i]);
+                setWayPoint(pointIdxs[i]);
                 // During Start the current point was never claimed by this enemy, so it must not
                 // be released here; afterwards the old point is freed before the new one is
                 // claimed.
@@ -96,9 +92,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     curWayPoint.hasUsed = false;
                     if (Debug.isDebugBuild)
                     {
-                        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                            RuntimeServices.op_Addition(name, "->找到下一點, 釋放目前標記="), curWayPoint.pointID),
-                            ","), curWayPoint.stepID));
+                        Debug.Log(name + "->找到下一點, 釋放目前標記=" + curWayPoint.pointID + "," + curWayPoint.stepID);
                     }
                 }
 
@@ -106,17 +100,14 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                 curWayPoint = enemyWayPoint;
                 // The enemy is teleported to the new point's x, z and y at once, before it rises
                 // again.
-                float num = curWayPoint.transform.position.x;
                 var position = transform.position;
-                position.x = num;
+                position.x = curWayPoint.transform.position.x;
                 transform.position = position;
-                num = curWayPoint.transform.position.z;
                 position = transform.position;
-                position.z = num;
+                position.z = curWayPoint.transform.position.z;
                 transform.position = position;
-                num = curWayPoint.transform.position.y;
                 position = transform.position;
-                position.y = num;
+                position.y = curWayPoint.transform.position.y;
                 transform.position = position;
                 break;
             }
@@ -133,7 +124,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         PickNextWaypoint(false);
         aiAnimation.SetSpeed(2f);
         // Bit 1 of flags_Restrict_Action forbids kneeling; otherwise kneeling is a coin flip.
-        if ((curWayPoint.flags_Restrict_Action & UnityBuiltins.parseInt(1)) != 1 && UnityEngine.Random.Range(0, 2) == 1)
+        if ((curWayPoint.flags_Restrict_Action & (int)Restrict_Action.NO_KNEEL) != (int)Restrict_Action.NO_KNEEL && UnityEngine.Random.Range(0, 2) == 1)
         {
             isKneel = true;
         }
@@ -197,10 +188,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // end before advancing. An entry whose first value is -1 is skipped with no animation.
         if (action_index < AI_Attack_Wait_Action.length)
         {
-            var num = action_status;
-            if (num != 0)
+            if (action_status != 0)
             {
-                if (num != 1)
+                if (action_status != 1)
                 {
                     return;
                 }
@@ -216,15 +206,15 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                 return;
             }
 
-            object @in = AI_Attack_Wait_Action[action_index];
-            if (!(@in is Array))
+            object action = AI_Attack_Wait_Action[action_index];
+            if (!(action is Array))
             {
-                @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+                action = (Array)RuntimeServices.Coerce(action, typeof(Array));
             }
 
-            tempArray = (Array)@in;
+            tempArray = (Array)action;
             temp_wait_action = AI_Base.ArrayConvertToFloat(tempArray);
-            if (!(temp_wait_action[0] != -1))
+            if (temp_wait_action[0] == -1)
             {
                 action_index++;
                 action_status = 0;
@@ -257,10 +247,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             action_totaltime += Time.deltaTime;
             if (action_index < AI_Attack_Action.length)
             {
-                var num = action_status;
-                if (num != 0)
+                if (action_status != 0)
                 {
-                    if (num != 1)
+                    if (action_status != 1)
                     {
                         return;
                     }
@@ -274,9 +263,9 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                         // Any object tied to this waypoint is destroyed on the first shot.
                         if (curWayPoint.destroyObject != null)
                         {
-                            var component =
+                            var destroyScript =
                                 (DestroyScript)curWayPoint.destroyObject.GetComponent(typeof(DestroyScript));
-                            component.destroy(0f);
+                            destroyScript.destroy(0f);
                         }
 
                         attackHandler = true;
@@ -321,13 +310,13 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
                     return;
                 }
 
-                object @in = AI_Attack_Action[action_index];
-                if (!(@in is Array))
+                object action = AI_Attack_Action[action_index];
+                if (!(action is Array))
                 {
-                    @in = (Array)RuntimeServices.Coerce(@in, typeof(Array));
+                    action = (Array)RuntimeServices.Coerce(action, typeof(Array));
                 }
 
-                tempArray = (Array)@in;
+                tempArray = (Array)action;
                 temp_attack_action = AI_Base.ArrayConvertToFloat(tempArray);
                 aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
                 checkTarget();
@@ -377,9 +366,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         curWayPoint.hasUsed = false;
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(name, "->逃脫, 釋放目前標記="), curWayPoint.pointID),
-                ","), curWayPoint.stepID));
+            Debug.Log(name + "->逃脫, 釋放目前標記=" + curWayPoint.pointID + "," + curWayPoint.stepID);
         }
     }
 
@@ -410,8 +397,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "goNext() attack_loop_count="),
-                    attack_loop_count));
+                Debug.Log(name + "goNext() attack_loop_count=" + attack_loop_count);
             }
 
             ai_status = STATUS_WITHDRAW;
@@ -433,11 +419,10 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         Vector3 position;
         if (!(transform.position.y >= target_waypointPosition.y))
         {
-            var num = transform.position.y + (speed * Time.deltaTime);
             // Climb on y by speed*deltaTime and clamp to the target height so a large frame step
             // never overshoots the waypoint.
             position = transform.position;
-            position.y = num;
+            position.y = transform.position.y + (speed * Time.deltaTime);
             transform.position = position;
             if (!(transform.position.y < target_waypointPosition.y))
             {
@@ -457,13 +442,11 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // moveCnt grows by deltaTime and is used directly as the lerp factor, so the horizontal
         // slide takes about one second, e.g. after 0.5 s x is halfway from savePos.x to the target
         // x. Mathf.Lerp clamps the factor at 1.
-        var num6 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         position = transform.position;
-        position.x = num6;
+        position.x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         transform.position = position;
-        var num8 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         position = transform.position;
-        position.z = num8;
+        position.z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         transform.position = position;
         moveCnt += Time.deltaTime;
         // Arrival is judged on height alone; on arrival the position snaps to the exact waypoint
@@ -485,9 +468,8 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
         // height is reached.
         if (!(transform.position.y <= target_waypointPosition.y))
         {
-            var num = transform.position.y - (speed * Time.deltaTime);
             position = transform.position;
-            position.y = num;
+            position.y = transform.position.y - (speed * Time.deltaTime);
             transform.position = position;
             if (!(transform.position.y > target_waypointPosition.y))
             {
@@ -502,13 +484,11 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
             savePos = transform.position;
         }
 
-        var num6 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         position = transform.position;
-        position.x = num6;
+        position.x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
         transform.position = position;
-        var num8 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         position = transform.position;
-        position.z = num8;
+        position.z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
         transform.position = position;
         moveCnt += Time.deltaTime;
         if (!(transform.position.y > target_waypointPosition.y))
@@ -544,8 +524,7 @@ public class AI_ENEMY_MOLE : AI_ENEMY_BASE
     {
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(name, "->死亡, 釋放目前標記="), curWayPoint.pointID), ",0"));
+            Debug.Log(name + "->死亡, 釋放目前標記=" + curWayPoint.pointID + ",0");
         }
 
         // Frees the held point on destruction so other enemies can spawn there.
