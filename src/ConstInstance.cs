@@ -108,7 +108,7 @@ public class ConstInstance : MonoBehaviour
 	public static int hasRatingBonus;
 	public static bool isNoRating;
 	/// <summary>The day count of the daily gift, 1-based.</summary>
-	public static int hasDailyGift;
+	public static int dailyGiftCount;
 	/// <summary>Free coin rewards left to collect.</summary>
 	public static int getFreeCoinCount;
 	/// <summary>[0] per-kind states, [1] per kind {used, found} (kind * 2 + 1 = found).</summary>
@@ -715,7 +715,7 @@ public class ConstInstance : MonoBehaviour
 	public static void resumeDailyGiftCount()
 	{
 		dailyGiftDay = today();
-		hasDailyGift++;
+		dailyGiftCount++;
 		dailyGiftPending = true;
 		storeData(StoreDataType.DailyGift, true);
 	}
@@ -857,7 +857,7 @@ public class ConstInstance : MonoBehaviour
 				text = join(gunRemindData);
 				break;
 			case StoreDataType.DailyGift:
-				text = join(new int[] { hasDailyGift, dailyGiftDay, flag(dailyGiftPending) });
+				text = join(new int[] { dailyGiftCount, dailyGiftDay, flag(dailyGiftPending) });
 				break;
 			case StoreDataType.FreeGift:
 				text = join(new int[] { getFreeCoinCount });
@@ -947,7 +947,7 @@ public class ConstInstance : MonoBehaviour
 		split(stored(StoreDataType.GunRemind), gunRemindData);
 
 		int[] dailyGift = split(stored(StoreDataType.DailyGift), new int[3]);
-		hasDailyGift = dailyGift[0];
+		dailyGiftCount = dailyGift[0];
 		dailyGiftDay = dailyGift[1];
 		dailyGiftPending = dailyGift[2] == 1;
 

@@ -580,7 +580,7 @@ public partial class GameControl : GameControlBase
 			}
 			if (isHeadShot)
 			{
-				playerInfo.updateheadShot();
+				playerInfo.updateHeadShot();
 				playerInfo.headShotKill++;
 			}
 			if (isGunShot) playerInfo.weaponKills[inputControl.getWeaponMode()]++;

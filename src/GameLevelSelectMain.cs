@@ -39,10 +39,10 @@ public class GameLevelSelectMain : MonoBehaviour {
     totalStar.text = "" + ConstInstance.getAllStageStar();
     showAD(true);
 
-    // Daily gift only in non-VELNENO builds; hasDailyGift is passed as the 1-based day. Hiding the
+    // Daily gift only in non-VELNENO builds; dailyGiftCount is passed as the 1-based day. Hiding the
     // popup also re-enables main and tab cameras.
     if (!ConstInstance.useVELNENO_IAP) if (ConstInstance.getDailyGift()) {
-      dailyGiftHandler.setDayCount(ConstInstance.hasDailyGift);
+      dailyGiftHandler.setDayCount(ConstInstance.dailyGiftCount);
       dailyGiftHandler.showPage(true);
     } else dailyGiftHandler.showPage(false);
     else dailyGiftHandler.showPage(false);

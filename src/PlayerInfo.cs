@@ -241,7 +241,7 @@ public class PlayerInfo {
 			currentHitCombo = 0;
 	}
 
-	public virtual void updateheadShot () {
+	public virtual void updateHeadShot () {
 		headShotCount++;
 	}
 
