@@ -81,11 +81,6 @@ namespace UnityScript.Lang
         public override string ToString() => Boo.Lang.Builtins.join(_items, ",");
     }
 
-    public static class Extensions
-    {
-        public static int get_length(System.Array a) => a.Length;
-    }
-
     public static class UnityBuiltins
     {
         /// <summary>Parses the leading integer of the trimmed text ("12.7" gives 12); anything else gives 0.</summary>
